@@ -1,0 +1,457 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class Paragons : MonoBehaviour
+{
+    public ParagonUI prototype;
+
+    public List<ParagonUI> list;
+    public Transform content;
+    public ScrollRect scroll;
+    public System.Action onChangeLVL;
+
+    public int Level;
+
+    public bool AttributesIsAvailable => Level >= 1;
+    public bool ChallengesIsAvailable => Level >= 2;
+    public bool TrialsIsAvailable => Level >= 3;
+    public bool PetT2IsAvailable => Level >= 5;
+
+    public bool BuyAllIsAvailable => Level >= 20;
+
+    public bool ItemsIsAvailable => Level >= 8;
+    public bool Items2IsAvailable => Level >= 12;
+    public bool Items3IsAvailable => Level >= 18;
+    public bool Items4IsAvailable => Level >= 24;
+    public bool Items5IsAvailable => Level >= 28;
+
+    public bool EnchantingIsAvailable => Level >= 22;
+
+    public bool ClassT2IsAvailable => Level >= 34;
+
+    public void Init()
+    {
+        Level = 0;
+        CreateAll();
+
+        Statistic.TimeSession.OnChange += CheckLevel;
+        foreach (ParagonUI u in list)
+            u.Preview();
+
+        scroll.verticalNormalizedPosition = 1f;
+    }
+
+    private void OnDestroy()
+    {
+        Statistic.TimeSession.OnChange -= CheckLevel;
+    }
+
+    public void Reset()
+    {
+        foreach (ParagonUI u in list)
+            u.Reset();
+    }
+
+    public void Open()
+    {
+        foreach (ParagonUI u in list)
+            u.Preview();
+
+        gameObject.SetActive(true);
+        StartCoroutine(aligh());
+    }
+
+    public void Close()
+    {
+        gameObject.SetActive(false);
+    }
+
+    void CreateAll()
+    {
+        ParagonUI p;
+        List<ConditionUnlock> rnf = new List<ConditionUnlock>();
+        SimpleEffect z;
+        rnf.Add(new ConditionUnlockMore("Base.Souls", "1e10", "Earn mysteries "));
+        p = create();
+        p.Init("Level 1", rnf, "Unlocks attributes");
+        list.Add(p);
+        rnf = new List<ConditionUnlock>();
+        rnf.Add(new ConditionUnlockVariable(GameManager.Instance.AttributeManager.Total, "50", "Earn attributes "));
+        p = create();
+        p.Init("Level 2", rnf, "Unlocks challenges");
+        list.Add(p);
+        rnf = new List<ConditionUnlock>();
+        rnf.Add(new ConditionUnlockVariable(GameManager.Instance.ChallengeManager.CompletedChallenges, "12", "Complete challenges "));
+        p = create();
+        z = new SimpleEffect();
+        z.target = GameManager.Instance.Profit;
+        z.mult = 2;
+        p.Init("Level 3", rnf, "Unlocks Trials. Increases profits by 100%", z);
+        list.Add(p);
+        rnf = new List<ConditionUnlock>();
+        rnf.Add(new ConditionUnlockVariable(GameManager.Instance.AchievManager.AchievUnlocked, "300", "Unlock achieves "));
+        p = create();
+        z = new SimpleEffect();
+        z.target = GameManager.Instance.Profit;
+        z.mult = 2.5;
+        p.Init("Level 4", rnf, "Increases profits by 150%", z);
+        list.Add(p);
+        rnf = new List<ConditionUnlock>();
+        rnf.Add(new ConditionUnlockMore("Base.Souls", "1e60", "Earn mysteries "));
+        p = create();
+        p.Init("Level 5", rnf, "Unlocks pet Tier 2");
+        list.Add(p);
+        rnf = new List<ConditionUnlock>();
+        rnf.Add(new ConditionUnlockVariable(GameManager.Instance.AchievManager.AchievsPoints, "4000", "Earn achievement points "));
+        p = create();
+        z = new SimpleEffect();
+        z.target = GameManager.Instance.Profit;
+        z.mult = 3;
+        p.Init("Level 6", rnf, "Increases profits by 200%", z);
+        list.Add(p);
+        rnf = new List<ConditionUnlock>();
+        rnf.Add(new ConditionUnlockVariable(Statistic.HeroMaxLevelAllTime, "110", "Reach character level "));
+        p = create();
+        z = new SimpleEffect();
+        z.target = GameManager.Instance.Profit;
+        z.mult = 3.5;
+        p.Init("Level 7", rnf, "Increases profits by 250%", z);
+        list.Add(p);
+        rnf = new List<ConditionUnlock>();
+        rnf.Add(new ConditionUnlockMore("Base.Souls", "1e80", "Earn mysteries "));
+        p = create();
+        p.Init("Level 8", rnf, "Unlocks items crafting ; awards 2000 of each item-crafting resource");
+        list.Add(p);
+        rnf = new List<ConditionUnlock>();
+        rnf.Add(new ConditionUnlockVariable(GameManager.Instance.AttributeManager.Total, "300", "Earn attributes "));
+        p = create();
+        z = new SimpleEffect();
+        z.target = GameManager.Instance.Profit;
+        z.mult = 4;
+        p.Init("Level 9", rnf, "Increases profits by 300%", z);
+        list.Add(p);
+        rnf = new List<ConditionUnlock>();
+        rnf.Add(new ConditionUnlockVariable(GameManager.Instance.AchievManager.AchievUnlocked, "410", "Unlock achieves "));
+        p = create();
+        z = new SimpleEffect();
+        z.target = GameManager.Instance.Profit;
+        z.mult = 4;
+        p.Init("Level 10", rnf, "Increases profits by 300%", z);
+        list.Add(p);
+        rnf = new List<ConditionUnlock>();
+        rnf.Add(new ConditionUnlockVariable(Statistic.TotalResourcesCollected, "10000", "Collect craft resources "));
+        p = create();
+        z = new SimpleEffect();
+        z.target = Reborn.SoulPower;
+        z.mult = 3;
+        p.Init("Level 11", rnf, "Triples Mysteries power", z);
+        list.Add(p);
+        rnf = new List<ConditionUnlock>();
+        rnf.Add(new ConditionUnlockMore("Base.Souls", "1e120", "Earn mysteries "));
+        p = create();
+        p.Init("Level 12", rnf, "Unlock Shoulder and Waist item slots.");
+        list.Add(p);
+        rnf = new List<ConditionUnlock>();
+        rnf.Add(new ConditionUnlockVariable(Statistic.UnlockedItems, "5", "Unlock items "));
+        p = create();
+        z = new SimpleEffect();
+        z.target = GameManager.Instance.Profit;
+        z.mult = 4;
+        p.Init("Level 13", rnf, "Increases profits by 300%", z);
+        list.Add(p);
+        rnf = new List<ConditionUnlock>();
+        rnf.Add(new ConditionUnlockVariable(Statistic.UnlockedByTiers[1], "4", "Unlock items of at least Uncommon quality "));
+        p = create();
+        z = new SimpleEffect();
+        z.target = GameManager.Instance.Profit;
+        z.mult = 4;
+        p.Init("Level 14", rnf, "Increases profits by 300%", z);
+        list.Add(p);
+        rnf = new List<ConditionUnlock>();
+        rnf.Add(new ConditionUnlockVariable(GameManager.Instance.ChallengeManager.CompletedChallenges, "60", "Complete challenges "));
+        p = create();
+        z = new SimpleEffect();
+        z.target = GameManager.Instance.CurrentHero.ExpBoost;
+        z.mult = 2;
+        p.Init("Level 15", rnf, "Doubles character experience gained from actions", z);
+        list.Add(p);
+        rnf = new List<ConditionUnlock>();
+        rnf.Add(new ConditionUnlockVariable(GameManager.Instance.AchievManager.AchievUnlocked, "500", "Unlock achieves "));
+        p = create();
+        z = new SimpleEffect();
+        z.target = GameManager.Instance.Profit;
+        z.mult = 4;
+        p.Init("Level 16", rnf, "Increases profits by 300%", z);
+        list.Add(p);
+        rnf = new List<ConditionUnlock>();
+        rnf.Add(new ConditionUnlockVariable(Statistic.UnlockedByTiers[3], "2", "Unlock items of at least Epic quality "));
+        p = create();
+        z = new SimpleEffect();
+        z.target = GameManager.Instance.Profit;
+        z.mult = 4;
+        p.Init("Level 17", rnf, "Increases profits by 300%", z);
+        list.Add(p);
+        rnf = new List<ConditionUnlock>();
+        rnf.Add(new ConditionUnlockMore("Base.Souls", "1e160", "Earn mysteries "));
+        p = create();
+        p.Init("Level 18", rnf, "Unlock Neck and Fingers item slots.");
+        list.Add(p);
+        rnf = new List<ConditionUnlock>();
+        rnf.Add(new ConditionUnlockVariable(Statistic.HeroMaxLevelAllTime, "130", "Reach character level "));
+        p = create();
+        z = new SimpleEffect();
+        z.target = GameManager.Instance.CurrentHero.ExpBoost;
+        z.mult = 3;
+        p.Init("Level 19", rnf, "Triples character experience gained from actions", z);
+        list.Add(p);
+        rnf = new List<ConditionUnlock>();
+        rnf.Add(new ConditionUnlockVariable(GameManager.Instance.AttributeManager.Total, "500", "Earn attributes "));
+        p = create();
+        z = new SimpleEffect();
+        z.target = GameManager.Instance.Profit;
+        z.mult = 4;
+        p.Init("Level 20", rnf, "Increases profits by 300%. Unlock option Buy all mana sources.", z);
+        list.Add(p);
+        rnf = new List<ConditionUnlock>();
+        rnf.Add(new ConditionUnlockVariable(GameManager.Instance.AchievManager.AchievUnlocked, "600", "Unlock achieves "));
+        p = create();
+        z = new SimpleEffect();
+        z.target = GameManager.Instance.Profit;
+        z.mult = 4;
+        p.Init("Level 21", rnf, "Increases profits by 300%", z);
+        list.Add(p);
+        rnf = new List<ConditionUnlock>();
+        rnf.Add(new ConditionUnlockMore("Base.Souls", "1e200", "Earn mysteries "));
+        p = create();
+        p.Init("Level 22", rnf, "Unlocks Enchantments; awards 2000 of enchanting dust. Unlocks Experiments.", null);
+        list.Add(p);
+        rnf = new List<ConditionUnlock>();
+        rnf.Add(new ConditionUnlockVariable(Statistic.ResourcesCollected[4], "2000", "Collect enchanting dust "));
+        p = create();
+        z = new SimpleEffect();
+        z.target = GameManager.Instance.CurrentHero.ExpBoost;
+        z.mult = 3;
+        p.Init("Level 23", rnf, "Triples character experience gained from actions", z);
+        list.Add(p);
+        rnf = new List<ConditionUnlock>();
+        rnf.Add(new ConditionUnlockMore("Base.Souls", "1e240", "Earn mysteries "));
+        p = create();
+        p.Init("Level 24", rnf, "Unlocks Back and Wrist item slots.");
+        list.Add(p);
+        rnf = new List<ConditionUnlock>();
+        rnf.Add(new ConditionUnlockVariable(Statistic.HeroMaxLevelAllTime, "150", "Reach character level "));
+        p = create();
+        z = new SimpleEffect();
+        z.target = GameManager.Instance.Profit;
+        z.mult = 4;
+        p.Init("Level 25", rnf, "Increases profits by 300%", z);
+        list.Add(p);
+        rnf = new List<ConditionUnlock>();
+        rnf.Add(new ConditionUnlockVariable(GameManager.Instance.AchievManager.AchievsPoints, "11000", "Earn achievement points "));
+        p = create();
+        z = new SimpleEffect();
+        z.target = GameManager.Instance.Profit;
+        z.mult = 4;
+        p.Init("Level 26", rnf, "Increases profits by 300%", z);
+        list.Add(p);
+        rnf = new List<ConditionUnlock>();
+        rnf.Add(new ConditionUnlockVariable(GameManager.Instance.AttributeManager.Total, "700", "Earn attributes "));
+        p = create();
+        z = new SimpleEffect();
+        z.target = GameManager.Instance.Profit;
+        z.mult = 4;
+        p.Init("Level 27", rnf, "Increases profits by 300%", z);
+        list.Add(p);
+        rnf = new List<ConditionUnlock>();
+        rnf.Add(new ConditionUnlockMore("Base.Souls", "1e280", "Earn mysteries "));
+        p = create();
+        p.Init("Level 28", rnf, "Unlocks Weapon slot.");
+        list.Add(p);
+        rnf = new List<ConditionUnlock>();
+        rnf.Add(new ConditionUnlockVariable(Statistic.Bats, "500", "Collect bats "));
+        p = create();
+        z = new SimpleEffect();
+        z.target = GameManager.Instance.Profit;
+        z.mult = 4;
+        p.Init("Level 29", rnf, "Increases profits by 300%", z);
+        list.Add(p);
+        rnf = new List<ConditionUnlock>();
+        rnf.Add(new ConditionUnlockVariable(GameManager.Instance.Trials.Completed, "25", "Complete Trials "));
+        p = create();
+        z = new SimpleEffect();
+        z.target = Reborn.SoulPower;
+        z.mult = 2;
+        p.Init("Level 30", rnf, "Double Mysteries power", z);
+        list.Add(p);
+        rnf = new List<ConditionUnlock>();
+        rnf.Add(new ConditionUnlockVariable(Statistic.UnlockedByTiers[4], "6", "Unlock items of at least Legendary quality "));
+        p = create();
+        z = new SimpleEffect();
+        z.target = GameManager.Instance.Profit;
+        z.mult = 4;
+        p.Init("Level 31", rnf, "Increases profits by 300%", z);
+        list.Add(p);
+        rnf = new List<ConditionUnlock>();
+        rnf.Add(new ConditionUnlockVariable(GameManager.Instance.AchievManager.AchievUnlocked, "700", "Unlock achieves "));
+        p = create();
+        z = new SimpleEffect();
+        z.target = GameManager.Instance.Profit;
+        z.mult = 4;
+        p.Init("Level 32", rnf, "Increases profits by 300%", z);
+        list.Add(p);
+        rnf = new List<ConditionUnlock>();
+        rnf.Add(new ConditionUnlockVariable(Statistic.HeroMaxLevelAllTime, "175", "Reach character level "));
+        p = create();
+        z = new SimpleEffect();
+        z.target = GameManager.Instance.Profit;
+        z.mult = 4;
+        p.Init("Level 33", rnf, "Increases profits by 300%", z);
+        list.Add(p);
+        rnf = new List<ConditionUnlock>();
+        rnf.Add(new ConditionUnlockMore("Base.Souls", "1e300", "Earn mysteries "));
+        p = create();
+        p.Init("Level 34", rnf, "Unlock Classes Tier 2", z);
+        list.Add(p);
+        rnf = new List<ConditionUnlock>();
+        rnf.Add(new ConditionUnlockVariable(GameManager.Instance.Trials.Completed, "50", "Complete Trials "));
+        p = create();
+        z = new SimpleEffect();
+        z.target = Reborn.SoulPower;
+        z.mult = 2;
+        p.Init("Level 35", rnf, "Double Mysteries power", z);
+        list.Add(p);
+        rnf = new List<ConditionUnlock>();
+        rnf.Add(new ConditionUnlockVariable(Statistic.ResourcesCollected[4], "10000", "Collect enchanting dust "));
+        p = create();
+        z = new SimpleEffect();
+        z.target = GameManager.Instance.Profit;
+        z.mult = 4;
+        p.Init("Level 36", rnf, "Increases profits by 300%", z);
+        list.Add(p);
+        rnf = new List<ConditionUnlock>();
+        rnf.Add(new ConditionUnlockMore("Base.Souls", "1e360", "Earn mysteries "));
+        p = create();
+
+        z = new SimpleEffect();
+        z.target = GameManager.Instance.Profit;
+        z.mult = 4;
+        p.Init("Level 37", rnf, "Increases profits by 300%", z);
+        list.Add(p);
+        rnf = new List<ConditionUnlock>();
+        rnf.Add(new ConditionUnlockVariable(Statistic.UnlockedByTiers[1], "90", "Unlock items of at least Uncommon quality "));
+        p = create();
+        z = new SimpleEffect();
+        z.target = GameManager.Instance.Profit;
+        z.mult = 4;
+        p.Init("Level 38", rnf, "Increases profits by 300%", z);
+        list.Add(p);
+        rnf = new List<ConditionUnlock>();
+        rnf.Add(new ConditionUnlockVariable(Statistic.HeroMaxLevelAllTime, "200", "Reach character level "));
+        p = create();
+        z = new SimpleEffect();
+        z.target = GameManager.Instance.Profit;
+        z.mult = 4;
+        p.Init("Level 39", rnf, "Increases profits by 300%", z);
+        list.Add(p);
+        rnf = new List<ConditionUnlock>();
+        rnf.Add(new ConditionUnlockMore("Base.Souls", "1e400", "Earn mysteries "));
+        p = create();
+        z = new SimpleEffect();
+        z.target = GameManager.Instance.Profit;
+        z.mult = 4;
+        p.Init("Level 40", rnf, "Increases profits by 300%", z);
+        list.Add(p);
+        rnf = new List<ConditionUnlock>();
+        rnf.Add(new ConditionUnlockVariable(GameManager.Instance.AchievManager.AchievsPoints, "14000", "Earn achievement points "));
+        p = create();
+        z = new SimpleEffect();
+        z.target = GameManager.Instance.Profit;
+        z.mult = 5;
+        p.Init("Level 41", rnf, "Increases profits by 400%", z);
+        list.Add(p);
+        rnf = new List<ConditionUnlock>();
+        rnf.Add(new ConditionUnlockVariable(Statistic.UnlockedByTiers[4], "25", "Unlock items of at least Legendary quality "));
+        p = create();
+        z = new SimpleEffect();
+        z.target = GameManager.Instance.Profit;
+        z.mult = 4;
+        p.Init("Level 42", rnf, "Increases profits by 300%", z);
+        list.Add(p);
+        rnf = new List<ConditionUnlock>();
+        rnf.Add(new ConditionUnlockVariable(GameManager.Instance.Trials.Completed, "100", "Complete Trials "));
+        p = create();
+        z = new SimpleEffect();
+        z.target = Reborn.SoulPower;
+        z.mult = 2;
+        p.Init("Level 43", rnf, "Double Mysteries power", z);
+        list.Add(p);
+        rnf = new List<ConditionUnlock>();
+        rnf.Add(new ConditionUnlockMore("Base.Souls", "1e450", "Earn mysteries "));
+        p = create();
+        z = new SimpleEffect();
+        z.target = GameManager.Instance.Profit;
+        z.mult = 3;
+        p.Init("Level 44", rnf, "Increases profits by 200%", z);
+        list.Add(p);
+    }
+
+    public void CheckLevel()
+    {
+        int lastlvl = Level;
+        Level = 0;
+        int i = 0;
+        for (i = 0; i < list.Count; i++)
+        {
+            list[i].CheckUnlock();
+            if (list[i].Unlocked)
+            {
+                list[i].Activation();
+                Level++;
+            }
+            else
+                break;
+        }
+
+        for (int j = i; j < list.Count; j++)
+            list[j].Deactivation();
+
+        if (Level != lastlvl)
+        {
+            GameManager.Instance.Resources.applyParagonBonus();
+
+            if (onChangeLVL != null)
+                onChangeLVL();
+        }
+    }
+
+    public void OffAll()
+    {
+        for (int i = 0; i < list.Count; i++)
+            list[i].Deactivation();
+    }
+
+    ParagonUI create()
+    {
+        ParagonUI p = Instantiate<ParagonUI>(prototype);
+        p.transform.SetParent(content);
+        p.transform.localPosition = Vector3.zero;
+        p.transform.localScale = Vector3.one;
+        p.transform.SetAsLastSibling();
+        return p;
+    }
+
+    IEnumerator aligh()
+    {
+        yield return null;
+        float y = 0f;
+        if (Level < list.Count)
+        {
+            RectTransform rt = list[Level].GetComponent<RectTransform>();
+            y = 1f + rt.localPosition.y / (rt.sizeDelta.y * (list.Count - 1));
+        }
+
+        scroll.verticalNormalizedPosition = y;
+    }
+}

@@ -1,0 +1,82 @@
+/*
+ * Defines the quote lines a hero speaks when chosen, on level-up and after casts, and reacts to
+ * casts through the scroll manager's OnCast event. Apply subscribes and shows a Choose quote, and
+ * Disable unsubscribes, so the two calls must stay paired or a handler is left attached. Summoning
+ * casts always try a CastSumm quote, while incantations try one only when enough scrolls are busy.
+ */
+using UnityEngine;
+using UnityEngine.UI;
+using TMPro;
+using Newtonsoft.Json;
+using System;
+
+public class TemporalistQS : QuotesSystem
+{
+    public TemporalistQS() : base()
+    {
+        HeroQuotes x = new HeroQuotes();
+        x.Add("Knowledge is power... Our watch never ends.");
+        x.Add("Time works against us.");
+        Add(QuoteTrigger.Choose, x);
+
+        x = new HeroQuotes();
+        x.Add("One cannot know everything... But none see more than us.");
+        x.Add("I've seen this revelation a myriad times.");
+        x.Add("My consciousness is one step closer to perfection.");
+        Add(QuoteTrigger.LevelUp, x);
+
+        x = new HeroQuotes();
+        x.Add("The potence of countless possibilities aligned.");
+        x.Add("Flows of time shall be bent to our will.");
+        Add(QuoteTrigger.CastInca, x);
+
+        x = new HeroQuotes();
+        x.Add("This is your moment!");
+        x.Add("You shall prevail.");
+        Add(QuoteTrigger.CastSumm, x);
+    }
+
+    public override void Apply()
+    {
+        GameManager.Instance.Scrolls.OnCast += onCast;
+        ShowRandom(QuoteTrigger.Choose);
+    }
+    public override void Disable()
+    {
+        GameManager.Instance.Scrolls.OnCast -= onCast;
+    }
+
+    public override void onCast(Spell sp)
+    {
+        if (sp.Type == Spell.SpellTypeGroup.Summoning)
+        {
+            GetRandom(QuoteTrigger.CastSumm, 0.25f);
+        }
+        else if (sp.Type == Spell.SpellTypeGroup.Incantation)
+        {
+            // Counts the scrolls that hold a spell and are active. Four or more such scrolls, for
+            // example c = 4, lead to a CastInca attempt, and three or fewer say nothing.
+            int c = 0;
+            foreach (Scroll s in GameManager.Instance.Scrolls.Scrolls)
+            {
+                if (s.spell != null && s.active)
+                {
+                    c++;
+                }
+            }
+
+            if (c > 3)
+            {
+                GetRandom(QuoteTrigger.CastInca, 0.40f);
+            }
+        }
+    }
+    public override void onLevelUp()
+    {
+        GetRandom(QuoteTrigger.LevelUp);
+    }
+    public override void onVoid()
+    {
+        GetRandom(QuoteTrigger.Void, 0.25f);
+    }
+}

@@ -1,0 +1,43 @@
+/*
+ * Holds the two offered challenges and the callback until a button picks one; either choice
+ * invokes the callback with that challenge and then closes the panel.
+ */
+using System;
+using TMPro;
+using UnityEngine;
+
+public class TrialConfirmation : MonoBehaviour {
+    public TextMeshProUGUI first;
+    public TextMeshProUGUI second;
+
+    Challenge firstChallenge;
+    Challenge secondChallenge;
+    Action<Challenge> Action;
+    public void Open(Challenge f, Challenge s, Action<Challenge> action) {
+        first.text=f.Name;
+        second.text=s.Name;
+        firstChallenge=f;
+        secondChallenge=s;
+        Action=action;
+        gameObject.SetActive(true);
+    }
+    public void ActivateFirst() {
+        Action.Invoke(firstChallenge);
+        Close();
+    }
+    public void ActivateSecond() {
+        Action.Invoke(secondChallenge);
+        Close();
+    }
+    /// <summary>
+    /// Also the cancel path: the challenges and callback are dropped, active is reset to -1 and the
+    /// panel is hidden.
+    /// </summary>
+    public void Close() {
+        firstChallenge=null;
+        secondChallenge=null;
+        Action=null;
+        GameManager.Instance.Trials.active=-1;
+        gameObject.SetActive(false);
+    }
+}
