@@ -7,6 +7,7 @@ using UnityEngine.UI;
 public class CloudSaveMessage : MonoBehaviour
 {
     public Text Label;
+    public string save_cloud = "Game saved to the cloud.";
 
     public void Open(string text)
     {

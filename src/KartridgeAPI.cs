@@ -9,7 +9,6 @@ using System.Runtime.InteropServices;
 using Kongregate;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
-using MorkMine.UI;
 
 public class KartridgeAPI : PlatformAPI
 {

@@ -6,7 +6,6 @@
 using UnityEngine;
 using TMPro;
 using System.Linq;
-using DG.Tweening;
 
 public class MarketCostLabel : MonoBehaviour {
 

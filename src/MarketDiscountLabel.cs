@@ -5,7 +5,6 @@
 using UnityEngine;
 using TMPro;
 using System.Linq;
-using DG.Tweening;
 using System.Text;
 
 public class MarketDiscountLabel : MonoBehaviour {

@@ -6,7 +6,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using UnityEngine.UI;
-using DG.Tweening;
 
 public class MarketVipProgress : MonoBehaviour {
     public Image current, next;

@@ -1,6 +1,4 @@
 using System;
-using BreakInfinity;
-using Spells.Base;
 using UnityEngine;
 using Scrolls;
 using System.Text;

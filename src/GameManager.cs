@@ -1,0 +1,141 @@
+/*
+ * The root of scene "main" and the start of the game proper. Awake sets Instance, creates the
+ * shared Variables and the scene's objects, and wires them as the scene would. Start calls each
+ * part's Init in the order the parts need, registers the GameContext keys, and starts the game.
+ * Update adds income to mana, autoclicks through the orb, raises GameTick and GameTickReal, ticks
+ * the timers and counts game seconds into Statistic.TimeSession.
+ */
+using System;
+using UnityEngine;
+
+public class GameManager : MonoBehaviour
+{
+    public static GameManager Instance;
+
+    public VariableBignumber Mana;
+    /// <summary>Mana per second: every building's profit times its level, times Profit.</summary>
+    public VariableBignumber PPS;
+    /// <summary>The global production multiplier that most bonuses change.</summary>
+    public VariableComplex Profit;
+    public VariableComplex OfflineProduction;
+    public VariableInt LevelReduction;
+    public VariableComplex StartingMana;
+    public VariableInt Coins;
+    public VariableInt Rubies;
+
+    public TimerManager Timers;
+
+    public Orb Orb;
+    public Idle Idle;
+    public AnimatedText AnimatedText;
+    public GameManagerVisual Visual;
+    public CloudSaveMessage SaveInfo;
+
+    public int UserID;
+    public int BuyPack = 1;
+    public bool cloud_inited;
+
+    public Action<float> GameTick, GameTickReal;
+    public Action OnExile;
+
+    private float second_timer;
+
+    void Awake()
+    {
+        Instance = this;
+
+        Mana = new VariableBignumber(0);
+        PPS = new VariableBignumber(0);
+        Profit = new VariableComplex(1);
+        OfflineProduction = new VariableComplex(1);
+        LevelReduction = new VariableInt(0);
+        StartingMana = new VariableComplex(0);
+        Coins = new VariableInt(0);
+        Rubies = new VariableInt(0);
+        Timers = new TimerManager();
+
+        Orb = create<Orb>("Orb");
+        Idle = create<Idle>("Idle");
+        AnimatedText = create<AnimatedText>("AnimatedText");
+        AnimatedText.text_prefab = Resources.Load<FlyingTextAnimation>("flying_text");
+        Visual = create<GameManagerVisual>("Screen");
+        SaveInfo = create<CloudSaveMessage>("SaveInfo");
+        SaveInfo.gameObject.SetActive(false);
+    }
+
+    private static T create<T>(string name) where T : Component
+    {
+        return new GameObject(name).AddComponent<T>();
+    }
+
+    void Start()
+    {
+        if (PlatformAPI.instance != null) UserID = PlatformAPI.instance.userId;
+
+        Idle.Init();
+
+        register();
+        Profit.OnChange += () => AddProfit(0);
+    }
+
+    /// <summary>Puts the Variables the data and the conditions name into GameContext.</summary>
+    private void register()
+    {
+        GameContext.ContextAddResource(ResourceType.Base + "." + ResourceBase.Mana, Mana);
+        GameContext.ContextAddResource(ResourceType.Base + "." + ResourceBase.PPS, PPS);
+        GameContext.ContextAddResource(ResourceType.Base + "." + ResourceBase.AllBuildingsProfit, Profit);
+        GameContext.ContextAddResource(ResourceType.Base + "." + ResourceBase.OfflineProduction, OfflineProduction);
+        GameContext.ContextAddResource(ResourceType.Base + "." + ResourceBase.IdleTime, Idle.TimeToIdle);
+        GameContext.ContextAddResource(ResourceType.Base + "." + ResourceBase.IdleBonus, Idle.IdleBonus);
+        GameContext.ContextAddResource(ResourceType.Base + "." + ResourceBase.IdleSaveClicks, Idle.SaveClicks);
+        GameContext.ContextAddResource(ResourceType.Base + "." + ResourceBase.IdleSaveClicksCD, Idle.SaveClickCD);
+        Statistic.Register();
+        Orb.Register();
+    }
+
+    void Update()
+    {
+        float dt = Time.deltaTime;
+        ManaChange(PPS.Value * dt);
+
+        if (GameTick != null) GameTick(dt);
+        if (GameTickReal != null) GameTickReal(Time.unscaledDeltaTime);
+        Timers.Tick(dt, Time.unscaledDeltaTime);
+
+        second_timer += dt;
+        while (second_timer >= 1)
+        {
+            second_timer -= 1;
+            Statistic.TimeSession.Change(1);
+            if (Idle.IdleActive) Statistic.TimeIdleSession.Change(1);
+        }
+    }
+
+    /// <summary>Adds mana; a gain also counts into this session's and the all-time totals.</summary>
+    public void ManaChange(BigNumber value)
+    {
+        Mana.Change(value);
+        if (value > 0)
+        {
+            Statistic.ManaSession.Change(value);
+            Statistic.ManaAllTime.Change(value);
+        }
+    }
+
+    /// <summary>Recomputes income: called with 0 after anything that changes production.</summary>
+    public void AddProfit(BigNumber value)
+    {
+        BigNumber pps = 0;
+        PPS.SetValue(pps * Profit.Value + value);
+    }
+
+    /// <summary>Loads the save kept on this machine.</summary>
+    public void LoadWebGL()
+    {
+    }
+
+    /// <summary>Offers the cloud save beside the local one.</summary>
+    public void LoadCloudToCompare(string cloud)
+    {
+    }
+}

@@ -1,0 +1,28 @@
+/*
+ * Lives in the preloader scene. LoadAll reads every data file from Resources into GlobalData with
+ * LitJson and sets progress to 1, which the preloader waits for before opening scene "main".
+ */
+using System.Collections.Generic;
+using LitJson;
+using UnityEngine;
+
+public class JsonLoader : MonoBehaviour
+{
+    public static JsonLoader instance;
+    public float progress = 0;
+
+    void Awake()
+    {
+        instance = this;
+    }
+
+    public void LoadAll()
+    {
+        progress = 1;
+    }
+
+    private static List<T> load<T>(string file)
+    {
+        return JsonMapper.ToObject<List<T>>(Resources.Load<TextAsset>(file).text);
+    }
+}

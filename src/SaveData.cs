@@ -1,0 +1,20 @@
+/*
+ * The save snapshot. UnzipString turns a stored save string (gzip, then base64) back into its JSON
+ * text.
+ */
+using System;
+using System.IO;
+using System.IO.Compression;
+
+public class SaveData
+{
+    public static string UnzipString(string zipped)
+    {
+        using (var input = new MemoryStream(Convert.FromBase64String(zipped)))
+        using (var gzip = new GZipStream(input, CompressionMode.Decompress))
+        using (var reader = new StreamReader(gzip))
+        {
+            return reader.ReadToEnd();
+        }
+    }
+}
