@@ -52,7 +52,7 @@ public class AlchemistQS : QuotesSystem
 	    {
 	        orb = GameManager.Instance.Orb.Custom.transform.GetComponent<AlchemistOrb>();
 	    }
-		if(orb.recept == Recepies.Null)
+		if(orb.recept == Alchemist.Effect.None)
 		    GetRandom(QuoteTrigger.Cast, 0.1f);
 	}
 	

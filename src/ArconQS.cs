@@ -44,7 +44,7 @@ public class ArconQS : QuotesSystem
     }
     public override void onCast(Spell sp)
     {
-        if (sp.Type == SpellTypeGroup.Spell)
+        if (sp.Type == SpellTypeGroup.Evocation)
         {
             GetRandom(QuoteTrigger.CastEvo, 0.025f);
             return;

@@ -18,7 +18,7 @@ public class MultyBuyable : Buyable
 
     public int levels_n = 0;
 
-    private BigNumber cost_current = 0;
+    public BigNumber cost_current { get; private set; } = 0;
 
     public float base_cost_growth = 1.1f; // Price multiplier
 

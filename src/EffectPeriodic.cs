@@ -113,7 +113,7 @@ public class EffectTemperTheSteelPersistent : IEffect //Same efficiency on all e
 
     private void OnCast(Spell s)
     {
-        if (s.Type == SpellTypeGroup.Alchemy)
+        if (s.Type == SpellTypeGroup.Evocation)
         {
             List<Scroll> sc = GameManager.Instance.Scrolls.Scrolls.FindAll(x => x.spell != null && x.spell.Type == SpellTypeGroup.Evocation);
             int count = sc.Count;

@@ -6,6 +6,7 @@
  * the timers and counts game seconds into Statistic.TimeSession.
  */
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 public class GameManager : MonoBehaviour
@@ -30,6 +31,60 @@ public class GameManager : MonoBehaviour
     public AnimatedText AnimatedText;
     public GameManagerVisual Visual;
     public CloudSaveMessage SaveInfo;
+
+    // Buildings, buying and upgrades (issue 3)
+    public List<BuildingVisual> Buildings;
+    public BuildingCreator BuildCreator;
+    public MultipleBuy MultyBuy;
+    public MultipleBuy BuyPackPanel;
+    public UpgradeManager UpgradeManager;
+
+    // Spells, scrolls and buffs (issue 4)
+    public ScrollPanel Scrolls;
+    public SpellBook SpellBook;
+    public BuffManager BuffManager;
+
+    // Heroes (issue 5)
+    public HeroSlot CurrentHero;
+
+    // Companions (issue 6)
+    public PetSlot CurrentPet;
+
+    // Exile, paragons and attributes (issue 7)
+    public Reborn Reborn;
+    public Paragons Paragon;
+    public AttributeManager AttributeManager;
+
+    // Challenges and trials (issue 8)
+    public ChallengeManager ChallengeManager;
+    public TrialManager Trials;
+
+    // Achievements and statistics (issue 9)
+    public AchievementManager AchievManager;
+    public StatsWindow StatsWindow;
+
+    // Crafting (issue 10)
+    public CraftManager Craft;
+    public ResourceManager Resources;
+
+    // Market (issue 11)
+    public GoodsManager Shop;
+
+    // Saving and loading (issue 12)
+    public SaveManager SaveData;
+
+    // Void mana, bats, gallery and events (issue 13)
+    public VoidMana VoidManaManager;
+    public VariableBignumber VoidMana;
+    public BonusSpawner BonusSpawner;
+    public MovableBonusSpawner MBSpawner;
+    public Gallery Gallery;
+    public Calendar Calendar;
+
+    // Menu, tooltips and dialogs (issue 14)
+    public FlexTip Tip;
+    public Confirmation ConfirmWindow;
+    public Links Social;
 
     public int UserID;
     public int BuyPack = 1;
@@ -57,10 +112,34 @@ public class GameManager : MonoBehaviour
         Orb = create<Orb>("Orb");
         Idle = create<Idle>("Idle");
         AnimatedText = create<AnimatedText>("AnimatedText");
-        AnimatedText.text_prefab = Resources.Load<FlyingTextAnimation>("flying_text");
+        AnimatedText.text_prefab = UnityEngine.Resources.Load<FlyingTextAnimation>("flying_text");
         Visual = create<GameManagerVisual>("Screen");
         SaveInfo = create<CloudSaveMessage>("SaveInfo");
         SaveInfo.gameObject.SetActive(false);
+
+        // Exile, paragons and attributes (issue 7)
+
+        // Buildings, buying and upgrades (issue 3)
+
+        // Spells, scrolls and buffs (issue 4)
+
+        // Companions (issue 6)
+
+        // Heroes (issue 5)
+
+        // Void mana, bats, gallery and events (issue 13)
+
+        // Crafting (issue 10)
+
+        // Challenges and trials (issue 8)
+
+        // Market (issue 11)
+
+        // Achievements and statistics (issue 9)
+
+        // Menu, tooltips and dialogs (issue 14)
+
+        // Saving and loading (issue 12)
     }
 
     private static T create<T>(string name) where T : Component
@@ -76,6 +155,30 @@ public class GameManager : MonoBehaviour
 
         register();
         Profit.OnChange += () => AddProfit(0);
+
+        // Exile, paragons and attributes (issue 7)
+
+        // Buildings, buying and upgrades (issue 3)
+
+        // Spells, scrolls and buffs (issue 4)
+
+        // Companions (issue 6)
+
+        // Heroes (issue 5)
+
+        // Void mana, bats, gallery and events (issue 13)
+
+        // Crafting (issue 10)
+
+        // Challenges and trials (issue 8)
+
+        // Market (issue 11)
+
+        // Achievements and statistics (issue 9)
+
+        // Menu, tooltips and dialogs (issue 14)
+
+        // Saving and loading (issue 12)
     }
 
     /// <summary>Puts the Variables the data and the conditions name into GameContext.</summary>
@@ -127,6 +230,36 @@ public class GameManager : MonoBehaviour
     {
         BigNumber pps = 0;
         PPS.SetValue(pps * Profit.Value + value);
+    }
+
+    /// <summary>The exile: resets the run after Reborn has granted the mysteries.</summary>
+    public void Ascend()
+    {
+        // gap: issue 7
+    }
+
+    /// <summary>Adds void mana.</summary>
+    public void VoidManaChange(BigNumber value)
+    {
+        // gap: issue 13
+    }
+
+    /// <summary>Saves the game.</summary>
+    public void Save()
+    {
+        // gap: issue 12
+    }
+
+    /// <summary>Starts saving every so often.</summary>
+    public void EnableAutoSave()
+    {
+        // gap: issue 12
+    }
+
+    /// <summary>Skips the seconds given: the production and work of that time.</summary>
+    public void SkipTime(int seconds, bool flag1, bool flag2, bool flag3)
+    {
+        // gap: issue 12
     }
 
     /// <summary>Loads the save kept on this machine.</summary>

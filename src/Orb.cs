@@ -21,6 +21,13 @@ public class Orb : MonoBehaviour
 
     public Action OnManualClick, OnAutoClick;
 
+    // Hallowed clicks of the Exorcist and the Heretic (issue 5)
+    public MegaClick mega;
+    public Action OnMega;
+
+    // Shards thrown by manual clicks (issue 4)
+    public AnimatedShards AnimatedShards;
+
     private float autoclick_timer;
 
     void Awake()

@@ -76,7 +76,7 @@ public class QuotesSystem
         t = GameManager.Instance.Timers.GetOneShot(5f, Off, true);        
     }
 
-    public void GetRandom(QuoteTrigger trigger, float chance) {
+    public void GetRandom(QuoteTrigger trigger, float chance = 1f) {
         if (!cd_active && Settings.Quotes) {
             string s = dict[trigger].GetRandom(chance);
             // Null means the roll failed; nothing changes and no cooldown starts.

@@ -44,7 +44,7 @@ public class SecretRecipe : MonoBehaviour
     }
     void onCast(Spell s)
     {
-        if (orb.alchemist.active != Alchemist.State.Idle) return;
+        if (orb.alchemist.active != Alchemist.Effect.None) return;
         if (length >= recipe.Count) return;
         int type = (int)s.Type;
         if (type == recipe[length])

@@ -52,47 +52,47 @@ public class Shaman : Hero
 
 
         Conditions2Unlock.Add(new ConditionUnlockMore("Click.AutoTotal", "100000", "Reach autoclicks ", true));
-        Conditions2Unlock.Add(new ConditionUnlockSpellUse(Spell.Spells.SyntheticEntity,"30", "Use Synthetic Entity ",true));
+        Conditions2Unlock.Add(new ConditionUnlockSpellUse(Spells.SyntheticEntity,"30", "Use Synthetic Entity ",true));
 
 
 
-        SpellList = new List<Spell.Spells>();
-        SpellList.Add(Spell.Spells.SpellFocus);
-		SpellList.Add(Spell.Spells.GemResonance);
-        SpellList.Add(Spell.Spells.ConjureLesserElemental);
-        SpellList.Add(Spell.Spells.ConjureGreaterElemental);
-        SpellList.Add(Spell.Spells.ConjurePrimalElemental);
-        SpellList.Add(Spell.Spells.ConjureManabeast);
-        SpellList.Add(Spell.Spells.VoidAutomaton);
-        SpellList.Add(Spell.Spells.SyntheticEntity);
-        SpellList.Add(Spell.Spells.VoidLure);
-        SpellList.Add(Spell.Spells.VoidRadiance);
-        SpellList.Add(Spell.Spells.MagicalWeapon);
-		SpellList.Add(Spell.Spells.RitualOfPower);
-        SpellList.Add(Spell.Spells.Empower);
-        SpellList.Add(Spell.Spells.SummonEvergrowingForest);
-		SpellList.Add(Spell.Spells.SummonGuardianOfTheCanopies);
-        SpellList.Add(Spell.Spells.ForceOfNature);
-        SpellList.Add(Spell.Spells.RulesOfNature);
-        SpellList.Add(Spell.Spells.DeepwoodStalker);
-        SpellList.Add(Spell.Spells.SummonCentipedeSwarm);
-        SpellList.Add(Spell.Spells.SummonUnholyAvatar);
-        SpellList.Add(Spell.Spells.DreadedScriptOfHarvest);
-        SpellList.Add(Spell.Spells.Nightfall);
-        SpellList.Add(Spell.Spells.VoraciousPlague);
-        SpellList.Add(Spell.Spells.PlagueZombie);
-        SpellList.Add(Spell.Spells.SummonSpiderSwarm);
+        SpellList = new List<Spells>();
+        SpellList.Add(Spells.SpellFocus);
+		SpellList.Add(Spells.GemResonance);
+        SpellList.Add(Spells.ConjureLesserElemental);
+        SpellList.Add(Spells.ConjureGreaterElemental);
+        SpellList.Add(Spells.ConjurePrimalElemental);
+        SpellList.Add(Spells.ConjureManabeast);
+        SpellList.Add(Spells.VoidAutomaton);
+        SpellList.Add(Spells.SyntheticEntity);
+        SpellList.Add(Spells.VoidLure);
+        SpellList.Add(Spells.VoidRadiance);
+        SpellList.Add(Spells.MagicalWeapon);
+		SpellList.Add(Spells.RitualOfPower);
+        SpellList.Add(Spells.Empower);
+        SpellList.Add(Spells.SummonEvergrowingForest);
+		SpellList.Add(Spells.SummonGuardianOfTheCanopies);
+        SpellList.Add(Spells.ForceOfNature);
+        SpellList.Add(Spells.RulesOfNature);
+        SpellList.Add(Spells.DeepwoodStalker);
+        SpellList.Add(Spells.SummonCentipedeSwarm);
+        SpellList.Add(Spells.SummonUnholyAvatar);
+        SpellList.Add(Spells.DreadedScriptOfHarvest);
+        SpellList.Add(Spells.Nightfall);
+        SpellList.Add(Spells.VoraciousPlague);
+        SpellList.Add(Spells.PlagueZombie);
+        SpellList.Add(Spells.SummonSpiderSwarm);
 
         // Both effects start with add 0 and mult 1, so they change nothing until update_effect
         // sets real multipliers. Init must run before ApplyEffects, which uses these objects.
         effect1 = new SimpleEffect();
-        effect1.effect = GameContext.GetEffect(Effect.EffectNames.Linear.ToString());
+        effect1.effect = GameContext.GetEffect(EffectNames.Linear.ToString());
         effect1.target = GameManager.Instance.Scrolls.SummoningEfficiency;
         effect1.add = 0;
         effect1.mult = 1;
 
         effect2 = new SimpleEffect();
-        effect2.effect = GameContext.GetEffect(Effect.EffectNames.Linear.ToString());
+        effect2.effect = GameContext.GetEffect(EffectNames.Linear.ToString());
         effect2.target = GameManager.Instance.Idle.IdleBonus;
         effect2.add = 0;
         effect2.mult = 1;

@@ -53,11 +53,11 @@ public class ShamanQS : QuotesSystem
         // Reactions depend on the exact spell key, not the spell type. Two summons try a CastSumm
         // quote with 0.35 as the second argument, two nature spells try CastInca with 0.25, and
         // any other cast stays silent.
-        if (sp.NameKey == Spell.Spells.SummonGuardianOfTheCanopies || sp.NameKey == Spell.Spells.SummonWoodlandCreatures)
+        if (sp.NameKey == Spells.SummonGuardianOfTheCanopies || sp.NameKey == Spells.SummonWoodlandCreatures)
         {
             GetRandom(QuoteTrigger.CastSumm, 0.35f);
         }
-        else if(sp.NameKey == Spell.Spells.RulesOfNature || sp.NameKey == Spell.Spells.ForceOfNature)
+        else if(sp.NameKey == Spells.RulesOfNature || sp.NameKey == Spells.ForceOfNature)
         {
             GetRandom(QuoteTrigger.CastInca, 0.25f);
         }

@@ -12,7 +12,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Steamworks;
 
-class SteamStatsAndAchievements : MonoBehaviour
+public class SteamStatsAndAchievements : MonoBehaviour
 {
 	private CGameID gameID;
 

@@ -48,11 +48,11 @@ public class TemporalistQS : QuotesSystem
 
     public override void onCast(Spell sp)
     {
-        if (sp.Type == Spell.SpellTypeGroup.Summoning)
+        if (sp.Type == SpellTypeGroup.Summoning)
         {
             GetRandom(QuoteTrigger.CastSumm, 0.25f);
         }
-        else if (sp.Type == Spell.SpellTypeGroup.Incantation)
+        else if (sp.Type == SpellTypeGroup.Incantation)
         {
             // Counts the scrolls that hold a spell and are active. Four or more such scrolls, for
             // example c = 4, lead to a CastInca attempt, and three or fewer say nothing.

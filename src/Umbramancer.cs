@@ -49,24 +49,24 @@ public class Umbramancer : Hero
 
 
 
-        SpellList = new List<Spell.Spells>();
-        SpellList.Add(Spell.Spells.ConjureLesserElemental);
-        SpellList.Add(Spell.Spells.ConjureGreaterElemental);
-        SpellList.Add(Spell.Spells.MagicalWeapon);
-        SpellList.Add(Spell.Spells.Empower);
-        SpellList.Add(Spell.Spells.ConjurePrimalElemental);
-        SpellList.Add(Spell.Spells.ConjureManabeast);
-        SpellList.Add(Spell.Spells.FlashFire);
-        SpellList.Add(Spell.Spells.CriticalMass);
-        SpellList.Add(Spell.Spells.CondensingShadows);
-        SpellList.Add(Spell.Spells.OnyxHound);
-        SpellList.Add(Spell.Spells.DayIntoNight);
+        SpellList = new List<Spells>();
+        SpellList.Add(Spells.ConjureLesserElemental);
+        SpellList.Add(Spells.ConjureGreaterElemental);
+        SpellList.Add(Spells.MagicalWeapon);
+        SpellList.Add(Spells.Empower);
+        SpellList.Add(Spells.ConjurePrimalElemental);
+        SpellList.Add(Spells.ConjureManabeast);
+        SpellList.Add(Spells.FlashFire);
+        SpellList.Add(Spells.CriticalMass);
+        SpellList.Add(Spells.CondensingShadows);
+        SpellList.Add(Spells.OnyxHound);
+        SpellList.Add(Spells.DayIntoNight);
         
-        SpellList.Add(Spell.Spells.DancingFlame);
-        SpellList.Add(Spell.Spells.SeetheInShadows);
-        SpellList.Add(Spell.Spells.UmbralRage);
-        SpellList.Add(Spell.Spells.Eclipse);
-        SpellList.Add(Spell.Spells.ShadowsOfTheVoid);
+        SpellList.Add(Spells.DancingFlame);
+        SpellList.Add(Spells.SeetheInShadows);
+        SpellList.Add(Spells.UmbralRage);
+        SpellList.Add(Spells.Eclipse);
+        SpellList.Add(Spells.ShadowsOfTheVoid);
 
         if(shadowEnergy == null)
         {

@@ -30,7 +30,7 @@ namespace Weapons
             {
                 if (stances == null)
                     stances = (GameManager.Instance.CurrentHero.HeroPanel.HeroMap[HeroesNames.Ironsoul] as Ironsoul).stances;
-                if (stances.activeStance == IronSoulStance.Aggressive)
+                if (stances.activeStance == Ironsoul.Effect.Attack)
                     Progress += (Tier + 1) * 0.008F * Time.deltaTime;
             }
         }

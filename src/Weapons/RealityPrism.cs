@@ -34,7 +34,7 @@ namespace Weapons
                     effect.k = Progress;
             }
             if (!target.active) return;
-            if (spell.NameKey == Spells.Whispers)
+            if (spell.NameKey == Spells.TrueSorcery)
             {
                 if (Progress == 0) Progress = 1;
                 Progress *= 2;
