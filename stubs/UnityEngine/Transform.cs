@@ -95,5 +95,7 @@ namespace UnityEngine
     {
         public Vector2 sizeDelta { get; set; } = new Vector2(100, 100);
         public Vector2 anchorMin { get; set; } = new Vector2(0.5f, 0.5f);
+        public Vector2 offsetMin { get; set; }
+        public Vector2 offsetMax { get; set; }
     }
 }
