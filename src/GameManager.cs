@@ -158,6 +158,8 @@ public class GameManager : MonoBehaviour
 
         // Exile, paragons and attributes (issue 7)
 
+        // Void mana, before the heroes and companions (issue 13)
+
         // Buildings, buying and upgrades (issue 3)
 
         // Spells, scrolls and buffs (issue 4)
