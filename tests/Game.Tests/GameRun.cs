@@ -13,7 +13,7 @@ using Xunit;
 
 public sealed class GameRun
 {
-    public static string SaveFolder = Path.Combine(Path.GetTempPath(), "game-tests-save");
+    public static string SaveFolder = Path.Combine(Path.GetTempPath(), "game-tests-save-" + typeof(GameRun).Assembly.Location.GetHashCode().ToString("x"));
 
     public GameRun(bool keepSave = false)
     {
