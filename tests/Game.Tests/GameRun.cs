@@ -13,7 +13,7 @@ using Xunit;
 
 public sealed class GameRun
 {
-    public static string SaveFolder = Path.Combine(Path.GetTempPath(), "game-tests-save-" + typeof(GameRun).Assembly.Location.GetHashCode().ToString("x"));
+    public static string SaveFolder = Path.Combine(Path.GetTempPath(), "game-tests-save" + typeof(GameRun).Assembly.Location.Replace(Path.DirectorySeparatorChar, '_'));
 
     public GameRun(bool keepSave = false)
     {
