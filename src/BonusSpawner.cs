@@ -10,7 +10,7 @@ public class BonusSpawner : MonoBehaviour
     public Action OnSpawnBonus, OnCollect;
     public BonusBehavior bonus;
     public List<BonusClickable> Clickables;
-    [SerializeField] List<Transform> SpawnPoints;
+    public List<Transform> SpawnPoints;
     private double current_time_to_spawn;
     private double timer;
 

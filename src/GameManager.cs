@@ -128,6 +128,61 @@ public class GameManager : MonoBehaviour
         // Heroes (issue 5)
 
         // Void mana, bats, gallery and events (issue 13)
+        VoidManaManager = create<VoidMana>("VoidMana");
+        VoidManaManager.VoidCore = new BonusBehavior();
+        BonusSpawner = create<BonusSpawner>("VoidEntities");
+        for (int i = 0; i < 4; i++)
+        {
+            var point = new GameObject("Point" + i).transform;
+            point.SetParent(BonusSpawner.transform);
+            BonusSpawner.SpawnPoints.Add(point);
+            VoidManaManager.VoidCore.Objects.Add(create<BonusClickable>("VoidEntity"));
+        }
+
+        MBSpawner = create<MovableBonusSpawner>("Bats");
+        MBSpawner.averagePeriod = 60;
+        MBSpawner.minimumDelay = 20;
+        foreach (MovableBonusSpawner.DropType type in Enum.GetValues(typeof(MovableBonusSpawner.DropType)))
+            for (int id = 0; id <= 4; id++)
+                MBSpawner.sprites.Add(new MovableBonusSpawner.SpriteMap { type = type, id = id });
+        var bat = new GameObject("Bat").AddComponent<MovableBonus>();
+        bat.transform.SetParent(MBSpawner.transform);
+        bat.left = anchor("Left", -8);
+        bat.right = anchor("Right", 8);
+        bat.visual = new GameObject("Visual").AddComponent<MBonusTrigger>();
+        bat.visual.transform.SetParent(bat.transform);
+        bat.visual.bonus = bat;
+        bat.minVelocity = 2;
+        bat.maxVelocity = 4;
+        bat.gameObject.SetActive(false);
+        MBSpawner.bonus = bat;
+
+        create<OrbVisual>("Visual").transform.SetParent(Orb.transform);
+
+        Calendar = new Calendar();
+        var tree = create<NYTree>("NYTree");
+        tree.lights = new SpriteRenderer[4];
+        for (int i = 0; i < tree.lights.Length; i++)
+        {
+            tree.lights[i] = new GameObject("Light" + i).AddComponent<SpriteRenderer>();
+            tree.lights[i].transform.SetParent(tree.transform);
+        }
+        var christmas = new GameObject("Gift").AddComponent<CristmasEvent>();
+        christmas.transform.SetParent(tree.transform);
+        christmas.gameObject.AddComponent<UnityEngine.UI.Button>().onClick.AddListener(christmas.Reward);
+        Calendar.Christmas = tree.gameObject;
+        var pumpkin = create<Pumpkin>("Pumpkin");
+        var halloween = new GameObject("Gift").AddComponent<Halloween>();
+        halloween.transform.SetParent(pumpkin.transform);
+        halloween.gameObject.AddComponent<UnityEngine.UI.Button>().onClick.AddListener(halloween.Reward);
+        Calendar.Halloween = pumpkin.gameObject;
+        Calendar.HiddenWord = create<HiddenWord>("HiddenWord");
+        for (int i = 0; i < 16; i++)
+        {
+            var letter = new GameObject("Letter" + i).AddComponent<HiddenLetter>();
+            letter.transform.SetParent(Calendar.HiddenWord.transform);
+            Calendar.HiddenWord.letters.Add(letter);
+        }
 
         // Crafting (issue 10)
 
@@ -147,6 +202,17 @@ public class GameManager : MonoBehaviour
         return new GameObject(name).AddComponent<T>();
     }
 
+    /// <summary>A bat's turning point at x, under the bats, from 3 below to 3 above the middle.</summary>
+    private MBAnchor anchor(string name, float x)
+    {
+        var a = create<MBAnchor>(name);
+        a.transform.SetParent(MBSpawner.transform);
+        a.transform.position = new Vector3(x, 0, 0);
+        a.top.position = new Vector3(x, 3, 0);
+        a.bottom.position = new Vector3(x, -3, 0);
+        return a;
+    }
+
     void Start()
     {
         if (PlatformAPI.instance != null) UserID = PlatformAPI.instance.userId;
@@ -159,6 +225,14 @@ public class GameManager : MonoBehaviour
         // Exile, paragons and attributes (issue 7)
 
         // Void mana, before the heroes and companions (issue 13)
+        VoidManaManager.Init();
+        VoidMana = VoidManaManager.Value;
+        GameContext.ContextAddResource(ResourceType.VoidMana + "." + ResourceVoidMana.Value, VoidMana);
+        GameContext.ContextAddResource(ResourceType.VoidMana + "." + ResourceVoidMana.Power, VoidManaManager.Power);
+        GameContext.ContextAddResource(ResourceType.VoidMana + "." + ResourceVoidMana.Decrease, VoidManaManager.Decrease);
+        VoidManaManager.Restart();
+        BonusSpawner.Init(VoidManaManager.VoidCore);
+        MBSpawner.Init();
 
         // Buildings, buying and upgrades (issue 3)
 
@@ -169,6 +243,7 @@ public class GameManager : MonoBehaviour
         // Heroes (issue 5)
 
         // Void mana, bats, gallery and events (issue 13)
+        Calendar.Init();
 
         // Crafting (issue 10)
 
@@ -240,10 +315,13 @@ public class GameManager : MonoBehaviour
         // gap: issue 7
     }
 
-    /// <summary>Adds void mana.</summary>
+    /// <summary>Adds void mana, times its income; a gain counts into the session's total and maximum.</summary>
     public void VoidManaChange(BigNumber value)
     {
-        // gap: issue 13
+        value *= VoidManaManager.Income.Value;
+        VoidMana.Change(value);
+        if (value > 0) Statistic.VoidManaSession.Change(value);
+        if (VoidMana.Value > Statistic.MaxVoidManaSession.Value) Statistic.MaxVoidManaSession.SetValue(VoidMana.Value);
     }
 
     /// <summary>Saves the game.</summary>

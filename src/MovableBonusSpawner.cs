@@ -17,7 +17,7 @@ public class MovableBonusSpawner : MonoBehaviour {
 
     [SerializeField] SpriteRenderer image;
     [SerializeField] TextMeshPro text;
-    [SerializeField] List<SpriteMap> sprites;
+    public List<SpriteMap> sprites;
     SpecialDrop specialRelicDrop;
     SpecialDrop specialResuorceDrop;
     SpecialDrop specialCoinsDrop;
