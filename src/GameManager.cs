@@ -184,6 +184,32 @@ public class GameManager : MonoBehaviour
             Calendar.HiddenWord.letters.Add(letter);
         }
 
+        Gallery = create<Gallery>("Gallery");
+        Gallery.Frame = UnityEngine.Resources.Load<GalleryFrame>("GalleryFrame");
+        Gallery.Frame.Cost.transform.parent.SetParent(Gallery.Frame.Lock.transform);
+        UnityEngine.Resources.Load<GameObject>("Portraits/void").AddComponent<PortraitEffectMove>().Direction = new Vector2(0.1f, 0);
+        UnityEngine.Resources.Load<GameObject>("Portraits/clock").AddComponent<PortraitEffectRotation>().RotationSpeed = 30;
+        Gallery.Preview = new GameObject("Preview").AddComponent<GalleryPreview>();
+        Gallery.Preview.transform.SetParent(Gallery.transform);
+        Gallery.Preview.Cost.transform.parent.SetParent(Gallery.Preview.UnlockObj.transform);
+        Gallery.Preview.UnlockObj.AddComponent<UnityEngine.UI.Button>().onClick.AddListener(Gallery.Preview.Unlock);
+        Gallery.Preview.ChooseObj.AddComponent<UnityEngine.UI.Button>().onClick.AddListener(Gallery.Preview.Choose);
+        Gallery.Preview.gameObject.SetActive(false);
+        var tabs = new GameObject("Tabs").transform;
+        tabs.SetParent(Gallery.transform);
+        for (var key = HeroesNames.Apprentice; key <= HeroesNames.Desolator; key++)
+        {
+            var block = new GameObject(key.ToString()).AddComponent<GalleryBlock>();
+            block.Key = key;
+            block.transform.SetParent(Gallery.transform);
+            block.gameObject.SetActive(false);
+            Gallery.Blocks.Add(block);
+            var open = key;
+            var tab = new GameObject(key.ToString()).AddComponent<UnityEngine.UI.Button>();
+            tab.transform.SetParent(tabs);
+            tab.onClick.AddListener(() => Gallery.Open(open));
+        }
+
         // Crafting (issue 10)
 
         // Challenges and trials (issue 8)

@@ -18,6 +18,7 @@ public class JsonLoader : MonoBehaviour
 
     public void LoadAll()
     {
+        GlobalData.Portraits = load<PortraitFormat>("portraits");
         progress = 1;
     }
 
