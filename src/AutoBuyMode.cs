@@ -19,7 +19,7 @@ public class AutoBuyMode : MonoBehaviour, IPointerClickHandler
     [SerializeField]
     private Image on;
     [SerializeField]
-    private AutoBuyMode another;
+    public AutoBuyMode another;
 
     /// <summary>
     /// The running pass, or null when idle; the coroutines set it back to null when they finish.

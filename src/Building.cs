@@ -16,9 +16,33 @@ public class Building : MultyBuyable
     public VariableInt TemporalyLevel;
     public VariableComplex cost_growth;
     public BigNumber CostBase;
+    /// <summary>Mana per second of one level, before GameManager.Profit.</summary>
+    public VariableComplex Profit;
 
     public void Init()
     {
-        // gap: issue 3
+        Level = new VariableInt(0);
+        TemporalyLevel = new VariableInt(0);
+        base_cost = new VariableComplex(base_cost_string);
+        CostBase = base_cost.Value;
+        cost_growth = new VariableComplex(base_cost_growth);
+        Profit = new VariableComplex(BasePps);
+
+        string key = ResourceType.Building + "." + Tier + ".";
+        GameContext.ContextAddResource(key + ResourceBuild.Level, Level);
+        GameContext.ContextAddResource(key + ResourceBuild.Profit, Profit);
+        GameContext.ContextAddResource(key + ResourceBuild.Cost, base_cost);
+        GameContext.ContextAddResource(key + ResourceBuild.CostGrowth, cost_growth);
+
+        // Companions and spells raise Level directly, so the price and the income follow it here.
+        Level.OnChange += () =>
+        {
+            CalculateCost();
+            GameManager.Instance.AddProfit(0);
+        };
+        TemporalyLevel.OnChange += () => GameManager.Instance.AddProfit(0);
+        Profit.OnChange += () => GameManager.Instance.AddProfit(0);
+
+        CalculateCost();
     }
 }

@@ -13,7 +13,13 @@ public abstract class Buyable : Purchaseable
 
     public override bool Buy()
     {
-        // gap: issue 3
+        // When mana is below Cost, nothing changes and false is returned.
+        if (GameManager.Instance.Mana.Value >= Cost)
+        {
+            GameManager.Instance.ManaChange(-Cost);
+            OnBuy();
+            return true;
+        }
         return false;
     }
 }

@@ -120,6 +120,57 @@ public class GameManager : MonoBehaviour
         // Exile, paragons and attributes (issue 7)
 
         // Buildings, buying and upgrades (issue 3)
+        // The buy-amount widget's Start reads Paragon and Shop: made here until their own parts
+        // (issues 7 and 11) make them.
+        if (Paragon == null) Paragon = create<Paragons>("Paragons");
+        if (Shop == null) Shop = new GoodsManager();
+        Buildings = new List<BuildingVisual>();
+        BuildCreator = create<BuildingCreator>("Buildings");
+        BuildCreator.gameObject.AddComponent<BuildingListAnimation>();
+        for (int tier = 1; tier <= 8; tier++)
+        {
+            var building = new GameObject("Building" + tier).AddComponent<BuildingVisual>();
+            building.transform.SetParent(BuildCreator.transform);
+            building.Tier = tier;
+            building.gameObject.AddComponent<UnityEngine.UI.Button>().onClick.AddListener(building.Buy);
+            Buildings.Add(building);
+        }
+        BuildCreator.Buildings = Buildings.ToArray();
+        // Before anything changes production, since income is summed over every building.
+        BuildCreator.Create();
+        MultyBuy = BuyPackPanel = new GameObject("BuyAmount").AddComponent<MultipleBuy>();
+        MultyBuy.transform.SetParent(BuildCreator.transform);
+        MultyBuy.Select.SetActive(false);
+        foreach (BuyCount count in Enum.GetValues(typeof(BuyCount)))
+        {
+            var select = new GameObject(count.ToString()).AddComponent<UnityEngine.UI.Button>();
+            select.transform.SetParent(MultyBuy.Select.transform);
+            select.onClick.AddListener(() => MultyBuy.SelectClick((int)count));
+        }
+        var down = MultyBuy.LeftBA.AddComponent<AutoBuyMode>();
+        var up = MultyBuy.RightBA.AddComponent<AutoBuyMode>();
+        up.TopToBottom = false;
+        down.another = up;
+        up.another = down;
+        var counter = create<BuildingCounter>("BuildingCounter");
+        counter.tier = 1;
+        counter.gameObject.AddComponent<UnityEngine.UI.Button>().onClick.AddListener(counter.CalculateCost);
+
+        UpgradeManager = create<UpgradeManager>("Upgrades");
+        var window = UpgradeManager.gameObject.AddComponent<UpgradeListAnimation>();
+        window.canvas = UpgradeManager.gameObject.AddComponent<DisableCanvas>();
+        UpgradeManager.scroll = new GameObject("Grid").AddComponent<UpgradesScrollController>();
+        UpgradeManager.scroll.transform.SetParent(UpgradeManager.transform);
+        window.sorting = UpgradeManager.scroll.gameObject.AddComponent<ScrollSortingDisable>();
+        var cell = UpgradeManager.scroll._Params.cellPrefab;
+        var views = new GameObject("views");
+        views.transform.SetParent(cell.transform);
+        new GameObject("Upgrade").AddComponent<UpgradeVisual>().transform.SetParent(views.transform);
+        cell.SetActive(false);
+        var buyAll = new GameObject("BuyAll").AddComponent<BuyAllButton>();
+        buyAll.transform.SetParent(UpgradeManager.transform);
+        buyAll.manager = UpgradeManager;
+        buyAll.button.onClick.AddListener(UpgradeManager.BuyAll);
 
         // Spells, scrolls and buffs (issue 4)
 
@@ -161,6 +212,7 @@ public class GameManager : MonoBehaviour
         // Void mana, before the heroes and companions (issue 13)
 
         // Buildings, buying and upgrades (issue 3)
+        UpgradeManager.Init();
 
         // Spells, scrolls and buffs (issue 4)
 
@@ -231,7 +283,17 @@ public class GameManager : MonoBehaviour
     public void AddProfit(BigNumber value)
     {
         BigNumber pps = 0;
+        foreach (var visual in Buildings)
+            pps += income(visual.building);
         PPS.SetValue(pps * Profit.Value + value);
+        foreach (var visual in Buildings)
+            visual.PartOfProfit = pps == 0 ? 0 : (income(visual.building) / pps).ToDouble();
+    }
+
+    /// <summary>A building's profit per level times its levels, the temporary ones included.</summary>
+    private static BigNumber income(Building building)
+    {
+        return building.Profit.Value * (building.Level.ValueInt + building.TemporalyLevel.ValueInt);
     }
 
     /// <summary>The exile: resets the run after Reborn has granted the mysteries.</summary>

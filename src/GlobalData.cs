@@ -6,6 +6,7 @@ using System.Collections.Generic;
 public static class GlobalData
 {
     public static List<BuildingFormat> Buildings;
+    public static List<UpgradeFormat> Upgrades;
     public static List<PortraitFormat> Portraits;
     public static List<ItemsCreator.WeaponManager.WeaponFormat> Weapons;
     public static List<ItemsCreator.Enchantment> EnchantmentBonuses;

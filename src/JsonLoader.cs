@@ -18,6 +18,8 @@ public class JsonLoader : MonoBehaviour
 
     public void LoadAll()
     {
+        GlobalData.Buildings = load<BuildingFormat>("buildings");
+        GlobalData.Upgrades = load<UpgradeFormat>("upgrades");
         progress = 1;
     }
 

@@ -1,13 +1,14 @@
 /*
  * A set of sprites by name (building icons, achievement art, weapon icons, portraits).
  */
+using System;
 using UnityEngine;
 
+[Serializable]
 public class SpriteAtlas
 {
     public Sprite Get(string name)
     {
-        // gap: issue 3
-        return null;
+        return Resources.Load<Sprite>(name);
     }
 }

@@ -6,5 +6,5 @@ public class UpgradeListAnimation : ListAnimation
 {
     public DisableCanvas canvas;
     public ScrollSortingDisable sorting;
-    public bool Opened;
+    public bool Opened { get { return open_state; } }
 }
