@@ -109,7 +109,7 @@ public class DrainShadows : IEffect
 
     private void StopSpell()
     {
-        var f = GameManager.Instance.Scrolls.Scrolls.Find(x => x.spell.NameKey == key);
+        var f = GameManager.Instance.Scrolls.Scrolls.Find(x => x.spell != null && x.spell.NameKey == key);
         if (f != null)
             f.StopAction();
     }

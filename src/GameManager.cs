@@ -122,6 +122,47 @@ public class GameManager : MonoBehaviour
         // Buildings, buying and upgrades (issue 3)
 
         // Spells, scrolls and buffs (issue 4)
+        T child<T>(Component parent, string name) where T : Component
+        {
+            var go = new GameObject(name);
+            go.transform.SetParent(parent.transform);
+            return go.AddComponent<T>();
+        }
+        Scrolls = create<ScrollPanel>("Scrolls");
+        for (int i = 1; i <= 6; i++) Scrolls.Scrolls.Add(child<Scroll>(Scrolls, "Scroll" + i));
+        ShardsPoolVisual pool = child<ShardsPoolVisual>(Scrolls, "Pool");
+        pool.Tip = pool.gameObject.AddComponent<MenuTip>();
+        SpellChoosePanel choose = Scrolls.ChoosePanel = create<SpellChoosePanel>("ChoosePanel");
+        choose.gameObject.SetActive(false);
+        child<UnityEngine.UI.Button>(choose, "Close").onClick.AddListener(choose.Close);
+        EmptySpellChoose clear = child<EmptySpellChoose>(choose, "Clear");
+        clear.gameObject.AddComponent<UnityEngine.UI.Button>().onClick.AddListener(clear.Choose);
+        AutocastModes modes = choose.Autocast = child<AutocastModes>(choose, "Autocast");
+        child<UnityEngine.UI.Button>(modes, "Reckless").onClick.AddListener(modes.EnableCareless);
+        child<UnityEngine.UI.Button>(modes, "Careful").onClick.AddListener(modes.EnableCareful);
+        SpellBook = new SpellBook();
+        SetsPanel sets = SpellBook.SetsPanel = child<SetsPanel>(choose, "Sets");
+        sets.prefab = child<SpellSet>(sets, "SpellSet");
+        sets.prefab.gameObject.SetActive(false);
+        for (int i = 0; i < 6; i++)
+        {
+            sets.prefab.icons.Add(child<UnityEngine.UI.Image>(sets.prefab, "Icon" + i));
+            sets.prefab.frame.Add(child<UnityEngine.UI.Image>(sets.prefab, "Frame" + i));
+        }
+        for (int i = 1; i <= 5; i++)
+        {
+            int id = i;
+            child<UnityEngine.UI.Button>(sets, "Save" + i).onClick.AddListener(() => sets.SaveSet(id));
+            child<UnityEngine.UI.Button>(sets, "Load" + i).onClick.AddListener(() => sets.ActivateSet(id));
+        }
+        Orb.AnimatedShards = child<AnimatedShards>(Orb, "Shards");
+        ShardObject shard = Orb.AnimatedShards.shard = UnityEngine.Resources.Load<ShardObject>("shard");
+        shard.MinSize = 0.5f;
+        shard.MaxSize = 1.5f;
+        shard.MinSpeed = 1;
+        shard.MaxSpeed = 3;
+        shard.MaxLifeTime = 5;
+        BuffManager = create<BuffManager>("Buffs");
 
         // Companions (issue 6)
 
@@ -163,6 +204,9 @@ public class GameManager : MonoBehaviour
         // Buildings, buying and upgrades (issue 3)
 
         // Spells, scrolls and buffs (issue 4)
+        Scrolls.Init();
+        SpellBook.Init();
+        BuffManager.Init();
 
         // Companions (issue 6)
 

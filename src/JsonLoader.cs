@@ -18,6 +18,7 @@ public class JsonLoader : MonoBehaviour
 
     public void LoadAll()
     {
+        GlobalData.SpellFormats = load<SpellFormat>("spells");
         progress = 1;
     }
 

@@ -1,8 +1,9 @@
 /*
  * The mana orb in the middle of the screen. A manual click breaks idle mode, adds the click profit
  * (a crit, rolled against crit_chance in percent, multiplies it by 1 + crit_profit) plus its share
- * of income, counts the click, shows the gain as flying text and raises OnManualClick. Autoclicks
- * come autoclickPerSec times a second, each worth autoclick_profit.
+ * of income, counts the click, throws the click's shards with those of the shards pool, shows the
+ * gain as flying text and raises OnManualClick. Autoclicks come autoclickPerSec times a second,
+ * each worth autoclick_profit.
  */
 using System;
 using UnityEngine;
@@ -65,6 +66,10 @@ public class Orb : MonoBehaviour
         }
         GameManager.Instance.ManaChange(profit);
         Statistic.Clicks.Change(1);
+
+        ScrollPanel scrolls = GameManager.Instance.Scrolls;
+        AnimatedShards.ThrowShard(scrolls.ClickProgress.ValueFloat + scrolls.ManualClickShardsPool);
+        scrolls.ManualClickShardsPool = 0;
 
         GameManager.Instance.AnimatedText.TextUp("+" + profit.ToReadableString("F0"), transform.position, crit ? Color.red : Color.white);
 

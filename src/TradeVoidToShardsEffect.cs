@@ -23,6 +23,7 @@ public class TradeVoidToShardsEffect : IEffect
         v = new VariableBignumber();
         mod = _mod;
         k = _k;
+        rate = ratio;
         esp = new EffectAddShardPeriodic((float)v.Value.ToDouble(),1f);
     }
     public void Apply()

@@ -1,0 +1,229 @@
+// Issue "Spells: scrolls, casting, the spell book, spell effects, spell sets, shards and buffs":
+// jobs 8-13, then the rules they rest on.
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+public class SpellsTests
+{
+    // A current hero with the spells given, as the hero choice would leave it.
+    static void hero(params Spells[] spells)
+    {
+        var slot = new GameObject("Hero").AddComponent<HeroSlot>();
+        slot.Level = new VariableInt(1);
+        slot.Hero = new Hero { SpellList = new List<Spells>(spells) };
+        GameManager.Instance.CurrentHero = slot;
+        GameManager.Instance.SpellBook.ChangeSpellSet();
+    }
+
+    static Scroll scroll(int i) => GameManager.Instance.Scrolls.Scrolls[i];
+
+    static Spell spell(Spells key) => GameManager.Instance.SpellBook.GetSpell(key);
+
+    // Opens each scroll's choose panel (a right click) and picks the spell for it.
+    static void choose(GameRun game, params Spells[] spells)
+    {
+        for (int i = 0; i < spells.Length; i++)
+            game.Run("rclick Scrolls/Scroll" + (i + 1), "click ChoosePanel/" + spells[i]);
+    }
+
+    [Fact]
+    public void Job8_ChooseASpell() => Fresh.Run(() =>
+    {
+        var game = new GameRun();
+        game.Run("wait 2");
+        hero(Spells.MagicMissile, Spells.ConjureManabeast);
+
+        game.Run("click Scrolls/Scroll1");
+        Assert.True(EngineLoop.Find("ChoosePanel").activeSelf);
+        Assert.False(EngineLoop.Find("ChoosePanel/LightningBolt").activeSelf);
+        game.Run("click ChoosePanel/LightningBolt");
+        Assert.Null(scroll(0).spell);
+
+        string shown = game.Run("click ChoosePanel/MagicMissile", "wait 0.1", "show Scrolls");
+        Assert.Equal(Spells.MagicMissile, scroll(0).spell.NameKey);
+        Assert.Contains("Scrolls/Scroll1/LabelPanel/Label: Magic Missile", shown);
+
+        game.Run("click ChoosePanel/Clear", "click ChoosePanel/Close");
+        Assert.Null(scroll(0).spell);
+        Assert.False(EngineLoop.Find("ChoosePanel").activeSelf);
+        Assert.Equal(0, EngineLoop.ErrorCount);
+    });
+
+    [Fact]
+    public void Job9_ChargeAndCast() => Fresh.Run(() =>
+    {
+        var game = new GameRun();
+        game.Run("wait 2");
+        hero(Spells.MagicMissile, Spells.SpellFocus);
+        choose(game, Spells.MagicMissile, Spells.SpellFocus);
+        var events = new List<string>();
+        var scrolls = GameManager.Instance.Scrolls;
+        scrolls.OnPreCast += s => events.Add("pre " + s.NameKey);
+        scrolls.OnCast += s => events.Add("cast " + s.NameKey);
+        scrolls.OnPostCast += s => events.Add("post " + s.NameKey);
+        scrolls.OnCastEnd += s => events.Add("end " + s.NameKey);
+
+        game.Run("click Scrolls/Scroll1");
+        Assert.Empty(events);
+        Assert.Equal(0UL, Statistic.CastSpell.ValueInt);
+
+        game.Run("wait 20");
+        Assert.Equal(1UL, spell(Spells.MagicMissile).chargeCount);
+        GameManager.Instance.PPS.SetValue(10);
+        var mana = GameManager.Instance.Mana.Value;
+        string shown = game.Run("click Scrolls/Scroll1", "show Screen");
+        Assert.True(GameManager.Instance.Mana.Value >= mana + 800);
+        Assert.Contains("Mana: " + GameManager.Instance.Mana.Value.ToReadableString("F0"), shown);
+        Assert.Equal(new[] { "pre MagicMissile", "cast MagicMissile", "post MagicMissile", "end MagicMissile" }, events);
+        Assert.Equal(1UL, Statistic.CastSpell.ValueInt);
+        Assert.Equal(0UL, spell(Spells.MagicMissile).chargeCount);
+
+        events.Clear();
+        var profit = GameManager.Instance.Profit.Value;
+        spell(Spells.SpellFocus).AddProgressBuild(60);
+        game.Run("click Scrolls/Scroll2");
+        Assert.Equal(profit * 2, GameManager.Instance.Profit.Value);
+        game.Run("wait 59");
+        Assert.True(scroll(1).active);
+        game.Run("wait 2", "click Orb");
+        Assert.False(scroll(1).active);
+        Assert.Equal(profit, GameManager.Instance.Profit.Value);
+        Assert.Equal(new[] { "pre SpellFocus", "cast SpellFocus", "post SpellFocus", "end SpellFocus" }, events);
+        Assert.Equal(0, EngineLoop.ErrorCount);
+    });
+
+    [Fact]
+    public void Job10_Autocast() => Fresh.Run(() =>
+    {
+        var game = new GameRun();
+        game.Run("wait 2");
+        hero(Spells.MagicMissile);
+        choose(game, Spells.MagicMissile);
+        var missile = spell(Spells.MagicMissile);
+        var modes = GameManager.Instance.Scrolls.ChoosePanel.Autocast;
+
+        game.Run("hold LeftShift", "click ChoosePanel/MagicMissile", "release LeftShift", "wait 0.1");
+        Assert.Equal(AutocastModes.Mode.careless, missile.autocast);
+        Assert.Equal(AutocastModes.Mode.none, modes.mode);
+        Assert.Equal(missile, scroll(0).spell);
+        missile.AddProgressBuild(20);
+        game.Run("wait 0.1");
+        Assert.Equal(1UL, Statistic.CastSpell.ValueInt);
+
+        game.Run("click ChoosePanel/Autocast/Careful");
+        Assert.Equal(AutocastModes.Mode.careful, modes.mode);
+        game.Run("click ChoosePanel/MagicMissile", "click ChoosePanel/Autocast/Careful");
+        Assert.Equal(AutocastModes.Mode.careful, missile.autocast);
+        missile.AddProgressBuild(40);
+        game.Run("wait 0.1");
+        Assert.Equal(1UL, Statistic.CastSpell.ValueInt);
+        missile.AddProgressBuild(20);
+        game.Run("wait 0.1");
+        Assert.Equal(2UL, Statistic.CastSpell.ValueInt);
+        Assert.Equal(2UL, missile.chargeCount);
+
+        game.Run("hold LeftAlt", "click ChoosePanel/MagicMissile", "release LeftAlt", "click ChoosePanel/Autocast/Reckless");
+        Assert.Equal(AutocastModes.Mode.none, missile.autocast);
+        Assert.Equal(AutocastModes.Mode.careless, modes.mode);
+    });
+
+    [Fact]
+    public void Job11_SpellSets() => Fresh.Run(() =>
+    {
+        var game = new GameRun();
+        game.Run("wait 2");
+        hero(Spells.MagicMissile, Spells.ConjureManabeast, Spells.SpellFocus);
+        choose(game, Spells.MagicMissile, Spells.ConjureManabeast, Spells.SpellFocus);
+        var panel = GameManager.Instance.SpellBook.SetsPanel;
+
+        game.Run("click ChoosePanel/Sets/Save1");
+        Assert.Equal(new[] { Spells.MagicMissile, Spells.ConjureManabeast, Spells.SpellFocus, Spells.None, Spells.None, Spells.None }, panel.sets[0]);
+        var view = EngineLoop.Find("ChoosePanel/Sets/content/SpellSet(Clone)").GetComponent<SpellSet>();
+        Assert.True(view.icons[0].enabled);
+        Assert.Equal(GameManager.Instance.SpellBook.SpellChooses.Find(x => x.SpellName == Spells.MagicMissile).Icon.sprite, view.icons[0].sprite);
+        Assert.Equal(panel.locked, view.frame[0].sprite);
+        Assert.Equal(panel.unlocked, view.frame[3].sprite);
+
+        choose(game, Spells.SpellFocus);
+        game.Run("rclick Scrolls/Scroll2", "click ChoosePanel/Clear");
+        Assert.Equal(Spells.SpellFocus, scroll(0).spell.NameKey);
+        Assert.Null(scroll(1).spell);
+        Assert.Null(scroll(2).spell);
+
+        game.Run("click ChoosePanel/Sets/Load1");
+        Assert.Equal(Spells.MagicMissile, scroll(0).spell.NameKey);
+        Assert.Equal(Spells.ConjureManabeast, scroll(1).spell.NameKey);
+        Assert.Equal(Spells.SpellFocus, scroll(2).spell.NameKey);
+
+        game.Run("click ChoosePanel/Sets/Save4");
+        Assert.Empty(panel.sets[3]);
+        Assert.Equal(0, EngineLoop.ErrorCount);
+    });
+
+    [Fact]
+    public void Job12_Shards() => Fresh.Run(() =>
+    {
+        var game = new GameRun();
+        game.Run("wait 2");
+        hero(Spells.MagicMissile);
+        choose(game, Spells.MagicMissile);
+        var scrolls = GameManager.Instance.Scrolls;
+        game.Run("wait 10");
+        float fill = scrolls.GetPoolFillPercent();
+        Assert.True(fill > 0.15f);
+        Assert.Equal(fill, EngineLoop.Find("Scrolls/Pool/filler").GetComponent<UnityEngine.UI.Image>().fillAmount, 2);
+
+        float pool = scrolls.ManualClickShardsPool;
+        game.Run("click Orb");
+        Assert.True(scrolls.ManualClickShardsPool < 0.1f);
+        var shards = GameManager.Instance.Orb.AnimatedShards;
+        Assert.Single(shards.active_shards);
+        float value = shards.active_shards[0].Value;
+        Assert.True(value >= 1 + pool);
+
+        var missile = spell(Spells.MagicMissile);
+        float before = missile.progress + missile.chargeCount * missile.FullBuild;
+        var session = Statistic.ShardsSession.Value;
+        game.Run("click Orb/Shards/start_point/shard(Clone)");
+        Assert.Empty(shards.active_shards);
+        Assert.True(missile.progress + missile.chargeCount * missile.FullBuild >= before + value);
+        Assert.True(Statistic.ShardsSession.Value >= session + value);
+        Assert.Equal(0, EngineLoop.ErrorCount);
+    });
+
+    [Fact]
+    public void Job13_Buffs() => Fresh.Run(() =>
+    {
+        var game = new GameRun();
+        game.Run("wait 2");
+        var buffs = GameManager.Instance.BuffManager;
+        var profit = GameManager.Instance.Profit.Value;
+
+        int id = buffs.GainRandom(60, true);
+        Assert.InRange(id, (int)ResourcesGame.BuffProfit, (int)ResourcesGame.BuffShard);
+        Assert.Equal(4, buffs.GetAllNonActive().Count);
+        for (int i = 0; i < 4; i++) buffs.GainRandom(60, true);
+        Assert.Empty(buffs.GetAllNonActive());
+        Assert.Equal(profit * 2, GameManager.Instance.Profit.Value);
+
+        Time.timeScale = 2;
+        game.Run("wait 20");
+        Time.timeScale = 1;
+        game.Run("click Orb");
+        var buff = buffs.buffs.Find(x => x.ID == (int)ResourcesGame.BuffProfit);
+        Assert.InRange(buff.CurrentTime, 39, 41);
+
+        buffs.OffBuffs();
+        Assert.False(buff.Active);
+        Assert.Equal(profit, GameManager.Instance.Profit.Value);
+        buffs.OnBuffs();
+        Assert.True(buff.Active);
+        Assert.Equal(profit * 2, GameManager.Instance.Profit.Value);
+
+        game.Run("wait 42", "click Orb");
+        Assert.False(buff.Active);
+        Assert.Equal(profit, GameManager.Instance.Profit.Value);
+        Assert.Equal(5, buffs.GetAllNonActive().Count);
+    });
+}
