@@ -82,6 +82,7 @@ public class Scroll : MonoBehaviour, IPointerClickHandler
         if (GameManager.Instance.Scrolls.OnCastEnd != null) GameManager.Instance.Scrolls.OnCastEnd(spell);
     }
 
+    /// <summary>Adds v to the spell's progress, counted as shards when shards is set; flag2 changes nothing.</summary>
     public void AddProgressBuild(float v, bool shards = true, bool flag2 = true)
     {
         if (spell != null) spell.AddProgressBuild(v, shards);
