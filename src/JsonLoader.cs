@@ -20,6 +20,7 @@ public class JsonLoader : MonoBehaviour
     {
         GlobalData.Buildings = load<BuildingFormat>("buildings");
         GlobalData.Upgrades = load<UpgradeFormat>("upgrades");
+        GlobalData.SpellFormats = load<SpellFormat>("spells");
         progress = 1;
     }
 
