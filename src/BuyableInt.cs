@@ -43,7 +43,7 @@ public class MultyBuyable : Buyable
             // Example: at Level 7 with n 10, levels_n is 3 and Cost is the current price times (1
             // - 1.1^3) / (1 - 1.1), which is 3.31; at a multiple of n, a full n levels are priced.
             levels_n = (n - Level.ValueInt % n);
-            Cost = cost_current * (1 - Mathf.Pow(base_cost_growth, levels_n)) / (1 - base_cost_growth);
+            Cost = cost_current * (1 - new BigNumber(base_cost_growth).Pow(levels_n)) / (1 - base_cost_growth);
         }
     }
 

@@ -84,6 +84,12 @@ public class BuildingsTests
         Assert.Equal(15, gem.Level.ValueInt);
         Assert.True(GameManager.Instance.Mana.Value < gem.cost_current);
         Assert.Equal(15UL, Statistic.TotalBuildings.ValueInt);
+
+        // x1000 of the dearest source is priced past float range: a finite sum below ten times the last level.
+        var nexus = building(8);
+        nexus.CalculateCost(1000);
+        Assert.True(nexus.Cost > nexus.cost_current * nexus.cost_growth.Value.Pow(999));
+        Assert.True(nexus.Cost < nexus.cost_current * nexus.cost_growth.Value.Pow(1000) * 10);
     });
 
     [Fact]
