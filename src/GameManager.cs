@@ -234,9 +234,15 @@ public class GameManager : MonoBehaviour
         MBSpawner = create<MovableBonusSpawner>("Bats");
         MBSpawner.averagePeriod = 60;
         MBSpawner.minimumDelay = 20;
+        // A drop's picture: by type, and for resources (1-4) and buffs also by id
+        void picture(MovableBonusSpawner.DropType type, int id, string name) =>
+            MBSpawner.sprites.Add(new MovableBonusSpawner.SpriteMap { type = type, id = id, sprite = UnityEngine.Resources.Load<Sprite>(name) });
         foreach (MovableBonusSpawner.DropType type in Enum.GetValues(typeof(MovableBonusSpawner.DropType)))
-            for (int id = 0; id <= 4; id++)
-                MBSpawner.sprites.Add(new MovableBonusSpawner.SpriteMap { type = type, id = id });
+            picture(type, 0, type.ToString());
+        for (int id = 1; id <= 4; id++)
+            picture(MovableBonusSpawner.DropType.Resources, id, "Resources" + id);
+        for (var id = ResourcesGame.BuffProfit; id <= ResourcesGame.BuffShard; id++)
+            picture(MovableBonusSpawner.DropType.Buff, (int)id, id.ToString());
         var bat = new GameObject("Bat").AddComponent<MovableBonus>();
         bat.transform.SetParent(MBSpawner.transform);
         bat.left = anchor("Left", -8);
