@@ -30,6 +30,7 @@ public static class Program
             preloader.AddComponent<Preloader>();
             new GameObject("PlayFabManager").AddComponent<PlayFabManager>();
             new GameObject("Platform").AddComponent<PlatformAPI>();
+            new GameObject("SteamManager").AddComponent<SteamManager>();
         });
         EngineLoop.RegisterScene("main", () => new GameObject("GameManager").AddComponent<GameManager>());
         EngineLoop.Start("preload");

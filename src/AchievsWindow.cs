@@ -23,7 +23,7 @@ public class AchievsWindow : MonoBehaviour
     public DisableCanvas canvas;
     public UpgradeListAnimation page;
 
-    [SerializeField] AchievementScrollController scroll;
+    [SerializeField] public AchievementScrollController scroll;
     [SerializeField] Toggle showUnlocked;
     List<Achievement> achieves;
     AchievementManager manager;

@@ -42,8 +42,7 @@ public class ChallengeManager : MonoBehaviour
 
     public bool StatsIsOn()
     {
-        // gap: issue 8
-        return false;
+        return ActiveChallenge == null || ActiveChallenge.Rules.Statistic;
     }
 
     public bool GeodeRecheck()

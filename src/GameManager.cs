@@ -62,6 +62,7 @@ public class GameManager : MonoBehaviour
     // Achievements and statistics (issue 9)
     public AchievementManager AchievManager;
     public StatsWindow StatsWindow;
+    public UpgradeListAnimation Statistics;
 
     // Crafting (issue 10)
     public CraftManager Craft;
@@ -132,10 +133,17 @@ public class GameManager : MonoBehaviour
         // Crafting (issue 10)
 
         // Challenges and trials (issue 8)
+        ChallengeManager = create<ChallengeManager>("ChallengeManager");
 
         // Market (issue 11)
 
         // Achievements and statistics (issue 9)
+        AchievManager = create<AchievementManager>("AchievementManager");
+        Statistics = create<UpgradeListAnimation>("Statistics");
+        Statistics.canvas = Statistics.gameObject.AddComponent<DisableCanvas>();
+        Statistics.gameObject.AddComponent<StatisticVisual>();
+        StatsWindow = create<StatsWindow>("StatsWindow");
+        StatsWindow.gameObject.SetActive(false);
 
         // Menu, tooltips and dialogs (issue 14)
 
@@ -177,6 +185,7 @@ public class GameManager : MonoBehaviour
         // Market (issue 11)
 
         // Achievements and statistics (issue 9)
+        AchievManager.Init();
 
         // Menu, tooltips and dialogs (issue 14)
 

@@ -9,4 +9,5 @@ public static class GlobalData
     public static List<PortraitFormat> Portraits;
     public static List<ItemsCreator.WeaponManager.WeaponFormat> Weapons;
     public static List<ItemsCreator.Enchantment> EnchantmentBonuses;
+    public static List<AchievementFormat> Achievements;
 }

@@ -18,6 +18,7 @@ public class JsonLoader : MonoBehaviour
 
     public void LoadAll()
     {
+        GlobalData.Achievements = load<AchievementFormat>("achievements");
         progress = 1;
     }
 

@@ -17,7 +17,7 @@ public class RecentlyAchievedVisual : MonoBehaviour
     [SerializeField]
     TextMeshProUGUI label;
     [SerializeField]
-    AchievementManager manager;
+    public AchievementManager manager;
 
     Achievement achieve;
 

@@ -5,6 +5,7 @@ using System.Collections.Generic;
 namespace UnityEngine.Events
 {
     public delegate void UnityAction();
+    public delegate void UnityAction<T0>(T0 arg0);
 
     [Serializable]
     public class UnityEvent
@@ -21,6 +22,20 @@ namespace UnityEngine.Events
         public void Invoke()
         {
             foreach (UnityAction call in listeners.ToArray()) call();
+        }
+    }
+
+    [Serializable]
+    public class UnityEvent<T0>
+    {
+        [NonSerialized] readonly List<UnityAction<T0>> listeners = new List<UnityAction<T0>>();
+
+        public void AddListener(UnityAction<T0> call) => listeners.Add(call);
+        public void RemoveListener(UnityAction<T0> call) => listeners.Remove(call);
+
+        public void Invoke(T0 arg0)
+        {
+            foreach (UnityAction<T0> call in listeners.ToArray()) call(arg0);
         }
     }
 }

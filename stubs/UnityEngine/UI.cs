@@ -59,7 +59,24 @@ namespace UnityEngine.UI
 
     public class Toggle : Selectable, IPointerClickHandler
     {
-        public bool isOn { get; set; } = true;
+        [Serializable]
+        public class ToggleEvent : UnityEvent<bool> { }
+
+        public ToggleEvent onValueChanged { get; set; } = new ToggleEvent();
+
+        bool isOnField = true;
+
+        // A change of the value tells the listeners, as Unity's Toggle does.
+        public bool isOn
+        {
+            get { return isOnField; }
+            set
+            {
+                if (isOnField == value) return;
+                isOnField = value;
+                onValueChanged.Invoke(value);
+            }
+        }
 
         public void OnPointerClick(PointerEventData eventData)
         {
