@@ -34,7 +34,7 @@ public class AchievementsTests
     });
 
     [Fact]
-    public void Job26_NoCommonUnlockWhileAChallengeTurnsStatisticsOff() => Fresh.Run(() =>
+    public void StatisticsOffInAChallenge_KeepsCommonAchievementsLocked() => Fresh.Run(() =>
     {
         var game = new GameRun();
         game.Run("wait 2");
@@ -51,7 +51,7 @@ public class AchievementsTests
     });
 
     [Fact]
-    public void Job26_PopUpsQueueAndAClickSkips() => Fresh.Run(() =>
+    public void PopUps_QueueAndAClickSkips() => Fresh.Run(() =>
     {
         var game = new GameRun();
         game.Run("wait 2");
@@ -66,7 +66,7 @@ public class AchievementsTests
     });
 
     [Fact]
-    public void Job26_LoadedLevelsCountWithoutPopUps() => Fresh.Run(() =>
+    public void LoadedLevels_CountWithoutPopUps() => Fresh.Run(() =>
     {
         var game = new GameRun();
         game.Run("wait 2");
