@@ -29,7 +29,6 @@ public class AchievementManager : MonoBehaviour
     {
         AchievUnlocked = new VariableInt(0);
         AchievsPoints = new VariableInt(0);
-        Atlas = new SpriteAtlas();
         GameContext.ContextAddResource(ResourceType.Achiev + "." + ResourceAchiev.Count, AchievUnlocked);
         GameContext.ContextAddResource(ResourceType.Achiev + "." + ResourceAchiev.Points, AchievsPoints);
 
