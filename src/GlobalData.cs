@@ -11,4 +11,5 @@ public static class GlobalData
     public static List<ItemsCreator.WeaponManager.WeaponFormat> Weapons;
     public static List<ItemsCreator.Enchantment> EnchantmentBonuses;
     public static List<SpellFormat> SpellFormats;
+    public static List<AchievementFormat> Achievements;
 }

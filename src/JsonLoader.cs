@@ -22,6 +22,7 @@ public class JsonLoader : MonoBehaviour
         GlobalData.Upgrades = load<UpgradeFormat>("upgrades");
         GlobalData.SpellFormats = load<SpellFormat>("spells");
         GlobalData.Portraits = load<PortraitFormat>("portraits");
+        GlobalData.Achievements = load<AchievementFormat>("achievements");
         progress = 1;
     }
 
