@@ -115,7 +115,7 @@ public class AttributeBar : MonoBehaviour
     }
 
     /// <summary>
-    /// Returns how many points a click may invest: perClick when the pool holds more than that and
+    /// Returns how many points a click may invest: perClick when the pool holds that many and
     /// the attribute has room, otherwise the smaller of the free points and MaxValue minus
     /// TrueLevel. Example: with MaxValue 100, Free 30, TrueLevel 90 and perClick 25, t becomes 25
     /// first and then min(30, 10) = 10.
@@ -127,7 +127,7 @@ public class AttributeBar : MonoBehaviour
             perClick = GameManager.Instance.AttributeManager.MaxValue;
         }
         int t = 1;
-        if (GameManager.Instance.AttributeManager.Free.ValueInt > perClick)
+        if (GameManager.Instance.AttributeManager.Free.ValueInt >= perClick)
         {
             t = perClick;
         }

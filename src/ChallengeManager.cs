@@ -15,7 +15,7 @@ public class ChallengeManager : MonoBehaviour
     public Button Start;
     public Journal journal;
 
-    public VariableInt CompletedChallenges;
+    public VariableInt CompletedChallenges = new VariableInt(0);
     public VariableBignumber Target;
 
     public Action afterComplete, afterEscape;

@@ -118,6 +118,58 @@ public class GameManager : MonoBehaviour
         SaveInfo.gameObject.SetActive(false);
 
         // Exile, paragons and attributes (issue 7)
+        Reborn = create<Reborn>("RebornWindow");
+        UpgradeListAnimation rebornWindow = Reborn.gameObject.AddComponent<UpgradeListAnimation>();
+        rebornWindow.canvas = Reborn.gameObject.AddComponent<DisableCanvas>();
+        ExilePage exilePage = Reborn.gameObject.AddComponent<ExilePage>();
+        exilePage.ExileList = rebornWindow;
+        exilePage.exile_button = Reborn.AscendButton;
+        Reborn.AscendButton.onClick.AddListener(Reborn.Ascend);
+        GameObject burn = new GameObject("ScreenshotCamera");
+        burn.SetActive(false);
+        Reborn.visualEffect = burn.AddComponent<ScreenshotCamera>();
+
+        Journal journal = create<Journal>("Journal");
+        journal.canvas = journal.gameObject.AddComponent<DisableCanvas>();
+        journal.canvas.Off();
+        Paragon = create<Paragons>("Paragons", journal);
+        Paragon.prototype = UnityEngine.Resources.Load<ParagonUI>("ParagonUI");
+        Paragon.gameObject.SetActive(false);
+        journal.paragons = Paragon;
+        journal.paragon_switcher = create<Switcher>("ParagonTab", journal);
+        journal.challenge_switcher = create<Switcher>("ChallengeTab", journal);
+        journal.trial_switcher = create<Switcher>("TrialTab", journal);
+        journal.paragon_switcher.button.onClick.AddListener(journal.OpenParagons);
+        journal.challenge_switcher.button.onClick.AddListener(journal.OpenChallenges);
+        journal.trial_switcher.button.onClick.AddListener(journal.OpenTrials);
+
+        GameObject attributes = new GameObject("AttributePanel");
+        attributes.SetActive(false);
+        AttributePanel panel = attributes.AddComponent<AttributePanel>();
+        panel.canvas = attributes.AddComponent<DisableCanvas>();
+        panel.FillButton.AddComponent<UnityEngine.UI.Button>().onClick.AddListener(panel.Fill);
+        panel.FillButton.SetActive(false);
+        panel.Tip.transform.parent.gameObject.SetActive(false);
+        create<UnityEngine.UI.Button>("Reset", panel).onClick.AddListener(panel.ResetStats);
+        AttributeBar[] bars = new AttributeBar[8];
+        for (int i = 0; i < bars.Length; i++)
+        {
+            bars[i] = create<AttributeBar>(((Attributes)i).ToString(), panel);
+            bars[i].buy.onClick.AddListener(bars[i].Buy);
+            // A perk's fade icon sits in a holder of its own, which the bar places.
+            for (int j = 1; j < GlobalData.Attributes[i].Count; j++)
+                bars[i].PerkFades.Add(create<UnityEngine.UI.Image>("Fade", create<Transform>("Perk" + j, bars[i])));
+            bars[i].Tip.transform.parent.gameObject.SetActive(false);
+        }
+        panel.intelligence = bars[0];
+        panel.insight = bars[1];
+        panel.spellcraft = bars[2];
+        panel.wisdom = bars[3];
+        panel.dominance = bars[4];
+        panel.patience = bars[5];
+        panel.mastery = bars[6];
+        panel.empathy = bars[7];
+        AttributeManager = new AttributeManager(panel);
 
         // Buildings, buying and upgrades (issue 3)
 
@@ -130,10 +182,15 @@ public class GameManager : MonoBehaviour
         // Void mana, bats, gallery and events (issue 13)
 
         // Crafting (issue 10)
+        Craft = new CraftManager();
+        Resources = new ResourceManager();
 
         // Challenges and trials (issue 8)
+        ChallengeManager = create<ChallengeManager>("ChallengeManager");
+        Trials = new TrialManager();
 
         // Market (issue 11)
+        Shop = new GoodsManager();
 
         // Achievements and statistics (issue 9)
 
@@ -147,6 +204,13 @@ public class GameManager : MonoBehaviour
         return new GameObject(name).AddComponent<T>();
     }
 
+    private static T create<T>(string name, Component parent) where T : Component
+    {
+        T component = create<T>(name);
+        component.transform.SetParent(parent.transform);
+        return component;
+    }
+
     void Start()
     {
         if (PlatformAPI.instance != null) UserID = PlatformAPI.instance.userId;
@@ -157,6 +221,10 @@ public class GameManager : MonoBehaviour
         Profit.OnChange += () => AddProfit(0);
 
         // Exile, paragons and attributes (issue 7)
+        GameContext.ContextAddResource(ResourceType.Base + "." + ResourceBase.Souls, Reborn.Souls);
+        GameContext.ContextAddResource(ResourceType.Base + "." + ResourceBase.SoulPower, Reborn.SoulPower);
+        Reborn.Init();
+        Reborn.Restart();
 
         // Void mana, before the heroes and companions (issue 13)
 
@@ -177,6 +245,13 @@ public class GameManager : MonoBehaviour
         // Market (issue 11)
 
         // Achievements and statistics (issue 9)
+
+        // Paragons and attributes, once the counters and keys they read exist (issue 7)
+        Journal journal = Paragon.transform.parent.GetComponent<Journal>();
+        journal.challenges = ChallengeManager;
+        journal.trial = Trials;
+        Paragon.Init();
+        AttributeManager.Init();
 
         // Menu, tooltips and dialogs (issue 14)
 
@@ -237,7 +312,28 @@ public class GameManager : MonoBehaviour
     /// <summary>The exile: resets the run after Reborn has granted the mysteries.</summary>
     public void Ascend()
     {
-        // gap: issue 7
+        Mana.SetValue(StartingMana.Value);
+        Idle.Restart();
+
+        // This exile's statistics; the all-time ones stay.
+        Statistic.ManaSession.Reset();
+        Statistic.TimeSession.Reset();
+        Statistic.TimeIdleSession.Reset();
+        Statistic.TotalBuildings.Reset();
+        Statistic.BoughtUpgrades.Reset();
+        Statistic.Clicks.Reset();
+        Statistic.AutoClicks.Reset();
+        Statistic.CastSpell.Reset();
+        Statistic.ShardsSession.Reset();
+        Statistic.ClickableCollect.Reset();
+        Statistic.VoidManaSession.Reset();
+        Statistic.MaxVoidManaSession.Reset();
+        Statistic.PetMaxLevel.Reset();
+        Statistic.BatsInExile.Reset();
+        Statistic.EnchantingDustExile.Reset();
+
+        Reborn.ApplySouls();
+        AddProfit(0);
     }
 
     /// <summary>Adds void mana.</summary>

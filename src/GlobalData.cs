@@ -9,4 +9,6 @@ public static class GlobalData
     public static List<PortraitFormat> Portraits;
     public static List<ItemsCreator.WeaponManager.WeaponFormat> Weapons;
     public static List<ItemsCreator.Enchantment> EnchantmentBonuses;
+    /// <summary>One list a bar, in Attributes order: its main effect first, then its perks.</summary>
+    public static List<List<AttributeFormat>> Attributes;
 }

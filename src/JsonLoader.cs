@@ -18,6 +18,7 @@ public class JsonLoader : MonoBehaviour
 
     public void LoadAll()
     {
+        GlobalData.Attributes = load<List<AttributeFormat>>("attributes");
         progress = 1;
     }
 

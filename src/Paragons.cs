@@ -312,7 +312,7 @@ public class Paragons : MonoBehaviour
         rnf = new List<ConditionUnlock>();
         rnf.Add(new ConditionUnlockMore("Base.Souls", "1e300", "Earn mysteries "));
         p = create();
-        p.Init("Level 34", rnf, "Unlock Classes Tier 2", z);
+        p.Init("Level 34", rnf, "Unlock Classes Tier 2", null);
         list.Add(p);
         rnf = new List<ConditionUnlock>();
         rnf.Add(new ConditionUnlockVariable(GameManager.Instance.Trials.Completed, "50", "Complete Trials "));
