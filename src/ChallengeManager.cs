@@ -15,7 +15,7 @@ public class ChallengeManager : MonoBehaviour
     public Button Start;
     public Journal journal;
 
-    public VariableInt CompletedChallenges = new VariableInt(0);
+    public VariableInt CompletedChallenges;
     public VariableBignumber Target;
 
     public Action afterComplete, afterEscape;

@@ -8,7 +8,7 @@ using ItemsCreator;
 
 public class CraftManager
 {
-    public CraftWindow window = new CraftWindow();
+    public CraftWindow window;
 
     public Dictionary<CraftResource, VariableInt> map;
     public VariableInt Red;

@@ -7,7 +7,7 @@ using UnityEngine;
 public class CraftWindow
 {
     public string[] TierNames;
-    public ItemsDoll doll = new ItemsDoll();
+    public ItemsDoll doll;
     public DustGambling gambling;
 
     public void Open()

@@ -132,13 +132,13 @@ public class GameManager : MonoBehaviour
         Journal journal = create<Journal>("Journal");
         journal.canvas = journal.gameObject.AddComponent<DisableCanvas>();
         journal.canvas.Off();
-        Paragon = create<Paragons>("Paragons", journal);
+        Paragon = child<Paragons>(journal, "Paragons");
         Paragon.prototype = UnityEngine.Resources.Load<ParagonUI>("ParagonUI");
         Paragon.gameObject.SetActive(false);
         journal.paragons = Paragon;
-        journal.paragon_switcher = create<Switcher>("ParagonTab", journal);
-        journal.challenge_switcher = create<Switcher>("ChallengeTab", journal);
-        journal.trial_switcher = create<Switcher>("TrialTab", journal);
+        journal.paragon_switcher = child<Switcher>(journal, "ParagonTab");
+        journal.challenge_switcher = child<Switcher>(journal, "ChallengeTab");
+        journal.trial_switcher = child<Switcher>(journal, "TrialTab");
         journal.paragon_switcher.button.onClick.AddListener(journal.OpenParagons);
         journal.challenge_switcher.button.onClick.AddListener(journal.OpenChallenges);
         journal.trial_switcher.button.onClick.AddListener(journal.OpenTrials);
@@ -150,15 +150,15 @@ public class GameManager : MonoBehaviour
         panel.FillButton.AddComponent<UnityEngine.UI.Button>().onClick.AddListener(panel.Fill);
         panel.FillButton.SetActive(false);
         panel.Tip.transform.parent.gameObject.SetActive(false);
-        create<UnityEngine.UI.Button>("Reset", panel).onClick.AddListener(panel.ResetStats);
+        child<UnityEngine.UI.Button>(panel, "Reset").onClick.AddListener(panel.ResetStats);
         AttributeBar[] bars = new AttributeBar[8];
         for (int i = 0; i < bars.Length; i++)
         {
-            bars[i] = create<AttributeBar>(((Attributes)i).ToString(), panel);
+            bars[i] = child<AttributeBar>(panel, ((Attributes)i).ToString());
             bars[i].buy.onClick.AddListener(bars[i].Buy);
             // A perk's fade icon sits in a holder of its own, which the bar places.
             for (int j = 1; j < GlobalData.Attributes[i].Count; j++)
-                bars[i].PerkFades.Add(create<UnityEngine.UI.Image>("Fade", create<Transform>("Perk" + j, bars[i])));
+                bars[i].PerkFades.Add(child<UnityEngine.UI.Image>(child<Transform>(bars[i], "Perk" + j), "Fade"));
             bars[i].Tip.transform.parent.gameObject.SetActive(false);
         }
         panel.intelligence = bars[0];
@@ -274,15 +274,15 @@ public class GameManager : MonoBehaviour
         // Void mana, bats, gallery and events (issue 13)
 
         // Crafting (issue 10)
-        Craft = new CraftManager();
+        Craft = new CraftManager { window = new CraftWindow { doll = new ItemsDoll { Slots = new List<ItemSlot>() } } };
         Resources = new ResourceManager();
 
         // Challenges and trials (issue 8)
         ChallengeManager = create<ChallengeManager>("ChallengeManager");
-        Trials = new TrialManager();
+        ChallengeManager.CompletedChallenges = new VariableInt(0);
+        Trials = new TrialManager { Completed = new VariableInt(0) };
 
         // Market (issue 11)
-        Shop = new GoodsManager();
 
         // Achievements and statistics (issue 9)
 
@@ -294,13 +294,6 @@ public class GameManager : MonoBehaviour
     private static T create<T>(string name) where T : Component
     {
         return new GameObject(name).AddComponent<T>();
-    }
-
-    private static T create<T>(string name, Component parent) where T : Component
-    {
-        T component = create<T>(name);
-        component.transform.SetParent(parent.transform);
-        return component;
     }
 
     void Start()
@@ -418,6 +411,9 @@ public class GameManager : MonoBehaviour
     /// <summary>The exile: resets the run after Reborn has granted the mysteries.</summary>
     public void Ascend()
     {
+        foreach (var visual in Buildings)
+            visual.building.Level.SetValue(0);
+        UpgradeManager.Restart();
         Mana.SetValue(StartingMana.Value);
         Idle.Restart();
 

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 
 public class ItemsDoll
 {
-    public List<ItemSlot> Slots = new List<ItemSlot>();
+    public List<ItemSlot> Slots;
 
     public bool SlotIsAvailable(SlotKey key)
     {

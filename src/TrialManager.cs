@@ -4,7 +4,7 @@
  */
 public class TrialManager
 {
-    public VariableInt Completed = new VariableInt(0);
+    public VariableInt Completed;
     public VariableInt Keys;
     public int tries;
     public int active;

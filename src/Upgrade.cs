@@ -55,6 +55,15 @@ public class Upgrade : Buyable
             effect.Apply();
     }
 
+    /// <summary>Undoes the purchase: its effect is removed and it can be bought again.</summary>
+    public void Remove()
+    {
+        if (Class == EffectUpdateType.Parameterized)
+            effect.parameter.OnChange -= effect.Update;
+        effect.Delete();
+        Bought = false;
+    }
+
     /// <summary>A bought Conditional upgrade: its effect on or off as its conditions now stand.</summary>
     public void Update()
     {

@@ -57,6 +57,14 @@ public class UpgradeManager : MonoBehaviour
                 Buy(upgrade);
     }
 
+    /// <summary>The exile: the bought upgrades are taken back and offered again.</summary>
+    public void Restart()
+    {
+        foreach (var upgrade in ActiveUpgradeList)
+            upgrade.Remove();
+        ActiveUpgradeList.Clear();
+    }
+
     public bool CanBuy()
     {
         return upgrades.Exists(x => !x.Bought && x.IsAvailable() && GameManager.Instance.Mana.Value >= x.Cost);

@@ -100,6 +100,8 @@ public class BuildingsTests
         GameManager.Instance.Mana.SetValue(new BigNumber("1e12"));
         Assert.False(EngineLoop.Find("Buildings/BuyAmount").transform.Find("LeftBA").gameObject.activeSelf);
         // The arrows come with paragon level 20.
+        // Paragon levels follow their requirements each second: held at 20 here.
+        Statistic.TimeSession.OnChange -= GameManager.Instance.Paragon.CheckLevel;
         GameManager.Instance.Paragon.Level = 20;
         GameManager.Instance.Paragon.onChangeLVL();
 

@@ -13,6 +13,12 @@ public class ProgressionTests
         var profit = gm.Profit.Value.ToDouble();
 
         gm.ManaChange((BigNumber)"1e11");
+        var gem = gm.Buildings[0].building;
+        var gemProfit = gem.Profit.Value.ToDouble();
+        game.Run("hold LeftShift", "click Buildings/Building1", "release LeftShift");
+        gm.UpgradeManager.BuyAll();
+        Assert.Equal(25, gem.Level.ValueInt);
+        Assert.Equal(gemProfit * 2, gem.Profit.Value.ToDouble(), 6);
         Reborn.WindowActive = true; // TEMP until Menu
         string shown = game.Run("key E", "wait 1", "show RebornWindow");
         Assert.Contains("Earn 1.00e12 mana to unlock Exile.", shown);
@@ -33,6 +39,9 @@ public class ProgressionTests
         Assert.Equal(1, Statistic.Ascends.Value.ToDouble());
         Assert.Equal(gm.StartingMana.Value.ToDouble(), gm.Mana.Value.ToDouble(), 6);
         Assert.Equal(0, Statistic.ManaSession.Value.ToDouble(), 6);
+        Assert.Equal(0, gem.Level.ValueInt);
+        Assert.Equal(gemProfit, gem.Profit.Value.ToDouble(), 6);
+        Assert.Empty(gm.UpgradeManager.ActiveUpgradeList);
         Assert.Equal(profit * 1.09, gm.Profit.Value.ToDouble(), 6);
         Assert.Contains("RebornWindow/label_currentPanel/label_current: 3.00", game.Run("show RebornWindow"));
         Assert.False(gm.Reborn.visualEffect.gameObject.activeSelf);
