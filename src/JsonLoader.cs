@@ -23,6 +23,7 @@ public class JsonLoader : MonoBehaviour
         GlobalData.SpellFormats = load<SpellFormat>("spells");
         GlobalData.Portraits = load<PortraitFormat>("portraits");
         GlobalData.Achievements = load<AchievementFormat>("achievements");
+        GlobalData.Attributes = load<List<AttributeFormat>>("attributes");
         progress = 1;
     }
 
