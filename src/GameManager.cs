@@ -126,6 +126,82 @@ public class GameManager : MonoBehaviour
         // Companions (issue 6)
 
         // Heroes (issue 5)
+        CurrentHero = create<HeroSlot>("Hero");
+        CurrentHero.Portrait = new GameObject("Portrait").AddComponent<PortraitFrame>();
+        CurrentHero.Portrait.transform.SetParent(CurrentHero.transform);
+        CharacterPanel character = create<CharacterPanel>("CharacterPanel");
+        CurrentHero.Portrait.gameObject.AddComponent<HeroFrame>().panel = character;
+        character.Hero = new GameObject("Hero").AddComponent<PortraitFrame>();
+        character.Hero.transform.SetParent(character.transform);
+        character.canvas = character.gameObject.AddComponent<DisableCanvas>();
+        for (int i = 0; i < 5; i++)
+        {
+            character.ResourceLabels.Add(new GameObject("Resource" + i).AddComponent<TMPro.TextMeshProUGUI>());
+            character.ResourceLabels[i].transform.SetParent(character.transform);
+        }
+        foreach (SlotKey key in Enum.GetValues(typeof(SlotKey)))
+        {
+            character.Slots.Add(new GameObject(key.ToString()).AddComponent<ItemSlot>());
+            character.Slots[character.Slots.Count - 1].Key = key;
+            character.Slots[character.Slots.Count - 1].transform.SetParent(character.transform);
+        }
+        character.HeroButton.onClick.AddListener(character.OpenChangeClass);
+        character.PetButton.onClick.AddListener(character.OpenChangePet);
+        character.Journal.onClick.AddListener(character.OpenJournal);
+        character.AttributePanel.onClick.AddListener(character.OpenAttributes);
+        character.Equipment.onClick.AddListener(character.OpenEquipment);
+        character.gameObject.SetActive(false);
+        CurrentHero.HeroPanel = create<HeroPanel>("HeroPanel");
+        for (HeroesNames key = HeroesNames.Apprentice; key <= HeroesNames.Desolator; key++)
+        {
+            CurrentHero.HeroPanel.Heroes.Add(new GameObject(key.ToString()).AddComponent<HeroChoose>());
+            CurrentHero.HeroPanel.Heroes[(int)key].HeroName = key;
+            CurrentHero.HeroPanel.Heroes[(int)key].transform.SetParent(CurrentHero.HeroPanel.transform);
+        }
+        CurrentHero.HeroPanel.gameObject.SetActive(false);
+        // Each class's decoration on the orb, on while the class is chosen
+        T decoration<T>(HeroesNames key) where T : MonoBehaviour
+        {
+            var go = new GameObject(key.ToString());
+            go.SetActive(false);
+            go.transform.SetParent(Orb.transform);
+            T part = go.AddComponent<T>();
+            CurrentHero.HeroPanel.Find(key).Orb = part;
+            return part;
+        }
+        decoration<DemonAnimation>(HeroesNames.Demonologist);
+        decoration<DruidAnimation>(HeroesNames.Druid);
+        decoration<ProdigyAnimation>(HeroesNames.Prodigy);
+        decoration<AbolisherAnimation>(HeroesNames.Abolisher);
+        // The cauldrons: ingredients are (int)SpellTypeGroup, 0 Anima (evocation), 1 Matera (summoning), 2 Altera (incantation)
+        DesolatorOrb desolator = decoration<DesolatorOrb>(HeroesNames.Desolator);
+        desolator.ReceptShadow = "01201";
+        foreach (AlchemistOrb cauldron in new[] { decoration<AlchemistOrb>(HeroesNames.Alchemist), desolator })
+        {
+            cauldron.ReceptInca = "22011";
+            cauldron.ReceptSum = "02120";
+            cauldron.ReceptPet = "20110";
+            cauldron.elements = new SpriteRenderer[5];
+            for (int i = 0; i < 5; i++)
+            {
+                cauldron.elements[i] = new GameObject("Element" + i).AddComponent<SpriteRenderer>();
+                cauldron.elements[i].transform.SetParent(cauldron.transform);
+            }
+            cauldron.Icons = new[] { UnityEngine.Resources.Load<Sprite>("Anima"), UnityEngine.Resources.Load<Sprite>("Matera"), UnityEngine.Resources.Load<Sprite>("Altera") };
+            cauldron.sfx = cauldron.gameObject.AddComponent<AlchemistOrbSFX>();
+            cauldron.Button.gameObject.AddComponent<UnityEngine.UI.Button>().onClick.AddListener(cauldron.Activate);
+        }
+        // The Ironsoul's stances: an image and a sound each
+        IronStance stance = UnityEngine.Resources.Load<IronStance>("iron_stance");
+        string[] stances = { "Meditation", "Defence", "Attack" };
+        stance.active = new UnityEngine.UI.Image[3];
+        stance.clips = new AudioClip[3];
+        for (int i = 0; i < 3; i++)
+        {
+            stance.active[i] = new GameObject(stances[i]).AddComponent<UnityEngine.UI.Image>();
+            stance.active[i].transform.SetParent(stance.transform);
+            stance.clips[i] = UnityEngine.Resources.Load<AudioClip>(stances[i]);
+        }
 
         // Void mana, bats, gallery and events (issue 13)
 
@@ -167,6 +243,7 @@ public class GameManager : MonoBehaviour
         // Companions (issue 6)
 
         // Heroes (issue 5)
+        CurrentHero.Init();
 
         // Void mana, bats, gallery and events (issue 13)
 

@@ -10,8 +10,8 @@ using UnityEngine.UI;
 public class IronStance : MonoBehaviour
 {
     public Ironsoul.Effect activeStance { get; private set; }
-    [SerializeField] Image[] active;
-    [SerializeField] AudioClip[] clips;
+    [SerializeField] public Image[] active;
+    [SerializeField] public AudioClip[] clips;
     [SerializeField] AudioSource source;
 
     public int stanceCount = 0;

@@ -1,8 +1,10 @@
 /*
  * The mana orb in the middle of the screen. A manual click breaks idle mode, adds the click profit
  * (a crit, rolled against crit_chance in percent, multiplies it by 1 + crit_profit) plus its share
- * of income, counts the click, shows the gain as flying text and raises OnManualClick. Autoclicks
- * come autoclickPerSec times a second, each worth autoclick_profit.
+ * of income, counts the click, shows the gain as flying text and raises OnManualClick. While the
+ * Exorcist or the Heretic holds Hallowed Click charges (mega), a click spends them instead: it
+ * yields megaProfit times the charges spent (all of them, raised to superPower, when Super) and
+ * keeps idle mode. Autoclicks come autoclickPerSec times a second, each worth autoclick_profit.
  */
 using System;
 using UnityEngine;
@@ -55,13 +57,20 @@ public class Orb : MonoBehaviour
 
     public void ManualClick()
     {
-        GameManager.Instance.Idle.OnClickOrb();
+        bool hallowed = mega != null && mega.megaCharges.ValueInt > 0;
+        if (!hallowed) GameManager.Instance.Idle.OnClickOrb();
 
         BigNumber profit = click_profit.Value + GameManager.Instance.PPS.Value * percent_pps.Value;
         bool crit = UnityEngine.Random.Range(0f, 100f) < crit_chance.Value.ToFloat();
         if (crit)
         {
             profit *= 1 + crit_profit.Value;
+        }
+        if (hallowed)
+        {
+            profit *= mega.megaProfit.Value * (mega.Super ? mega.megaCharges.Value.Pow(mega.superPower) : (BigNumber)mega.GetHC());
+            mega.onMega(mega.Super);
+            if (OnMega != null) OnMega();
         }
         GameManager.Instance.ManaChange(profit);
         Statistic.Clicks.Change(1);

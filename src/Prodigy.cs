@@ -100,7 +100,7 @@ public class Prodigy : Hero
         float playTime = (GameManager.Instance.CurrentHero.PlayedTime.ValueInt + GameManager.Instance.CurrentHero.SkipedPlayedTime.ValueInt) / 57600f;
         if(playTime > 15)
         {
-            playTime = 15 + Mathf.Log10(playTime - 15);
+            playTime = 15 + Mathf.Log10(playTime - 14);
         }
         bonus_mult = 1 + 0.35f * ((BigNumber)playTime * GameManager.Instance.CurrentHero.APSpeed.Value).Pow(2.25) * (1 + (experience.Value / 500)) * GetBonusMult();
 

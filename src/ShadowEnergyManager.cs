@@ -1,7 +1,9 @@
 /*
  * The Liquid Shadow meter of the Umbramancer and the Desolator (the "shadow" prefab): the shadow
- * energy their spells spend, with its income multiplier, shown while active.
+ * energy their spells spend ("Shadow.ShadowEnergy"), with its income multiplier, shown while
+ * active.
  */
+using TMPro;
 using UnityEngine;
 
 public class ShadowEnergyManager : MonoBehaviour
@@ -11,24 +13,33 @@ public class ShadowEnergyManager : MonoBehaviour
     public VariableBignumber ShadowEnergy;
     public VariableComplex IncomeMod;
 
+    public TextMeshProUGUI label;
+
     public void Init()
     {
-        // gap: issue 5
+        instance = this;
+        ShadowEnergy = new VariableBignumber(0);
+        IncomeMod = new VariableComplex(1);
+        GameContext.ContextAddResource("Shadow.ShadowEnergy", ShadowEnergy);
+    }
+
+    void Update()
+    {
+        label.text = ShadowEnergy.Value.ToReadableString("F0");
     }
 
     public void Activate()
     {
-        // gap: issue 5
+        gameObject.SetActive(true);
     }
 
     public void Deactivate()
     {
-        // gap: issue 5
+        gameObject.SetActive(false);
     }
 
     public bool isActivated()
     {
-        // gap: issue 5
-        return false;
+        return gameObject.activeSelf;
     }
 }

@@ -180,6 +180,7 @@ public class UmbraT2 : Alchemist
         update_effect_evo();
         update_effect_summon();
         update_effect_pet();
+        update_effect_shadow();
 
         GameManager.Instance.CurrentHero.Level.OnChange += update_effect_evo;
         GameManager.Instance.CurrentHero.Level.OnChange += update_effect_summon;

@@ -38,9 +38,11 @@ public class StartTests
     {
         var game = new GameRun();
         game.Run("wait 2");
+        GameManager.Instance.CurrentHero.APSpeed.SetValue(0); // holds the Apprentice's time bonus still
+        game.Run("wait 1");
         var profit = GameManager.Instance.Profit.Value;
 
-        game.Run("wait 31");
+        game.Run("wait 30");
         Assert.True(GameManager.Instance.Idle.IdleActive);
         Assert.Equal(profit * 1.25, GameManager.Instance.Profit.Value);
 

@@ -1,0 +1,182 @@
+// Issue "Hero classes: choosing, unlocking, levelling, class bonuses, quotes, the character panel": jobs 14-16.
+using UnityEngine;
+using Xunit;
+
+public class HeroesTests
+{
+    // Unlocks a class, takes its level requirement off (GameManager.LevelReduction) and picks it in the class list.
+    static void choose(GameRun game, HeroesNames key)
+    {
+        GameManager.Instance.CurrentHero.HeroPanel.HeroMap[key].Unlocked = true;
+        GameManager.Instance.LevelReduction.SetValue(200);
+        game.Run("rclick Hero/Portrait", "click HeroPanel/" + key);
+        Assert.Equal(key, GameManager.Instance.CurrentHero.Hero.NameKey);
+    }
+
+    [Fact]
+    public void Job14_PickAClass() => Fresh.Run(() =>
+    {
+        var game = new GameRun();
+        game.Run("wait 3");
+        HeroSlot hero = GameManager.Instance.CurrentHero;
+        var profit = GameManager.Instance.Profit.Value;
+        var summoning = GameManager.Instance.Scrolls.SummoningEfficiency.Value;
+        Assert.True(profit > 1);
+
+        game.Run("rclick Hero/Portrait", "click HeroPanel/Druid");
+        Assert.Equal(HeroesNames.Apprentice, hero.Hero.NameKey);
+        hero.HeroPanel.HeroMap[HeroesNames.Druid].Unlocked = true;
+        game.Run("click HeroPanel/Druid");
+        Assert.Equal(HeroesNames.Apprentice, hero.Hero.NameKey);
+        Assert.Equal(summoning, GameManager.Instance.Scrolls.SummoningEfficiency.Value);
+
+        Statistic.TotalBuildings.SetValue(1000);
+        Statistic.ManaSession.SetValue(new BigNumber("1e100"));
+        string shown = game.Run("wait 1", "click HeroPanel/Druid", "show Hero");
+
+        Assert.Equal(HeroesNames.Druid, hero.Hero.NameKey);
+        Assert.False(hero.HeroPanel.gameObject.activeSelf);
+        Assert.True(GameManager.Instance.Profit.Value < profit);
+        Assert.True(GameManager.Instance.Scrolls.SummoningEfficiency.Value > summoning);
+        Assert.Equal("Tree Of Life", GameManager.Instance.Buildings.Find(x => x.Tier == 4).building.Name);
+        Assert.Matches("Quote: (I follow the Nature's course.|The Wild calls.)", shown);
+    });
+
+    [Fact]
+    public void Job15_UnlockAndLevel() => Fresh.Run(() =>
+    {
+        var game = new GameRun();
+        game.Run("wait 6");
+        HeroSlot hero = GameManager.Instance.CurrentHero;
+        var profit = GameManager.Instance.Profit.Value;
+        Assert.Equal(1, hero.Level.ValueInt);
+
+        Statistic.TotalBuildings.SetValue(1000);
+        Statistic.ManaSession.SetValue(new BigNumber("1e100"));
+        string shown = game.Run("wait 1", "show Hero");
+
+        Assert.Equal(22, hero.Level.ValueInt);
+        Assert.Equal(22UL, Statistic.HeroMaxLevelAllTime.ValueInt);
+        Assert.Contains("ClassLabel: Apprentice, level 22", shown);
+        Assert.Matches("Quote: (Following the Path.|I grow in power.|My knowledge expands.)", shown);
+        Assert.InRange(profit.ToDouble(), 1.01, 1.03);
+        Assert.InRange(GameManager.Instance.Profit.Value.ToDouble(), 1.45, 1.50);
+        Assert.True(hero.PlayedTime.ValueInt >= 6);
+        Assert.Equal((ulong)hero.PlayedTime.ValueInt, Statistic.GetClassPlayedTime(HeroesNames.Apprentice));
+    });
+
+    [Fact]
+    public void Job16_ChronomancerMeter() => Fresh.Run(() =>
+    {
+        var game = new GameRun();
+        game.Run("wait 1");
+        choose(game, HeroesNames.Chronomancer);
+
+        string shown = game.Run("wait 5", "show Hero");
+        Assert.InRange(GameManager.Instance.CurrentHero.ClassBonusStacks.Value.ToDouble(), 0.9, 1.1);
+        Assert.Contains("chrono(Clone)/labelPanel/label: 1/5", shown);
+
+        Time.timeScale = 30;
+        game.Run("wait 0.1");
+        Assert.Equal(10, Time.timeScale);
+        game.Run("wait 20");
+        Assert.Equal(5, GameManager.Instance.CurrentHero.ClassBonusStacks.Value.ToDouble());
+    });
+
+    [Fact]
+    public void Job16_ExorcistHallowedClicks() => Fresh.Run(() =>
+    {
+        var game = new GameRun();
+        game.Run("wait 1");
+        choose(game, HeroesNames.Exorcist);
+        var click = GameManager.Instance.Orb.click_profit.Value;
+
+        string shown = game.Run("wait 41", "show Hero");
+        Assert.Contains("mega_clicks(Clone)/labelPanel/label: 1/10", shown);
+        var mana = GameManager.Instance.Mana.Value;
+        shown = game.Run("click Orb", "show Hero");
+
+        Assert.Contains("mega_clicks(Clone)/labelPanel/label: 0/10", shown);
+        Assert.Equal(1UL, Statistic.HCTotal.ValueInt);
+        Assert.True(GameManager.Instance.Mana.Value - mana >= click * 10000);
+        Assert.True(GameManager.Instance.Idle.IdleActive);
+
+        mana = GameManager.Instance.Mana.Value;
+        game.Run("click Orb");
+        Assert.Equal(click, GameManager.Instance.Mana.Value - mana);
+        Assert.False(GameManager.Instance.Idle.IdleActive);
+    });
+
+    [Fact]
+    public void Job16_IronsoulStances() => Fresh.Run(() =>
+    {
+        var game = new GameRun();
+        game.Run("wait 1");
+        choose(game, HeroesNames.Ironsoul);
+        IronStance stances = (GameManager.Instance.CurrentHero.Hero as Ironsoul).stances;
+        ScrollPanel scrolls = GameManager.Instance.Scrolls;
+        GameManager.Instance.CurrentHero.ClassBonusStacks.SetValue(100);
+        game.Run("wait 1");
+        Assert.Equal(Ironsoul.Effect.Meditation, stances.activeStance);
+        Assert.Equal(1.5, scrolls.IncantationEfficiency.Value.ToDouble(), 3);
+
+        game.Run("key Alpha9");
+        Assert.Equal(Ironsoul.Effect.Deffence, stances.activeStance);
+        Assert.True(stances.active[1].enabled && !stances.active[0].enabled);
+        Assert.Equal(1 / (1 + System.Math.Log10(101)), scrolls.IncantationDuration.Value.ToDouble(), 3);
+
+        game.Run("key Alpha0");
+        Assert.Equal(Ironsoul.Effect.Attack, stances.activeStance);
+        Assert.Equal(1, scrolls.IncantationDuration.Value.ToDouble(), 6);
+        Assert.Equal(101, scrolls.EvocationEfficiency.Value.ToDouble(), 3);
+
+        game.Run("key Alpha8");
+        Assert.Equal(Ironsoul.Effect.Meditation, stances.activeStance);
+        Assert.Equal(1, scrolls.EvocationEfficiency.Value.ToDouble(), 6);
+    });
+
+    [Fact]
+    public void Job16_AlchemistCauldron() => Fresh.Run(() =>
+    {
+        var game = new GameRun();
+        game.Run("wait 1");
+        choose(game, HeroesNames.Alchemist);
+        var alchemist = GameManager.Instance.CurrentHero.Hero as Alchemist;
+        var cauldron = GameManager.Instance.Orb.Custom.GetComponent<AlchemistOrb>();
+        Assert.NotNull(cauldron);
+
+        foreach (var type in new[] { SpellTypeGroup.Incantation, SpellTypeGroup.Incantation, SpellTypeGroup.Evocation, SpellTypeGroup.Summoning, SpellTypeGroup.Summoning })
+            GameManager.Instance.Scrolls.OnCast(new Spell { Type = type });
+        game.Run("wait 0.1");
+        Assert.Equal(Alchemist.Effect.Evocation, cauldron.recept);
+
+        game.Run("click Orb/Alchemist/Button");
+        Assert.Equal(Alchemist.Effect.Evocation, alchemist.active);
+        Assert.Equal(alchemist.bonus_evo, GameManager.Instance.Scrolls.EvocationEfficiency.Value);
+        Assert.True(alchemist.bonus_evo > 1);
+
+        game.Run("click Orb/Alchemist/Button");
+        Assert.Equal(Alchemist.Effect.None, alchemist.active);
+        Assert.Equal(1, GameManager.Instance.Scrolls.EvocationEfficiency.Value.ToDouble(), 6);
+    });
+
+    [Fact]
+    public void Job16_UmbramancerShadows() => Fresh.Run(() =>
+    {
+        var game = new GameRun();
+        game.Run("wait 1");
+        choose(game, HeroesNames.Umbramancer);
+        var shadows = ShadowEnergyManager.instance;
+        var offline = GameManager.Instance.OfflineProduction.Value;
+        shadows.ShadowEnergy.SetValue(100);
+        Assert.Contains("shadow(Clone)/labelPanel/label: 100", game.Run("wait 0.1", "show Hero"));
+
+        var drain = new DrainShadows(Spells.DancingFlame, 30, 0);
+        drain.Apply();
+        for (int i = 0; i < 40; i++) { drain.Update(); game.Run("wait 0.05"); }
+
+        Assert.Equal(70, shadows.ShadowEnergy.Value.ToDouble(), 6);
+        Assert.Equal(30, GameManager.Instance.CurrentHero.ClassBonusStacks.Value.ToDouble(), 6);
+        Assert.True(GameManager.Instance.OfflineProduction.Value > offline);
+    });
+}
