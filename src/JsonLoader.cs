@@ -18,6 +18,9 @@ public class JsonLoader : MonoBehaviour
 
     public void LoadAll()
     {
+        GlobalData.Buildings = load<BuildingFormat>("buildings");
+        GlobalData.Upgrades = load<UpgradeFormat>("upgrades");
+        GlobalData.SpellFormats = load<SpellFormat>("spells");
         progress = 1;
     }
 
