@@ -219,23 +219,16 @@ public class GameManager : MonoBehaviour
 
         // Heroes (issue 5)
         CurrentHero = create<HeroSlot>("Hero");
-        CurrentHero.Portrait = new GameObject("Portrait").AddComponent<PortraitFrame>();
-        CurrentHero.Portrait.transform.SetParent(CurrentHero.transform);
+        CurrentHero.Portrait = child<PortraitFrame>(CurrentHero, "Portrait");
         CharacterPanel character = create<CharacterPanel>("CharacterPanel");
         CurrentHero.Portrait.gameObject.AddComponent<HeroFrame>().panel = character;
-        character.Hero = new GameObject("Hero").AddComponent<PortraitFrame>();
-        character.Hero.transform.SetParent(character.transform);
+        character.Hero = child<PortraitFrame>(character, "Hero");
         character.canvas = character.gameObject.AddComponent<DisableCanvas>();
-        for (int i = 0; i < 5; i++)
-        {
-            character.ResourceLabels.Add(new GameObject("Resource" + i).AddComponent<TMPro.TextMeshProUGUI>());
-            character.ResourceLabels[i].transform.SetParent(character.transform);
-        }
+        for (int i = 0; i < 5; i++) character.ResourceLabels.Add(child<TMPro.TextMeshProUGUI>(character, "Resource" + i));
         foreach (SlotKey key in Enum.GetValues(typeof(SlotKey)))
         {
-            character.Slots.Add(new GameObject(key.ToString()).AddComponent<ItemSlot>());
+            character.Slots.Add(child<ItemSlot>(character, key.ToString()));
             character.Slots[character.Slots.Count - 1].Key = key;
-            character.Slots[character.Slots.Count - 1].transform.SetParent(character.transform);
         }
         character.HeroButton.onClick.AddListener(character.OpenChangeClass);
         character.PetButton.onClick.AddListener(character.OpenChangePet);
@@ -243,14 +236,13 @@ public class GameManager : MonoBehaviour
         character.AttributePanel.onClick.AddListener(character.OpenAttributes);
         character.Equipment.onClick.AddListener(character.OpenEquipment);
         character.gameObject.SetActive(false);
-        CurrentHero.HeroPanel = create<HeroPanel>("HeroPanel");
+        HeroPanel classes = CurrentHero.HeroPanel = create<HeroPanel>("HeroPanel");
         for (HeroesNames key = HeroesNames.Apprentice; key <= HeroesNames.Desolator; key++)
         {
-            CurrentHero.HeroPanel.Heroes.Add(new GameObject(key.ToString()).AddComponent<HeroChoose>());
-            CurrentHero.HeroPanel.Heroes[(int)key].HeroName = key;
-            CurrentHero.HeroPanel.Heroes[(int)key].transform.SetParent(CurrentHero.HeroPanel.transform);
+            classes.Heroes.Add(child<HeroChoose>(classes, key.ToString()));
+            classes.Heroes[(int)key].HeroName = key;
         }
-        CurrentHero.HeroPanel.gameObject.SetActive(false);
+        classes.gameObject.SetActive(false);
         // Each class's decoration on the orb, on while the class is chosen
         T decoration<T>(HeroesNames key) where T : MonoBehaviour
         {
@@ -258,7 +250,7 @@ public class GameManager : MonoBehaviour
             go.SetActive(false);
             go.transform.SetParent(Orb.transform);
             T part = go.AddComponent<T>();
-            CurrentHero.HeroPanel.Find(key).Orb = part;
+            classes.Find(key).Orb = part;
             return part;
         }
         decoration<DemonAnimation>(HeroesNames.Demonologist);
@@ -274,11 +266,7 @@ public class GameManager : MonoBehaviour
             cauldron.ReceptSum = "02120";
             cauldron.ReceptPet = "20110";
             cauldron.elements = new SpriteRenderer[5];
-            for (int i = 0; i < 5; i++)
-            {
-                cauldron.elements[i] = new GameObject("Element" + i).AddComponent<SpriteRenderer>();
-                cauldron.elements[i].transform.SetParent(cauldron.transform);
-            }
+            for (int i = 0; i < 5; i++) cauldron.elements[i] = child<SpriteRenderer>(cauldron, "Element" + i);
             cauldron.Icons = new[] { UnityEngine.Resources.Load<Sprite>("Anima"), UnityEngine.Resources.Load<Sprite>("Matera"), UnityEngine.Resources.Load<Sprite>("Altera") };
             cauldron.sfx = cauldron.gameObject.AddComponent<AlchemistOrbSFX>();
             cauldron.Button.gameObject.AddComponent<UnityEngine.UI.Button>().onClick.AddListener(cauldron.Activate);
@@ -290,10 +278,12 @@ public class GameManager : MonoBehaviour
         stance.clips = new AudioClip[3];
         for (int i = 0; i < 3; i++)
         {
-            stance.active[i] = new GameObject(stances[i]).AddComponent<UnityEngine.UI.Image>();
-            stance.active[i].transform.SetParent(stance.transform);
+            stance.active[i] = child<UnityEngine.UI.Image>(stance, stances[i]);
             stance.clips[i] = UnityEngine.Resources.Load<AudioClip>(stances[i]);
         }
+        // The equipment doll the Abolisher and the Archon read: made here until the crafting part
+        // (issue 10) makes it.
+        if (Craft == null) Craft = new CraftManager { window = new CraftWindow { doll = new ItemsDoll { Slots = new List<ItemSlot>() } } };
 
         // Void mana, bats, gallery and events (issue 13)
 

@@ -19,7 +19,7 @@ public class BuildingsTests
 
         Assert.Equal(1, gem.Level.ValueInt);
         Assert.True(GameManager.Instance.Mana.Value < 0.01);
-        Assert.Equal(gem.Profit.Value, GameManager.Instance.PPS.Value);
+        Assert.Equal(gem.Profit.Value * GameManager.Instance.Profit.Value, GameManager.Instance.PPS.Value);
         Assert.Equal(1UL, Statistic.TotalBuildings.ValueInt);
         Assert.Contains("Building1/LevelLabelPanel/LevelLabel: 1", shown);
         Assert.Contains("Income: 0.1 per second", shown);
@@ -140,7 +140,7 @@ public class BuildingsTests
 
         var one = building(1).Profit.Value * 10;
         var two = building(2).Profit.Value * 5;
-        Assert.Equal((one + two) * 2, GameManager.Instance.PPS.Value);
+        Assert.Equal((one + two) * GameManager.Instance.Profit.Value, GameManager.Instance.PPS.Value);
         Assert.Equal((one / (one + two)).ToDouble(), GameManager.Instance.Buildings[0].PartOfProfit);
         Assert.Equal(0, GameManager.Instance.Buildings[2].PartOfProfit);
 

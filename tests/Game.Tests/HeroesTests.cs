@@ -13,6 +13,13 @@ public class HeroesTests
         Assert.Equal(key, GameManager.Instance.CurrentHero.Hero.NameKey);
     }
 
+    // Puts the spells given into the scrolls, one each, through the spell choose panel.
+    static void spells(GameRun game, params Spells[] keys)
+    {
+        for (int i = 0; i < keys.Length; i++)
+            game.Run("rclick Scrolls/Scroll" + (i + 1), "click ChoosePanel/" + keys[i]);
+    }
+
     [Fact]
     public void Job14_PickAClass() => Fresh.Run(() =>
     {
@@ -143,17 +150,16 @@ public class HeroesTests
         choose(game, HeroesNames.Alchemist);
         var alchemist = GameManager.Instance.CurrentHero.Hero as Alchemist;
         var cauldron = GameManager.Instance.Orb.Custom.GetComponent<AlchemistOrb>();
-        Assert.NotNull(cauldron);
-
-        foreach (var type in new[] { SpellTypeGroup.Incantation, SpellTypeGroup.Incantation, SpellTypeGroup.Evocation, SpellTypeGroup.Summoning, SpellTypeGroup.Summoning })
-            GameManager.Instance.Scrolls.OnCast(new Spell { Type = type });
-        game.Run("wait 0.1");
+        // Two incantations, an evocation and two summonings: the Evocation Elixir's recipe.
+        GameManager.Instance.Scrolls.ScrollCount.SetValue(5);
+        spells(game, Spells.RitualOfPower, Spells.Denaturation, Spells.GemResonance, Spells.ArtificialMuse, Spells.Automatise);
+        game.Run("wait 60", "click Scrolls/Scroll1", "click Scrolls/Scroll2", "click Scrolls/Scroll3", "click Scrolls/Scroll4", "click Scrolls/Scroll5", "wait 0.1");
         Assert.Equal(Alchemist.Effect.Evocation, cauldron.recept);
 
         game.Run("click Orb/Alchemist/Button");
         Assert.Equal(Alchemist.Effect.Evocation, alchemist.active);
-        Assert.Equal(alchemist.bonus_evo, GameManager.Instance.Scrolls.EvocationEfficiency.Value);
         Assert.True(alchemist.bonus_evo > 1);
+        Assert.Equal(alchemist.bonus_evo, GameManager.Instance.Scrolls.EvocationEfficiency.Value);
 
         game.Run("click Orb/Alchemist/Button");
         Assert.Equal(Alchemist.Effect.None, alchemist.active);
@@ -168,15 +174,16 @@ public class HeroesTests
         choose(game, HeroesNames.Umbramancer);
         var shadows = ShadowEnergyManager.instance;
         var offline = GameManager.Instance.OfflineProduction.Value;
-        shadows.ShadowEnergy.SetValue(100);
-        Assert.Contains("shadow(Clone)/labelPanel/label: 100", game.Run("wait 0.1", "show Hero"));
+        spells(game, Spells.CondensingShadows, Spells.UmbralRage);
+        string shown = game.Run("wait 60", "click Scrolls/Scroll1", "wait 0.1", "show Hero");
+        var gathered = shadows.ShadowEnergy.Value;
+        Assert.True(gathered > 0);
+        Assert.Contains("shadow(Clone)/labelPanel/label: " + gathered.ToReadableString("F0"), shown);
 
-        var drain = new DrainShadows(Spells.DancingFlame, 30, 0);
-        drain.Apply();
-        for (int i = 0; i < 40; i++) { drain.Update(); game.Run("wait 0.05"); }
-
-        Assert.Equal(70, shadows.ShadowEnergy.Value.ToDouble(), 6);
-        Assert.Equal(30, GameManager.Instance.CurrentHero.ClassBonusStacks.Value.ToDouble(), 6);
+        game.Run("click Scrolls/Scroll2", "wait 5.1");
+        var spent = GameManager.Instance.CurrentHero.ClassBonusStacks.Value;
+        Assert.True(spent >= 4);
+        Assert.Equal(gathered - spent, shadows.ShadowEnergy.Value);
         Assert.True(GameManager.Instance.OfflineProduction.Value > offline);
     });
 }

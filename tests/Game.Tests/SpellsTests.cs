@@ -197,6 +197,8 @@ public class SpellsTests
     {
         var game = new GameRun();
         game.Run("wait 2");
+        GameManager.Instance.CurrentHero.APSpeed.SetValue(0); // holds the Apprentice's time bonus still
+        game.Run("wait 1");
         var buffs = GameManager.Instance.BuffManager;
         var profit = GameManager.Instance.Profit.Value;
 
