@@ -143,6 +143,12 @@ public class Hero : Spec
     /// <summary>Hides the mana sources this class cannot use.</summary>
     protected void close_buildings()
     {
-        // gap: issue 5 (BuildingVisual from issue 3)
+        foreach (BuildingVisual building in GameManager.Instance.Buildings)
+        {
+            if (ClosedBuildings.Contains(building.building.Name))
+            {
+                building.gameObject.SetActive(false);
+            }
+        }
     }
 }

@@ -70,6 +70,38 @@ public class HeroesTests
         Assert.InRange(GameManager.Instance.Profit.Value.ToDouble(), 1.45, 1.50);
         Assert.True(hero.PlayedTime.ValueInt >= 6);
         Assert.Equal((ulong)hero.PlayedTime.ValueInt, Statistic.GetClassPlayedTime(HeroesNames.Apprentice));
+
+        Hero druid = hero.HeroPanel.HeroMap[HeroesNames.Druid];
+        Statistic.Clicks.SetValue(2000);
+        game.Run("wait 1");
+        Assert.False(druid.Unlocked);
+        GameManager.Instance.Buildings.Find(x => x.Tier == 4).building.Level.SetValue(50);
+        game.Run("wait 1");
+        Assert.True(druid.Unlocked);
+    });
+
+    [Fact]
+    public void Unlock_WaitsForTheRequiredClasses() => Fresh.Run(() =>
+    {
+        var game = new GameRun();
+        game.Run("wait 1");
+        var map = GameManager.Instance.CurrentHero.HeroPanel.HeroMap;
+        GameContext.GetResource("Time.Chronomancer").SetValue(7200);
+        GameContext.GetResource("Time.Prodigy").SetValue(7200);
+        game.Run("wait 1");
+        Assert.False(map[HeroesNames.Temporalist].Unlocked);
+
+        map[HeroesNames.Chronomancer].Unlocked = true;
+        map[HeroesNames.Prodigy].Unlocked = true;
+        game.Run("wait 1");
+        Assert.True(map[HeroesNames.Temporalist].Unlocked);
+        Assert.Equal(7200UL, Statistic.GetClassPlayedTime(HeroesNames.Prodigy));
+
+        GameManager.Instance.LevelReduction.SetValue(200);
+        string shown = game.Run("rclick Hero/Portrait", "click HeroPanel/Temporalist", "show Hero");
+        Assert.Equal(HeroesNames.Temporalist, GameManager.Instance.CurrentHero.Hero.NameKey);
+        Assert.Contains(Spells.TemporalDistortion, GameManager.Instance.CurrentHero.Hero.SpellList);
+        Assert.Matches("Quote: (Knowledge is power... Our watch never ends.|Time works against us.)", shown);
     });
 
     [Fact]
