@@ -271,6 +271,72 @@ public class GameManager : MonoBehaviour
         // Companions (issue 6)
 
         // Heroes (issue 5)
+        CurrentHero = create<HeroSlot>("Hero");
+        CurrentHero.Portrait = child<PortraitFrame>(CurrentHero, "Portrait");
+        CharacterPanel character = create<CharacterPanel>("CharacterPanel");
+        CurrentHero.Portrait.gameObject.AddComponent<HeroFrame>().panel = character;
+        character.Hero = child<PortraitFrame>(character, "Hero");
+        character.canvas = character.gameObject.AddComponent<DisableCanvas>();
+        for (int i = 0; i < 5; i++) character.ResourceLabels.Add(child<TMPro.TextMeshProUGUI>(character, "Resource" + i));
+        foreach (SlotKey key in Enum.GetValues(typeof(SlotKey)))
+        {
+            character.Slots.Add(child<ItemSlot>(character, key.ToString()));
+            character.Slots[character.Slots.Count - 1].Key = key;
+        }
+        character.HeroButton.onClick.AddListener(character.OpenChangeClass);
+        character.PetButton.onClick.AddListener(character.OpenChangePet);
+        character.Journal.onClick.AddListener(character.OpenJournal);
+        character.AttributePanel.onClick.AddListener(character.OpenAttributes);
+        character.Equipment.onClick.AddListener(character.OpenEquipment);
+        character.gameObject.SetActive(false);
+        HeroPanel classes = CurrentHero.HeroPanel = create<HeroPanel>("HeroPanel");
+        for (HeroesNames key = HeroesNames.Apprentice; key <= HeroesNames.Desolator; key++)
+        {
+            classes.Heroes.Add(child<HeroChoose>(classes, key.ToString()));
+            classes.Heroes[(int)key].HeroName = key;
+        }
+        classes.gameObject.SetActive(false);
+        // Each class's decoration on the orb, on while the class is chosen
+        T decoration<T>(HeroesNames key) where T : MonoBehaviour
+        {
+            var go = new GameObject(key.ToString());
+            go.SetActive(false);
+            go.transform.SetParent(Orb.transform);
+            T part = go.AddComponent<T>();
+            classes.Find(key).Orb = part;
+            return part;
+        }
+        decoration<DemonAnimation>(HeroesNames.Demonologist);
+        decoration<DruidAnimation>(HeroesNames.Druid);
+        decoration<ProdigyAnimation>(HeroesNames.Prodigy);
+        decoration<AbolisherAnimation>(HeroesNames.Abolisher);
+        // The cauldrons: ingredients are (int)SpellTypeGroup, 0 Anima (evocation), 1 Matera (summoning), 2 Altera (incantation)
+        DesolatorOrb desolator = decoration<DesolatorOrb>(HeroesNames.Desolator);
+        desolator.ReceptShadow = "01201";
+        foreach (AlchemistOrb cauldron in new[] { decoration<AlchemistOrb>(HeroesNames.Alchemist), desolator })
+        {
+            cauldron.ReceptInca = "22011";
+            cauldron.ReceptSum = "02120";
+            cauldron.ReceptPet = "20110";
+            cauldron.elements = new SpriteRenderer[5];
+            for (int i = 0; i < 5; i++) cauldron.elements[i] = child<SpriteRenderer>(cauldron, "Element" + i);
+            cauldron.Icons = new[] { UnityEngine.Resources.Load<Sprite>("Anima"), UnityEngine.Resources.Load<Sprite>("Matera"), UnityEngine.Resources.Load<Sprite>("Altera") };
+            cauldron.sfx = cauldron.gameObject.AddComponent<AlchemistOrbSFX>();
+            cauldron.Button.gameObject.AddComponent<UnityEngine.UI.Button>().onClick.AddListener(cauldron.Activate);
+        }
+        // The Ironsoul's stances: an image and a sound each
+        IronStance stance = UnityEngine.Resources.Load<IronStance>("iron_stance");
+        string[] stances = { "Meditation", "Defence", "Attack" };
+        stance.active = new UnityEngine.UI.Image[3];
+        stance.clips = new AudioClip[3];
+        for (int i = 0; i < 3; i++)
+        {
+            stance.active[i] = child<UnityEngine.UI.Image>(stance, stances[i]);
+            stance.clips[i] = UnityEngine.Resources.Load<AudioClip>(stances[i]);
+        }
+        // The equipment doll the Abolisher and the Archon read: made here until the crafting part
+        // (issue 10) makes it.
+        if (Craft == null) Craft = new CraftManager { window = new CraftWindow { doll = new ItemsDoll { Slots = new List<ItemSlot>() } } };
 
         // Void mana, bats, gallery and events (issue 13)
         VoidManaManager = create<VoidMana>("VoidMana");
@@ -437,6 +503,7 @@ public class GameManager : MonoBehaviour
         // Companions (issue 6)
 
         // Heroes (issue 5)
+        CurrentHero.Init();
 
         // Void mana, bats, gallery and events (issue 13)
         Calendar.Init();
