@@ -87,9 +87,9 @@ public class Assistant : Doppelganger {
             AddExpConst(bigNumber);
         }
         if (time_up_building >= 1f) {
+            max_building_cost = Statistic.ManaAllTime.Value * (BigNumber)((double)total_mana_mult);
             up_building(time_up_building);
             time_up_building -= (int)time_up_building;
-            max_building_cost = Statistic.ManaAllTime.Value * (BigNumber)((double)total_mana_mult);
         }
         time_up_building += Time.deltaTime * GameManager.Instance.CurrentPet.ChargeAbilityBoost.ValueFloat;
         GameManager.Instance.CurrentPet.AbilityFiller.fillAmount = time_up_building;
@@ -159,6 +159,7 @@ public class Assistant : Doppelganger {
 
     public override void OfflineWork(int sec) {
         AddExpConst(GameManager.Instance.CurrentPet.ExpBonus.ApplyModOnVar((BigNumber)((double)sec) * getExpPerSec()));
+        max_building_cost = Statistic.ManaAllTime.Value * (BigNumber)((double)total_mana_mult);
         up_building((float)sec);
     }
 

@@ -68,7 +68,6 @@ public class Doppelganger : Pet
 
     public override void ApplyEffects()
     {
-        UpdateEffect();
         this.onUpdate += effects[Abilities.AutoPool].Update;
         GameManager.Instance.CurrentHero.Level.OnChange += effects[Abilities.Profit].Update;
         GameManager.Instance.CurrentHero.Level.OnChange += effects[Abilities.Inca].Update;
@@ -79,6 +78,7 @@ public class Doppelganger : Pet
 
         SubscribeAP();
         RecheckAbilities();
+        UpdateEffect();
 
         GameManager.Instance.CurrentPet.Ability.SetActive(true);
         GameManager.Instance.CurrentPet.AbilityFiller.fillAmount = 0f;
@@ -127,9 +127,9 @@ public class Doppelganger : Pet
         }
 
         if (time_up_building >= 1) {
+            max_building_cost = Statistic.ManaAllTime.Value * total_mana_mult;
             up_building(time_up_building);
             time_up_building -= (int)time_up_building;
-            max_building_cost = Statistic.ManaAllTime.Value * total_mana_mult;
         }
         time_up_building += Time.deltaTime * GameManager.Instance.CurrentPet.ChargeAbilityBoost.ValueFloat;
 

@@ -115,6 +115,7 @@ public class Ebonsand : Pet
 
     public override void ApplyEffects()
     {
+        UpdateEffect();
         this.effect.Apply();
         Statistic.TimeSession.OnChange += UpdateOffline;
         SubscribeAP();

@@ -124,6 +124,8 @@ public class GameManager : MonoBehaviour
         // Spells, scrolls and buffs (issue 4)
 
         // Companions (issue 6)
+        CurrentPet = create<PetSlot>("Pet");
+        CurrentPet.PetPanel = create<PetPanel>("PetPanel");
 
         // Heroes (issue 5)
 
@@ -165,6 +167,7 @@ public class GameManager : MonoBehaviour
         // Spells, scrolls and buffs (issue 4)
 
         // Companions (issue 6)
+        CurrentPet.Init();
 
         // Heroes (issue 5)
 

@@ -173,6 +173,7 @@ public class Homunculus : Pet
     {
         update_exp(sec);
         recalculate_period();
+        max_building_cost = Statistic.ManaAllTime.Value * total_mana_mult;
         up_building(sec);
     }
 

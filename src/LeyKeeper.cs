@@ -104,6 +104,7 @@ public class LeyKeeper : Pet
         levelReduction.Apply();
         
         prev_building = -1;
+        profit.Apply();
     }
 
     public override void update()
@@ -207,6 +208,7 @@ public class LeyKeeper : Pet
             remove_effect();
         }
         levelReduction.Delete();
+        profit.Delete();
         abilityActive = false;
         filler.color = Color.white;
         filler.fillAmount = 0;

@@ -1,6 +1,9 @@
 /*
  * The current companion (GameManager.CurrentPet): the companion chosen, its level, ability power
- * and played time, the companion list, the portrait and the ability bar.
+ * and played time, the companion list, the portrait and the ability bar. Awake creates the
+ * Variables; Init registers them under the "Pet." keys and fills the list. Each frame the chosen
+ * companion's update runs and its played time grows. A blocked slot (a forced companion or a
+ * challenge rule) refuses any change.
  */
 using UnityEngine;
 using UnityEngine.UI;
@@ -13,33 +16,105 @@ public class PetSlot : MonoBehaviour
     public VariableInt Level;
     public VariableComplex ExpBonus;
     public VariableComplex AbilityPower;
+    public VariableComplex AbilityPowerT1;
+    public VariableComplex AbilityPowerT2;
     public VariableComplex ChargeAbilityBoost;
+    public VariableInt StartingLvl;
+    public VariableBignumber MaxLevelAllTime;
     public VariableInt PlayedTime;
     public VariableInt SkipedPlayedTime;
 
-    public bool AvailableToChange;
+    public bool AvailableToChange = true;
 
     public Image Portrait;
     public GameObject Ability;
     public Image AbilityFiller;
 
+    private float played_timer;
+
+    void Awake()
+    {
+        Level = new VariableInt(0);
+        ExpBonus = new VariableComplex(1);
+        AbilityPower = new VariableComplex(1);
+        AbilityPowerT1 = new VariableComplex(1);
+        AbilityPowerT2 = new VariableComplex(1);
+        ChargeAbilityBoost = new VariableComplex(1);
+        StartingLvl = new VariableInt(0);
+        MaxLevelAllTime = new VariableBignumber(0);
+        PlayedTime = new VariableInt(0);
+        SkipedPlayedTime = new VariableInt(0);
+    }
+
+    public void Init()
+    {
+        register(ResourcePet.BonusExp, ExpBonus);
+        register(ResourcePet.MaxLevelAllTime, MaxLevelAllTime);
+        register(ResourcePet.Time, PlayedTime);
+        register(ResourcePet.AbilityPower, AbilityPower);
+        register(ResourcePet.AbilityPowerT1, AbilityPowerT1);
+        register(ResourcePet.AbilityPowerT2, AbilityPowerT2);
+        register(ResourcePet.StartingLvl, StartingLvl);
+        register(ResourcePet.Level, Level);
+        register(ResourcePet.ChargeAbility, ChargeAbilityBoost);
+
+        Ability.SetActive(false);
+        PetPanel.Init();
+    }
+
+    private void register(ResourcePet key, Variable value)
+    {
+        GameContext.ContextAddResource(ResourceType.Pet + "." + key, value);
+    }
+
+    void Update()
+    {
+        if (Pet == null)
+            return;
+
+        Pet.update();
+
+        played_timer += Time.deltaTime;
+        if (played_timer >= 1)
+        {
+            PlayedTime.Change((int)played_timer);
+            played_timer -= (int)played_timer;
+        }
+    }
+
+    /// <summary>Takes the old companion's effects away and applies the new one's.</summary>
     public void SetPet(PetNames key)
     {
-        // gap: issue 6
+        if (!AvailableToChange)
+            return;
+
+        PetChoose choose = PetPanel.Pets.Find(x => x.Pet.NameKey == key);
+        if (choose.Pet == Pet)
+            return;
+
+        if (Pet != null)
+            Pet.DisableAll();
+
+        Pet = choose.Pet;
+        Portrait.sprite = choose.Portrait;
+        Level.SetValue(Pet.Level.ValueInt);
+        Pet.ApplyEffects();
     }
 
     public void Block()
     {
-        // gap: issue 6
+        AvailableToChange = false;
     }
 
     public void Unblock()
     {
-        // gap: issue 6
+        AvailableToChange = true;
     }
 
+    /// <summary>The exile: every companion loses its experience.</summary>
     public void Restart()
     {
-        // gap: issue 6
+        foreach (PetChoose choose in PetPanel.Pets)
+            choose.Pet.ResetExp();
     }
 }

@@ -275,6 +275,7 @@ public class Simulacrum : Pet
     {
         update_exp(sec);
         recalculate_period();
+        max_building_cost = Statistic.ManaAllTime.Value * total_mana_mult;
         up_building(sec);
     }
 

@@ -111,7 +111,8 @@ public class Voidterror : Pet
     {
         // Experience grows with the order of magnitude of the payout. Example: a payout of 1e6
         // adds 300 × 6 = 1800 before ExpBonus.
-        exp_pool += ExpBonus.ApplyModOnVar(300f*profit.Log10());
+        if (profit > 1)
+            exp_pool += ExpBonus.ApplyModOnVar(300f*profit.Log10());
     }
 
     void update_effect_vp()
