@@ -3,12 +3,13 @@
  * and played time, the companion list, the portrait and the ability bar. Awake creates the
  * Variables; Init registers them under the "Pet." keys and fills the list. Each frame the chosen
  * companion's update runs and its played time grows. A blocked slot (a forced companion or a
- * challenge rule) refuses any change.
+ * challenge rule) refuses any change. Hovering the companion shows its tip and its ability's progress.
  */
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
-public class PetSlot : MonoBehaviour
+public class PetSlot : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler
 {
     public Pet Pet;
     public PetPanel PetPanel;
@@ -99,6 +100,18 @@ public class PetSlot : MonoBehaviour
         Portrait.sprite = choose.Portrait;
         Level.SetValue(Pet.Level.ValueInt);
         Pet.ApplyEffects();
+    }
+
+    public void OnPointerEnter(PointerEventData eventData)
+    {
+        if (Pet == null)
+            return;
+        GameManager.Instance.Tip.SetText(Pet.Tips_text() + "\n" + Pet.Progress_Text(), transform, new Vector3(1, 0, 0));
+    }
+
+    public void OnPointerExit(PointerEventData eventData)
+    {
+        GameManager.Instance.Tip.Close();
     }
 
     public void Block()
