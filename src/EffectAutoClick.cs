@@ -14,7 +14,7 @@ public class EffectAutoClick : EffectDiminishing
 {
     public float Frequency;
     public bool PetClick;
-    public float PetExp;
+    public float PetExp = 1;
     public float ShardDrop;
     public float profit_mod;
     public BigNumber bonusProfit = 1;
