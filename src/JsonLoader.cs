@@ -21,6 +21,7 @@ public class JsonLoader : MonoBehaviour
         GlobalData.Buildings = load<BuildingFormat>("buildings");
         GlobalData.Upgrades = load<UpgradeFormat>("upgrades");
         GlobalData.SpellFormats = load<SpellFormat>("spells");
+        GlobalData.Portraits = load<PortraitFormat>("portraits");
         progress = 1;
     }
 
