@@ -269,6 +269,8 @@ public class GameManager : MonoBehaviour
         BuffManager = create<BuffManager>("Buffs");
 
         // Companions (issue 6)
+        CurrentPet = create<PetSlot>("Pet");
+        CurrentPet.PetPanel = create<PetPanel>("PetPanel");
 
         // Heroes (issue 5)
         CurrentHero = create<HeroSlot>("Hero");
@@ -501,6 +503,7 @@ public class GameManager : MonoBehaviour
         BuffManager.Init();
 
         // Companions (issue 6)
+        CurrentPet.Init();
 
         // Heroes (issue 5)
         CurrentHero.Init();
