@@ -30,7 +30,13 @@ public class HeroesTests
         var summoning = GameManager.Instance.Scrolls.SummoningEfficiency.Value;
         Assert.True(profit > 1);
 
+        string shown = game.Run("click Hero/Portrait", "show CharacterPanel");
+        Assert.Contains("CharacterPanel/ParagonPanel/Paragon: Paragon Level: -", shown);
+        Assert.Contains("CharacterPanel/AttributesPanel/Attributes: 0 | 0 | 0 | 0 | 0 | 0 | 0 | 0", shown);
+        Assert.Contains("CharacterPanel/Resource4: 0", shown);
+
         game.Run("rclick Hero/Portrait", "click HeroPanel/Druid");
+        Assert.False(EngineLoop.Find("CharacterPanel").activeSelf);
         Assert.Equal(HeroesNames.Apprentice, hero.Hero.NameKey);
         hero.HeroPanel.HeroMap[HeroesNames.Druid].Unlocked = true;
         game.Run("click HeroPanel/Druid");
@@ -39,7 +45,7 @@ public class HeroesTests
 
         Statistic.TotalBuildings.SetValue(1000);
         Statistic.ManaSession.SetValue(new BigNumber("1e100"));
-        string shown = game.Run("wait 1", "click HeroPanel/Druid", "show Hero");
+        shown = game.Run("wait 1", "click HeroPanel/Druid", "show Hero");
 
         Assert.Equal(HeroesNames.Druid, hero.Hero.NameKey);
         Assert.False(hero.HeroPanel.gameObject.activeSelf);
