@@ -226,4 +226,87 @@ public class SpellsTests
         Assert.Equal(profit, GameManager.Instance.Profit.Value);
         Assert.Equal(5, buffs.GetAllNonActive().Count);
     });
+
+    [Fact]
+    public void ChargesCapAtMaxAndNonShardSpellsBuildByTime() => Fresh.Run(() =>
+    {
+        var game = new GameRun();
+        game.Run("wait 2");
+        hero(Spells.MagicMissile, Spells.FuriousStrike, Spells.SpellFocus);
+        choose(game, Spells.MagicMissile, Spells.FuriousStrike, Spells.SpellFocus);
+        var missile = spell(Spells.MagicMissile);
+        var strike = spell(Spells.FuriousStrike);
+
+        missile.AddProgressBuild(1000);
+        Assert.Equal(3UL, missile.chargeCount);
+        Assert.Equal(missile.FullBuild, missile.progress);
+
+        float progress = strike.progress;
+        GameManager.Instance.Scrolls.FillScrolls(5, false);
+        Assert.Equal(progress, strike.progress);
+        game.Run("wait 1");
+        Assert.InRange(strike.progress - progress, 0.9f, 1.1f);
+
+        GameManager.Instance.Scrolls.ScrollCount.SetValue(1);
+        Assert.False(scroll(1).gameObject.activeSelf);
+        Assert.Null(scroll(1).spell);
+        Assert.Equal(Spells.MagicMissile, scroll(0).spell.NameKey);
+    });
+
+    [Fact]
+    public void ASpellSitsInOneScrollAndLeavesWithItsHero() => Fresh.Run(() =>
+    {
+        var game = new GameRun();
+        game.Run("wait 2");
+        hero(Spells.MagicMissile, Spells.SpellFocus);
+        choose(game, Spells.MagicMissile);
+        game.Run("rclick Scrolls/Scroll2", "click ChoosePanel/MagicMissile");
+        Assert.Null(scroll(0).spell);
+        Assert.Equal(Spells.MagicMissile, scroll(1).spell.NameKey);
+
+        var missile = spell(Spells.MagicMissile);
+        missile.AddProgressBuild(30);
+        game.Run("click ChoosePanel/SpellFocus");
+        Assert.Equal(1UL, missile.chargeCount);
+        game.Run("click ChoosePanel/MagicMissile", "click ChoosePanel/Clear");
+        Assert.Equal(0UL, missile.chargeCount);
+        Assert.Equal(0, missile.progress);
+
+        game.Run("click ChoosePanel/SpellFocus");
+        hero(Spells.MagicMissile);
+        Assert.Null(scroll(1).spell);
+        Assert.False(EngineLoop.Find("ChoosePanel/SpellFocus").activeSelf);
+        Assert.True(EngineLoop.Find("ChoosePanel/MagicMissile").activeSelf);
+    });
+
+    [Fact]
+    public void RunningSpellsWorkAndStop() => Fresh.Run(() =>
+    {
+        var game = new GameRun();
+        game.Run("wait 2");
+        hero(Spells.ConjureManabeast, Spells.Eclipse);
+        game.Run("rclick Scrolls/Scroll2", "click ChoosePanel/ConjureManabeast", "rclick Scrolls/Scroll3", "click ChoosePanel/Eclipse");
+        int autoclicks = 0;
+        GameManager.Instance.Orb.OnAutoClick += () => autoclicks++;
+        var ended = new List<Spells>();
+        GameManager.Instance.Scrolls.OnCastEnd += s => ended.Add(s.NameKey);
+
+        spell(Spells.ConjureManabeast).AddProgressBuild(40);
+        var mana = GameManager.Instance.Mana.Value;
+        game.Run("click Scrolls/Scroll2", "wait 10");
+        Assert.InRange(autoclicks, 9, 11);
+        Assert.True(GameManager.Instance.Mana.Value >= mana + 9 * GameManager.Instance.Orb.autoclick_profit.Value);
+        game.Run("wait 21");
+        Assert.Equal(new[] { Spells.ConjureManabeast }, ended);
+        int clicks = autoclicks;
+        game.Run("wait 2");
+        Assert.Equal(clicks, autoclicks);
+
+        // Without shadow energy the shadow spell stops itself at once.
+        spell(Spells.Eclipse).AddProgressBuild(60);
+        game.Run("click Scrolls/Scroll3", "wait 0.1");
+        Assert.False(scroll(2).active);
+        Assert.Equal(Spells.Eclipse, ended[1]);
+        Assert.Equal(0, EngineLoop.ErrorCount);
+    });
 }
