@@ -309,4 +309,30 @@ public class SpellsTests
         Assert.Equal(Spells.Eclipse, ended[1]);
         Assert.Equal(0, EngineLoop.ErrorCount);
     });
+
+    [Fact]
+    public void VoidSpellsGiveAndTradeVoidMana() => Fresh.Run(() =>
+    {
+        var game = new GameRun();
+        game.Run("wait 2");
+        hero(Spells.VoidLure, Spells.VoidSyphon);
+        choose(game, Spells.VoidLure, Spells.VoidSyphon);
+        var voidMana = GameManager.Instance.VoidMana;
+
+        spell(Spells.VoidLure).AddProgressBuild(20);
+        game.Run("click Scrolls/Scroll1");
+        Assert.True(voidMana.Value >= 19);
+
+        // Above V^0.5 void mana turns into reap^0.5 * (1 + efficiency^0.8) shards a second.
+        voidMana.SetValue(10000);
+        GameManager.Instance.Scrolls.IncantationEfficiency.SetValue(4);
+        spell(Spells.VoidSyphon).AddProgressBuild(60);
+        game.Run("click Scrolls/Scroll2");
+        Assert.InRange(voidMana.Value.ToDouble(), 99, 101);
+        var shards = Statistic.ShardsSession.Value;
+        game.Run("wait 1.5");
+        double expected = System.Math.Sqrt(9900) * (1 + System.Math.Pow(4, 0.8));
+        Assert.InRange((Statistic.ShardsSession.Value - shards).ToDouble(), expected, expected + 10);
+        Assert.Equal(0, EngineLoop.ErrorCount);
+    });
 }
