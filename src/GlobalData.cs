@@ -11,4 +11,7 @@ public static class GlobalData
     public static List<ItemsCreator.WeaponManager.WeaponFormat> Weapons;
     public static List<ItemsCreator.Enchantment> EnchantmentBonuses;
     public static List<SpellFormat> SpellFormats;
+    public static List<AchievementFormat> Achievements;
+    /// <summary>One list a bar, in Attributes order: its main effect first, then its perks.</summary>
+    public static List<List<AttributeFormat>> Attributes;
 }
