@@ -22,6 +22,7 @@ public class JsonLoader : MonoBehaviour
         GlobalData.Upgrades = load<UpgradeFormat>("upgrades");
         GlobalData.SpellFormats = load<SpellFormat>("spells");
         GlobalData.Achievements = load<AchievementFormat>("achievements");
+        GlobalData.Portraits = load<PortraitFormat>("portraits");
         progress = 1;
     }
 
