@@ -119,6 +119,58 @@ public class GameManager : MonoBehaviour
         SaveInfo.gameObject.SetActive(false);
 
         // Exile, paragons and attributes (issue 7)
+        Reborn = create<Reborn>("RebornWindow");
+        UpgradeListAnimation rebornWindow = Reborn.gameObject.AddComponent<UpgradeListAnimation>();
+        rebornWindow.canvas = Reborn.gameObject.AddComponent<DisableCanvas>();
+        ExilePage exilePage = Reborn.gameObject.AddComponent<ExilePage>();
+        exilePage.ExileList = rebornWindow;
+        exilePage.exile_button = Reborn.AscendButton;
+        Reborn.AscendButton.onClick.AddListener(Reborn.Ascend);
+        GameObject burn = new GameObject("ScreenshotCamera");
+        burn.SetActive(false);
+        Reborn.visualEffect = burn.AddComponent<ScreenshotCamera>();
+
+        Journal journal = create<Journal>("Journal");
+        journal.canvas = journal.gameObject.AddComponent<DisableCanvas>();
+        journal.canvas.Off();
+        Paragon = child<Paragons>(journal, "Paragons");
+        Paragon.prototype = UnityEngine.Resources.Load<ParagonUI>("ParagonUI");
+        Paragon.gameObject.SetActive(false);
+        journal.paragons = Paragon;
+        journal.paragon_switcher = child<Switcher>(journal, "ParagonTab");
+        journal.challenge_switcher = child<Switcher>(journal, "ChallengeTab");
+        journal.trial_switcher = child<Switcher>(journal, "TrialTab");
+        journal.paragon_switcher.button.onClick.AddListener(journal.OpenParagons);
+        journal.challenge_switcher.button.onClick.AddListener(journal.OpenChallenges);
+        journal.trial_switcher.button.onClick.AddListener(journal.OpenTrials);
+
+        GameObject attributes = new GameObject("AttributePanel");
+        attributes.SetActive(false);
+        AttributePanel panel = attributes.AddComponent<AttributePanel>();
+        panel.canvas = attributes.AddComponent<DisableCanvas>();
+        panel.FillButton.AddComponent<UnityEngine.UI.Button>().onClick.AddListener(panel.Fill);
+        panel.FillButton.SetActive(false);
+        panel.Tip.transform.parent.gameObject.SetActive(false);
+        child<UnityEngine.UI.Button>(panel, "Reset").onClick.AddListener(panel.ResetStats);
+        AttributeBar[] bars = new AttributeBar[8];
+        for (int i = 0; i < bars.Length; i++)
+        {
+            bars[i] = child<AttributeBar>(panel, ((Attributes)i).ToString());
+            bars[i].buy.onClick.AddListener(bars[i].Buy);
+            // A perk's fade icon sits in a holder of its own, which the bar places.
+            for (int j = 1; j < GlobalData.Attributes[i].Count; j++)
+                bars[i].PerkFades.Add(child<UnityEngine.UI.Image>(child<Transform>(bars[i], "Perk" + j), "Fade"));
+            bars[i].Tip.transform.parent.gameObject.SetActive(false);
+        }
+        panel.intelligence = bars[0];
+        panel.insight = bars[1];
+        panel.spellcraft = bars[2];
+        panel.wisdom = bars[3];
+        panel.dominance = bars[4];
+        panel.patience = bars[5];
+        panel.mastery = bars[6];
+        panel.empathy = bars[7];
+        AttributeManager = new AttributeManager(panel);
 
         // Buildings, buying and upgrades (issue 3)
         // The buy-amount widget's Start reads Paragon and Shop: made here until their own parts
@@ -217,8 +269,76 @@ public class GameManager : MonoBehaviour
         BuffManager = create<BuffManager>("Buffs");
 
         // Companions (issue 6)
+        CurrentPet = create<PetSlot>("Pet");
+        CurrentPet.PetPanel = create<PetPanel>("PetPanel");
 
         // Heroes (issue 5)
+        CurrentHero = create<HeroSlot>("Hero");
+        CurrentHero.Portrait = child<PortraitFrame>(CurrentHero, "Portrait");
+        CharacterPanel character = create<CharacterPanel>("CharacterPanel");
+        CurrentHero.Portrait.gameObject.AddComponent<HeroFrame>().panel = character;
+        character.Hero = child<PortraitFrame>(character, "Hero");
+        character.canvas = character.gameObject.AddComponent<DisableCanvas>();
+        for (int i = 0; i < 5; i++) character.ResourceLabels.Add(child<TMPro.TextMeshProUGUI>(character, "Resource" + i));
+        foreach (SlotKey key in Enum.GetValues(typeof(SlotKey)))
+        {
+            character.Slots.Add(child<ItemSlot>(character, key.ToString()));
+            character.Slots[character.Slots.Count - 1].Key = key;
+        }
+        character.HeroButton.onClick.AddListener(character.OpenChangeClass);
+        character.PetButton.onClick.AddListener(character.OpenChangePet);
+        character.Journal.onClick.AddListener(character.OpenJournal);
+        character.AttributePanel.onClick.AddListener(character.OpenAttributes);
+        character.Equipment.onClick.AddListener(character.OpenEquipment);
+        character.gameObject.SetActive(false);
+        HeroPanel classes = CurrentHero.HeroPanel = create<HeroPanel>("HeroPanel");
+        for (HeroesNames key = HeroesNames.Apprentice; key <= HeroesNames.Desolator; key++)
+        {
+            classes.Heroes.Add(child<HeroChoose>(classes, key.ToString()));
+            classes.Heroes[(int)key].HeroName = key;
+        }
+        classes.gameObject.SetActive(false);
+        // Each class's decoration on the orb, on while the class is chosen
+        T decoration<T>(HeroesNames key) where T : MonoBehaviour
+        {
+            var go = new GameObject(key.ToString());
+            go.SetActive(false);
+            go.transform.SetParent(Orb.transform);
+            T part = go.AddComponent<T>();
+            classes.Find(key).Orb = part;
+            return part;
+        }
+        decoration<DemonAnimation>(HeroesNames.Demonologist);
+        decoration<DruidAnimation>(HeroesNames.Druid);
+        decoration<ProdigyAnimation>(HeroesNames.Prodigy);
+        decoration<AbolisherAnimation>(HeroesNames.Abolisher);
+        // The cauldrons: ingredients are (int)SpellTypeGroup, 0 Anima (evocation), 1 Matera (summoning), 2 Altera (incantation)
+        DesolatorOrb desolator = decoration<DesolatorOrb>(HeroesNames.Desolator);
+        desolator.ReceptShadow = "01201";
+        foreach (AlchemistOrb cauldron in new[] { decoration<AlchemistOrb>(HeroesNames.Alchemist), desolator })
+        {
+            cauldron.ReceptInca = "22011";
+            cauldron.ReceptSum = "02120";
+            cauldron.ReceptPet = "20110";
+            cauldron.elements = new SpriteRenderer[5];
+            for (int i = 0; i < 5; i++) cauldron.elements[i] = child<SpriteRenderer>(cauldron, "Element" + i);
+            cauldron.Icons = new[] { UnityEngine.Resources.Load<Sprite>("Anima"), UnityEngine.Resources.Load<Sprite>("Matera"), UnityEngine.Resources.Load<Sprite>("Altera") };
+            cauldron.sfx = cauldron.gameObject.AddComponent<AlchemistOrbSFX>();
+            cauldron.Button.gameObject.AddComponent<UnityEngine.UI.Button>().onClick.AddListener(cauldron.Activate);
+        }
+        // The Ironsoul's stances: an image and a sound each
+        IronStance stance = UnityEngine.Resources.Load<IronStance>("iron_stance");
+        string[] stances = { "Meditation", "Defence", "Attack" };
+        stance.active = new UnityEngine.UI.Image[3];
+        stance.clips = new AudioClip[3];
+        for (int i = 0; i < 3; i++)
+        {
+            stance.active[i] = child<UnityEngine.UI.Image>(stance, stances[i]);
+            stance.clips[i] = UnityEngine.Resources.Load<AudioClip>(stances[i]);
+        }
+        // The equipment doll the Abolisher and the Archon read: made here until the crafting part
+        // (issue 10) makes it.
+        if (Craft == null) Craft = new CraftManager { window = new CraftWindow { doll = new ItemsDoll { Slots = new List<ItemSlot>() } } };
 
         // Void mana, bats, gallery and events (issue 13)
         VoidManaManager = create<VoidMana>("VoidMana");
@@ -310,9 +430,13 @@ public class GameManager : MonoBehaviour
         }
 
         // Crafting (issue 10)
+        Craft = new CraftManager { window = new CraftWindow { doll = new ItemsDoll { Slots = new List<ItemSlot>() } } };
+        Resources = new ResourceManager();
 
         // Challenges and trials (issue 8)
         ChallengeManager = create<ChallengeManager>("ChallengeManager");
+        ChallengeManager.CompletedChallenges = new VariableInt(0);
+        Trials = new TrialManager { Completed = new VariableInt(0) };
 
         // Market (issue 11)
 
@@ -355,6 +479,10 @@ public class GameManager : MonoBehaviour
         Profit.OnChange += () => AddProfit(0);
 
         // Exile, paragons and attributes (issue 7)
+        GameContext.ContextAddResource(ResourceType.Base + "." + ResourceBase.Souls, Reborn.Souls);
+        GameContext.ContextAddResource(ResourceType.Base + "." + ResourceBase.SoulPower, Reborn.SoulPower);
+        Reborn.Init();
+        Reborn.Restart();
 
         // Void mana, before the heroes and companions (issue 13)
         VoidManaManager.Init();
@@ -375,8 +503,10 @@ public class GameManager : MonoBehaviour
         BuffManager.Init();
 
         // Companions (issue 6)
+        CurrentPet.Init();
 
         // Heroes (issue 5)
+        CurrentHero.Init();
 
         // Void mana, bats, gallery and events (issue 13)
         Calendar.Init();
@@ -389,6 +519,13 @@ public class GameManager : MonoBehaviour
 
         // Achievements and statistics (issue 9)
         AchievManager.Init();
+
+        // Paragons and attributes, once the counters and keys they read exist (issue 7)
+        Journal journal = Paragon.transform.parent.GetComponent<Journal>();
+        journal.challenges = ChallengeManager;
+        journal.trial = Trials;
+        Paragon.Init();
+        AttributeManager.Init();
 
         // Menu, tooltips and dialogs (issue 14)
 
@@ -459,7 +596,31 @@ public class GameManager : MonoBehaviour
     /// <summary>The exile: resets the run after Reborn has granted the mysteries.</summary>
     public void Ascend()
     {
-        // gap: issue 7
+        foreach (var visual in Buildings)
+            visual.building.Level.SetValue(0);
+        UpgradeManager.Restart();
+        Mana.SetValue(StartingMana.Value);
+        Idle.Restart();
+
+        // This exile's statistics; the all-time ones stay.
+        Statistic.ManaSession.Reset();
+        Statistic.TimeSession.Reset();
+        Statistic.TimeIdleSession.Reset();
+        Statistic.TotalBuildings.Reset();
+        Statistic.BoughtUpgrades.Reset();
+        Statistic.Clicks.Reset();
+        Statistic.AutoClicks.Reset();
+        Statistic.CastSpell.Reset();
+        Statistic.ShardsSession.Reset();
+        Statistic.ClickableCollect.Reset();
+        Statistic.VoidManaSession.Reset();
+        Statistic.MaxVoidManaSession.Reset();
+        Statistic.PetMaxLevel.Reset();
+        Statistic.BatsInExile.Reset();
+        Statistic.EnchantingDustExile.Reset();
+
+        Reborn.ApplySouls();
+        AddProfit(0);
     }
 
     /// <summary>Adds void mana, times its income; a gain counts into the session's total and maximum.</summary>
