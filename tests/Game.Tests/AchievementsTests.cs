@@ -127,6 +127,16 @@ public class AchievementsTests
         Assert.Contains("Clicks: 1", shown);
         Assert.Contains("Played time: " + Statistic.time_to_string(Statistic.TimeSession.Value), shown);
         Assert.NotEqual("0s", Statistic.time_to_string(Statistic.TimeSession.Value));
+
+        GameManager.Instance.StatsWindow.Open();
+        shown = game.Run("show StatsWindow");
+        var played = Statistic.GetClassPlayedTime(HeroesNames.Apprentice);
+        Assert.NotEqual(0UL, played);
+        Assert.Contains("StatsWindow/Apprentice/TimePanel/Time: " + Statistic.time_to_string(played), shown);
+        Assert.Contains("StatsWindow/Apprentice/PartPanel/Part: 100.00%", shown);
+        Assert.Contains("StatsWindow/Druid/PartPanel/Part: 0.00%", shown);
+        game.Run("key Escape");
+        Assert.False(GameManager.Instance.StatsWindow.gameObject.activeSelf);
         Assert.Equal(0, EngineLoop.ErrorCount);
     });
 }
