@@ -138,6 +138,50 @@ public class GameManager : MonoBehaviour
         // Achievements and statistics (issue 9)
 
         // Menu, tooltips and dialogs (issue 14)
+        Tip = create<FlexTip>("Tip");
+        Tip.gameObject.SetActive(false);
+        ConfirmWindow = create<Confirmation>("ConfirmWindow");
+        button(ConfirmWindow.transform, "Accept", ConfirmWindow.Accept);
+        button(ConfirmWindow.transform, "Decline", ConfirmWindow.Decline);
+        ConfirmWindow.gameObject.SetActive(false);
+        Social = create<Links>("Help");
+        var menu = create<Menu>("Menu");
+        menu.Help = Social.gameObject.AddComponent<DisableCanvas>();
+        menu.Help.Off();
+        button(Social.transform, "Close", menu.Help.Off);
+        menu.SettingsMenu = create<SettingMenu>("Settings");
+        button(menu.SettingsMenu.transform, "Close", menu.SettingsMenu.Close);
+        menu.SettingsMenu.gameObject.SetActive(false);
+        menu.Upgrades = window("Upgrades");
+        menu.Statistics = window("Statistics");
+        menu.Statistics.gameObject.AddComponent<StatisticVisual>();
+        menu.RebornWindow = window("RebornWindow");
+        menu.Achievements = window("Achievements");
+        menu.Achievements.sorting = menu.Achievements.gameObject.AddComponent<ScrollSortingDisable>();
+        menu.Market = Shop;
+        menu.FpsCounter = create<FPSCounter>("FPS").gameObject;
+        var cursor = create<CursorManager>("Cursor");
+        foreach (HeroesNames hero in Enum.GetValues(typeof(HeroesNames)))
+        {
+            cursor.cursors.Add(UnityEngine.Resources.Load<Texture2D>("Cursors/" + hero));
+            cursor.cursorsPresets.Add(UnityEngine.Resources.Load<Texture2D>("Cursors/" + hero + "_pressed"));
+        }
+        var hideAll = create<HideAll>("HideAll");
+        hideAll.list = new ListAnimation[] { menu.Upgrades, menu.Statistics, menu.RebornWindow, menu.Achievements };
+        hideAll.gameObject.AddComponent<UIButton>().OnClick.AddListener(hideAll.Change);
+        // The tutorial starts (OnEnable) once its panels are set.
+        var tutorialObject = new GameObject("Tutorial");
+        tutorialObject.SetActive(false);
+        var tutorial = tutorialObject.AddComponent<TutorialManager>();
+        tutorial.top_panel = Visual.gameObject.AddComponent<Animator>();
+        tutorial.menu_pages = new GameObject[]
+        {
+            button(menu.transform, "Upgrades", menu.OpenUpgrades),
+            button(menu.transform, "Statistics", menu.OpenStatistic),
+            button(menu.transform, "Exile", menu.OpenRebornWindow),
+            button(menu.transform, "Achievements", menu.OpenAchievements),
+        };
+        tutorialObject.SetActive(true);
 
         // Saving and loading (issue 12)
     }
@@ -145,6 +189,24 @@ public class GameManager : MonoBehaviour
     private static T create<T>(string name) where T : Component
     {
         return new GameObject(name).AddComponent<T>();
+    }
+
+    /// <summary>A window of the slot Menu switches: its canvas and its own rect.</summary>
+    private static UpgradeListAnimation window(string name)
+    {
+        var w = create<UpgradeListAnimation>(name);
+        w._transform = w.GetComponent<RectTransform>();
+        w.canvas = w.gameObject.AddComponent<DisableCanvas>();
+        return w;
+    }
+
+    /// <summary>A button under parent that calls action when clicked.</summary>
+    private static GameObject button(Transform parent, string name, UnityEngine.Events.UnityAction action)
+    {
+        var b = new GameObject(name).AddComponent<UnityEngine.UI.Button>();
+        b.transform.SetParent(parent);
+        b.onClick.AddListener(action);
+        return b.gameObject;
     }
 
     void Start()

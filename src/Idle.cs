@@ -195,7 +195,8 @@ public class Idle : MonoBehaviour
     public void HideTip()
     {
         Tip.text = string.Empty;
-        tip_timer.Stop();
+        if (tip_timer != null)
+            tip_timer.Stop();
         Tip.transform.parent.gameObject.SetActive(false);
     }
 

@@ -71,7 +71,7 @@ public class Menu : MonoBehaviour
             OpenUpgrades();
         }
 
-        if (Input.GetKeyDown(KeyCode.S))
+        if (Input.GetKeyDown(KeyCode.S) && !Input.GetKey(KeyCode.LeftShift))
         {
             OpenStatistic();
         }
@@ -81,7 +81,7 @@ public class Menu : MonoBehaviour
             OpenRebornWindow();
         }
 
-        if (Input.GetKeyDown(KeyCode.A))
+        if (Input.GetKeyDown(KeyCode.A) && !Input.GetKey(KeyCode.LeftShift))
         {
             OpenAchievements();
         }

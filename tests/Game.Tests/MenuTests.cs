@@ -1,0 +1,163 @@
+// Issue "Menu shortcuts, settings menu, tutorial, hide-all, tooltips, dialogs, FPS counter and cursor": jobs 46-49.
+using UnityEngine;
+using Xunit;
+
+public class MenuTests
+{
+    static bool on(UpgradeListAnimation window) => window.GetComponent<Canvas>().enabled;
+
+    [Fact]
+    public void Job46_MenuKeys() => Fresh.Run(() =>
+    {
+        var game = new GameRun();
+        game.Run("wait 2");
+        var menu = EngineLoop.Find("Menu").GetComponent<Menu>();
+        var statistic = menu.Statistics.GetComponent<StatisticVisual>();
+        Assert.True(on(menu.Upgrades));
+        Assert.False(on(menu.Statistics) || on(menu.RebornWindow) || on(menu.Achievements));
+
+        game.Run("key S");
+        Assert.True(on(menu.Statistics) && statistic.Active);
+        Assert.False(on(menu.Upgrades) || on(menu.RebornWindow) || on(menu.Achievements));
+
+        game.Run("key E");
+        Assert.True(on(menu.RebornWindow) && Reborn.WindowActive);
+        Assert.False(on(menu.Statistics) || statistic.Active);
+
+        game.Run("key A");
+        Assert.True(on(menu.Achievements));
+        Assert.False(on(menu.RebornWindow) || Reborn.WindowActive);
+
+        game.Run("key U");
+        Assert.True(on(menu.Upgrades));
+        Assert.False(on(menu.Achievements));
+
+        game.Run("key H");
+        Assert.True(menu.Help.GetComponent<Canvas>().enabled);
+        Assert.True(EngineLoop.Find("Help/tw").activeSelf);
+
+        game.Run("key BackQuote");
+        Assert.True(menu.SettingsMenu.gameObject.activeSelf);
+        Assert.False(menu.SettingsMenu.ChangeLog.activeSelf);
+        game.Run("click Settings/Close", "key L");
+        Assert.True(menu.SettingsMenu.gameObject.activeSelf && menu.SettingsMenu.ChangeLog.activeSelf);
+
+        game.Run("key Backslash");
+        Assert.True(menu.FpsCounter.activeSelf);
+        game.Run("key Backslash");
+        Assert.False(menu.FpsCounter.activeSelf);
+
+        // A guest (user id 0) gets no market.
+        game.Run("key M");
+
+        Settings.BlockInput = true;
+        game.Run("key S", "key Backslash");
+        Assert.True(on(menu.Upgrades) && !on(menu.Statistics));
+        Assert.False(menu.FpsCounter.activeSelf);
+        Assert.Equal(0, EngineLoop.ErrorCount);
+    });
+
+    [Fact]
+    public void Job47_Settings()
+    {
+        Fresh.Run(() =>
+        {
+            var game = new GameRun();
+            game.Run("wait 2", "key BackQuote", "click Settings/FlyingText", "click Settings/Quotes", "click Orb");
+            Assert.False(Settings.FlyingText);
+            Assert.False(Settings.Quotes);
+            Assert.Empty(GameManager.Instance.AnimatedText.active);
+        });
+        Fresh.Run(() =>
+        {
+            var game = new GameRun(keepSave: true);
+            game.Run("wait 2", "click Orb");
+            Assert.False(Settings.FlyingText);
+            Assert.False(Settings.Quotes);
+            Assert.True(Settings.SoundOn);
+            Assert.Empty(GameManager.Instance.AnimatedText.active);
+            game.Run("key BackQuote");
+            Assert.False(EngineLoop.Find("Settings").GetComponent<SettingMenu>().FlyingText.isOn);
+        });
+    }
+
+    [Fact]
+    public void Job48_Tutorial() => Fresh.Run(() =>
+    {
+        var game = new GameRun();
+        game.Run("wait 1");
+        var top = GameManager.Instance.Visual.GetComponent<Animator>();
+        var page = EngineLoop.Find("Menu/Upgrades");
+        Assert.Equal("off", top.Triggers[^1]);
+        Assert.False(page.activeSelf);
+
+        game.Run("click Orb", "wait 0.1");
+        Assert.Equal("on", top.Triggers[^1]);
+        Assert.False(page.activeSelf);
+
+        Statistic.TotalBuildings.Change(1);
+        game.Run("wait 0.1");
+        Assert.True(page.activeSelf);
+        Assert.False(EngineLoop.Find("Tutorial").activeSelf);
+    });
+
+    [Fact]
+    public void Job48_MysteriesShowAll() => Fresh.Run(() =>
+    {
+        var game = new GameRun();
+        game.Run("wait 1");
+        Reborn.Souls.SetValue(2);
+        game.Run("wait 0.1");
+        Assert.Equal("on", GameManager.Instance.Visual.GetComponent<Animator>().Triggers[^1]);
+        Assert.True(EngineLoop.Find("Menu/Achievements").activeSelf);
+        Assert.False(EngineLoop.Find("Tutorial").activeSelf);
+    });
+
+    [Fact]
+    public void Job49_Helpers() => Fresh.Run(() =>
+    {
+        var game = new GameRun();
+        game.Run("wait 2");
+        var hideAll = EngineLoop.Find("HideAll").GetComponent<HideAll>();
+        Assert.Same(hideAll.CloseSprite, hideAll.Sprite.sprite);
+        game.Run("key Space");
+        Assert.Same(hideAll.OpenSprite, hideAll.Sprite.sprite);
+        game.Run("click HideAll");
+        Assert.Same(hideAll.CloseSprite, hideAll.Sprite.sprite);
+
+        var confirm = GameManager.Instance.ConfirmWindow;
+        string done = "";
+        confirm.Open("Sure?", () => done += "accept", "And this", () => done += "option ");
+        game.Run("click ConfirmWindow/option", "click ConfirmWindow/Accept");
+        Assert.Equal("option accept", done);
+        Assert.False(confirm.gameObject.activeSelf);
+        done = "";
+        confirm.Open("Sure?", () => done += "accept", "And this", () => done += "option ", () => done += "decline");
+        game.Run("click ConfirmWindow/Decline");
+        Assert.Equal("decline", done);
+
+        var tip = GameManager.Instance.Tip;
+        var target = new GameObject("Target").transform;
+        target.position = new Vector3(7, 0, 0);
+        tip.SetText("Hello", target, new Vector3(0.5f, 0.5f, 0));
+        string shown = game.Run("wait 0.1", "show Tip");
+        Assert.Contains("Tip/labelPanel/label: Hello", shown);
+        Assert.Equal(8 - 350 / 64f, tip.transform.position.x, 3);
+        Assert.Equal(0.5f, tip.transform.position.y, 3);
+        tip.Close();
+        Assert.False(tip.gameObject.activeSelf);
+
+        shown = game.Run("key Backslash", "wait 1.5", "show FPS");
+        Assert.Contains("FPS/labelPanel/label: 30.0", shown);
+        Assert.Equal(0, EngineLoop.ErrorCount);
+    });
+
+    [Fact]
+    public void IdleTipHidesBeforeItShows() => Fresh.Run(() =>
+    {
+        var game = new GameRun();
+        game.Run("wait 1");
+        GameManager.Instance.Idle.HideTip();
+        Assert.False(GameManager.Instance.Idle.Tip.transform.parent.gameObject.activeSelf);
+    });
+}
