@@ -203,11 +203,11 @@ public class GameManager : MonoBehaviour
         menu.SettingsMenu = create<SettingMenu>("Settings");
         button(menu.SettingsMenu.transform, "Close", menu.SettingsMenu.Close);
         menu.SettingsMenu.gameObject.SetActive(false);
-        menu.Upgrades = window("Upgrades");
-        menu.Statistics = window("Statistics");
+        menu.Upgrades = UpgradeManager.GetComponent<UpgradeListAnimation>();
+        menu.Statistics = menuWindow("Statistics");
         menu.Statistics.gameObject.AddComponent<StatisticVisual>();
-        menu.RebornWindow = window("RebornWindow");
-        menu.Achievements = window("Achievements");
+        menu.RebornWindow = menuWindow("RebornWindow");
+        menu.Achievements = menuWindow("Achievements");
         menu.Achievements.sorting = menu.Achievements.gameObject.AddComponent<ScrollSortingDisable>();
         menu.Market = Shop;
         menu.FpsCounter = create<FPSCounter>("FPS").gameObject;
@@ -218,12 +218,13 @@ public class GameManager : MonoBehaviour
             cursor.cursorsPresets.Add(UnityEngine.Resources.Load<Texture2D>("Cursors/" + hero + "_pressed"));
         }
         var hideAll = create<HideAll>("HideAll");
-        hideAll.list = new ListAnimation[] { menu.Upgrades, menu.Statistics, menu.RebornWindow, menu.Achievements };
+        hideAll.list = new ListAnimation[] { BuildCreator.GetComponent<BuildingListAnimation>(), menu.Upgrades, menu.Statistics, menu.RebornWindow, menu.Achievements };
         hideAll.gameObject.AddComponent<UIButton>().OnClick.AddListener(hideAll.Change);
         // The tutorial starts (OnEnable) once its panels are set.
         var tutorialObject = new GameObject("Tutorial");
         tutorialObject.SetActive(false);
         var tutorial = tutorialObject.AddComponent<TutorialManager>();
+        tutorial.buildings = BuildCreator.gameObject.AddComponent<Animator>();
         tutorial.top_panel = Visual.gameObject.AddComponent<Animator>();
         tutorial.menu_pages = new GameObject[]
         {
@@ -243,7 +244,7 @@ public class GameManager : MonoBehaviour
     }
 
     /// <summary>A window of the slot Menu switches: its canvas and its own rect.</summary>
-    private static UpgradeListAnimation window(string name)
+    private static UpgradeListAnimation menuWindow(string name)
     {
         var w = create<UpgradeListAnimation>(name);
         w._transform = w.GetComponent<RectTransform>();

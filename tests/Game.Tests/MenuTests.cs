@@ -50,6 +50,11 @@ public class MenuTests
         // A guest (user id 0) gets no market.
         game.Run("key M");
 
+        Statistic.Clicks.SetValue(25);
+        GameManager.Instance.Mana.SetValue(100);
+        game.Run("wait 0.1", "key B");
+        Assert.Single(GameManager.Instance.UpgradeManager.ActiveUpgradeList);
+
         Settings.BlockInput = true;
         game.Run("key S", "key Backslash");
         Assert.True(on(menu.Upgrades) && !on(menu.Statistics));
@@ -87,18 +92,24 @@ public class MenuTests
         var game = new GameRun();
         game.Run("wait 1");
         var top = GameManager.Instance.Visual.GetComponent<Animator>();
+        var buildings = GameManager.Instance.BuildCreator.GetComponent<Animator>();
         var page = EngineLoop.Find("Menu/Upgrades");
         Assert.Equal("off", top.Triggers[^1]);
+        Assert.Equal("off", buildings.Triggers[^1]);
         Assert.False(page.activeSelf);
 
-        game.Run("click Orb", "wait 0.1");
+        game.Run("click Orb");
         Assert.Equal("on", top.Triggers[^1]);
+        Assert.Equal("off", buildings.Triggers[^1]);
+
+        for (int i = 0; i < 9; i++) game.Run("click Orb");
+        Assert.Equal("on", buildings.Triggers[^1]);
         Assert.False(page.activeSelf);
 
-        Statistic.TotalBuildings.Change(1);
-        game.Run("wait 0.1");
+        game.Run("click Buildings/Building1", "wait 0.1");
         Assert.True(page.activeSelf);
         Assert.False(EngineLoop.Find("Tutorial").activeSelf);
+        Assert.Equal(0, EngineLoop.ErrorCount);
     });
 
     [Fact]
@@ -120,10 +131,13 @@ public class MenuTests
         game.Run("wait 2");
         var hideAll = EngineLoop.Find("HideAll").GetComponent<HideAll>();
         Assert.Same(hideAll.CloseSprite, hideAll.Sprite.sprite);
-        game.Run("key Space");
+        var list = GameManager.Instance.BuildCreator.GetComponent<BuildingListAnimation>();
+        game.Run("key Space", "wait 0.5");
         Assert.Same(hideAll.OpenSprite, hideAll.Sprite.sprite);
-        game.Run("click HideAll");
+        Assert.Equal(list.CloseSpacing, list.Grid.spacing.y);
+        game.Run("click HideAll", "wait 0.5");
         Assert.Same(hideAll.CloseSprite, hideAll.Sprite.sprite);
+        Assert.Equal(list.OpenSpacing, list.Grid.spacing.y);
 
         var confirm = GameManager.Instance.ConfirmWindow;
         string done = "";
