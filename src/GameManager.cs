@@ -62,6 +62,7 @@ public class GameManager : MonoBehaviour
     // Achievements and statistics (issue 9)
     public AchievementManager AchievManager;
     public StatsWindow StatsWindow;
+    public UpgradeListAnimation Statistics;
 
     // Crafting (issue 10)
     public CraftManager Craft;
@@ -118,6 +119,58 @@ public class GameManager : MonoBehaviour
         SaveInfo.gameObject.SetActive(false);
 
         // Exile, paragons and attributes (issue 7)
+        Reborn = create<Reborn>("RebornWindow");
+        UpgradeListAnimation rebornWindow = Reborn.gameObject.AddComponent<UpgradeListAnimation>();
+        rebornWindow.canvas = Reborn.gameObject.AddComponent<DisableCanvas>();
+        ExilePage exilePage = Reborn.gameObject.AddComponent<ExilePage>();
+        exilePage.ExileList = rebornWindow;
+        exilePage.exile_button = Reborn.AscendButton;
+        Reborn.AscendButton.onClick.AddListener(Reborn.Ascend);
+        GameObject burn = new GameObject("ScreenshotCamera");
+        burn.SetActive(false);
+        Reborn.visualEffect = burn.AddComponent<ScreenshotCamera>();
+
+        Journal journal = create<Journal>("Journal");
+        journal.canvas = journal.gameObject.AddComponent<DisableCanvas>();
+        journal.canvas.Off();
+        Paragon = child<Paragons>(journal, "Paragons");
+        Paragon.prototype = UnityEngine.Resources.Load<ParagonUI>("ParagonUI");
+        Paragon.gameObject.SetActive(false);
+        journal.paragons = Paragon;
+        journal.paragon_switcher = child<Switcher>(journal, "ParagonTab");
+        journal.challenge_switcher = child<Switcher>(journal, "ChallengeTab");
+        journal.trial_switcher = child<Switcher>(journal, "TrialTab");
+        journal.paragon_switcher.button.onClick.AddListener(journal.OpenParagons);
+        journal.challenge_switcher.button.onClick.AddListener(journal.OpenChallenges);
+        journal.trial_switcher.button.onClick.AddListener(journal.OpenTrials);
+
+        GameObject attributes = new GameObject("AttributePanel");
+        attributes.SetActive(false);
+        AttributePanel panel = attributes.AddComponent<AttributePanel>();
+        panel.canvas = attributes.AddComponent<DisableCanvas>();
+        panel.FillButton.AddComponent<UnityEngine.UI.Button>().onClick.AddListener(panel.Fill);
+        panel.FillButton.SetActive(false);
+        panel.Tip.transform.parent.gameObject.SetActive(false);
+        child<UnityEngine.UI.Button>(panel, "Reset").onClick.AddListener(panel.ResetStats);
+        AttributeBar[] bars = new AttributeBar[8];
+        for (int i = 0; i < bars.Length; i++)
+        {
+            bars[i] = child<AttributeBar>(panel, ((Attributes)i).ToString());
+            bars[i].buy.onClick.AddListener(bars[i].Buy);
+            // A perk's fade icon sits in a holder of its own, which the bar places.
+            for (int j = 1; j < GlobalData.Attributes[i].Count; j++)
+                bars[i].PerkFades.Add(child<UnityEngine.UI.Image>(child<Transform>(bars[i], "Perk" + j), "Fade"));
+            bars[i].Tip.transform.parent.gameObject.SetActive(false);
+        }
+        panel.intelligence = bars[0];
+        panel.insight = bars[1];
+        panel.spellcraft = bars[2];
+        panel.wisdom = bars[3];
+        panel.dominance = bars[4];
+        panel.patience = bars[5];
+        panel.mastery = bars[6];
+        panel.empathy = bars[7];
+        AttributeManager = new AttributeManager(panel);
 
         // Buildings, buying and upgrades (issue 3)
         // The buy-amount widget's Start reads Paragon and Shop: made here until their own parts
@@ -218,16 +271,180 @@ public class GameManager : MonoBehaviour
         // Companions (issue 6)
 
         // Heroes (issue 5)
+        CurrentHero = create<HeroSlot>("Hero");
+        CurrentHero.Portrait = child<PortraitFrame>(CurrentHero, "Portrait");
+        CharacterPanel character = create<CharacterPanel>("CharacterPanel");
+        CurrentHero.Portrait.gameObject.AddComponent<HeroFrame>().panel = character;
+        character.Hero = child<PortraitFrame>(character, "Hero");
+        character.canvas = character.gameObject.AddComponent<DisableCanvas>();
+        for (int i = 0; i < 5; i++) character.ResourceLabels.Add(child<TMPro.TextMeshProUGUI>(character, "Resource" + i));
+        foreach (SlotKey key in Enum.GetValues(typeof(SlotKey)))
+        {
+            character.Slots.Add(child<ItemSlot>(character, key.ToString()));
+            character.Slots[character.Slots.Count - 1].Key = key;
+        }
+        character.HeroButton.onClick.AddListener(character.OpenChangeClass);
+        character.PetButton.onClick.AddListener(character.OpenChangePet);
+        character.Journal.onClick.AddListener(character.OpenJournal);
+        character.AttributePanel.onClick.AddListener(character.OpenAttributes);
+        character.Equipment.onClick.AddListener(character.OpenEquipment);
+        character.gameObject.SetActive(false);
+        HeroPanel classes = CurrentHero.HeroPanel = create<HeroPanel>("HeroPanel");
+        for (HeroesNames key = HeroesNames.Apprentice; key <= HeroesNames.Desolator; key++)
+        {
+            classes.Heroes.Add(child<HeroChoose>(classes, key.ToString()));
+            classes.Heroes[(int)key].HeroName = key;
+        }
+        classes.gameObject.SetActive(false);
+        // Each class's decoration on the orb, on while the class is chosen
+        T decoration<T>(HeroesNames key) where T : MonoBehaviour
+        {
+            var go = new GameObject(key.ToString());
+            go.SetActive(false);
+            go.transform.SetParent(Orb.transform);
+            T part = go.AddComponent<T>();
+            classes.Find(key).Orb = part;
+            return part;
+        }
+        decoration<DemonAnimation>(HeroesNames.Demonologist);
+        decoration<DruidAnimation>(HeroesNames.Druid);
+        decoration<ProdigyAnimation>(HeroesNames.Prodigy);
+        decoration<AbolisherAnimation>(HeroesNames.Abolisher);
+        // The cauldrons: ingredients are (int)SpellTypeGroup, 0 Anima (evocation), 1 Matera (summoning), 2 Altera (incantation)
+        DesolatorOrb desolator = decoration<DesolatorOrb>(HeroesNames.Desolator);
+        desolator.ReceptShadow = "01201";
+        foreach (AlchemistOrb cauldron in new[] { decoration<AlchemistOrb>(HeroesNames.Alchemist), desolator })
+        {
+            cauldron.ReceptInca = "22011";
+            cauldron.ReceptSum = "02120";
+            cauldron.ReceptPet = "20110";
+            cauldron.elements = new SpriteRenderer[5];
+            for (int i = 0; i < 5; i++) cauldron.elements[i] = child<SpriteRenderer>(cauldron, "Element" + i);
+            cauldron.Icons = new[] { UnityEngine.Resources.Load<Sprite>("Anima"), UnityEngine.Resources.Load<Sprite>("Matera"), UnityEngine.Resources.Load<Sprite>("Altera") };
+            cauldron.sfx = cauldron.gameObject.AddComponent<AlchemistOrbSFX>();
+            cauldron.Button.gameObject.AddComponent<UnityEngine.UI.Button>().onClick.AddListener(cauldron.Activate);
+        }
+        // The Ironsoul's stances: an image and a sound each
+        IronStance stance = UnityEngine.Resources.Load<IronStance>("iron_stance");
+        string[] stances = { "Meditation", "Defence", "Attack" };
+        stance.active = new UnityEngine.UI.Image[3];
+        stance.clips = new AudioClip[3];
+        for (int i = 0; i < 3; i++)
+        {
+            stance.active[i] = child<UnityEngine.UI.Image>(stance, stances[i]);
+            stance.clips[i] = UnityEngine.Resources.Load<AudioClip>(stances[i]);
+        }
+        // The equipment doll the Abolisher and the Archon read: made here until the crafting part
+        // (issue 10) makes it.
+        if (Craft == null) Craft = new CraftManager { window = new CraftWindow { doll = new ItemsDoll { Slots = new List<ItemSlot>() } } };
 
         // Void mana, bats, gallery and events (issue 13)
+        VoidManaManager = create<VoidMana>("VoidMana");
+        VoidManaManager.VoidCore = new BonusBehavior();
+        BonusSpawner = create<BonusSpawner>("VoidEntities");
+        for (int i = 0; i < 4; i++)
+        {
+            var point = new GameObject("Point" + i).transform;
+            point.SetParent(BonusSpawner.transform);
+            BonusSpawner.SpawnPoints.Add(point);
+            VoidManaManager.VoidCore.Objects.Add(create<BonusClickable>("VoidEntity"));
+        }
+
+        MBSpawner = create<MovableBonusSpawner>("Bats");
+        MBSpawner.averagePeriod = 60;
+        MBSpawner.minimumDelay = 20;
+        // A drop's picture: by type, and for resources (1-4) and buffs also by id
+        void picture(MovableBonusSpawner.DropType type, int id, string name) =>
+            MBSpawner.sprites.Add(new MovableBonusSpawner.SpriteMap { type = type, id = id, sprite = UnityEngine.Resources.Load<Sprite>(name) });
+        foreach (MovableBonusSpawner.DropType type in Enum.GetValues(typeof(MovableBonusSpawner.DropType)))
+            picture(type, 0, type.ToString());
+        for (int id = 1; id <= 4; id++)
+            picture(MovableBonusSpawner.DropType.Resources, id, "Resources" + id);
+        for (var id = ResourcesGame.BuffProfit; id <= ResourcesGame.BuffShard; id++)
+            picture(MovableBonusSpawner.DropType.Buff, (int)id, id.ToString());
+        var bat = new GameObject("Bat").AddComponent<MovableBonus>();
+        bat.transform.SetParent(MBSpawner.transform);
+        bat.left = anchor("Left", -8);
+        bat.right = anchor("Right", 8);
+        bat.visual = new GameObject("Visual").AddComponent<MBonusTrigger>();
+        bat.visual.transform.SetParent(bat.transform);
+        bat.visual.bonus = bat;
+        bat.minVelocity = 2;
+        bat.maxVelocity = 4;
+        bat.gameObject.SetActive(false);
+        MBSpawner.bonus = bat;
+
+        create<OrbVisual>("Visual").transform.SetParent(Orb.transform);
+
+        Calendar = new Calendar();
+        var tree = create<NYTree>("NYTree");
+        tree.lights = new SpriteRenderer[4];
+        for (int i = 0; i < tree.lights.Length; i++)
+        {
+            tree.lights[i] = new GameObject("Light" + i).AddComponent<SpriteRenderer>();
+            tree.lights[i].transform.SetParent(tree.transform);
+        }
+        var christmas = new GameObject("Gift").AddComponent<CristmasEvent>();
+        christmas.transform.SetParent(tree.transform);
+        christmas.gameObject.AddComponent<UnityEngine.UI.Button>().onClick.AddListener(christmas.Reward);
+        Calendar.Christmas = tree.gameObject;
+        var pumpkin = create<Pumpkin>("Pumpkin");
+        var halloween = new GameObject("Gift").AddComponent<Halloween>();
+        halloween.transform.SetParent(pumpkin.transform);
+        halloween.gameObject.AddComponent<UnityEngine.UI.Button>().onClick.AddListener(halloween.Reward);
+        Calendar.Halloween = pumpkin.gameObject;
+        Calendar.HiddenWord = create<HiddenWord>("HiddenWord");
+        for (int i = 0; i < 16; i++)
+        {
+            var letter = new GameObject("Letter" + i).AddComponent<HiddenLetter>();
+            letter.transform.SetParent(Calendar.HiddenWord.transform);
+            Calendar.HiddenWord.letters.Add(letter);
+        }
+
+        Gallery = create<Gallery>("Gallery");
+        Gallery.Frame = UnityEngine.Resources.Load<GalleryFrame>("GalleryFrame");
+        Gallery.Frame.Cost.transform.parent.SetParent(Gallery.Frame.Lock.transform);
+        UnityEngine.Resources.Load<GameObject>("Portraits/void").AddComponent<PortraitEffectMove>().Direction = new Vector2(0.1f, 0);
+        UnityEngine.Resources.Load<GameObject>("Portraits/clock").AddComponent<PortraitEffectRotation>().RotationSpeed = 30;
+        Gallery.Preview = new GameObject("Preview").AddComponent<GalleryPreview>();
+        Gallery.Preview.transform.SetParent(Gallery.transform);
+        Gallery.Preview.Cost.transform.parent.SetParent(Gallery.Preview.UnlockObj.transform);
+        Gallery.Preview.UnlockObj.AddComponent<UnityEngine.UI.Button>().onClick.AddListener(Gallery.Preview.Unlock);
+        Gallery.Preview.ChooseObj.AddComponent<UnityEngine.UI.Button>().onClick.AddListener(Gallery.Preview.Choose);
+        Gallery.Preview.gameObject.SetActive(false);
+        var tabs = new GameObject("Tabs").transform;
+        tabs.SetParent(Gallery.transform);
+        for (var key = HeroesNames.Apprentice; key <= HeroesNames.Desolator; key++)
+        {
+            var block = new GameObject(key.ToString()).AddComponent<GalleryBlock>();
+            block.Key = key;
+            block.transform.SetParent(Gallery.transform);
+            block.gameObject.SetActive(false);
+            Gallery.Blocks.Add(block);
+            var open = key;
+            var tab = new GameObject(key.ToString()).AddComponent<UnityEngine.UI.Button>();
+            tab.transform.SetParent(tabs);
+            tab.onClick.AddListener(() => Gallery.Open(open));
+        }
 
         // Crafting (issue 10)
+        Craft = new CraftManager { window = new CraftWindow { doll = new ItemsDoll { Slots = new List<ItemSlot>() } } };
+        Resources = new ResourceManager();
 
         // Challenges and trials (issue 8)
+        ChallengeManager = create<ChallengeManager>("ChallengeManager");
+        ChallengeManager.CompletedChallenges = new VariableInt(0);
+        Trials = new TrialManager { Completed = new VariableInt(0) };
 
         // Market (issue 11)
 
         // Achievements and statistics (issue 9)
+        AchievManager = create<AchievementManager>("AchievementManager");
+        Statistics = create<UpgradeListAnimation>("Statistics");
+        Statistics.canvas = Statistics.gameObject.AddComponent<DisableCanvas>();
+        Statistics.gameObject.AddComponent<StatisticVisual>();
+        StatsWindow = create<StatsWindow>("StatsWindow");
+        StatsWindow.gameObject.SetActive(false);
 
         // Menu, tooltips and dialogs (issue 14)
         Tip = create<FlexTip>("Tip");
@@ -245,12 +462,12 @@ public class GameManager : MonoBehaviour
         button(menu.SettingsMenu.transform, "Close", menu.SettingsMenu.Close);
         menu.SettingsMenu.gameObject.SetActive(false);
         menu.Upgrades = UpgradeManager.GetComponent<UpgradeListAnimation>();
-        menu.Statistics = menuWindow("Statistics");
-        menu.Statistics.gameObject.AddComponent<StatisticVisual>();
-        menu.RebornWindow = menuWindow("RebornWindow");
-        menu.Achievements = menuWindow("Achievements");
-        menu.Achievements.sorting = menu.Achievements.gameObject.AddComponent<ScrollSortingDisable>();
+        menu.Statistics = Statistics;
+        menu.RebornWindow = Reborn.GetComponent<UpgradeListAnimation>();
+        menu.Achievements = AchievManager.Window.page;
         menu.Market = Shop;
+        menu.Journal = Paragon.transform.parent.GetComponent<Journal>();
+        menu.Character = CurrentHero.Portrait.GetComponent<HeroFrame>().panel;
         menu.FpsCounter = create<FPSCounter>("FPS").gameObject;
         var cursor = create<CursorManager>("Cursor");
         foreach (HeroesNames hero in Enum.GetValues(typeof(HeroesNames)))
@@ -258,6 +475,7 @@ public class GameManager : MonoBehaviour
             cursor.cursors.Add(UnityEngine.Resources.Load<Texture2D>("Cursors/" + hero));
             cursor.cursorsPresets.Add(UnityEngine.Resources.Load<Texture2D>("Cursors/" + hero + "_pressed"));
         }
+        CurrentHero.OnSelect += cursor.UpdateCursor;
         var hideAll = create<HideAll>("HideAll");
         hideAll.list = new ListAnimation[] { BuildCreator.GetComponent<BuildingListAnimation>(), menu.Upgrades, menu.Statistics, menu.RebornWindow, menu.Achievements };
         hideAll.gameObject.AddComponent<UIButton>().OnClick.AddListener(hideAll.Change);
@@ -284,15 +502,6 @@ public class GameManager : MonoBehaviour
         return new GameObject(name).AddComponent<T>();
     }
 
-    /// <summary>A window of the slot Menu switches: its canvas and its own rect.</summary>
-    private static UpgradeListAnimation menuWindow(string name)
-    {
-        var w = create<UpgradeListAnimation>(name);
-        w._transform = w.GetComponent<RectTransform>();
-        w.canvas = w.gameObject.AddComponent<DisableCanvas>();
-        return w;
-    }
-
     /// <summary>A button under parent that calls action when clicked.</summary>
     private static GameObject button(Transform parent, string name, UnityEngine.Events.UnityAction action)
     {
@@ -300,6 +509,17 @@ public class GameManager : MonoBehaviour
         b.transform.SetParent(parent);
         b.onClick.AddListener(action);
         return b.gameObject;
+    }
+
+    /// <summary>A bat's turning point at x, under the bats, from 3 below to 3 above the middle.</summary>
+    private MBAnchor anchor(string name, float x)
+    {
+        var a = create<MBAnchor>(name);
+        a.transform.SetParent(MBSpawner.transform);
+        a.transform.position = new Vector3(x, 0, 0);
+        a.top.position = new Vector3(x, 3, 0);
+        a.bottom.position = new Vector3(x, -3, 0);
+        return a;
     }
 
     void Start()
@@ -312,8 +532,20 @@ public class GameManager : MonoBehaviour
         Profit.OnChange += () => AddProfit(0);
 
         // Exile, paragons and attributes (issue 7)
+        GameContext.ContextAddResource(ResourceType.Base + "." + ResourceBase.Souls, Reborn.Souls);
+        GameContext.ContextAddResource(ResourceType.Base + "." + ResourceBase.SoulPower, Reborn.SoulPower);
+        Reborn.Init();
+        Reborn.Restart();
 
         // Void mana, before the heroes and companions (issue 13)
+        VoidManaManager.Init();
+        VoidMana = VoidManaManager.Value;
+        GameContext.ContextAddResource(ResourceType.VoidMana + "." + ResourceVoidMana.Value, VoidMana);
+        GameContext.ContextAddResource(ResourceType.VoidMana + "." + ResourceVoidMana.Power, VoidManaManager.Power);
+        GameContext.ContextAddResource(ResourceType.VoidMana + "." + ResourceVoidMana.Decrease, VoidManaManager.Decrease);
+        VoidManaManager.Restart();
+        BonusSpawner.Init(VoidManaManager.VoidCore);
+        MBSpawner.Init();
 
         // Buildings, buying and upgrades (issue 3)
         UpgradeManager.Init();
@@ -326,8 +558,10 @@ public class GameManager : MonoBehaviour
         // Companions (issue 6)
 
         // Heroes (issue 5)
+        CurrentHero.Init();
 
         // Void mana, bats, gallery and events (issue 13)
+        Calendar.Init();
 
         // Crafting (issue 10)
 
@@ -336,6 +570,14 @@ public class GameManager : MonoBehaviour
         // Market (issue 11)
 
         // Achievements and statistics (issue 9)
+        AchievManager.Init();
+
+        // Paragons and attributes, once the counters and keys they read exist (issue 7)
+        Journal journal = Paragon.transform.parent.GetComponent<Journal>();
+        journal.challenges = ChallengeManager;
+        journal.trial = Trials;
+        Paragon.Init();
+        AttributeManager.Init();
 
         // Menu, tooltips and dialogs (issue 14)
 
@@ -406,13 +648,40 @@ public class GameManager : MonoBehaviour
     /// <summary>The exile: resets the run after Reborn has granted the mysteries.</summary>
     public void Ascend()
     {
-        // gap: issue 7
+        foreach (var visual in Buildings)
+            visual.building.Level.SetValue(0);
+        UpgradeManager.Restart();
+        Mana.SetValue(StartingMana.Value);
+        Idle.Restart();
+
+        // This exile's statistics; the all-time ones stay.
+        Statistic.ManaSession.Reset();
+        Statistic.TimeSession.Reset();
+        Statistic.TimeIdleSession.Reset();
+        Statistic.TotalBuildings.Reset();
+        Statistic.BoughtUpgrades.Reset();
+        Statistic.Clicks.Reset();
+        Statistic.AutoClicks.Reset();
+        Statistic.CastSpell.Reset();
+        Statistic.ShardsSession.Reset();
+        Statistic.ClickableCollect.Reset();
+        Statistic.VoidManaSession.Reset();
+        Statistic.MaxVoidManaSession.Reset();
+        Statistic.PetMaxLevel.Reset();
+        Statistic.BatsInExile.Reset();
+        Statistic.EnchantingDustExile.Reset();
+
+        Reborn.ApplySouls();
+        AddProfit(0);
     }
 
-    /// <summary>Adds void mana.</summary>
+    /// <summary>Adds void mana, times its income; a gain counts into the session's total and maximum.</summary>
     public void VoidManaChange(BigNumber value)
     {
-        // gap: issue 13
+        value *= VoidManaManager.Income.Value;
+        VoidMana.Change(value);
+        if (value > 0) Statistic.VoidManaSession.Change(value);
+        if (VoidMana.Value > Statistic.MaxVoidManaSession.Value) Statistic.MaxVoidManaSession.SetValue(VoidMana.Value);
     }
 
     /// <summary>Saves the game.</summary>

@@ -21,6 +21,9 @@ public class JsonLoader : MonoBehaviour
         GlobalData.Buildings = load<BuildingFormat>("buildings");
         GlobalData.Upgrades = load<UpgradeFormat>("upgrades");
         GlobalData.SpellFormats = load<SpellFormat>("spells");
+        GlobalData.Portraits = load<PortraitFormat>("portraits");
+        GlobalData.Achievements = load<AchievementFormat>("achievements");
+        GlobalData.Attributes = load<List<AttributeFormat>>("attributes");
         progress = 1;
     }
 
