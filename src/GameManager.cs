@@ -449,6 +449,52 @@ public class GameManager : MonoBehaviour
         StatsWindow.gameObject.SetActive(false);
 
         // Menu, tooltips and dialogs (issue 14)
+        Tip = create<FlexTip>("Tip");
+        Tip.gameObject.SetActive(false);
+        ConfirmWindow = create<Confirmation>("ConfirmWindow");
+        button(ConfirmWindow.transform, "Accept", ConfirmWindow.Accept);
+        button(ConfirmWindow.transform, "Decline", ConfirmWindow.Decline);
+        ConfirmWindow.gameObject.SetActive(false);
+        Social = create<Links>("Help");
+        var menu = create<Menu>("Menu");
+        menu.Help = Social.gameObject.AddComponent<DisableCanvas>();
+        menu.Help.Off();
+        button(Social.transform, "Close", menu.Help.Off);
+        menu.SettingsMenu = create<SettingMenu>("Settings");
+        button(menu.SettingsMenu.transform, "Close", menu.SettingsMenu.Close);
+        menu.SettingsMenu.gameObject.SetActive(false);
+        menu.Upgrades = UpgradeManager.GetComponent<UpgradeListAnimation>();
+        menu.Statistics = Statistics;
+        menu.RebornWindow = Reborn.GetComponent<UpgradeListAnimation>();
+        menu.Achievements = AchievManager.Window.page;
+        menu.Market = Shop;
+        menu.Journal = Paragon.transform.parent.GetComponent<Journal>();
+        menu.Character = CurrentHero.Portrait.GetComponent<HeroFrame>().panel;
+        menu.FpsCounter = create<FPSCounter>("FPS").gameObject;
+        var cursor = create<CursorManager>("Cursor");
+        foreach (HeroesNames hero in Enum.GetValues(typeof(HeroesNames)))
+        {
+            cursor.cursors.Add(UnityEngine.Resources.Load<Texture2D>("Cursors/" + hero));
+            cursor.cursorsPresets.Add(UnityEngine.Resources.Load<Texture2D>("Cursors/" + hero + "_pressed"));
+        }
+        CurrentHero.OnSelect += cursor.UpdateCursor;
+        var hideAll = create<HideAll>("HideAll");
+        hideAll.list = new ListAnimation[] { BuildCreator.GetComponent<BuildingListAnimation>(), menu.Upgrades, menu.Statistics, menu.RebornWindow, menu.Achievements };
+        hideAll.gameObject.AddComponent<UIButton>().OnClick.AddListener(hideAll.Change);
+        // The tutorial starts (OnEnable) once its panels are set.
+        var tutorialObject = new GameObject("Tutorial");
+        tutorialObject.SetActive(false);
+        var tutorial = tutorialObject.AddComponent<TutorialManager>();
+        tutorial.buildings = BuildCreator.gameObject.AddComponent<Animator>();
+        tutorial.top_panel = Visual.gameObject.AddComponent<Animator>();
+        tutorial.menu_pages = new GameObject[]
+        {
+            button(menu.transform, "Upgrades", menu.OpenUpgrades),
+            button(menu.transform, "Statistics", menu.OpenStatistic),
+            button(menu.transform, "Exile", menu.OpenRebornWindow),
+            button(menu.transform, "Achievements", menu.OpenAchievements),
+        };
+        tutorialObject.SetActive(true);
 
         // Saving and loading (issue 12)
     }
@@ -456,6 +502,15 @@ public class GameManager : MonoBehaviour
     private static T create<T>(string name) where T : Component
     {
         return new GameObject(name).AddComponent<T>();
+    }
+
+    /// <summary>A button under parent that calls action when clicked.</summary>
+    private static GameObject button(Transform parent, string name, UnityEngine.Events.UnityAction action)
+    {
+        var b = new GameObject(name).AddComponent<UnityEngine.UI.Button>();
+        b.transform.SetParent(parent);
+        b.onClick.AddListener(action);
+        return b.gameObject;
     }
 
     /// <summary>A bat's turning point at x, under the bats, from 3 below to 3 above the middle.</summary>
