@@ -1,7 +1,7 @@
 /*
  * The Liquid Shadow meter of the Umbramancer and the Desolator (the "shadow" prefab): the shadow
- * energy their spells spend ("Shadow.ShadowEnergy"), with its income multiplier, shown while
- * active.
+ * energy their spells spend, with its income multiplier, shown while active. The energy is the
+ * spells' "Shadow.ShadowEnergy" once a shadow class has been on.
  */
 using TMPro;
 using UnityEngine;
@@ -20,7 +20,6 @@ public class ShadowEnergyManager : MonoBehaviour
         instance = this;
         ShadowEnergy = new VariableBignumber(0);
         IncomeMod = new VariableComplex(1);
-        GameContext.ContextAddResource("Shadow.ShadowEnergy", ShadowEnergy);
     }
 
     void Update()
@@ -30,6 +29,7 @@ public class ShadowEnergyManager : MonoBehaviour
 
     public void Activate()
     {
+        GameContext.ContextAddResource("Shadow.ShadowEnergy", ShadowEnergy);
         gameObject.SetActive(true);
     }
 
