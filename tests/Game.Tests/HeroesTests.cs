@@ -111,6 +111,23 @@ public class HeroesTests
     });
 
     [Fact]
+    public void Switch_RefusedWhileAChallengeForbidsIt() => Fresh.Run(() =>
+    {
+        var game = new GameRun();
+        game.Run("wait 1");
+        GameManager.Instance.CurrentHero.HeroPanel.HeroMap[HeroesNames.Druid].Unlocked = true;
+        GameManager.Instance.LevelReduction.SetValue(200);
+        var challenge = GameManager.Instance.ChallengeManager.ActiveChallenge = new Challenge("Test", 1) { Rules = new ChallengeRulles() };
+
+        game.Run("rclick Hero/Portrait", "click HeroPanel/Druid");
+        Assert.Equal(HeroesNames.Apprentice, GameManager.Instance.CurrentHero.Hero.NameKey);
+
+        challenge.Rules = new ChallengeRulles(change_hero: true);
+        game.Run("click HeroPanel/Druid");
+        Assert.Equal(HeroesNames.Druid, GameManager.Instance.CurrentHero.Hero.NameKey);
+    });
+
+    [Fact]
     public void Job16_ChronomancerMeter() => Fresh.Run(() =>
     {
         var game = new GameRun();
