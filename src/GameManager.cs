@@ -222,6 +222,89 @@ public class GameManager : MonoBehaviour
         // Void mana, bats, gallery and events (issue 13)
 
         // Crafting (issue 10)
+        // The weapons' Init reads the hero's events and the void core, the window the challenge
+        // and the dust experiment the trial keys: made here until their own parts (issues 5, 13
+        // and 8) make them.
+        if (CurrentHero == null) CurrentHero = create<HeroSlot>("Hero");
+        if (VoidManaManager == null)
+        {
+            VoidManaManager = create<VoidMana>("VoidMana");
+            VoidManaManager.VoidCore = new BonusBehavior { BonusProfit = new VariableComplex(1) };
+            VoidManaManager.Init();
+        }
+        if (ChallengeManager == null) ChallengeManager = create<ChallengeManager>("ChallengeManager");
+        if (Trials == null) Trials = new TrialManager { Keys = new VariableInt(0) };
+        Resources = new ResourceManager();
+        Craft = new CraftManager();
+        CraftWindow craft = Craft.window = create<CraftWindow>("Equipment");
+        craft.gameObject.SetActive(false);
+        child<UnityEngine.UI.Button>(craft, "Close").onClick.AddListener(craft.Close);
+        craft.tip = child<FlexTip>(craft, "Tip");
+        craft.tip.gameObject.SetActive(false);
+        child<CraftingTip>(craft, "Crafting");
+        child<GatheringTip>(craft, "Gathering");
+        craft.doll = child<ItemsDoll>(craft, "Doll");
+        foreach (SlotKey key in Enum.GetValues(typeof(SlotKey)))
+            for (int i = 1; i <= (key == SlotKey.Ring ? 2 : 1); i++)
+            {
+                ItemSlot slot = child<ItemSlot>(craft.doll, key == SlotKey.Ring ? "Ring" + i : key.ToString());
+                slot.Key = key;
+                slot.ClearVisual();
+                craft.doll.Slots.Add(slot);
+            }
+        craft.grid = child<ItemGridController>(craft, "Items");
+        var itemViews = new GameObject("views");
+        itemViews.transform.SetParent(craft.grid._Params.cellPrefab.transform);
+        new GameObject("Item").AddComponent<ItemSelectIcon>().transform.SetParent(itemViews.transform);
+        craft.grid._Params.cellPrefab.SetActive(false);
+        CreateNew create = craft.create = child<CreateNew>(craft, "CreateNew");
+        create.investment = new CraftInvestment { costRed = 100, costGreen = 100, costBlue = 100, costYellow = 100, progress = 0.1f };
+        create.button.onClick.AddListener(create.Invest);
+        create.HidePreview();
+        DustGambling gambling = craft.gambling = child<DustGambling>(craft, "Experiments");
+        gambling.investment = new CraftInvestment { costRed = 50, costGreen = 50, costBlue = 50, costYellow = 50 };
+        gambling.button.onClick.AddListener(gambling.Invest);
+        gambling.amount.transform.parent.SetParent(gambling.resultObj.transform);
+        gambling.icon.transform.SetParent(gambling.resultObj.transform);
+        foreach (DustGambling.DropType type in Enum.GetValues(typeof(DustGambling.DropType)))
+            gambling.sprites.Add(new DustGambling.SpriteMap { type = type, sprite = UnityEngine.Resources.Load<Sprite>("drop_" + type) });
+        for (int id = (int)ResourcesGame.BuffProfit; id <= (int)ResourcesGame.BuffShard; id++)
+            gambling.sprites.Add(new DustGambling.SpriteMap { type = DustGambling.DropType.Buff, id = id, sprite = UnityEngine.Resources.Load<Sprite>("drop_Buff" + id) });
+        for (int p = 1; p <= 2; p++)
+        {
+            ItemPreset preset = child<ItemPreset>(craft, "Preset" + p);
+            foreach (ItemSlot slot in craft.doll.Slots)
+            {
+                ItemPresetFrame frame = child<ItemPresetFrame>(preset, slot.name);
+                frame.slot = slot.Key;
+                frame.preset = preset;
+                preset.frames.Add(frame);
+            }
+            child<UnityEngine.UI.Button>(preset, "Save").onClick.AddListener(preset.Save);
+            child<UnityEngine.UI.Button>(preset, "Load").onClick.AddListener(preset.Load);
+        }
+        TradeWindow trade = craft.trade = child<TradeWindow>(craft, "Trade");
+        trade.gameObject.SetActive(false);
+        child<UnityEngine.UI.Button>(craft, "TradeButton").onClick.AddListener(trade.Open);
+        child<UnityEngine.UI.Button>(trade, "Close").onClick.AddListener(trade.Close);
+        trade.AcceptButton.onClick.AddListener(trade.Accept);
+        trade.icons = new Sprite[4];
+        for (int i = 0; i < 4; i++)
+            trade.icons[i] = UnityEngine.Resources.Load<Sprite>("resource_" + (CraftResource)(i + 1));
+        trade.left = child<TradeFrame>(trade, "Left");
+        trade.right = child<TradeFrame>(trade, "Right");
+        foreach (TradeFrame frame in new[] { trade.left, trade.right })
+        {
+            frame.window = trade;
+            frame.anotherFrame = frame == trade.left ? trade.right : trade.left;
+            frame.UpResource.onClick.AddListener(frame.ChangeResourceUp);
+            frame.DownResource.onClick.AddListener(frame.ChangeResourceDown);
+            frame.UpAmount.onClick.AddListener(frame.ChangeAmountUp);
+            frame.DownAmount.onClick.AddListener(frame.ChangeAmountDown);
+        }
+        trade.left.main = true;
+        trade.left.key = CraftResource.Red;
+        trade.right.key = CraftResource.Green;
 
         // Challenges and trials (issue 8)
 
@@ -267,6 +350,7 @@ public class GameManager : MonoBehaviour
         // Void mana, bats, gallery and events (issue 13)
 
         // Crafting (issue 10)
+        Craft.Init();
 
         // Challenges and trials (issue 8)
 

@@ -10,5 +10,7 @@ public static class GlobalData
     public static List<PortraitFormat> Portraits;
     public static List<ItemsCreator.WeaponManager.WeaponFormat> Weapons;
     public static List<ItemsCreator.Enchantment> EnchantmentBonuses;
+    public static List<ItemsCreator.ItemFormat> Items;
+    public static List<ItemsCreator.SetFormat> ItemSets;
     public static List<SpellFormat> SpellFormats;
 }

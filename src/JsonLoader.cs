@@ -21,6 +21,10 @@ public class JsonLoader : MonoBehaviour
         GlobalData.Buildings = load<BuildingFormat>("buildings");
         GlobalData.Upgrades = load<UpgradeFormat>("upgrades");
         GlobalData.SpellFormats = load<SpellFormat>("spells");
+        GlobalData.Weapons = load<ItemsCreator.WeaponManager.WeaponFormat>("weapons");
+        GlobalData.EnchantmentBonuses = load<ItemsCreator.Enchantment>("enchantments");
+        GlobalData.Items = load<ItemsCreator.ItemFormat>("items");
+        GlobalData.ItemSets = load<ItemsCreator.SetFormat>("sets");
         progress = 1;
     }
 
