@@ -212,4 +212,72 @@ public class CraftingTests
         Assert.Equal(7, craft.Blue.ValueInt);
         Assert.Equal(0, EngineLoop.ErrorCount);
     });
+
+    [Fact]
+    public void Weapon_FiresWhenChargedAndEndsAfterItsDuration() => Fresh.Run(() =>
+    {
+        var game = new GameRun();
+        game.Run("wait 2"); new GameObject("TempKeyI").AddComponent<TempKeyI>();
+        game.Run("wait 2");
+        paragon(28);
+        resources(50);
+        Weapon staff = (Weapon)own(1020);
+        game.Run("key I", "click Equipment/Items/Cell0/views/Item");
+        // The staff's passive part: 5^(1 + 0.25 T) percent more enchanting dust.
+        Assert.Equal(1.05, GameManager.Instance.Resources.EnchantingBonus.Value.ToDouble(), 6);
+
+        craft.window.gambling.Load(new GamblingToSave { total = 4 });
+        game.Run("click Equipment/Experiments/button", "wait 0.1");
+        Assert.True(staff.isActive);
+        Assert.Equal(0f, staff.Progress);
+        Assert.Equal(5, craft.EnchantingDust.Value.ToInt());
+        game.Run("wait 1");
+        Assert.False(staff.isActive);
+
+        game.Run("click Equipment/Doll/Weapon");
+        Assert.Equal(1, GameManager.Instance.Resources.EnchantingBonus.Value.ToDouble(), 6);
+        Assert.Equal(0, EngineLoop.ErrorCount);
+    });
+
+    [Fact]
+    public void Jars_FillUnderTheCapFasterWithParagonLevels() => Fresh.Run(() =>
+    {
+        var game = new GameRun();
+        game.Run("wait 2");
+        var resourcesManager = GameManager.Instance.Resources;
+        paragon(12);
+        resourcesManager.applyParagonBonus();
+        paragon(13);
+        resourcesManager.applyParagonBonus();
+        Assert.Equal(1.13, resourcesManager.JarsEff.Value.ToDouble(), 6);
+
+        craft.Red.SetValue(1000);
+        game.Run("wait 10");
+        Assert.Equal(1000, craft.Red.ValueInt);
+        Assert.Equal(1, craft.Green.ValueInt);
+    });
+
+    [Fact]
+    public void Doll_SlotsOpenByParagonLevelAndChallenge() => Fresh.Run(() =>
+    {
+        var game = new GameRun();
+        game.Run("wait 2"); new GameObject("TempKeyI").AddComponent<TempKeyI>();
+        game.Run("wait 2");
+        var gm = GameManager.Instance;
+        paragon(8);
+        own(1004);
+        own(1);
+        var profit = gm.Profit.Value;
+        game.Run("key I", "click Equipment/Items/Cell1/views/Item");
+        Assert.False(EngineLoop.Find("Equipment/Doll/Weapon").activeSelf);
+        Assert.Null(craft.window.doll.Slots.Find(x => x.Key == SlotKey.Weapon).Item);
+
+        game.Run("click Equipment/Items/Cell0/views/Item", "click Equipment/Close");
+        gm.ChallengeManager.ActiveChallenge = new Challenge("No items", 1) { Rules = new ChallengeRulles() };
+        craft.ClearSlots();
+        game.Run("key I");
+        Assert.False(EngineLoop.Find("Equipment").activeSelf);
+        Assert.Null(craft.window.doll.Slots.Find(x => x.Key == SlotKey.Head).Item);
+        Assert.Equal(profit, gm.Profit.Value);
+    });
 }
