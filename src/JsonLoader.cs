@@ -25,6 +25,7 @@ public class JsonLoader : MonoBehaviour
         GlobalData.EnchantmentBonuses = load<ItemsCreator.Enchantment>("enchantments");
         GlobalData.Items = load<ItemsCreator.ItemFormat>("items");
         GlobalData.ItemSets = load<ItemsCreator.SetFormat>("sets");
+        GlobalData.Portraits = load<PortraitFormat>("portraits");
         progress = 1;
     }
 
