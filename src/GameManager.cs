@@ -309,16 +309,9 @@ public class GameManager : MonoBehaviour
         }
 
         // Crafting (issue 10)
-        // The weapons' Init reads the hero's events and the void core, the window the challenge
-        // and the dust experiment the trial keys: made here until their own parts (issues 5, 13
-        // and 8) make them.
+        // The weapons' Init reads the hero's events, the window the challenge and the dust
+        // experiment the trial keys: made here until their own parts (issues 5 and 8) make them.
         if (CurrentHero == null) CurrentHero = create<HeroSlot>("Hero");
-        if (VoidManaManager == null)
-        {
-            VoidManaManager = create<VoidMana>("VoidMana");
-            VoidManaManager.VoidCore = new BonusBehavior { BonusProfit = new VariableComplex(1) };
-            VoidManaManager.Init();
-        }
         if (ChallengeManager == null) ChallengeManager = create<ChallengeManager>("ChallengeManager");
         if (Trials == null) Trials = new TrialManager { Keys = new VariableInt(0) };
         Resources = new ResourceManager();
