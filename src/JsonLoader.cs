@@ -26,6 +26,8 @@ public class JsonLoader : MonoBehaviour
         GlobalData.Items = load<ItemsCreator.ItemFormat>("items");
         GlobalData.ItemSets = load<ItemsCreator.SetFormat>("sets");
         GlobalData.Portraits = load<PortraitFormat>("portraits");
+        GlobalData.Achievements = load<AchievementFormat>("achievements");
+        GlobalData.Attributes = load<List<AttributeFormat>>("attributes");
         progress = 1;
     }
 
