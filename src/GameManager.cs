@@ -618,6 +618,7 @@ public class GameManager : MonoBehaviour
         Statistic.PetMaxLevel.Reset();
         Statistic.BatsInExile.Reset();
         Statistic.EnchantingDustExile.Reset();
+        CurrentPet.Restart();
 
         Reborn.ApplySouls();
         AddProfit(0);

@@ -5,6 +5,7 @@
  * companion's update runs and its played time grows. A blocked slot (a forced companion or a
  * challenge rule) refuses any change. Hovering the companion shows its tip and its ability's progress.
  */
+using TMPro;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -30,6 +31,7 @@ public class PetSlot : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler
     public Image Portrait;
     public GameObject Ability;
     public Image AbilityFiller;
+    public TextMeshProUGUI Tip;
 
     private float played_timer;
 
@@ -45,6 +47,8 @@ public class PetSlot : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler
         MaxLevelAllTime = new VariableBignumber(0);
         PlayedTime = new VariableInt(0);
         SkipedPlayedTime = new VariableInt(0);
+
+        Tip.transform.parent.gameObject.SetActive(false);
     }
 
     public void Init()
@@ -106,12 +110,14 @@ public class PetSlot : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler
     {
         if (Pet == null)
             return;
-        GameManager.Instance.Tip.SetText(Pet.Tips_text() + "\n" + Pet.Progress_Text(), transform, new Vector3(1, 0, 0));
+        Tip.text = Pet.Tips_text() + "\n" + Pet.Progress_Text();
+        Tip.transform.parent.gameObject.SetActive(true);
     }
 
     public void OnPointerExit(PointerEventData eventData)
     {
-        GameManager.Instance.Tip.Close();
+        Tip.text = string.Empty;
+        Tip.transform.parent.gameObject.SetActive(false);
     }
 
     public void Block()
