@@ -742,6 +742,7 @@ public class GameManager : MonoBehaviour
         Statistic.PetMaxLevel.Reset();
         Statistic.BatsInExile.Reset();
         Statistic.EnchantingDustExile.Reset();
+        CurrentPet.Restart();
 
         Reborn.ApplySouls();
         AddProfit(0);
