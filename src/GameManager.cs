@@ -501,6 +501,10 @@ public class GameManager : MonoBehaviour
         Scrolls.Init();
         SpellBook.Init();
         BuffManager.Init();
+        var recipe = new GameObject("SecretRecipe");
+        recipe.transform.SetParent(CurrentHero.HeroPanel.Find(HeroesNames.Alchemist).Orb.transform);
+        recipe.AddComponent<SecretRecipe>();
+        recipe.transform.Find("ve").gameObject.SetActive(false);
 
         // Companions (issue 6)
         CurrentPet.Init();

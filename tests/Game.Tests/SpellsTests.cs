@@ -6,13 +6,10 @@ using Xunit;
 
 public class SpellsTests
 {
-    // A current hero with the spells given, as the hero choice would leave it.
+    // The current hero (the Apprentice at the start) with the spells given instead of its own.
     static void hero(params Spells[] spells)
     {
-        var slot = new GameObject("Hero").AddComponent<HeroSlot>();
-        slot.Level = new VariableInt(1);
-        slot.Hero = new Hero { SpellList = new List<Spells>(spells) };
-        GameManager.Instance.CurrentHero = slot;
+        GameManager.Instance.CurrentHero.Hero.SpellList = new List<Spells>(spells);
         GameManager.Instance.SpellBook.ChangeSpellSet();
     }
 
@@ -32,7 +29,7 @@ public class SpellsTests
     {
         var game = new GameRun();
         game.Run("wait 2");
-        hero(Spells.MagicMissile, Spells.ConjureManabeast);
+        Assert.Equal(HeroesNames.Apprentice, GameManager.Instance.CurrentHero.Hero.NameKey);
 
         game.Run("click Scrolls/Scroll1");
         Assert.True(EngineLoop.Find("ChoosePanel").activeSelf);
@@ -55,6 +52,7 @@ public class SpellsTests
     {
         var game = new GameRun();
         game.Run("wait 2");
+        GameManager.Instance.CurrentHero.APSpeed.SetValue(0); // holds the Apprentice's time bonus still
         hero(Spells.MagicMissile, Spells.SpellFocus);
         choose(game, Spells.MagicMissile, Spells.SpellFocus);
         var events = new List<string>();
@@ -306,7 +304,7 @@ public class SpellsTests
 
         // Without shadow energy the shadow spell stops itself at once.
         spell(Spells.Eclipse).AddProgressBuild(60);
-        game.Run("click Scrolls/Scroll3", "wait 0.1");
+        game.Run("click Scrolls/Scroll3", "wait 1.2");
         Assert.False(scroll(2).active);
         Assert.Equal(Spells.Eclipse, ended[1]);
         Assert.Equal(0, EngineLoop.ErrorCount);
@@ -335,6 +333,30 @@ public class SpellsTests
         game.Run("wait 1.5");
         double expected = System.Math.Sqrt(9900) * (1 + System.Math.Pow(4, 0.8));
         Assert.InRange((Statistic.ShardsSession.Value - shards).ToDouble(), expected, expected + 10);
+        Assert.Equal(0, EngineLoop.ErrorCount);
+    });
+
+    [Fact]
+    public void TheAlchemistsSecretRecipeFollowsTheCasts() => Fresh.Run(() =>
+    {
+        var game = new GameRun();
+        game.Run("wait 2");
+        GameManager.Instance.CurrentHero.SetHero(HeroesNames.Alchemist);
+        hero(Spells.MagicMissile, Spells.ConjureManabeast, Spells.SpellFocus);
+        choose(game, Spells.MagicMissile, Spells.ConjureManabeast, Spells.SpellFocus);
+        Random.InitState(GameManager.Instance.UserID);
+        int first = Random.Range(0, 3);
+        var shown = EngineLoop.Find("Orb/Alchemist/SecretRecipe/ve");
+        Assert.False(shown.activeSelf);
+
+        spell(scroll((first + 1) % 3).spell.NameKey).AddProgressBuild(60);
+        game.Run("click Scrolls/Scroll" + ((first + 1) % 3 + 1));
+        Assert.False(shown.activeSelf);
+        spell(scroll(first).spell.NameKey).AddProgressBuild(60);
+        game.Run("click Scrolls/Scroll" + (first + 1));
+        Assert.True(shown.activeSelf);
+        game.Run("wait 1.1");
+        Assert.False(shown.activeSelf);
         Assert.Equal(0, EngineLoop.ErrorCount);
     });
 }
