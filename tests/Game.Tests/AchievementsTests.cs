@@ -91,8 +91,10 @@ public class AchievementsTests
         Statistic.Clicks.SetValue(100);
         int all = manager.AllAchievs.Count, common = count(manager, AchievementGroup.Common);
 
-        manager.Window.Open();
-        Assert.Contains("AchievementsWindow/LabelPanel/Label: Unlocked 1 / " + all, game.Run("show AchievementsWindow"));
+        game.Run("key A");
+        Assert.True(manager.Window.page.GetComponent<Canvas>().enabled);
+        string shown = game.Run("hold LeftShift", "key A", "release LeftShift", "show AchievementsWindow");
+        Assert.Contains("AchievementsWindow/LabelPanel/Label: Unlocked 1 / " + all, shown);
         Assert.Contains("Label: Unlocked 1 / " + common, game.Run("click AchievementsWindow/common/button", "show AchievementsWindow"));
         Assert.Contains("Label: Unlocked 0 / " + count(manager, AchievementGroup.Secrets), game.Run("click AchievementsWindow/secret/button", "show AchievementsWindow"));
 
@@ -117,19 +119,16 @@ public class AchievementsTests
     {
         var game = new GameRun();
         game.Run("wait 2");
-        var statistic = GameManager.Instance.Statistics.GetComponent<StatisticVisual>();
         Assert.DoesNotContain("Statistics/", game.Run("show Statistics"));
 
-        statistic.Active = true;
-        string shown = game.Run("click Orb", "wait 1", "show Statistics");
+        string shown = game.Run("key S", "click Orb", "wait 1", "show Statistics");
         Assert.Contains("Mana: 1.00", shown);
         Assert.Contains("Income: 0.00", shown);
         Assert.Contains("Clicks: 1", shown);
         Assert.Contains("Played time: " + Statistic.time_to_string(Statistic.TimeSession.Value), shown);
         Assert.NotEqual("0s", Statistic.time_to_string(Statistic.TimeSession.Value));
 
-        GameManager.Instance.StatsWindow.Open();
-        shown = game.Run("show StatsWindow");
+        shown = game.Run("hold LeftShift", "key S", "release LeftShift", "show StatsWindow");
         var played = Statistic.GetClassPlayedTime(HeroesNames.Apprentice);
         Assert.NotEqual(0UL, played);
         Assert.Contains("StatsWindow/Apprentice/TimePanel/Time: " + Statistic.time_to_string(played), shown);
