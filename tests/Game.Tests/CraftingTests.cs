@@ -40,6 +40,15 @@ public class CraftingTests
         GameManager.Instance.SpellBook.ChangeSpellSet();
     }
 
+    // How many times the production multiplier grew by the command (the hero's bonus moves it a
+    // little every frame).
+    static double profitChange(GameRun game, string command)
+    {
+        double before = GameManager.Instance.Profit.Value.ToDouble();
+        game.Run(command);
+        return GameManager.Instance.Profit.Value.ToDouble() / before;
+    }
+
     static bool interactable(string path) => EngineLoop.Find(path).GetComponent<UnityEngine.UI.Button>().interactable;
 
     [Fact]
@@ -93,21 +102,28 @@ public class CraftingTests
         paragon(8);
         own(2);
         own(1);
-        var profit = gm.Profit.Value;
         game.Run("key I");
 
-        string shown = game.Run("click Equipment/Items/Cell0/views/Item", "show Equipment/Doll");
-        Assert.Contains("Equipment/Doll/Head/labelPanel/label: Circlet of Justice", shown);
-        Assert.Equal((profit * 1.2).ToDouble(), gm.Profit.Value.ToDouble(), 6);
-        game.Run("click Equipment/Items/Cell1/views/Item");
-        Assert.Equal((profit * 2.4).ToDouble(), gm.Profit.Value.ToDouble(), 6);
+        Assert.Equal(1.2, profitChange(game, "click Equipment/Items/Cell0/views/Item"), 2);
+        Assert.Contains("Equipment/Doll/Head/labelPanel/label: Circlet of Justice", game.Run("show Equipment/Doll"));
+        // The robe, and the set bonus of the two.
+        double click = gm.Orb.click_profit.Value.ToDouble();
+        Assert.Equal(2, profitChange(game, "click Equipment/Items/Cell1/views/Item"), 2);
+        Assert.Equal(1.5, gm.Orb.click_profit.Value.ToDouble() / click, 2);
 
-        game.Run("click Equipment/Preset1/Save", "click Equipment/Doll/Head");
+        var intelligence = gm.AttributeManager.Panel.intelligence;
+        gm.AttributeManager.Earn(20);
+        gm.AttributeManager.Panel.Open();
+        Assert.Equal(10, intelligence.cap);
+        game.Run("click AttributePanel/FillButton");
+        Assert.Equal(10, intelligence.parameter.Level.ValueInt);
+        gm.AttributeManager.Panel.Close();
+
+        game.Run("key I", "click Equipment/Preset1/Save");
+        Assert.Equal(1 / 2.4, profitChange(game, "click Equipment/Doll/Head"), 2);
         Assert.Null(craft.window.doll.Slots.Find(x => x.Key == SlotKey.Head).Item);
-        Assert.Equal(profit, gm.Profit.Value);
-        game.Run("click Equipment/Preset1/Load");
+        Assert.Equal(2.4, profitChange(game, "click Equipment/Preset1/Load"), 2);
         Assert.Equal("Circlet of Justice", craft.window.doll.Slots.Find(x => x.Key == SlotKey.Head).Item.Name);
-        Assert.Equal((profit * 2.4).ToDouble(), gm.Profit.Value.ToDouble(), 6);
         Assert.Equal(0, EngineLoop.ErrorCount);
     });
 
@@ -269,17 +285,17 @@ public class CraftingTests
         paragon(8);
         own(1004);
         own(1);
-        var profit = gm.Profit.Value;
         game.Run("key I", "click Equipment/Items/Cell1/views/Item");
         Assert.False(EngineLoop.Find("Equipment/Doll/Weapon").activeSelf);
         Assert.Null(craft.window.doll.Slots.Find(x => x.Key == SlotKey.Weapon).Item);
 
         game.Run("click Equipment/Items/Cell0/views/Item", "click Equipment/Close");
+        var profit = gm.Profit.Value.ToDouble();
         gm.ChallengeManager.ActiveChallenge = new Challenge("No items", 1) { Rules = new ChallengeRulles() };
         craft.ClearSlots();
+        Assert.Equal(1 / 1.2, gm.Profit.Value.ToDouble() / profit, 6);
+        Assert.Null(craft.window.doll.Slots.Find(x => x.Key == SlotKey.Head).Item);
         game.Run("key I");
         Assert.False(EngineLoop.Find("Equipment").activeSelf);
-        Assert.Null(craft.window.doll.Slots.Find(x => x.Key == SlotKey.Head).Item);
-        Assert.Equal(profit, gm.Profit.Value);
     });
 }
