@@ -55,7 +55,6 @@ public class CraftingTests
     public void Job29_GatherAndCraft() => Fresh.Run(() =>
     {
         var game = new GameRun();
-        game.Run("wait 2"); new GameObject("TempKeyI").AddComponent<TempKeyI>();
         game.Run("wait 2", "key I");
         Assert.False(EngineLoop.Find("Equipment").activeSelf);
         Assert.Equal(0, craft.Red.ValueInt);
@@ -96,7 +95,6 @@ public class CraftingTests
     public void Job30_Equip() => Fresh.Run(() =>
     {
         var game = new GameRun();
-        game.Run("wait 2"); new GameObject("TempKeyI").AddComponent<TempKeyI>();
         game.Run("wait 2");
         var gm = GameManager.Instance;
         paragon(8);
@@ -131,7 +129,6 @@ public class CraftingTests
     public void Job31_Weapon() => Fresh.Run(() =>
     {
         var game = new GameRun();
-        game.Run("wait 2"); new GameObject("TempKeyI").AddComponent<TempKeyI>();
         game.Run("wait 2");
         var gm = GameManager.Instance;
         paragon(28);
@@ -169,7 +166,6 @@ public class CraftingTests
     public void Job32_DustExperiment() => Fresh.Run(() =>
     {
         var game = new GameRun();
-        game.Run("wait 2"); new GameObject("TempKeyI").AddComponent<TempKeyI>();
         game.Run("wait 2");
         var gm = GameManager.Instance;
         paragon(22);
@@ -201,7 +197,6 @@ public class CraftingTests
     public void Job33_Trade() => Fresh.Run(() =>
     {
         var game = new GameRun();
-        game.Run("wait 2"); new GameObject("TempKeyI").AddComponent<TempKeyI>();
         game.Run("wait 2");
         paragon(8);
         resources(7);
@@ -235,7 +230,6 @@ public class CraftingTests
     public void Weapon_FiresWhenChargedAndEndsAfterItsDuration() => Fresh.Run(() =>
     {
         var game = new GameRun();
-        game.Run("wait 2"); new GameObject("TempKeyI").AddComponent<TempKeyI>();
         game.Run("wait 2");
         paragon(28);
         resources(50);
@@ -279,7 +273,6 @@ public class CraftingTests
     public void Doll_SlotsOpenByParagonLevelAndChallenge() => Fresh.Run(() =>
     {
         var game = new GameRun();
-        game.Run("wait 2"); new GameObject("TempKeyI").AddComponent<TempKeyI>();
         game.Run("wait 2");
         var gm = GameManager.Instance;
         paragon(8);
