@@ -291,4 +291,25 @@ public class CraftingTests
         game.Run("key I");
         Assert.False(EngineLoop.Find("Equipment").activeSelf);
     });
+
+    [Fact]
+    public void Experiment_TheAttributeResetPacerGivesAFreeReset() => Fresh.Run(() =>
+    {
+        var game = new GameRun();
+        game.Run("wait 2");
+        paragon(22);
+        resources(50);
+        // The pacers before it have had their hit; its own is certain at the last try of its cycle.
+        var save = new GamblingToSave();
+        foreach (var type in new[] { DustGambling.DropType.Relic, DustGambling.DropType.GetMyst, DustGambling.DropType.Warp, DustGambling.DropType.Coin, DustGambling.DropType.Buff })
+            save.Add(type, 0, 1);
+        save.Add(DustGambling.DropType.AttReset, 80, 0);
+        craft.window.gambling.Load(save);
+        int resets = GameManager.Instance.AttributeManager.Resets;
+
+        string shown = game.Run("key I", "click Equipment/Experiments/button", "show Equipment/Experiments");
+        Assert.Equal(resets + 1, GameManager.Instance.AttributeManager.Resets);
+        Assert.Contains("amount:  + 1 free reset", shown);
+        Assert.Equal(0, EngineLoop.ErrorCount);
+    });
 }
