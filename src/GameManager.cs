@@ -509,6 +509,8 @@ public class GameManager : MonoBehaviour
         CurrentHero.Init();
 
         // Void mana, bats, gallery and events (issue 13)
+        Gallery.Init();
+        CurrentHero.OnSelect += CurrentHero.Portrait.UpdateFrame;
         Calendar.Init();
 
         // Crafting (issue 10)

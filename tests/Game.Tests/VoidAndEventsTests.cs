@@ -8,28 +8,94 @@ using Xunit;
 public class VoidAndEventsTests
 {
     [Fact]
+    public void Job42_Gallery() => Fresh.Run(() =>
+    {
+        var game = new GameRun();
+        game.Run("wait 2");
+        var gm = GameManager.Instance;
+        var druid = gm.Gallery.Classes[HeroesNames.Druid];
+        var free = druid.List.Find(x => x.ID == 0);
+        var grove = druid.List.Find(x => x.ID == 3);
+
+        string shown = game.Run("click Gallery/Tabs/Druid", "show Gallery");
+        Assert.Contains("Gallery/LabelPanel/Label: Druid", shown);
+        Assert.Contains("Gallery/Druid/Content/GalleryFrame(Clone)/Lock/CostPanel/Cost: 50", shown);
+        Assert.False(EngineLoop.Find("Gallery/Apprentice").activeSelf);
+
+        gm.Coins.SetValue(49);
+        game.Run("click " + EngineLoop.PathOf(grove.Frame), "click Gallery/Preview/UnlockObj");
+        Assert.False(grove.Unlocked);
+        Assert.Equal(49, gm.Coins.ValueInt);
+        Assert.Equal(0, druid.Active);
+
+        gm.CurrentHero.SetHero(HeroesNames.Druid);
+        Assert.Equal(free.Frame.name + "(Clone)", gm.CurrentHero.Portrait.Portrait.name);
+        gm.Coins.SetValue(60);
+        game.Run("click Gallery/Preview/UnlockObj");
+        Assert.True(grove.Unlocked);
+        Assert.Equal(10, gm.Coins.ValueInt);
+        Assert.Equal(3, druid.Active);
+        Assert.Equal(grove.Frame.name + "(Clone)", gm.CurrentHero.Portrait.Portrait.name);
+        Assert.False(gm.Gallery.Preview.gameObject.activeSelf);
+
+        game.Run("rclick " + EngineLoop.PathOf(free.Frame));
+        Assert.Equal(0, druid.Active);
+        Assert.Equal(free.Frame.name + "(Clone)", gm.CurrentHero.Portrait.Portrait.name);
+    });
+
+    // Profit also follows the class bonus, which grows a little each second: compare within 2%.
+    private static void near(double expected, BigNumber actual) => Assert.InRange(actual.ToDouble() / expected, 0.98, 1.02);
+
+    [Fact]
     public void Job43_VoidMana() => Fresh.Run(() =>
     {
         var game = new GameRun();
         game.Run("wait 26");
         var gm = GameManager.Instance;
-        var profit = gm.Profit.Value;
+        gm.Idle.TimeToIdle.SetValue(1000); // no idle bonus in the profit compared
+        var profit = gm.Profit.Value.ToDouble();
         var entity = gm.BonusSpawner.Clickables.Find(x => x.isSpawned);
 
         game.Run("click " + EngineLoop.PathOf(entity.gameObject));
         Assert.False(entity.isSpawned);
         Assert.Equal(1UL, Statistic.ClickableCollect.ValueInt);
-        var collected = gm.VoidMana.Value;
-        Assert.True(collected > 90 && collected <= 100);
-        Assert.Equal(profit * (1 + collected * 0.02), gm.Profit.Value);
+        var collected = gm.VoidMana.Value.ToDouble();
+        Assert.InRange(collected, 90, 100);
+        near(profit * (1 + collected * 0.02), gm.Profit.Value);
 
         game.Run("wait 1");
         Assert.True(gm.VoidMana.Value < collected);
-        Assert.Equal(profit * (1 + gm.VoidMana.Value * 0.02), gm.Profit.Value);
+        near(profit * (1 + gm.VoidMana.Value.ToDouble() * 0.02), gm.Profit.Value);
 
-        game.Run("wait 40", "click Orb");
+        game.Run("wait 40");
         Assert.Equal(0, gm.VoidMana.Value);
-        Assert.Equal(profit, gm.Profit.Value);
+        near(profit, gm.Profit.Value);
+    });
+
+    [Fact]
+    public void Job44_Bats() => Fresh.Run(() =>
+    {
+        var game = new GameRun();
+        game.Run("wait 58");
+        var gm = GameManager.Instance;
+        var bat = gm.MBSpawner.bonus;
+        Assert.False(bat.activated);
+        game.Run("wait 3");
+        Assert.True(bat.activated);
+        var x = bat.transform.position.x;
+        game.Run("wait 1");
+        Assert.NotEqual(x, bat.transform.position.x);
+
+        UnityEngine.Random.InitState(1); // the draws that follow pick void mana, twice the core's bonus
+        string shown = game.Run("click Bats/Bat/Visual", "show Bats");
+        Assert.Equal(1UL, Statistic.Bats.ValueInt);
+        Assert.Equal(1UL, Statistic.BatsInExile.ValueInt);
+        Assert.Contains("Bats/textPanel/text: + 200.00", shown);
+        Assert.InRange(gm.VoidMana.Value.ToDouble(), 190, 200);
+        Assert.False(bat.visual.gameObject.activeSelf);
+        game.Run("wait 2.1");
+        Assert.False(bat.gameObject.activeSelf);
+        Assert.Equal(0, EngineLoop.ErrorCount);
     });
 
     [Fact]
