@@ -119,9 +119,73 @@ public class VoidAndEventsTests
         game.Run("click " + EngineLoop.PathOf(letter.gameObject));
         Assert.Equal(Color.red, letter.label.color);
 
+        Calendar.Today = () => new DateTime(2021, 11, 1);
+        calendar.Init();
+        Assert.False(EngineLoop.Find("NYTree").activeSelf);
+        Assert.True(EngineLoop.Find("Pumpkin").activeSelf);
+
         Calendar.Today = () => new DateTime(2021, 6, 1);
         calendar.Init();
         Assert.False(EngineLoop.Find("NYTree").activeSelf);
         Assert.False(EngineLoop.Find("Pumpkin").activeSelf);
+    });
+
+    [Fact]
+    public void VoidEntities_LeaveAfterTheirLifetimeAndIgnoreClicksWhileAway() => Fresh.Run(() =>
+    {
+        var game = new GameRun();
+        game.Run("wait 26");
+        var gm = GameManager.Instance;
+        var entity = gm.BonusSpawner.Clickables.Find(x => x.isSpawned);
+        var away = gm.BonusSpawner.Clickables.Find(x => !x.isSpawned);
+        int changes = 0;
+        gm.BonusSpawner.OnChangeActive += () => changes++;
+
+        game.Run("click " + EngineLoop.PathOf(away.gameObject));
+        Assert.Equal(0UL, Statistic.ClickableCollect.ValueInt);
+        Assert.Equal(0, gm.VoidMana.Value);
+
+        gm.VoidManaManager.VoidCore.SpawnRate = 0; // no more spawns, as with the Exorcist
+        game.Run("wait 61");
+        Assert.False(entity.isSpawned);
+        Assert.DoesNotContain(gm.BonusSpawner.Clickables, x => x.isSpawned);
+        Assert.True(changes > 0);
+        Assert.Equal(0UL, Statistic.ClickableCollect.ValueInt);
+    });
+
+    [Fact]
+    public void VoidMana_GainsFollowIncomeAndCountIntoTheSessionTotals() => Fresh.Run(() =>
+    {
+        var game = new GameRun();
+        game.Run("wait 2");
+        var gm = GameManager.Instance;
+
+        gm.VoidManaChange(300);
+        gm.VoidManaChange(-100);
+        Assert.Equal(200, gm.VoidManaManager.Value.Value);
+        Assert.Equal(300, Statistic.VoidManaSession.Value);
+        Assert.Equal(300, Statistic.MaxVoidManaSession.Value);
+        Assert.Same(gm.VoidMana, GameContext.GetResource("VoidMana.Value"));
+
+        gm.VoidManaManager.Income.SetValue(0); // as the Exorcist and the Umbramancer set it
+        gm.VoidManaChange(300);
+        Assert.Equal(200, gm.VoidMana.Value);
+        Assert.Equal(300, Statistic.VoidManaSession.Value);
+    });
+
+    [Fact]
+    public void SecretBats_SpellTheCalendarsWordThenStop() => Fresh.Run(() =>
+    {
+        var game = new GameRun();
+        game.Run("wait 2");
+        var calendar = GameManager.Instance.Calendar;
+        string word = "";
+        Assert.Equal("1/7", calendar.GetCharacterSHint());
+        while (calendar.GetCharacterS() != null)
+        {
+            word += calendar.GetCharacterS();
+            calendar.LoadCharacter();
+        }
+        Assert.Equal(calendar.Word, word);
     });
 }
