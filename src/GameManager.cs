@@ -336,9 +336,6 @@ public class GameManager : MonoBehaviour
             stance.active[i] = child<UnityEngine.UI.Image>(stance, stances[i]);
             stance.clips[i] = UnityEngine.Resources.Load<AudioClip>(stances[i]);
         }
-        // The equipment doll the Abolisher and the Archon read: made here until the crafting part
-        // (issue 10) makes it.
-        if (Craft == null) Craft = new CraftManager { window = new CraftWindow { doll = new ItemsDoll { Slots = new List<ItemSlot>() } } };
 
         // Void mana, bats, gallery and events (issue 13)
         VoidManaManager = create<VoidMana>("VoidMana");
@@ -430,8 +427,77 @@ public class GameManager : MonoBehaviour
         }
 
         // Crafting (issue 10)
-        Craft = new CraftManager { window = new CraftWindow { doll = new ItemsDoll { Slots = new List<ItemSlot>() } } };
         Resources = new ResourceManager();
+        Craft = new CraftManager();
+        CraftWindow craft = Craft.window = create<CraftWindow>("Equipment");
+        craft.gameObject.SetActive(false);
+        child<UnityEngine.UI.Button>(craft, "Close").onClick.AddListener(craft.Close);
+        craft.tip = child<FlexTip>(craft, "Tip");
+        craft.tip.gameObject.SetActive(false);
+        child<CraftingTip>(craft, "Crafting");
+        child<GatheringTip>(craft, "Gathering");
+        craft.doll = child<ItemsDoll>(craft, "Doll");
+        foreach (SlotKey key in Enum.GetValues(typeof(SlotKey)))
+            for (int i = 1; i <= (key == SlotKey.Ring ? 2 : 1); i++)
+            {
+                ItemSlot slot = child<ItemSlot>(craft.doll, key == SlotKey.Ring ? "Ring" + i : key.ToString());
+                slot.Key = key;
+                slot.ClearVisual();
+                craft.doll.Slots.Add(slot);
+            }
+        craft.grid = child<ItemGridController>(craft, "Items");
+        var itemViews = new GameObject("views");
+        itemViews.transform.SetParent(craft.grid._Params.cellPrefab.transform);
+        new GameObject("Item").AddComponent<ItemSelectIcon>().transform.SetParent(itemViews.transform);
+        craft.grid._Params.cellPrefab.SetActive(false);
+        CreateNew create = craft.create = child<CreateNew>(craft, "CreateNew");
+        create.investment = new CraftInvestment { costRed = 100, costGreen = 100, costBlue = 100, costYellow = 100, progress = 0.1f };
+        create.button.onClick.AddListener(create.Invest);
+        create.HidePreview();
+        DustGambling gambling = craft.gambling = child<DustGambling>(craft, "Experiments");
+        gambling.investment = new CraftInvestment { costRed = 50, costGreen = 50, costBlue = 50, costYellow = 50 };
+        gambling.button.onClick.AddListener(gambling.Invest);
+        gambling.amount.transform.parent.SetParent(gambling.resultObj.transform);
+        gambling.icon.transform.SetParent(gambling.resultObj.transform);
+        foreach (DustGambling.DropType type in Enum.GetValues(typeof(DustGambling.DropType)))
+            gambling.sprites.Add(new DustGambling.SpriteMap { type = type, sprite = UnityEngine.Resources.Load<Sprite>("drop_" + type) });
+        for (int id = (int)ResourcesGame.BuffProfit; id <= (int)ResourcesGame.BuffShard; id++)
+            gambling.sprites.Add(new DustGambling.SpriteMap { type = DustGambling.DropType.Buff, id = id, sprite = UnityEngine.Resources.Load<Sprite>("drop_Buff" + id) });
+        for (int p = 1; p <= 2; p++)
+        {
+            ItemPreset preset = child<ItemPreset>(craft, "Preset" + p);
+            foreach (ItemSlot slot in craft.doll.Slots)
+            {
+                ItemPresetFrame frame = child<ItemPresetFrame>(preset, slot.name);
+                frame.slot = slot.Key;
+                frame.preset = preset;
+                preset.frames.Add(frame);
+            }
+            child<UnityEngine.UI.Button>(preset, "Save").onClick.AddListener(preset.Save);
+            child<UnityEngine.UI.Button>(preset, "Load").onClick.AddListener(preset.Load);
+        }
+        TradeWindow trade = craft.trade = child<TradeWindow>(craft, "Trade");
+        trade.gameObject.SetActive(false);
+        child<UnityEngine.UI.Button>(craft, "TradeButton").onClick.AddListener(trade.Open);
+        child<UnityEngine.UI.Button>(trade, "Close").onClick.AddListener(trade.Close);
+        trade.AcceptButton.onClick.AddListener(trade.Accept);
+        trade.icons = new Sprite[4];
+        for (int i = 0; i < 4; i++)
+            trade.icons[i] = UnityEngine.Resources.Load<Sprite>("resource_" + (CraftResource)(i + 1));
+        trade.left = child<TradeFrame>(trade, "Left");
+        trade.right = child<TradeFrame>(trade, "Right");
+        foreach (TradeFrame frame in new[] { trade.left, trade.right })
+        {
+            frame.window = trade;
+            frame.anotherFrame = frame == trade.left ? trade.right : trade.left;
+            frame.UpResource.onClick.AddListener(frame.ChangeResourceUp);
+            frame.DownResource.onClick.AddListener(frame.ChangeResourceDown);
+            frame.UpAmount.onClick.AddListener(frame.ChangeAmountUp);
+            frame.DownAmount.onClick.AddListener(frame.ChangeAmountDown);
+        }
+        trade.left.main = true;
+        trade.left.key = CraftResource.Red;
+        trade.right.key = CraftResource.Green;
 
         // Challenges and trials (issue 8)
         ChallengeManager = create<ChallengeManager>("ChallengeManager");
@@ -449,6 +515,52 @@ public class GameManager : MonoBehaviour
         StatsWindow.gameObject.SetActive(false);
 
         // Menu, tooltips and dialogs (issue 14)
+        Tip = create<FlexTip>("Tip");
+        Tip.gameObject.SetActive(false);
+        ConfirmWindow = create<Confirmation>("ConfirmWindow");
+        button(ConfirmWindow.transform, "Accept", ConfirmWindow.Accept);
+        button(ConfirmWindow.transform, "Decline", ConfirmWindow.Decline);
+        ConfirmWindow.gameObject.SetActive(false);
+        Social = create<Links>("Help");
+        var menu = create<Menu>("Menu");
+        menu.Help = Social.gameObject.AddComponent<DisableCanvas>();
+        menu.Help.Off();
+        button(Social.transform, "Close", menu.Help.Off);
+        menu.SettingsMenu = create<SettingMenu>("Settings");
+        button(menu.SettingsMenu.transform, "Close", menu.SettingsMenu.Close);
+        menu.SettingsMenu.gameObject.SetActive(false);
+        menu.Upgrades = UpgradeManager.GetComponent<UpgradeListAnimation>();
+        menu.Statistics = Statistics;
+        menu.RebornWindow = Reborn.GetComponent<UpgradeListAnimation>();
+        menu.Achievements = AchievManager.Window.page;
+        menu.Market = Shop;
+        menu.Journal = Paragon.transform.parent.GetComponent<Journal>();
+        menu.Character = CurrentHero.Portrait.GetComponent<HeroFrame>().panel;
+        menu.FpsCounter = create<FPSCounter>("FPS").gameObject;
+        var cursor = create<CursorManager>("Cursor");
+        foreach (HeroesNames hero in Enum.GetValues(typeof(HeroesNames)))
+        {
+            cursor.cursors.Add(UnityEngine.Resources.Load<Texture2D>("Cursors/" + hero));
+            cursor.cursorsPresets.Add(UnityEngine.Resources.Load<Texture2D>("Cursors/" + hero + "_pressed"));
+        }
+        CurrentHero.OnSelect += cursor.UpdateCursor;
+        var hideAll = create<HideAll>("HideAll");
+        hideAll.list = new ListAnimation[] { BuildCreator.GetComponent<BuildingListAnimation>(), menu.Upgrades, menu.Statistics, menu.RebornWindow, menu.Achievements };
+        hideAll.gameObject.AddComponent<UIButton>().OnClick.AddListener(hideAll.Change);
+        // The tutorial starts (OnEnable) once its panels are set.
+        var tutorialObject = new GameObject("Tutorial");
+        tutorialObject.SetActive(false);
+        var tutorial = tutorialObject.AddComponent<TutorialManager>();
+        tutorial.buildings = BuildCreator.gameObject.AddComponent<Animator>();
+        tutorial.top_panel = Visual.gameObject.AddComponent<Animator>();
+        tutorial.menu_pages = new GameObject[]
+        {
+            button(menu.transform, "Upgrades", menu.OpenUpgrades),
+            button(menu.transform, "Statistics", menu.OpenStatistic),
+            button(menu.transform, "Exile", menu.OpenRebornWindow),
+            button(menu.transform, "Achievements", menu.OpenAchievements),
+        };
+        tutorialObject.SetActive(true);
 
         // Saving and loading (issue 12)
     }
@@ -456,6 +568,15 @@ public class GameManager : MonoBehaviour
     private static T create<T>(string name) where T : Component
     {
         return new GameObject(name).AddComponent<T>();
+    }
+
+    /// <summary>A button under parent that calls action when clicked.</summary>
+    private static GameObject button(Transform parent, string name, UnityEngine.Events.UnityAction action)
+    {
+        var b = new GameObject(name).AddComponent<UnityEngine.UI.Button>();
+        b.transform.SetParent(parent);
+        b.onClick.AddListener(action);
+        return b.gameObject;
     }
 
     /// <summary>A bat's turning point at x, under the bats, from 3 below to 3 above the middle.</summary>
@@ -514,6 +635,9 @@ public class GameManager : MonoBehaviour
         Calendar.Init();
 
         // Crafting (issue 10)
+        // The dust experiment's trial keys: made here until the trials' part (issue 8) makes them.
+        if (Trials.Keys == null) Trials.Keys = new VariableInt(0);
+        Craft.Init();
 
         // Challenges and trials (issue 8)
 
