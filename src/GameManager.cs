@@ -361,6 +361,16 @@ public class GameManager : MonoBehaviour
             picture(MovableBonusSpawner.DropType.Resources, id, "Resources" + id);
         for (var id = ResourcesGame.BuffProfit; id <= ResourcesGame.BuffShard; id++)
             picture(MovableBonusSpawner.DropType.Buff, (int)id, id.ToString());
+        // A bat's turning point at x, under the bats, from 3 below to 3 above the middle
+        MBAnchor anchor(string name, float x)
+        {
+            var a = create<MBAnchor>(name);
+            a.transform.SetParent(MBSpawner.transform);
+            a.transform.position = new Vector3(x, 0, 0);
+            a.top.position = new Vector3(x, 3, 0);
+            a.bottom.position = new Vector3(x, -3, 0);
+            return a;
+        }
         var bat = new GameObject("Bat").AddComponent<MovableBonus>();
         bat.transform.SetParent(MBSpawner.transform);
         bat.left = anchor("Left", -8);
@@ -577,17 +587,6 @@ public class GameManager : MonoBehaviour
         b.transform.SetParent(parent);
         b.onClick.AddListener(action);
         return b.gameObject;
-    }
-
-    /// <summary>A bat's turning point at x, under the bats, from 3 below to 3 above the middle.</summary>
-    private MBAnchor anchor(string name, float x)
-    {
-        var a = create<MBAnchor>(name);
-        a.transform.SetParent(MBSpawner.transform);
-        a.transform.position = new Vector3(x, 0, 0);
-        a.top.position = new Vector3(x, 3, 0);
-        a.bottom.position = new Vector3(x, -3, 0);
-        return a;
     }
 
     void Start()
