@@ -621,6 +621,10 @@ public class GameManager : MonoBehaviour
         Scrolls.Init();
         SpellBook.Init();
         BuffManager.Init();
+        var recipe = new GameObject("SecretRecipe");
+        recipe.transform.SetParent(CurrentHero.HeroPanel.Find(HeroesNames.Alchemist).Orb.transform);
+        recipe.AddComponent<SecretRecipe>();
+        recipe.transform.Find("ve").gameObject.SetActive(false);
 
         // Companions (issue 6)
         CurrentPet.Init();
@@ -743,6 +747,7 @@ public class GameManager : MonoBehaviour
         Statistic.PetMaxLevel.Reset();
         Statistic.BatsInExile.Reset();
         Statistic.EnchantingDustExile.Reset();
+        CurrentPet.Restart();
 
         Reborn.ApplySouls();
         AddProfit(0);
