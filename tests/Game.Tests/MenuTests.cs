@@ -47,6 +47,24 @@ public class MenuTests
         game.Run("key Backslash");
         Assert.False(menu.FpsCounter.activeSelf);
 
+        game.Run("key C");
+        Assert.True(menu.Character.gameObject.activeSelf);
+        game.Run("key J");
+        Assert.True(menu.Journal.canvas.GetComponent<Canvas>().enabled && menu.Journal.paragons.gameObject.activeSelf);
+
+        var gm = GameManager.Instance;
+        game.Run("key O");
+        Assert.False(gm.AttributeManager.Panel.gameObject.activeSelf);
+        gm.Paragon.Level = 1;
+        game.Run("key O");
+        Assert.True(gm.AttributeManager.Panel.gameObject.activeSelf);
+
+        // Shift+S and Shift+A open their windows and leave the slot as it was.
+        game.Run("hold LeftShift", "key S", "key A", "release LeftShift");
+        Assert.True(gm.StatsWindow.gameObject.activeSelf && gm.AchievManager.Window.gameObject.activeSelf);
+        Assert.True(on(menu.Upgrades));
+        Assert.False(on(menu.Statistics) || statistic.Active || on(menu.Achievements));
+
         // A guest (user id 0) gets no market.
         game.Run("key M");
 
@@ -72,6 +90,14 @@ public class MenuTests
             Assert.False(Settings.FlyingText);
             Assert.False(Settings.Quotes);
             Assert.Empty(GameManager.Instance.AnimatedText.active);
+
+            // A level rise says a class quote only while quotes are on (the start's quote is gone by then).
+            game.Run("wait 5");
+            Statistic.TotalBuildings.SetValue(1000);
+            Statistic.ManaSession.SetValue(new BigNumber("1e100"));
+            string shown = game.Run("wait 1", "show Hero");
+            Assert.True(GameManager.Instance.CurrentHero.Level.ValueInt > 1);
+            Assert.DoesNotContain("Quote:", shown);
         });
         Fresh.Run(() =>
         {
@@ -164,6 +190,20 @@ public class MenuTests
         shown = game.Run("key Backslash", "wait 1.5", "show FPS");
         Assert.Contains("FPS/labelPanel/label: 30.0", shown);
         Assert.Equal(0, EngineLoop.ErrorCount);
+    });
+
+    [Fact]
+    public void Cursor_FollowsTheClassAndTheMouse() => Fresh.Run(() =>
+    {
+        var game = new GameRun();
+        game.Run("wait 1");
+        Assert.Equal("Apprentice", Cursor.texture.name);
+        GameManager.Instance.CurrentHero.SetHero(HeroesNames.Druid);
+        Assert.Equal("Druid", Cursor.texture.name);
+        game.Run("hold Mouse1", "wait 0.1");
+        Assert.Equal("Druid_pressed", Cursor.texture.name);
+        game.Run("release Mouse1", "wait 0.1");
+        Assert.Equal("Druid", Cursor.texture.name);
     });
 
     [Fact]
