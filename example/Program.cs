@@ -29,7 +29,7 @@ public static class Program
             preloader.AddComponent<JsonLoader>();
             preloader.AddComponent<Preloader>();
             new GameObject("PlayFabManager").AddComponent<PlayFabManager>();
-            new GameObject("Platform").AddComponent<PlatformAPI>();
+            new GameObject("Platform").AddComponent<KartridgeAPI>();
             new GameObject("SteamManager").AddComponent<SteamManager>();
         });
         EngineLoop.RegisterScene("main", () => new GameObject("GameManager").AddComponent<GameManager>());

@@ -24,7 +24,10 @@ public class KartridgeAPI : PlatformAPI
 	}
 	
 	public override void Init()
-	{		
+	{
+		internalInstance = this;
+		KartridgeBindings.KongregateAPI_SetEventListener(OnKongregateEvent);
+		isInitialized = true;
 	}
 
 	void Update() 
