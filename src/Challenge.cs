@@ -214,6 +214,7 @@ public class Challenge
 
 	public virtual bool CheckConditions2Fail()
 	{
+		if (Conditions2Fail == null) return false;
 		bool result = true;
 		foreach (var condition in Conditions2Fail) {
 			if (!condition.Check()) {
@@ -232,7 +233,7 @@ public class Challenge
 			description.AppendLine();
 		}
 		description.Append("<b>");
-		description.Append("Сhallenge ");
+		description.Append("Challenge ");
 		description.Append(Name);
 		description.AppendLine("</b>");
 		description.AppendLine();

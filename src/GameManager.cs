@@ -500,9 +500,47 @@ public class GameManager : MonoBehaviour
         trade.right.key = CraftResource.Green;
 
         // Challenges and trials (issue 8)
-        ChallengeManager = create<ChallengeManager>("ChallengeManager");
-        ChallengeManager.CompletedChallenges = new VariableInt(0);
-        Trials = new TrialManager { Completed = new VariableInt(0) };
+        // The challenge and trial pages are the journal's; the rows of challenges come with Init.
+        Journal pages = Paragon.transform.parent.GetComponent<Journal>();
+        ChallengeManager = child<ChallengeManager>(pages, "ChallengeManager");
+        ChallengeManager.gameObject.SetActive(false);
+        ChallengeManager.journal = pages;
+        ChallengeManager.Start.onClick.AddListener(() => ChallengeManager.StartChallenge(null, null));
+        ChallengeManager.Blind = create<Blind>("Blind");
+        ChallengeManager.Blind.label.gameObject.SetActive(false);
+        ChallengeManager.Message = create<ChallengeMessage>("ChallengeMessage");
+        button(ChallengeManager.Message.transform, "Close", ChallengeManager.Message.Close);
+        ChallengeManager.Message.gameObject.SetActive(false);
+        ChallengeManager.Sounds = create<ChallengeSounds>("ChallengeSounds");
+        ExilePage exile = ChallengeManager.Page = Reborn.GetComponent<ExilePage>();
+        exile.challenge_label.transform.SetParent(exile.challenge.transform);
+        exile.home.onClick.AddListener(ChallengeManager.Escape);
+        GameObject trialPage = new GameObject("Trials");
+        trialPage.SetActive(false);
+        trialPage.transform.SetParent(pages.transform);
+        Trials = trialPage.AddComponent<TrialManager>();
+        Trials.StartButton.onClick.AddListener(Trials.StartTrial);
+        TrialRewardList rewardList = Trials.RewardList = child<TrialRewardList>(Trials, "Rewards");
+        string[] rewardRows = { "Resources", "Dust", "Buff", "Coins" };
+        rewardList.list = new GameObject[rewardRows.Length];
+        rewardList.labels = new TMPro.TextMeshProUGUI[rewardRows.Length];
+        for (int i = 0; i < rewardRows.Length; i++)
+        {
+            rewardList.labels[i] = child<TMPro.TextMeshProUGUI>(rewardList, rewardRows[i]);
+            rewardList.list[i] = rewardList.labels[i].gameObject;
+        }
+        TrialConfirmation trialConfirm = Trials.TrialConfirm = create<TrialConfirmation>("TrialConfirm");
+        trialConfirm.first.gameObject.AddComponent<UnityEngine.UI.Button>().onClick.AddListener(trialConfirm.ActivateFirst);
+        trialConfirm.second.gameObject.AddComponent<UnityEngine.UI.Button>().onClick.AddListener(trialConfirm.ActivateSecond);
+        button(trialConfirm.transform, "Close", trialConfirm.Close);
+        trialConfirm.gameObject.SetActive(false);
+        Trials.RewardResult = create<PromoShowResult>("TrialReward");
+        Trials.SkinResult = create<PromoShowResult>("SkinReward");
+        foreach (PromoShowResult result in new[] { Trials.RewardResult, Trials.SkinResult })
+        {
+            button(result.transform, "Close", result.Close);
+            result.gameObject.SetActive(false);
+        }
 
         // Market (issue 11)
 
@@ -633,11 +671,11 @@ public class GameManager : MonoBehaviour
         Calendar.Init();
 
         // Crafting (issue 10)
-        // The dust experiment's trial keys: made here until the trials' part (issue 8) makes them.
-        if (Trials.Keys == null) Trials.Keys = new VariableInt(0);
         Craft.Init();
 
         // Challenges and trials (issue 8)
+        ChallengeManager.Init();
+        Trials.Init();
 
         // Market (issue 11)
 

@@ -137,12 +137,12 @@ public class Menu : MonoBehaviour
             Journal.Open();
         }
 
-        // R and T always open the journal, but switch to the challenge or trial tab only from
-        // paragon level 3.
+        // R and T always open the journal, but switch to the challenge tab only from paragon
+        // level 2 and to the trial tab only from level 3.
         if (Input.GetKeyDown(KeyCode.R))
         {
             Journal.Open();
-            if (GameManager.Instance.Paragon.Level >= 3)
+            if (GameManager.Instance.Paragon.Level >= 2)
             {
                 Journal.OpenChallenges(); 
             }
