@@ -40,6 +40,7 @@ public class ChallengeManager : MonoBehaviour
         Challenge challenge = new Challenge("Powerless", 1);
         challenge.Rules = new ChallengeRulles();
         challenge.Rules.TimeLimit = 3600;
+        challenge.Conditions2Fail = new List<ConditionUnlock> { new ConditionUnlockVariable(Statistic.Clicks, "1", "Fails when you click the orb: ") };
         challenge.Objectives.Add(new ConditionUnlockVariable(Statistic.ManaSession, "1e9", "Earn mana "));
         challenge.Reward = new ChallengeReward { attributes = 5 };
         challenge.RewardDescription = "5 attribute points.";
