@@ -656,10 +656,12 @@ public class GameManager : MonoBehaviour
         UpgradeManager.Restart();
         Mana.SetValue(StartingMana.Value);
         Idle.Restart();
+        Orb.AnimatedShards.Restart();
+        VoidManaManager.ResetValue();
 
-        // This exile's statistics; the all-time ones stay.
+        // This exile's statistics; the all-time ones stay. The hero's experience is counted from
+        // them, again on the TimeSession change that comes last.
         Statistic.ManaSession.Reset();
-        Statistic.TimeSession.Reset();
         Statistic.TimeIdleSession.Reset();
         Statistic.TotalBuildings.Reset();
         Statistic.BoughtUpgrades.Reset();
@@ -673,6 +675,7 @@ public class GameManager : MonoBehaviour
         Statistic.PetMaxLevel.Reset();
         Statistic.BatsInExile.Reset();
         Statistic.EnchantingDustExile.Reset();
+        Statistic.TimeSession.Reset();
 
         Reborn.ApplySouls();
         AddProfit(0);

@@ -10,6 +10,8 @@ public class ProgressionTests
         var game = new GameRun();
         game.Run("wait 2");
         var gm = GameManager.Instance;
+        // The Apprentice's profit grows each second: taken off, so profits compare across time.
+        gm.CurrentHero.Hero.DisableAll();
         var profit = gm.Profit.Value.ToDouble();
 
         gm.ManaChange((BigNumber)"1e11");
@@ -19,7 +21,6 @@ public class ProgressionTests
         gm.UpgradeManager.BuyAll();
         Assert.Equal(25, gem.Level.ValueInt);
         Assert.Equal(gemProfit * 2, gem.Profit.Value.ToDouble(), 6);
-        Reborn.WindowActive = true; // TEMP until Menu
         string shown = game.Run("key E", "wait 1", "show RebornWindow");
         Assert.Contains("Earn 1.00e12 mana to unlock Exile.", shown);
         Assert.False(gm.Reborn.AscendButton.interactable);
@@ -32,8 +33,7 @@ public class ProgressionTests
         Assert.Contains("Mysteries earned after exiling: 3.00", shown);
         game.Run("click RebornWindow/AscendButton");
         Assert.True(gm.ConfirmWindow.gameObject.activeSelf);
-        gm.ConfirmWindow.Accept();
-        game.Run("wait 3");
+        game.Run("click ConfirmWindow/Accept", "wait 3");
 
         Assert.Equal(3, Reborn.Souls.Value.ToDouble());
         Assert.Equal(1, Statistic.Ascends.Value.ToDouble());
@@ -54,6 +54,8 @@ public class ProgressionTests
         var game = new GameRun();
         game.Run("wait 2");
         var gm = GameManager.Instance;
+        // The Apprentice's profit grows each second: taken off, so profits compare across time.
+        gm.CurrentHero.Hero.DisableAll();
         var profit = gm.Profit.Value.ToDouble();
 
         Reborn.Souls.SetValue((BigNumber)"1e10");
@@ -72,6 +74,7 @@ public class ProgressionTests
         string shown = game.Run("key J", "wait 1", "show Journal");
         Assert.True(gm.Paragon.gameObject.activeInHierarchy);
         Assert.Contains("Unlocks Trials. Increases profits by 100%", shown);
+        Assert.True(gm.Paragon.transform.parent.GetComponent<Journal>().trial_switcher.button.interactable);
         Assert.Equal(0, EngineLoop.ErrorCount);
     });
 
@@ -81,6 +84,8 @@ public class ProgressionTests
         var game = new GameRun();
         game.Run("wait 2");
         var gm = GameManager.Instance;
+        // The Apprentice's profit grows each second: taken off, so profits compare across time.
+        gm.CurrentHero.Hero.DisableAll();
         var am = gm.AttributeManager;
         var intelligence = am.Panel.intelligence.parameter;
         var profit = gm.Profit.Value.ToDouble();
@@ -109,19 +114,78 @@ public class ProgressionTests
         Assert.Equal(32, am.Total.ValueInt);
 
         // The free reset, then one relic.
-        game.Run("click AttributePanel/Reset");
-        gm.ConfirmWindow.Accept();
+        game.Run("click AttributePanel/Reset", "click ConfirmWindow/Accept");
         Assert.Equal(32, am.Free.ValueInt);
         Assert.Equal(0, intelligence.Level.ValueInt);
         Assert.Equal(0, am.Resets);
         Assert.Equal(profit, gm.Profit.Value.ToDouble(), 6);
         game.Run("click AttributePanel/Intelligence/buy");
         gm.Rubies.SetValue(1);
-        game.Run("click AttributePanel/Reset");
-        gm.ConfirmWindow.Accept();
+        game.Run("click AttributePanel/Reset", "click ConfirmWindow/Accept");
         Assert.Equal(0, gm.Rubies.ValueInt);
         Assert.Equal(0, intelligence.Level.ValueInt);
         Assert.Equal(0, am.Resets);
         Assert.Equal(0, EngineLoop.ErrorCount);
+    });
+
+    [Fact]
+    public void Exile_ResetAttributesOption() => Fresh.Run(() =>
+    {
+        var game = new GameRun();
+        game.Run("wait 2");
+        var gm = GameManager.Instance;
+        var am = gm.AttributeManager;
+        Reborn.Souls.SetValue((BigNumber)"1e10");
+        am.Earn(10);
+        game.Run("wait 1", "key O", "hold LeftShift", "click AttributePanel/Insight/buy", "release LeftShift");
+        Assert.Equal(10, am.Panel.insight.parameter.Level.ValueInt);
+
+        gm.ManaChange((BigNumber)"1e12");
+        game.Run("key E", "wait 1", "click RebornWindow/AscendButton", "click ConfirmWindow/option", "click ConfirmWindow/Accept", "wait 3");
+        Assert.Equal(1, Statistic.Ascends.Value.ToDouble());
+        Assert.Equal(0, am.Panel.insight.parameter.Level.ValueInt);
+        Assert.Equal(am.Total.ValueInt, am.Free.ValueInt);
+        Assert.Equal(1, am.Resets);
+    });
+
+    [Fact]
+    public void Attributes_NoneEarnedPastTheCap() => Fresh.Run(() =>
+    {
+        var game = new GameRun();
+        game.Run("wait 2");
+        var am = GameManager.Instance.AttributeManager;
+        Reborn.Souls.SetValue((BigNumber)"1e10");
+        am.Earn(am.MaxValue * 8);
+        string shown = game.Run("wait 1", "key O", "wait 1", "show AttributePanel");
+        Assert.Equal(1, am.progress);
+        Assert.Contains("You can't earn attributes now.", shown);
+        Assert.Equal(am.MaxValue * 8, am.Total.ValueInt);
+    });
+
+    [Fact]
+    public void Exile_GainFarBelowTheMysteriesOwnedIsNone() => Fresh.Run(() =>
+    {
+        var game = new GameRun();
+        game.Run("wait 2");
+        // n mysteries in all take d * n(n + 1) / 2 of all-time mana.
+        BigNumber owned = (BigNumber)"1e30";
+        Reborn.Souls.SetValue(owned);
+        Statistic.ManaAllTime.SetValue((BigNumber)"1e12" * (owned + (BigNumber)"1e15").Pow(2) / 2);
+        Assert.Equal(0, GameManager.Instance.Reborn.Convert().ToDouble());
+        Statistic.ManaAllTime.SetValue((BigNumber)"1e12" * (owned + (BigNumber)"1e17").Pow(2) / 2);
+        Assert.True(GameManager.Instance.Reborn.Convert() > (BigNumber)"1e16");
+    });
+
+    [Fact]
+    public void Paragons_Level34LeavesLevel33sReward() => Fresh.Run(() =>
+    {
+        var game = new GameRun();
+        game.Run("wait 2");
+        var gm = GameManager.Instance;
+        gm.Paragon.list[32].Activation();
+        var profit = gm.Profit.Value.ToDouble();
+        gm.Paragon.list[33].Activation();
+        gm.Paragon.list[33].Deactivation();
+        Assert.Equal(profit, gm.Profit.Value.ToDouble(), 6);
     });
 }
