@@ -239,7 +239,7 @@ public class DustGambling : MonoBehaviour
 		this.drops.Add(DropType.Coin, new CoinsDrop());
 		this.drops.Add(DropType.GetMyst, new GetMystDrop());
 		this.drops.Add(DropType.Warp, new TimeWarpDrop());
-		this.drops.Add(DropType.AttReset, new TimeWarpDrop());
+		this.drops.Add(DropType.AttReset, new AttrResetDrop());
 		this.drops.Add(DropType.TrialKey, new KeyDrop());
 	}
 	private void Awake()
