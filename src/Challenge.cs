@@ -214,7 +214,6 @@ public class Challenge
 
 	public virtual bool CheckConditions2Fail()
 	{
-		if (Conditions2Fail == null) return false;
 		bool result = true;
 		foreach (var condition in Conditions2Fail) {
 			if (!condition.Check()) {

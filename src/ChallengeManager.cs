@@ -142,7 +142,7 @@ public class ChallengeManager : MonoBehaviour
         Challenge challenge = ActiveChallenge;
         if (challenge == null)
             return;
-        if (challenge.CheckConditions2Fail() || challenge.Rules.TimeLimit != 0 && Statistic.TimeSession.ValueInt >= challenge.Rules.TimeLimit)
+        if (challenge.Conditions2Fail != null && challenge.CheckConditions2Fail() || challenge.Rules.TimeLimit != 0 && Statistic.TimeSession.ValueInt >= challenge.Rules.TimeLimit)
             Escape();
     }
 
