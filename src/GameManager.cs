@@ -31,6 +31,7 @@ public class GameManager : MonoBehaviour
     public AnimatedText AnimatedText;
     public GameManagerVisual Visual;
     public CloudSaveMessage SaveInfo;
+    public CompareSaveWindow CompareSave;
 
     // Buildings, buying and upgrades (issue 3)
     public List<BuildingVisual> Buildings;
@@ -610,6 +611,13 @@ public class GameManager : MonoBehaviour
         };
         tutorialObject.SetActive(true);
 
+        // Cloud save and the store platform (issue 12)
+        CompareSave = create<CompareSaveWindow>("CompareSaveWindow");
+        button(CompareSave.transform, "LoadCloud", CompareSave.LoadCloud);
+        button(CompareSave.transform, "LoadLocal", CompareSave.LoadLocal);
+        button(CompareSave.transform, "Close", CompareSave.Close);
+        CompareSave.gameObject.SetActive(false);
+
         // Saving and loading (issue 12)
     }
 
@@ -697,6 +705,16 @@ public class GameManager : MonoBehaviour
         // Menu, tooltips and dialogs (issue 14)
 
         // Saving and loading (issue 12)
+
+        // Cloud save and the store platform (issue 12): once PlayFab has answered, the cloud save
+        // is fetched and offered beside the local one; a guest is not signed in and keeps the local.
+        PlayFabManager.instance.OnLogin = () =>
+        {
+            if (PlayFabManager.instance.PlayfabLogIn) PlayFabManager.instance.GetUserData();
+            else LoadWebGL();
+        };
+        PlayFabManager.instance.OnLoad = PlatformAPI.instance.OnLoad;
+        PlatformAPI.instance.GetIDLogin();
     }
 
     /// <summary>Puts the Variables the data and the conditions name into GameContext.</summary>
@@ -821,13 +839,28 @@ public class GameManager : MonoBehaviour
         // gap: issue 12
     }
 
-    /// <summary>Loads the save kept on this machine.</summary>
+    /// <summary>No cloud save: the save kept on this machine, loaded at the start, stays.</summary>
     public void LoadWebGL()
     {
+        cloud_inited = true;
     }
 
-    /// <summary>Offers the cloud save beside the local one.</summary>
+    /// <summary>
+    /// Offers the cloud save (its JSON text) beside the one kept on this machine, which stays
+    /// loaded until the player chooses; with none kept here, the cloud save is loaded.
+    /// </summary>
     public void LoadCloudToCompare(string cloud)
     {
+        SaveData save = Newtonsoft.Json.JsonConvert.DeserializeObject<SaveData>(cloud);
+        SaveData local = SaveData.Local();
+        if (local == null)
+        {
+            SaveData.load_save(save);
+            cloud_inited = true;
+        }
+        else
+        {
+            CompareSave.Open(local, save);
+        }
     }
 }

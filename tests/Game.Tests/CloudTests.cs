@@ -1,0 +1,126 @@
+// Cloud save and the store platform (issue 12): jobs 40-41. The signed-in user of the Kartridge
+// stand-in comes from KARTRIDGE_USER_ID; a start of its own needs fresh static state, so each start
+// runs in its own Fresh.Run.
+using System;
+using System.Collections.Generic;
+using Kongregate;
+using UnityEngine;
+using Xunit;
+
+public class CloudTests
+{
+    /// <summary>Runs the starts with the user 42 signed in to the store.</summary>
+    static void signedIn(params Action[] starts)
+    {
+        Environment.SetEnvironmentVariable("KARTRIDGE_USER_ID", "42");
+        try
+        {
+            foreach (Action start in starts) Fresh.Run(start);
+        }
+        finally
+        {
+            Environment.SetEnvironmentVariable("KARTRIDGE_USER_ID", null);
+        }
+    }
+
+    /// <summary>The save PlayFab keeps for the user signed in, or null.</summary>
+    static SaveData cloud()
+    {
+        SaveData save = null;
+        PlayFab.PlayFabClientAPI.GetUserData(new PlayFab.ClientModels.GetUserDataRequest(), result =>
+        {
+            if (result.Data.TryGetValue("Save", out var record)) save = SaveManager.Read(record.Value);
+        }, null);
+        return save;
+    }
+
+    [Fact]
+    public void Job40_CloudSave() => signedIn(() =>
+    {
+        var game = new GameRun();
+        game.Run("wait 2", "click Orb", "click Orb");
+        Assert.Equal(42, GameManager.Instance.UserID);
+        Assert.True(PlayFabManager.instance.PlayfabLogIn);
+
+        string shown = game.Run("key Return", "show SaveInfo");
+        Assert.Contains("Label: Game saved to the cloud.", shown);
+        Assert.Equal(2UL, cloud().Statistics["Clicks"].ToUlong());
+        game.Run("quit");
+    }, () =>
+    {
+        var game = new GameRun(true);
+        string shown = game.Run("wait 1", "show CompareSaveWindow");
+        Assert.Contains("Local: Local:", shown);
+        Assert.Contains("Cloud: Cloud:", shown);
+        Assert.False(GameManager.Instance.cloud_inited);
+
+        game.Run("click CompareSaveWindow/LoadCloud", "click ConfirmWindow/Accept");
+        Assert.False(EngineLoop.Find("CompareSaveWindow").activeSelf);
+        Assert.True(GameManager.Instance.cloud_inited);
+        Assert.Equal(2UL, Statistic.Clicks.ValueInt);
+    });
+
+    [Fact]
+    public void Guest_IsNotSignedInAndSavesLocallyOnly() => Fresh.Run(() =>
+    {
+        var game = new GameRun();
+        game.Run("wait 2", "click Orb", "key Return");
+
+        Assert.Equal(0, GameManager.Instance.UserID);
+        Assert.False(PlayFabManager.instance.PlayfabLogIn);
+        Assert.True(GameManager.Instance.cloud_inited);
+        Assert.NotNull(SaveManager.Read(PlayerPrefs.GetString(SaveManager.Key)));
+        Assert.False(GameManager.Instance.SaveInfo.gameObject.activeSelf);
+        Assert.False(System.IO.File.Exists(System.IO.Path.Combine(GameRun.SaveFolder, "playfab.json")));
+    });
+
+    /// <summary>
+    /// A signed-in save, then more play as a guest saved on this machine only: the next signed-in
+    /// start shows the local save's larger figures bold, and the cloud save can still be chosen.
+    /// </summary>
+    [Fact]
+    public void CompareWindow_BoldsTheLargerValuesAndLoadsTheChoice()
+    {
+        signedIn(() => new GameRun().Run("wait 2", "click Orb", "key Return"));
+        Fresh.Run(() => new GameRun(true).Run("wait 2", "click Orb", "click Orb", "key Return"));
+        signedIn(() =>
+        {
+            var game = new GameRun(true);
+            game.Run("wait 1");
+            var window = GameManager.Instance.CompareSave;
+            Assert.Contains("<i>Total earned mana:</i> <b>", window.Local.text);
+            Assert.DoesNotContain("<b>", window.Cloud.text);
+            Assert.Equal(3UL, Statistic.Clicks.ValueInt);
+
+            game.Run("click CompareSaveWindow/LoadCloud", "click ConfirmWindow/Accept");
+            Assert.Equal(1UL, Statistic.Clicks.ValueInt);
+            Assert.Equal(0, EngineLoop.ErrorCount);
+        });
+    }
+
+    [Fact]
+    public void CloudSaveAlone_IsLoadedWithoutAsking() => signedIn(() =>
+    {
+        new GameRun().Run("wait 2", "click Orb", "key Return");
+        PlayerPrefs.DeleteKey(SaveManager.Key);
+    }, () =>
+    {
+        new GameRun(true).Run("wait 1");
+        Assert.False(EngineLoop.Find("CompareSaveWindow").activeSelf);
+        Assert.True(GameManager.Instance.cloud_inited);
+        Assert.Equal(1UL, Statistic.Clicks.ValueInt);
+    });
+
+    [Fact]
+    public void Job41_PlatformStats() => signedIn(() =>
+    {
+        new GameRun().Run("wait 2");
+        var level = new KeyValuePair<string, int>("level", GameManager.Instance.CurrentHero.Level.ValueInt);
+        Assert.Equal(new[] { new KeyValuePair<string, int>("initialized", 1), level }, KartridgeBindings.SubmittedStats);
+        Assert.Equal(42, PlatformAPI.instance.userId);
+
+        GameManager.Instance.CurrentHero.Level.SetValue(300);
+        PlatformAPI.instance.OnLoad();
+        Assert.Equal(2, KartridgeBindings.SubmittedStats.Count);
+    });
+}
