@@ -173,10 +173,9 @@ public class GameManager : MonoBehaviour
         AttributeManager = new AttributeManager(panel);
 
         // Buildings, buying and upgrades (issue 3)
-        // The buy-amount widget's Start reads Paragon and Shop: made here until their own parts
-        // (issues 7 and 11) make them.
+        // The buy-amount widget's Start reads Paragon: made here until its own part (issue 7)
+        // makes it.
         if (Paragon == null) Paragon = create<Paragons>("Paragons");
-        if (Shop == null) Shop = new GoodsManager();
         Buildings = new List<BuildingVisual>();
         BuildCreator = create<BuildingCreator>("Buildings");
         BuildCreator.gameObject.AddComponent<BuildingListAnimation>();
@@ -515,6 +514,71 @@ public class GameManager : MonoBehaviour
         Trials = new TrialManager { Completed = new VariableInt(0) };
 
         // Market (issue 11)
+        // The manager is also the menu's market entry, whose tip tells a guest why it stays shut.
+        Shop = create<GoodsManager>("Shop");
+        ShopTip shopTip = Shop.gameObject.AddComponent<ShopTip>();
+        shopTip.button = Shop.gameObject.AddComponent<UIButton>();
+        shopTip.button.OnEnter.AddListener(() => shopTip.Open("Market (M)"));
+        shopTip.button.OnExit.AddListener(shopTip.Close);
+        shopTip.Tips.transform.parent.gameObject.SetActive(false);
+        var marketObject = new GameObject("Market");
+        marketObject.SetActive(false);
+        MarketVisual market = Shop.Visual = marketObject.AddComponent<MarketVisual>();
+        button(market.transform, "Close", Shop.Close);
+        market.UpgradeButton.AddComponent<UnityEngine.UI.Button>().onClick.AddListener(market.UpgradeVip);
+        market.EnableAutoclickVIP3.onValueChanged.AddListener(on => market.ChangeEnableACVIP3());
+        market.Vip1Orb = child<MarketOrb>(market, "Vip1");
+        market.Vip2Orb = child<MarketOrb>(market, "Vip2");
+        market.Vip3Orb = child<MarketOrb>(market, "Vip3");
+        market.Vip4Orb = child<MarketOrb>(market, "Vip4");
+        market.Vip5Orb = child<MarketOrb>(market, "Vip5");
+        market.Left = child<MarketVipProgress>(market, "Left");
+        market.Right = child<MarketVipProgress>(market, "Right");
+        market.Right.right = true;
+        foreach (MarketVipProgress progress in new[] { market.Left, market.Right })
+        {
+            progress.tip = progress.gameObject.AddComponent<ShopTipVIP>();
+            progress.tip.Tips.transform.parent.gameObject.SetActive(false);
+        }
+        // The goods bought with rubies, each with its price; the owned warps and mysteries are used on their labels.
+        foreach (GoodsManager.Goods key in Enum.GetValues(typeof(GoodsManager.Goods)))
+        {
+            var good = key;
+            child<MarketCostLabel>(button(market.transform, key.ToString(), () => Shop.Buy(good)).transform, "Cost").key = key;
+        }
+        var uses = new[] { market.Warp1Uses, market.Warp2Uses, market.Warp3Uses, market.GMUses };
+        for (int i = 0; i < uses.Length; i++)
+        {
+            int use = i;
+            uses[i].transform.parent.gameObject.AddComponent<UnityEngine.UI.Button>().onClick.AddListener(() => Shop.Use(use));
+        }
+        // The one-time real-money packs.
+        market.RealPacks = new GameObject[3];
+        for (int i = 0; i < market.RealPacks.Length; i++)
+        {
+            int id = i;
+            market.RealPacks[i] = button(market.Special.transform, "Pack" + (i + 1), () => Shop.BuyReal(id));
+        }
+        market.discoutLabel = child<MarketDiscountLabel>(market, "Discount");
+        market.discoutLabel.gameObject.SetActive(false);
+        var vipObject = new GameObject("Vip");
+        vipObject.SetActive(false);
+        Shop.VipIcon = vipObject.AddComponent<VipUI>();
+        Shop.VipIcon.icons = new[] { market.VIP1, market.VIP2, market.VIP3, market.VIP4, market.VIP5 };
+        Shop.VipIcon.Tip.transform.parent.gameObject.SetActive(false);
+        // The ads reward: production doubled for half an hour.
+        var ads = create<AdsRewardManager>("Ads");
+        ads.reward = ads.gameObject.AddComponent<AdsReward>();
+        ads.reward.effect = new SimpleEffect(Profit, 0, 2);
+        ads.reward.Duration = 1800;
+        ads.reward.Description = "Production doubled.";
+        WatchButton watch = child<WatchButton>(ads, "Watch");
+        watch.manager = ads;
+        watch.button.onClick.AddListener(watch.Watch);
+        ads.bonus = child<AdsBonusUI>(ads, "Bonus");
+        ads.bonus.target = ads.reward;
+        ads.bonus.Tip.transform.parent.gameObject.SetActive(false);
+        ads.bonus.gameObject.SetActive(false);
 
         // Achievements and statistics (issue 9)
         AchievManager = create<AchievementManager>("AchievementManager");
@@ -645,6 +709,13 @@ public class GameManager : MonoBehaviour
         // Challenges and trials (issue 8)
 
         // Market (issue 11)
+        Shop.Init();
+        foreach (GoodsManager.Goods key in Enum.GetValues(typeof(GoodsManager.Goods)))
+            Shop.Visual.transform.Find(key + "/Cost").GetComponent<MarketCostLabel>().cost = Shop.Cost(key);
+        Shop.Visual.discoutLabel.discounts = Shop.discounts;
+        Social.tw.AddComponent<UnityEngine.UI.Button>().onClick.AddListener(Social.OpenTwitter);
+        Social.wi.AddComponent<UnityEngine.UI.Button>().onClick.AddListener(Social.OpenWiki);
+        Social.dc.AddComponent<UnityEngine.UI.Button>().onClick.AddListener(Social.OpenDiscord);
 
         // Achievements and statistics (issue 9)
         AchievManager.Init();
