@@ -149,6 +149,7 @@ public class MarketVisual : MonoBehaviour
                 Vip2Orb.Off();
                 Vip3Orb.Off();
                 Vip4Orb.Off();
+                Vip5Orb.Off();
 
                 VipProgressFiller.fillAmount = 0f;
                 break;

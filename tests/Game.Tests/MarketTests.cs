@@ -106,7 +106,9 @@ public class MarketTests
         var profit = gm.Profit.Value.ToDouble();
         var mana = gm.Mana.Value.ToDouble();
         gm.Rubies.SetValue(20 + 40 + 80 + 120 + 160);
-        game.Run("key M", "click Market/UpgradeButton", "wait 1");
+        game.Run("key M");
+        Assert.False(gm.Shop.Visual.Vip1Orb.active.enabled || gm.Shop.Visual.Vip5Orb.active.enabled);
+        game.Run("click Market/UpgradeButton", "wait 1");
         Assert.Equal(1, gm.Shop.VipTier);
         Assert.Equal(400, gm.Rubies.ValueInt);
         near(profit * 1.25, gm.Profit.Value);
