@@ -54,7 +54,7 @@ public class CloudTests
         Assert.Contains("Cloud: Cloud:", shown);
         Assert.False(GameManager.Instance.cloud_inited);
 
-        game.Run("click CompareSaveWindow/LoadCloud", "click ConfirmWindow/Accept");
+        game.Run("click CompareSaveWindow/LoadLocal", "click ConfirmWindow/Accept");
         Assert.False(EngineLoop.Find("CompareSaveWindow").activeSelf);
         Assert.True(GameManager.Instance.cloud_inited);
         Assert.Equal(2UL, Statistic.Clicks.ValueInt);
