@@ -11,6 +11,7 @@
 using System;
 using System.Globalization;
 
+[Newtonsoft.Json.JsonConverter(typeof(BigNumberConverter))]
 public class BigNumber
 {
     /// <summary>

@@ -6,6 +6,7 @@
  * the timers and counts game seconds into Statistic.TimeSession.
  */
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -90,11 +91,13 @@ public class GameManager : MonoBehaviour
     public int UserID;
     public int BuyPack = 1;
     public bool cloud_inited;
+    public float AutoSaveTime = 60;
 
     public Action<float> GameTick, GameTickReal;
     public Action OnExile;
 
     private float second_timer;
+    private bool autosave;
 
     void Awake()
     {
@@ -573,6 +576,17 @@ public class GameManager : MonoBehaviour
         tutorialObject.SetActive(true);
 
         // Saving and loading (issue 12)
+        SaveData = new SaveManager();
+        // Export and import, in the settings menu; the field and its buttons show while in use.
+        OutSaveWindow saves = new GameObject("Saves").AddComponent<OutSaveWindow>();
+        saves.transform.SetParent(menu.SettingsMenu.transform);
+        button(saves.transform, "Export", saves.Export);
+        button(saves.transform, "Import", saves.ImportOpen);
+        foreach (Component part in new Component[] { saves.Field, saves.Label, saves.Ok, saves.ImportButton })
+            part.transform.SetParent(saves.EditorLabel.transform);
+        saves.Ok.onClick.AddListener(() => saves.EditorLabel.SetActive(false));
+        saves.ImportButton.onClick.AddListener(saves.Import);
+        saves.EditorLabel.SetActive(false);
     }
 
     private static T create<T>(string name) where T : Component
@@ -659,6 +673,8 @@ public class GameManager : MonoBehaviour
         // Menu, tooltips and dialogs (issue 14)
 
         // Saving and loading (issue 12)
+        SaveData.LoadLocal();
+        EnableAutoSave();
     }
 
     /// <summary>Puts the Variables the data and the conditions name into GameContext.</summary>
@@ -762,22 +778,63 @@ public class GameManager : MonoBehaviour
         if (VoidMana.Value > Statistic.MaxVoidManaSession.Value) Statistic.MaxVoidManaSession.SetValue(VoidMana.Value);
     }
 
-    /// <summary>Saves the game.</summary>
+    /// <summary>Saves the game on this machine.</summary>
     public void Save()
     {
-        // gap: issue 12
+        string save = SaveData.Export();
+        PlayerPrefs.SetString(SaveManager.Key, save);
+        PlayerPrefs.Save();
+        // The cloud copy of the same save string goes here (issue 12, cloud save).
     }
 
-    /// <summary>Starts saving every so often.</summary>
+    /// <summary>Starts saving every AutoSaveTime seconds.</summary>
     public void EnableAutoSave()
     {
-        // gap: issue 12
+        if (autosave)
+            return;
+        autosave = true;
+        StartCoroutine(autoSave());
     }
 
-    /// <summary>Skips the seconds given: the production and work of that time.</summary>
-    public void SkipTime(int seconds, bool flag1, bool flag2, bool flag3)
+    private IEnumerator autoSave()
     {
-        // gap: issue 12
+        while (true)
+        {
+            yield return new WaitForSeconds(AutoSaveTime);
+            Save();
+        }
+    }
+
+    /// <summary>
+    /// Skips the seconds given: the production of that time, times OfflineProduction when the
+    /// player was away, else counted as the hero's and companion's skipped time; with work, the
+    /// companion's work and the attribute points of that time; with away, the trials' and the
+    /// bats' time too; with shards, the scrolls' shards.
+    /// </summary>
+    public void SkipTime(int seconds, bool work, bool away, bool shards)
+    {
+        BigNumber production = PPS.Value * seconds;
+        if (away)
+            production *= OfflineProduction.Value;
+        ManaChange(production);
+        if (!away)
+        {
+            CurrentHero.SkipedPlayedTime.Change(seconds);
+            CurrentPet.SkipedPlayedTime.Change(seconds);
+        }
+        if (work)
+        {
+            if (CurrentPet.Pet != null)
+                CurrentPet.Pet.OfflineWork(seconds);
+            AttributeManager.Offline(seconds, AttributeManager.progress);
+        }
+        if (away)
+        {
+            Trials.Offline(seconds);
+            MBSpawner.Offline(seconds);
+        }
+        if (shards)
+            SaveData.ShardsOffline(seconds);
     }
 
     /// <summary>Loads the save kept on this machine.</summary>

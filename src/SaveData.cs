@@ -1,8 +1,10 @@
 /*
- * The save snapshot: when it was made and the figures the save comparison shows. UnzipString
- * turns a stored save string (gzip, then base64) back into its JSON text.
+ * The save snapshot: when it was made, the figures the save comparison shows, and the state each
+ * part keeps. It is written as JSON (Newtonsoft); the stored save string is that JSON gzipped and
+ * in base64, which UnzipString turns back into the JSON text.
  */
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.IO.Compression;
 
@@ -13,6 +15,50 @@ public class SaveData
     public BigNumber ManaAllTime;
     public int TimeTotal;
 
+    public BigNumber Mana;
+    public int Coins;
+    public int Rubies;
+    public BigNumber SoulsTotal;
+    public BigNumber VoidMana;
+    /// <summary>The counters of Statistic, by field name.</summary>
+    public Dictionary<string, BigNumber> Statistics;
+
+    /// <summary>Building levels, by tier from 1.</summary>
+    public List<int> Buildings;
+    /// <summary>IDs of the bought upgrades.</summary>
+    public List<string> Upgrades;
+
+    public HeroesNames Hero;
+    public List<HeroesNames> Classes;
+    /// <summary>Played time of each class.</summary>
+    public Dictionary<HeroesNames, int> ClassTime;
+    public int HeroTime;
+    public int HeroSkipedTime;
+    public BigNumber SubResource;
+
+    public PetNames Pet;
+    public List<PetNames> Pets;
+    /// <summary>Each companion's experience.</summary>
+    public Dictionary<PetNames, BigNumber> PetExp;
+    public BigNumber PetMaxLevel;
+
+    /// <summary>The spell in each scroll, None when empty.</summary>
+    public List<Spells> Scrolls;
+    public Dictionary<Spells, SpellToSave> Spells;
+    public List<List<Spells>> SpellSets;
+
+    public Dictionary<string, int> Achievements;
+    public double AttributeProgress;
+
+    public Dictionary<CraftResource, int> Resources;
+    public BigNumber EnchantingDust;
+    public float ProgressToNew;
+    public GamblingToSave Gambling;
+
+    public List<int> Links;
+    public GalleryToSave Gallery;
+    public DropToSave Bats;
+
     public static string UnzipString(string zipped)
     {
         using (var input = new MemoryStream(Convert.FromBase64String(zipped)))
@@ -22,4 +68,25 @@ public class SaveData
             return reader.ReadToEnd();
         }
     }
+
+    public static string ZipString(string text)
+    {
+        using (var output = new MemoryStream())
+        {
+            using (var gzip = new GZipStream(output, CompressionMode.Compress))
+            using (var writer = new StreamWriter(gzip))
+            {
+                writer.Write(text);
+            }
+            return Convert.ToBase64String(output.ToArray());
+        }
+    }
+}
+
+/// <summary>A spell's charge: its progress, charges and autocast mode.</summary>
+public class SpellToSave
+{
+    public float progress;
+    public ulong charges;
+    public AutocastModes.Mode autocast;
 }

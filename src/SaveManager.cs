@@ -1,28 +1,213 @@
 /*
- * Saving and loading (GameManager.SaveData): a save as text for export and import, loading a save
- * snapshot, and the shards a time away brings.
+ * Saving and loading (GameManager.SaveData): the save string of the current state (a SaveData as
+ * JSON, zipped) that the local save, the cloud save and the export keep, import of such a string,
+ * loading a save snapshot with the progress of the time since it was made, and the shards a time
+ * away brings.
  */
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using Newtonsoft.Json;
+using UnityEngine;
+
 public class SaveManager
 {
+    /// <summary>The PlayerPrefs key of the save kept on this machine.</summary>
+    public const string Key = "Save";
+
+    /// <summary>The save string of the current state.</summary>
     public string Export()
     {
-        // gap: issue 12
-        return string.Empty;
+        return SaveData.ZipString(JsonConvert.SerializeObject(Create()));
     }
 
+    /// <summary>Loads a save string; false, with nothing changed, when it is not one.</summary>
     public bool Import(string text)
     {
-        // gap: issue 12
-        return false;
+        SaveData save = Read(text);
+        if (save == null)
+            return false;
+        load_save(save);
+        return true;
     }
 
+    /// <summary>The save a save string holds, or null when it holds none.</summary>
+    public static SaveData Read(string text)
+    {
+        try
+        {
+            return JsonConvert.DeserializeObject<SaveData>(SaveData.UnzipString(text));
+        }
+        catch (Exception)
+        {
+            return null;
+        }
+    }
+
+    /// <summary>The save kept on this machine, or null when there is none.</summary>
+    public SaveData Local()
+    {
+        return Read(PlayerPrefs.GetString(Key));
+    }
+
+    /// <summary>Loads the save kept on this machine, when there is one.</summary>
+    public void LoadLocal()
+    {
+        SaveData save = Local();
+        if (save != null)
+            load_save(save);
+    }
+
+    /// <summary>A snapshot of the current state.</summary>
+    public SaveData Create()
+    {
+        GameManager game = GameManager.Instance;
+        var save = new SaveData();
+        save.SaveTime = DateTime.UtcNow;
+        save.Souls = Reborn.Souls.Value;
+        save.SoulsTotal = Reborn.SoulsTotal.Value;
+        save.ManaAllTime = Statistic.ManaAllTime.Value;
+        save.Mana = game.Mana.Value;
+        save.Coins = game.Coins.ValueInt;
+        save.Rubies = game.Rubies.ValueInt;
+        save.VoidMana = game.VoidMana.Value;
+        save.Statistics = new Dictionary<string, BigNumber>();
+        foreach (FieldInfo field in typeof(Statistic).GetFields())
+            if (field.GetValue(null) is VariableBignumber counter)
+                save.Statistics[field.Name] = counter.Value;
+
+        save.Buildings = game.Buildings.ConvertAll(x => x.building.Level.ValueInt);
+        save.Upgrades = game.UpgradeManager.ActiveUpgradeList.ConvertAll(x => x.ID);
+
+        HeroSlot hero = game.CurrentHero;
+        save.Hero = hero.Hero.NameKey;
+        save.Classes = new List<HeroesNames>();
+        save.ClassTime = new Dictionary<HeroesNames, int>();
+        foreach (Hero h in hero.HeroPanel.HeroMap.Values)
+        {
+            if (h.Unlocked)
+                save.Classes.Add(h.NameKey);
+            save.ClassTime[h.NameKey] = (int)Statistic.GetClassPlayedTime(h.NameKey);
+            save.TimeTotal += save.ClassTime[h.NameKey];
+        }
+        save.HeroTime = hero.PlayedTime.ValueInt;
+        save.HeroSkipedTime = hero.SkipedPlayedTime.ValueInt;
+        save.SubResource = new SubResourceSave().Save();
+
+        PetSlot pet = game.CurrentPet;
+        save.Pet = pet.Pet == null ? PetNames.None : pet.Pet.NameKey;
+        save.Pets = new List<PetNames>();
+        save.PetExp = new Dictionary<PetNames, BigNumber>();
+        foreach (PetChoose choose in pet.PetPanel.Pets)
+        {
+            if (choose.Pet.Unlocked)
+                save.Pets.Add(choose.Pet.NameKey);
+            save.PetExp[choose.Pet.NameKey] = choose.Pet.TotalExp.Value;
+        }
+        save.PetMaxLevel = pet.MaxLevelAllTime.Value;
+
+        save.Scrolls = game.Scrolls.Scrolls.ConvertAll(x => x.spell == null ? Spells.None : x.spell.NameKey);
+        save.Spells = new Dictionary<Spells, SpellToSave>();
+        foreach (Spell spell in game.SpellBook.SpellList)
+            save.Spells[spell.NameKey] = new SpellToSave { progress = spell.progress, charges = spell.chargeCount, autocast = spell.autocast };
+        save.SpellSets = game.SpellBook.SetsPanel.sets;
+
+        save.Achievements = game.AchievManager.Save();
+        save.AttributeProgress = game.AttributeManager.progress;
+
+        save.Resources = new Dictionary<CraftResource, int>();
+        foreach (var resource in game.Craft.map)
+            save.Resources[resource.Key] = resource.Value.ValueInt;
+        save.EnchantingDust = game.Craft.EnchantingDust.Value;
+        save.ProgressToNew = game.Craft.ProgressToNew;
+        save.Gambling = game.Craft.window.gambling.Save();
+
+        save.Links = game.Social.Save();
+        save.Gallery = game.Gallery.Save();
+        save.Bats = game.MBSpawner.Save();
+        return save;
+    }
+
+    /// <summary>
+    /// Puts the game in the state of the save, then gives the progress of the time since it was
+    /// made. The bought upgrades come first, since buying them again counts and spends; the
+    /// statistics next, since the hero's level and the spells on offer follow them.
+    /// </summary>
     public void load_save(SaveData save)
     {
-        // gap: issue 12
+        GameManager game = GameManager.Instance;
+        game.UpgradeManager.Load(save.Upgrades);
+        foreach (var counter in save.Statistics)
+            ((Variable)typeof(Statistic).GetField(counter.Key).GetValue(null)).SetValue(counter.Value);
+        Reborn.Souls.SetValue(save.Souls);
+        Reborn.SoulsTotal.SetValue(save.SoulsTotal);
+        for (int i = 0; i < save.Buildings.Count; i++)
+            game.Buildings[i].building.Level.SetValue(save.Buildings[i]);
+
+        HeroSlot hero = game.CurrentHero;
+        foreach (Hero h in hero.HeroPanel.HeroMap.Values)
+        {
+            h.Unlocked = save.Classes.Contains(h.NameKey);
+            GameContext.GetResource("Time." + h.NameKey).SetValue(save.ClassTime[h.NameKey]);
+        }
+        hero.Hero.UpdateExp();
+        hero.SetHero(save.Hero);
+        hero.PlayedTime.SetValue(save.HeroTime);
+        hero.SkipedPlayedTime.SetValue(save.HeroSkipedTime);
+        new SubResourceSave().Load(save.SubResource);
+
+        PetSlot pet = game.CurrentPet;
+        foreach (PetChoose choose in pet.PetPanel.Pets)
+        {
+            choose.Pet.Unlocked = save.Pets.Contains(choose.Pet.NameKey);
+            choose.Pet.AddExpConst(save.PetExp[choose.Pet.NameKey] - choose.Pet.TotalExp.Value);
+        }
+        if (save.Pet != PetNames.None)
+            pet.SetPet(save.Pet);
+        pet.MaxLevelAllTime.SetValue(save.PetMaxLevel);
+
+        foreach (Spell spell in game.SpellBook.SpellList)
+        {
+            SpellToSave saved = save.Spells[spell.NameKey];
+            spell.progress = saved.progress;
+            spell.chargeCount = saved.charges;
+            spell.autocast = saved.autocast;
+        }
+        for (int i = 0; i < save.Scrolls.Count; i++)
+        {
+            if (save.Scrolls[i] == Spells.None)
+                game.Scrolls.Scrolls[i].Clear(true);
+            else
+                game.Scrolls.Scrolls[i].Set(game.SpellBook.GetSpell(save.Scrolls[i]));
+        }
+        game.SpellBook.SetsPanel.sets = save.SpellSets;
+        game.SpellBook.SetsPanel.LoadSets();
+
+        game.AchievManager.Load(save.Achievements);
+        game.AttributeManager.progress = save.AttributeProgress;
+
+        foreach (var resource in save.Resources)
+            game.Craft.map[resource.Key].SetValue(resource.Value);
+        game.Craft.EnchantingDust.SetValue(save.EnchantingDust);
+        game.Craft.ProgressToNew = save.ProgressToNew;
+        game.Craft.window.gambling.Load(save.Gambling);
+
+        game.Social.Load(save.Links);
+        game.Gallery.Load(save.Gallery);
+        game.MBSpawner.Load(save.Bats);
+        game.VoidMana.SetValue(save.VoidMana);
+        game.Coins.SetValue(save.Coins);
+        game.Rubies.SetValue(save.Rubies);
+        game.Mana.SetValue(save.Mana);
+
+        // The time away in whole seconds, as many as an int holds; a save from the future gives none.
+        double away = (DateTime.UtcNow - save.SaveTime).TotalSeconds;
+        game.SkipTime((int)Math.Clamp(away, 0, int.MaxValue), true, true, true);
     }
 
+    /// <summary>The shards the scrolls build in the seconds given.</summary>
     public void ShardsOffline(int seconds)
     {
-        // gap: issue 12
+        GameManager.Instance.Scrolls.FillScrolls(GameManager.Instance.Scrolls.BaseProgress.ValueFloat * seconds, false);
     }
 }

@@ -65,6 +65,16 @@ public class UpgradeManager : MonoBehaviour
         ActiveUpgradeList.Clear();
     }
 
+    /// <summary>Buys again, at no cost, the upgrades a saved game had bought.</summary>
+    public void Load(List<string> ids)
+    {
+        foreach (var upgrade in upgrades.FindAll(x => ids.Contains(x.ID)))
+        {
+            GameManager.Instance.Mana.Change(upgrade.Cost);
+            Buy(upgrade);
+        }
+    }
+
     public bool CanBuy()
     {
         return upgrades.Exists(x => !x.Bought && x.IsAvailable() && GameManager.Instance.Mana.Value >= x.Cost);

@@ -1,0 +1,143 @@
+// Saving and loading (issue 12): a saved run comes back on the next start with the time away
+// credited, and export and import move a run as text. A start of its own needs fresh static state,
+// so each start runs in its own Fresh.Run.
+using System.IO;
+using Newtonsoft.Json;
+using UnityEngine;
+using Xunit;
+
+public class SaveTests
+{
+    static string exported = GameRun.SaveFolder + ".export";
+
+    /// <summary>Twenty clicks, the first mana source, the Druid and Gem Resonance in the first scroll.</summary>
+    static void play(GameRun game)
+    {
+        game.Run("wait 2");
+        for (int i = 0; i < 20; i++) game.Run("click Orb");
+        GameManager.Instance.CurrentHero.HeroPanel.HeroMap[HeroesNames.Druid].Unlocked = true;
+        GameManager.Instance.LevelReduction.SetValue(200);
+        game.Run("click Buildings/Building1", "rclick Hero/Portrait", "click HeroPanel/Druid", "rclick Scrolls/Scroll1", "click ChoosePanel/GemResonance");
+    }
+
+    /// <summary>Moves the kept save's time back by the seconds given.</summary>
+    static void moveSaveBack(double seconds)
+    {
+        SaveData save = SaveManager.Read(PlayerPrefs.GetString(SaveManager.Key));
+        save.SaveTime = save.SaveTime.AddSeconds(-seconds);
+        PlayerPrefs.SetString(SaveManager.Key, SaveData.ZipString(JsonConvert.SerializeObject(save)));
+    }
+
+    [Fact]
+    public void Job38_SaveAndLoad()
+    {
+        Fresh.Run(() =>
+        {
+            var game = new GameRun();
+            play(game);
+            GameManager.Instance.CurrentPet.SetPet(PetNames.Pixie);
+            game.Run("key Return", "quit");
+        });
+        Fresh.Run(() =>
+        {
+            var game = new GameRun(true);
+            string shown = game.Run("wait 2", "show Scrolls", "show Buildings/Building1");
+            GameManager g = GameManager.Instance;
+            Assert.Equal(HeroesNames.Druid, g.CurrentHero.Hero.NameKey);
+            Assert.Contains("Scrolls/Scroll1/LabelPanel/Label: Gem Resonance", shown);
+            Assert.Contains("Building1/LevelLabelPanel/LevelLabel: 1", shown);
+            Assert.Equal(20UL, Statistic.Clicks.ValueInt);
+            BigNumber saved = SaveManager.Read(PlayerPrefs.GetString(SaveManager.Key)).Mana;
+            Assert.True(saved > 9 && g.Mana.Value >= saved);
+            Assert.Equal(PetNames.Pixie, g.CurrentPet.Pet.NameKey);
+            moveSaveBack(3600);
+        });
+        Fresh.Run(() =>
+        {
+            new GameRun(true).Run("wait 2");
+            GameManager g = GameManager.Instance;
+            Assert.True(g.Mana.Value > g.PPS.Value * 3600 * g.OfflineProduction.Value);
+            Assert.True(g.CurrentPet.Pet.TotalExp.Value >= 3600);
+            Assert.Equal(0, EngineLoop.ErrorCount);
+        });
+    }
+
+    [Fact]
+    public void SecondEnterWithinTenSecondsDoesNotSave() => Fresh.Run(() =>
+    {
+        var game = new GameRun();
+        game.Run("wait 1", "key Return");
+        string first = PlayerPrefs.GetString(SaveManager.Key);
+        Assert.NotNull(SaveManager.Read(first));
+        game.Run("click Orb", "wait 8", "key Return");
+        Assert.Equal(first, PlayerPrefs.GetString(SaveManager.Key));
+        game.Run("wait 2", "key Return");
+        Assert.Equal(1UL, SaveManager.Read(PlayerPrefs.GetString(SaveManager.Key)).Statistics["Clicks"].ToUlong());
+    });
+
+    [Fact]
+    public void Job39_ExportImport()
+    {
+        Fresh.Run(() =>
+        {
+            var game = new GameRun();
+            play(game);
+            game.Run("key BackQuote", "click Settings/Saves/Export");
+            File.WriteAllText(exported, Object.FindObjectOfType<OutSaveWindow>().Field.text);
+        });
+        Fresh.Run(() =>
+        {
+            var game = new GameRun();
+            game.Run("wait 1", "key BackQuote", "click Settings/Saves/Import");
+            Object.FindObjectOfType<OutSaveWindow>().Field.text = File.ReadAllText(exported);
+            game.Run("click Settings/Saves/EditorLabel/ImportButton");
+            GameManager g = GameManager.Instance;
+            Assert.Equal(HeroesNames.Druid, g.CurrentHero.Hero.NameKey);
+            Assert.Equal(1, g.Buildings[0].building.Level.ValueInt);
+            Assert.Equal(Spells.GemResonance, g.Scrolls.Scrolls[0].spell.NameKey);
+            Assert.False(Object.FindObjectOfType<OutSaveWindow>().EditorLabel.activeSelf);
+        });
+    }
+
+    [Fact]
+    public void ImportOfGarbage_SaysInvalidAndChangesNothing() => Fresh.Run(() =>
+    {
+        var game = new GameRun();
+        game.Run("wait 1", "click Orb", "key BackQuote", "click Settings/Saves/Import");
+        var window = Object.FindObjectOfType<OutSaveWindow>();
+        var mana = GameManager.Instance.Mana.Value;
+        foreach (string garbage in new[] { "not a save", "aGVsbG8=", SaveData.ZipString("[1, 2]") })
+        {
+            window.Field.text = garbage;
+            string shown = game.Run("click Settings/Saves/EditorLabel/ImportButton", "show Settings/Saves");
+            Assert.Contains("Label: Save data invalid.", shown);
+        }
+        Assert.Equal(mana, GameManager.Instance.Mana.Value);
+        Assert.Equal(1UL, Statistic.Clicks.ValueInt);
+    });
+
+    [Fact]
+    public void OfflineTime_IsCappedAtAnIntAndNeverNegative()
+    {
+        Fresh.Run(() =>
+        {
+            var game = new GameRun();
+            game.Run("wait 1");
+            GameManager.Instance.Buildings[0].building.Level.SetValue(1);
+            game.Run("key Return");
+            moveSaveBack(-3600);
+        });
+        Fresh.Run(() =>
+        {
+            new GameRun(true).Run("wait 2");
+            Assert.True(GameManager.Instance.Mana.Value < 1);
+            moveSaveBack(3600 + 200 * 365 * 86400.0);
+        });
+        Fresh.Run(() =>
+        {
+            new GameRun(true).Run("wait 2");
+            GameManager g = GameManager.Instance;
+            Assert.InRange((g.Mana.Value / (g.PPS.Value * int.MaxValue)).ToDouble(), 0.9, 1);
+        });
+    }
+}
