@@ -706,6 +706,7 @@ public class GameManager : MonoBehaviour
         {
             second_timer -= 1;
             Statistic.TimeSession.Change(1);
+            Statistic.PlayedTimeTotal.Change(1);
             if (Idle.IdleActive) Statistic.TimeIdleSession.Change(1);
         }
     }
@@ -830,6 +831,7 @@ public class GameManager : MonoBehaviour
         }
         if (away)
         {
+            Statistic.OfflineTimeTotal.Change(seconds);
             Trials.Offline(seconds);
             MBSpawner.Offline(seconds);
         }

@@ -48,6 +48,13 @@ public class SaveData
     public List<List<Spells>> SpellSets;
 
     public Dictionary<string, int> Achievements;
+
+    /// <summary>The points invested in each attribute, in the order of Attributes.</summary>
+    public List<int> Attributes;
+    public int AttributesFree;
+    public int AttributesTotal;
+    public int AttributesSeached;
+    public int AttributeResets;
     public double AttributeProgress;
 
     public Dictionary<CraftResource, int> Resources;

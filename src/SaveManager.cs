@@ -67,6 +67,7 @@ public class SaveManager
         save.Souls = Reborn.Souls.Value;
         save.SoulsTotal = Reborn.SoulsTotal.Value;
         save.ManaAllTime = Statistic.ManaAllTime.Value;
+        save.TimeTotal = (int)Statistic.PlayedTimeTotal.ValueInt;
         save.Mana = game.Mana.Value;
         save.Coins = game.Coins.ValueInt;
         save.Rubies = game.Rubies.ValueInt;
@@ -88,7 +89,6 @@ public class SaveManager
             if (h.Unlocked)
                 save.Classes.Add(h.NameKey);
             save.ClassTime[h.NameKey] = (int)Statistic.GetClassPlayedTime(h.NameKey);
-            save.TimeTotal += save.ClassTime[h.NameKey];
         }
         save.HeroTime = hero.PlayedTime.ValueInt;
         save.HeroSkipedTime = hero.SkipedPlayedTime.ValueInt;
@@ -113,7 +113,13 @@ public class SaveManager
         save.SpellSets = game.SpellBook.SetsPanel.sets;
 
         save.Achievements = game.AchievManager.Save();
-        save.AttributeProgress = game.AttributeManager.progress;
+        AttributeManager attributes = game.AttributeManager;
+        save.Attributes = new List<AttributeBar>(bars()).ConvertAll(x => x.parameter.TrueLevel.ValueInt);
+        save.AttributesFree = attributes.Free.ValueInt;
+        save.AttributesTotal = attributes.Total.ValueInt;
+        save.AttributesSeached = attributes.Seached.ValueInt;
+        save.AttributeResets = attributes.Resets;
+        save.AttributeProgress = attributes.progress;
 
         save.Resources = new Dictionary<CraftResource, int>();
         foreach (var resource in game.Craft.map)
@@ -184,7 +190,18 @@ public class SaveManager
         game.SpellBook.SetsPanel.LoadSets();
 
         game.AchievManager.Load(save.Achievements);
-        game.AttributeManager.progress = save.AttributeProgress;
+        AttributeManager attributes = game.AttributeManager;
+        AttributeBar[] bars = this.bars();
+        for (int i = 0; i < bars.Length; i++)
+        {
+            bars[i].parameter.Level.Change(save.Attributes[i] - bars[i].parameter.TrueLevel.ValueInt);
+            bars[i].parameter.TrueLevel.SetValue(save.Attributes[i]);
+        }
+        attributes.Free.SetValue(save.AttributesFree);
+        attributes.Total.SetValue(save.AttributesTotal);
+        attributes.Seached.SetValue(save.AttributesSeached);
+        attributes.Resets = save.AttributeResets;
+        attributes.progress = save.AttributeProgress;
 
         foreach (var resource in save.Resources)
             game.Craft.map[resource.Key].SetValue(resource.Value);
@@ -203,6 +220,14 @@ public class SaveManager
         // The time away in whole seconds, as many as an int holds; a save from the future gives none.
         double away = (DateTime.UtcNow - save.SaveTime).TotalSeconds;
         game.SkipTime((int)Math.Clamp(away, 0, int.MaxValue), true, true, true);
+    }
+
+    /// <summary>The attribute bars, in the order of Attributes.</summary>
+    private AttributeBar[] bars()
+    {
+        AttributePanel panel = GameManager.Instance.AttributeManager.Panel;
+        return new AttributeBar[] { panel.intelligence, panel.insight, panel.spellcraft, panel.wisdom,
+            panel.dominance, panel.patience, panel.mastery, panel.empathy };
     }
 
     /// <summary>The shards the scrolls build in the seconds given.</summary>

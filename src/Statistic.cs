@@ -38,6 +38,9 @@ public static class Statistic
     public static VariableBignumber ClickableCollectTotal = new VariableBignumber(0);
     public static VariableBignumber HCTotal = new VariableBignumber(0);
     public static VariableBignumber CTTotal = new VariableBignumber(0);
+    // Played and offline seconds over every session, which the save keeps.
+    public static VariableBignumber PlayedTimeTotal = new VariableBignumber(0);
+    public static VariableBignumber OfflineTimeTotal = new VariableBignumber(0);
 
     private static VariableBignumber[] counters(int count)
     {
@@ -56,6 +59,8 @@ public static class Statistic
         add(ResourceType.Base, ResourceBase.ManaAllTime, ManaAllTime);
         add(ResourceType.Base, ResourceBase.ManaTotal, ManaSession);
         add(ResourceType.Base, ResourceBase.PlayedTime, TimeSession);
+        add(ResourceType.Base, ResourceBase.PlayedTimeTotal, PlayedTimeTotal);
+        add(ResourceType.Base, ResourceBase.OfflineTimeTotal, OfflineTimeTotal);
         add(ResourceType.Base, ResourceBase.IdleTimeSession, TimeIdleSession);
         add(ResourceType.Base, ResourceBase.TotalBuildings, TotalBuildings);
         add(ResourceType.Base, ResourceBase.TotalUpgrades, BoughtUpgrades);
