@@ -232,7 +232,7 @@ public class Challenge
 			description.AppendLine();
 		}
 		description.Append("<b>");
-		description.Append("Сhallenge ");
+		description.Append("Challenge ");
 		description.Append(Name);
 		description.AppendLine("</b>");
 		description.AppendLine();
