@@ -57,6 +57,11 @@ public class SaveData
     public int AttributeResets;
     public double AttributeProgress;
 
+    /// <summary>IDs of the challenges completed at least once.</summary>
+    public List<int> Challenges;
+    public int CompletedChallenges;
+    public TrialSave Trials;
+
     public Dictionary<CraftResource, int> Resources;
     public BigNumber EnchantingDust;
     public float ProgressToNew;

@@ -121,6 +121,10 @@ public class SaveManager
         save.AttributeResets = attributes.Resets;
         save.AttributeProgress = attributes.progress;
 
+        save.Challenges = game.ChallengeManager.Challenges.FindAll(x => x.Completed).ConvertAll(x => x.ID);
+        save.CompletedChallenges = game.ChallengeManager.CompletedChallenges.ValueInt;
+        save.Trials = game.Trials.Save();
+
         save.Resources = new Dictionary<CraftResource, int>();
         foreach (var resource in game.Craft.map)
             save.Resources[resource.Key] = resource.Value.ValueInt;
@@ -202,6 +206,17 @@ public class SaveManager
         attributes.Seached.SetValue(save.AttributesSeached);
         attributes.Resets = save.AttributeResets;
         attributes.progress = save.AttributeProgress;
+
+        // A completed challenge's reward stays; its attribute points are in the attributes' save.
+        foreach (Challenge challenge in game.ChallengeManager.Challenges)
+            if (!challenge.Completed && save.Challenges.Contains(challenge.ID))
+            {
+                challenge.Completed = true;
+                challenge.Reward.Apply();
+                challenge.Reward.ApplyAction();
+            }
+        game.ChallengeManager.CompletedChallenges.SetValue(save.CompletedChallenges);
+        game.Trials.Load(save.Trials);
 
         foreach (var resource in save.Resources)
             game.Craft.map[resource.Key].SetValue(resource.Value);

@@ -90,6 +90,25 @@ public class TrialManager : MonoBehaviour
         regenerate(seconds);
     }
 
+    /// <summary>The runes, the counts, the time to the next rune and the rewards' pacers, for the save.</summary>
+    public TrialSave Save()
+    {
+        var save = new TrialSave { completed = Completed.ValueInt, tries = tries, timer = timer, keys = Keys.ValueInt };
+        save.Add(DustGambling.DropType.Relic, rewards.relicDrop.tries, rewards.relicDrop.good);
+        save.Add(DustGambling.DropType.Coin, rewards.coinsDrop.tries, rewards.coinsDrop.good);
+        return save;
+    }
+
+    public void Load(TrialSave save)
+    {
+        Completed.SetValue(save.completed);
+        tries = save.tries;
+        timer = save.timer;
+        Keys.SetValue(save.keys);
+        rewards.relicDrop.Load(save.Get(DustGambling.DropType.Relic));
+        rewards.coinsDrop.Load(save.Get(DustGambling.DropType.Coin));
+    }
+
     public void CompleteTrial()
     {
         active = -1;

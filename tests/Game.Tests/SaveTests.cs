@@ -58,6 +58,7 @@ public class SaveTests
             GameManager g = GameManager.Instance;
             Assert.True(g.Mana.Value > g.PPS.Value * 3600 * g.OfflineProduction.Value);
             Assert.True(g.CurrentPet.Pet.TotalExp.Value >= 3600);
+            Assert.True(Statistic.OfflineTimeTotal.Value >= 3600);
             Assert.Equal(0, EngineLoop.ErrorCount);
         });
     }
