@@ -66,6 +66,9 @@ public class SaveData
     public BigNumber EnchantingDust;
     public float ProgressToNew;
     public GamblingToSave Gambling;
+    /// <summary>IDs of the items made, newest first, and of the items worn.</summary>
+    public List<int> Items;
+    public List<int> ItemsWorn;
 
     public List<int> Links;
     public GalleryToSave Gallery;

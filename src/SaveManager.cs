@@ -131,6 +131,9 @@ public class SaveManager
         save.EnchantingDust = game.Craft.EnchantingDust.Value;
         save.ProgressToNew = game.Craft.ProgressToNew;
         save.Gambling = game.Craft.window.gambling.Save();
+        // The list is made with the first item, which may not have come yet.
+        save.Items = (game.Craft.window.grid.Data ?? new List<Item>()).ConvertAll(x => x.ID);
+        save.ItemsWorn = game.Craft.window.doll.Slots.FindAll(x => x.Item != null).ConvertAll(x => x.Item.ID);
 
         save.Links = game.Social.Save();
         save.Gallery = game.Gallery.Save();
@@ -223,6 +226,20 @@ public class SaveManager
         game.Craft.EnchantingDust.SetValue(save.EnchantingDust);
         game.Craft.ProgressToNew = save.ProgressToNew;
         game.Craft.window.gambling.Load(save.Gambling);
+        // The items made go back into the list, oldest first (those already there stay), and are
+        // worn again where the paragon level of the save opens their slots.
+        game.Paragon.CheckLevel();
+        for (int i = save.Items.Count - 1; i >= 0; i--)
+        {
+            Item item = game.Craft.DropList.Find(x => x.ID == save.Items[i]);
+            if (item == null)
+                continue;
+            game.Craft.DropList.Remove(item);
+            game.Craft.window.grid.AddData(item);
+            if (save.ItemsWorn.Contains(item.ID))
+                item.EquipItem();
+        }
+        game.Craft.OnChange();
 
         game.Social.Load(save.Links);
         game.Gallery.Load(save.Gallery);

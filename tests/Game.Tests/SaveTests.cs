@@ -83,6 +83,10 @@ public class SaveTests
         {
             var game = new GameRun();
             play(game);
+            CraftManager craft = GameManager.Instance.Craft;
+            Item item = craft.DropList.Find(x => x.ID == 1);
+            craft.DropList.Remove(item);
+            craft.window.grid.AddData(item);
             game.Run("key BackQuote", "click Settings/Saves/Export");
             File.WriteAllText(exported, Object.FindObjectOfType<OutSaveWindow>().Field.text);
         });
@@ -96,6 +100,8 @@ public class SaveTests
             Assert.Equal(HeroesNames.Druid, g.CurrentHero.Hero.NameKey);
             Assert.Equal(1, g.Buildings[0].building.Level.ValueInt);
             Assert.Equal(Spells.GemResonance, g.Scrolls.Scrolls[0].spell.NameKey);
+            Assert.Equal(1, g.Craft.window.grid.Data[0].ID);
+            Assert.DoesNotContain(g.Craft.DropList, x => x.ID == 1);
             Assert.False(Object.FindObjectOfType<OutSaveWindow>().EditorLabel.activeSelf);
         });
     }
