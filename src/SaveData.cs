@@ -70,6 +70,13 @@ public class SaveData
     public List<int> Items;
     public List<int> ItemsWorn;
 
+    public int VipTier;
+    /// <summary>The time warps owned, by length, and the "get mysteries" owned.</summary>
+    public int[] Warps;
+    public int GetMysts;
+    /// <summary>1 for each one-time pack bought.</summary>
+    public int[] RPacks;
+
     public List<int> Links;
     public GalleryToSave Gallery;
     public DropToSave Bats;

@@ -135,6 +135,11 @@ public class SaveManager
         save.Items = (game.Craft.window.grid.Data ?? new List<Item>()).ConvertAll(x => x.ID);
         save.ItemsWorn = game.Craft.window.doll.Slots.FindAll(x => x.Item != null).ConvertAll(x => x.Item.ID);
 
+        save.VipTier = game.Shop.VipTier;
+        save.Warps = game.Shop.Warps;
+        save.GetMysts = game.Shop.GetMysts;
+        save.RPacks = game.Shop.Visual.RPacks;
+
         save.Links = game.Social.Save();
         save.Gallery = game.Gallery.Save();
         save.Bats = game.MBSpawner.Save();
@@ -240,6 +245,12 @@ public class SaveManager
                 item.EquipItem();
         }
         game.Craft.OnChange();
+
+        game.Shop.VipTier = save.VipTier;
+        game.Shop.Load();
+        game.Shop.Warps = save.Warps;
+        game.Shop.GetMysts = save.GetMysts;
+        game.Shop.Visual.RPacks = save.RPacks;
 
         game.Social.Load(save.Links);
         game.Gallery.Load(save.Gallery);

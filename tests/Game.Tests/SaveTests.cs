@@ -87,6 +87,8 @@ public class SaveTests
             Item item = craft.DropList.Find(x => x.ID == 1);
             craft.DropList.Remove(item);
             craft.window.grid.AddData(item);
+            GameManager.Instance.Rubies.SetValue(25);
+            GameManager.Instance.Shop.BuyVip(1);
             game.Run("key BackQuote", "click Settings/Saves/Export");
             File.WriteAllText(exported, Object.FindObjectOfType<OutSaveWindow>().Field.text);
         });
@@ -101,6 +103,8 @@ public class SaveTests
             Assert.Equal(1, g.Buildings[0].building.Level.ValueInt);
             Assert.Equal(Spells.GemResonance, g.Scrolls.Scrolls[0].spell.NameKey);
             Assert.Equal(1, g.Craft.window.grid.Data[0].ID);
+            Assert.Equal(1, g.Shop.VipTier);
+            Assert.Equal(5, g.Rubies.ValueInt);
             Assert.DoesNotContain(g.Craft.DropList, x => x.ID == 1);
             Assert.False(Object.FindObjectOfType<OutSaveWindow>().EditorLabel.activeSelf);
         });
