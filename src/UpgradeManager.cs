@@ -68,7 +68,7 @@ public class UpgradeManager : MonoBehaviour
     /// <summary>Buys again, at no cost, the upgrades a saved game had bought.</summary>
     public void Load(List<string> ids)
     {
-        foreach (var upgrade in upgrades.FindAll(x => ids.Contains(x.ID)))
+        foreach (var upgrade in upgrades.FindAll(x => !x.Bought && ids.Contains(x.ID)))
         {
             GameManager.Instance.Mana.Change(upgrade.Cost);
             Buy(upgrade);
