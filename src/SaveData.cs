@@ -20,7 +20,7 @@ public class SaveData
     public int Rubies;
     public BigNumber SoulsTotal;
     public BigNumber VoidMana;
-    /// <summary>The counters of Statistic, by field name.</summary>
+    /// <summary>The counters of Statistic, by field name (a list's with the index after it).</summary>
     public Dictionary<string, BigNumber> Statistics;
 
     /// <summary>Building levels, by tier from 1.</summary>
@@ -105,10 +105,12 @@ public class SaveData
     }
 }
 
-/// <summary>A spell's charge: its progress, charges and autocast mode.</summary>
+/// <summary>A spell's charge, autocast mode and casts (all and this exile's).</summary>
 public class SpellToSave
 {
     public float progress;
     public ulong charges;
     public AutocastModes.Mode autocast;
+    public BigNumber uses;
+    public BigNumber usesThisRun;
 }

@@ -73,9 +73,8 @@ public class SaveManager
         save.Rubies = game.Rubies.ValueInt;
         save.VoidMana = game.VoidMana.Value;
         save.Statistics = new Dictionary<string, BigNumber>();
-        foreach (FieldInfo field in typeof(Statistic).GetFields())
-            if (field.GetValue(null) is VariableBignumber counter)
-                save.Statistics[field.Name] = counter.Value;
+        foreach (var counter in counters())
+            save.Statistics[counter.Key] = counter.Value.Value;
 
         save.Buildings = game.Buildings.ConvertAll(x => x.building.Level.ValueInt);
         save.Upgrades = game.UpgradeManager.ActiveUpgradeList.ConvertAll(x => x.ID);
@@ -109,7 +108,8 @@ public class SaveManager
         save.Scrolls = game.Scrolls.Scrolls.ConvertAll(x => x.spell == null ? Spells.None : x.spell.NameKey);
         save.Spells = new Dictionary<Spells, SpellToSave>();
         foreach (Spell spell in game.SpellBook.SpellList)
-            save.Spells[spell.NameKey] = new SpellToSave { progress = spell.progress, charges = spell.chargeCount, autocast = spell.autocast };
+            save.Spells[spell.NameKey] = new SpellToSave { progress = spell.progress, charges = spell.chargeCount, autocast = spell.autocast,
+                uses = spell.Use.GetInternalValue, usesThisRun = spell.UseThisRun.Value };
         save.SpellSets = game.SpellBook.SetsPanel.sets;
 
         save.Achievements = game.AchievManager.Save();
@@ -155,8 +155,10 @@ public class SaveManager
     {
         GameManager game = GameManager.Instance;
         game.UpgradeManager.Load(save.Upgrades);
-        foreach (var counter in save.Statistics)
-            ((Variable)typeof(Statistic).GetField(counter.Key).GetValue(null)).SetValue(counter.Value);
+        BigNumber value;
+        foreach (var counter in counters())
+            if (save.Statistics.TryGetValue(counter.Key, out value))
+                counter.Value.SetValue(value);
         Reborn.Souls.SetValue(save.Souls);
         Reborn.SoulsTotal.SetValue(save.SoulsTotal);
         for (int i = 0; i < save.Buildings.Count; i++)
@@ -190,6 +192,8 @@ public class SaveManager
             spell.progress = saved.progress;
             spell.chargeCount = saved.charges;
             spell.autocast = saved.autocast;
+            spell.Use.SetValue(saved.uses);
+            spell.UseThisRun.SetValue(saved.usesThisRun);
         }
         for (int i = 0; i < save.Scrolls.Count; i++)
         {
@@ -263,6 +267,22 @@ public class SaveManager
         // The time away in whole seconds, as many as an int holds; a save from the future gives none.
         double away = (DateTime.UtcNow - save.SaveTime).TotalSeconds;
         game.SkipTime((int)Math.Clamp(away, 0, int.MaxValue), true, true, true);
+    }
+
+    /// <summary>The counters of Statistic by field name; those of a list with the index after it.</summary>
+    private static Dictionary<string, VariableBignumber> counters()
+    {
+        var result = new Dictionary<string, VariableBignumber>();
+        foreach (FieldInfo field in typeof(Statistic).GetFields())
+        {
+            object value = field.GetValue(null);
+            if (value is VariableBignumber counter)
+                result[field.Name] = counter;
+            if (value is VariableBignumber[] list)
+                for (int i = 0; i < list.Length; i++)
+                    result[field.Name + i] = list[i];
+        }
+        return result;
     }
 
     /// <summary>The attribute bars, in the order of Attributes.</summary>
