@@ -65,6 +65,9 @@ public class SaveData
     public Dictionary<CraftResource, int> Resources;
     public BigNumber EnchantingDust;
     public float ProgressToNew;
+    /// <summary>The crafting and gathering skills' experience.</summary>
+    public BigNumber CraftingExp;
+    public BigNumber GatheringExp;
     public GamblingToSave Gambling;
     /// <summary>IDs of the items made, newest first, and of the items worn.</summary>
     public List<int> Items;
@@ -78,6 +81,9 @@ public class SaveData
     public int[] RPacks;
 
     public List<int> Links;
+    /// <summary>Whether the Christmas and the Halloween gift were taken.</summary>
+    public bool ChristmasTaken;
+    public bool HalloweenTaken;
     public GalleryToSave Gallery;
     public DropToSave Bats;
 

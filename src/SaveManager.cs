@@ -130,6 +130,8 @@ public class SaveManager
             save.Resources[resource.Key] = resource.Value.ValueInt;
         save.EnchantingDust = game.Craft.EnchantingDust.Value;
         save.ProgressToNew = game.Craft.ProgressToNew;
+        save.CraftingExp = game.Craft.Crafting.totalExp;
+        save.GatheringExp = game.Craft.Gathering.totalExp;
         save.Gambling = game.Craft.window.gambling.Save();
         // The list is made with the first item, which may not have come yet.
         save.Items = (game.Craft.window.grid.Data ?? new List<Item>()).ConvertAll(x => x.ID);
@@ -141,6 +143,8 @@ public class SaveManager
         save.RPacks = game.Shop.Visual.RPacks;
 
         save.Links = game.Social.Save();
+        save.ChristmasTaken = !game.Calendar.Christmas.transform.Find("Gift").gameObject.activeSelf;
+        save.HalloweenTaken = !game.Calendar.Halloween.transform.Find("Gift").gameObject.activeSelf;
         save.Gallery = game.Gallery.Save();
         save.Bats = game.MBSpawner.Save();
         return save;
@@ -234,6 +238,10 @@ public class SaveManager
             game.Craft.map[resource.Key].SetValue(resource.Value);
         game.Craft.EnchantingDust.SetValue(save.EnchantingDust);
         game.Craft.ProgressToNew = save.ProgressToNew;
+        game.Craft.Crafting.totalExp = save.CraftingExp;
+        game.Craft.Crafting.Recalculate(1000, 2);
+        game.Craft.Gathering.totalExp = save.GatheringExp;
+        game.Craft.Gathering.Recalculate(1000, 2);
         game.Craft.window.gambling.Load(save.Gambling);
         // The items made go back into the list, oldest first (those already there stay), and are
         // worn again where the paragon level of the save opens their slots.
@@ -257,6 +265,8 @@ public class SaveManager
         game.Shop.Visual.RPacks = save.RPacks;
 
         game.Social.Load(save.Links);
+        game.Calendar.Christmas.transform.Find("Gift").gameObject.SetActive(!save.ChristmasTaken);
+        game.Calendar.Halloween.transform.Find("Gift").gameObject.SetActive(!save.HalloweenTaken);
         game.Gallery.Load(save.Gallery);
         game.MBSpawner.Load(save.Bats);
         game.VoidMana.SetValue(save.VoidMana);

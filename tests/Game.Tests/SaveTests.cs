@@ -151,4 +151,24 @@ public class SaveTests
             Assert.InRange((g.Mana.Value / (g.PPS.Value * int.MaxValue)).ToDouble(), 0.9, 1);
         });
     }
+
+    [Fact]
+    public void ChristmasGift_TakenOnceStaysTaken()
+    {
+        Fresh.Run(() =>
+        {
+            Calendar.Today = () => new System.DateTime(2020, 12, 25);
+            var game = new GameRun();
+            game.Run("wait 2", "click NYTree/Gift");
+            Assert.Equal(10, GameManager.Instance.Rubies.ValueInt);
+        });
+        Fresh.Run(() =>
+        {
+            Calendar.Today = () => new System.DateTime(2020, 12, 26);
+            var game = new GameRun(true);
+            game.Run("wait 2", "click NYTree/Gift");
+            Assert.False(EngineLoop.Find("NYTree/Gift").activeSelf);
+            Assert.Equal(10, GameManager.Instance.Rubies.ValueInt);
+        });
+    }
 }
