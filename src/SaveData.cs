@@ -47,6 +47,8 @@ public class SaveData
     public Dictionary<Spells, SpellToSave> Spells;
     public List<List<Spells>> SpellSets;
 
+    /// <summary>Each buff's seconds left, by ID.</summary>
+    public Dictionary<int, int> Buffs;
     public Dictionary<string, int> Achievements;
 
     /// <summary>The points invested in each attribute, in the order of Attributes.</summary>

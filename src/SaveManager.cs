@@ -112,6 +112,9 @@ public class SaveManager
                 uses = spell.Use.GetInternalValue, usesThisRun = spell.UseThisRun.Value };
         save.SpellSets = game.SpellBook.SetsPanel.sets;
 
+        save.Buffs = new Dictionary<int, int>();
+        foreach (Buff buff in game.BuffManager.buffs)
+            save.Buffs[buff.ID] = buff.CurrentTime;
         save.Achievements = game.AchievManager.Save();
         AttributeManager attributes = game.AttributeManager;
         save.Attributes = new List<AttributeBar>(bars()).ConvertAll(x => x.parameter.TrueLevel.ValueInt);
@@ -209,6 +212,8 @@ public class SaveManager
         game.SpellBook.SetsPanel.sets = save.SpellSets;
         game.SpellBook.SetsPanel.LoadSets();
 
+        foreach (Buff buff in game.BuffManager.buffs)
+            buff.SetTime(save.Buffs[buff.ID]);
         game.AchievManager.Load(save.Achievements);
         AttributeManager attributes = game.AttributeManager;
         AttributeBar[] bars = this.bars();

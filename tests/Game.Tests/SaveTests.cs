@@ -153,7 +153,7 @@ public class SaveTests
     }
 
     [Fact]
-    public void ChristmasGift_TakenOnceStaysTaken()
+    public void ChristmasGift_TakenOnceStaysTakenAndItsBuffsRun()
     {
         Fresh.Run(() =>
         {
@@ -169,6 +169,7 @@ public class SaveTests
             game.Run("wait 2", "click NYTree/Gift");
             Assert.False(EngineLoop.Find("NYTree/Gift").activeSelf);
             Assert.Equal(10, GameManager.Instance.Rubies.ValueInt);
+            Assert.True(GameManager.Instance.BuffManager.buffs.TrueForAll(x => x.Active && x.CurrentTime > 7 * 3600));
         });
     }
 }
