@@ -6,6 +6,7 @@
  * the timers and counts game seconds into Statistic.TimeSession.
  */
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -91,11 +92,13 @@ public class GameManager : MonoBehaviour
     public int UserID;
     public int BuyPack = 1;
     public bool cloud_inited;
+    public float AutoSaveTime = 60;
 
     public Action<float> GameTick, GameTickReal;
     public Action OnExile;
 
     private float second_timer;
+    private bool autosave;
 
     void Awake()
     {
@@ -683,6 +686,17 @@ public class GameManager : MonoBehaviour
         CompareSave.gameObject.SetActive(false);
 
         // Saving and loading (issue 12)
+        SaveData = new SaveManager();
+        // Export and import, in the settings menu; the field and its buttons show while in use.
+        OutSaveWindow saves = new GameObject("Saves").AddComponent<OutSaveWindow>();
+        saves.transform.SetParent(menu.SettingsMenu.transform);
+        button(saves.transform, "Export", saves.Export);
+        button(saves.transform, "Import", saves.ImportOpen);
+        foreach (Component part in new Component[] { saves.Field, saves.Label, saves.Ok, saves.ImportButton })
+            part.transform.SetParent(saves.EditorLabel.transform);
+        saves.Ok.onClick.AddListener(() => saves.EditorLabel.SetActive(false));
+        saves.ImportButton.onClick.AddListener(saves.Import);
+        saves.EditorLabel.SetActive(false);
     }
 
     private static T create<T>(string name) where T : Component
@@ -776,9 +790,12 @@ public class GameManager : MonoBehaviour
         // Menu, tooltips and dialogs (issue 14)
 
         // Saving and loading (issue 12)
+        SaveData.LoadLocal();
+        EnableAutoSave();
 
         // Cloud save and the store platform (issue 12): once PlayFab has answered, the cloud save
-        // is fetched and offered beside the local one; a guest is not signed in and keeps the local.
+        // is fetched and offered beside the local one loaded above; a guest is not signed in and
+        // keeps the local.
         PlayFabManager.instance.OnLogin = () =>
         {
             if (PlayFabManager.instance.PlayfabLogIn) PlayFabManager.instance.GetUserData();
@@ -817,6 +834,7 @@ public class GameManager : MonoBehaviour
         {
             second_timer -= 1;
             Statistic.TimeSession.Change(1);
+            Statistic.PlayedTimeTotal.Change(1);
             if (Idle.IdleActive) Statistic.TimeIdleSession.Change(1);
         }
     }
@@ -892,22 +910,65 @@ public class GameManager : MonoBehaviour
         if (VoidMana.Value > Statistic.MaxVoidManaSession.Value) Statistic.MaxVoidManaSession.SetValue(VoidMana.Value);
     }
 
-    /// <summary>Saves the game.</summary>
+    /// <summary>Saves the game on this machine and, signed in, in the cloud.</summary>
     public void Save()
     {
-        // gap: issue 12
+        string save = SaveData.Export();
+        PlayerPrefs.SetString(SaveManager.Key, save);
+        PlayerPrefs.Save();
+        // Cloud save (issue 12): the same save string, once the cloud save has been settled.
+        if (cloud_inited && PlayFabManager.instance.PlayfabLogIn) PlayFabManager.instance.SetUserData(save);
     }
 
-    /// <summary>Starts saving every so often.</summary>
+    /// <summary>Starts saving every AutoSaveTime seconds.</summary>
     public void EnableAutoSave()
     {
-        // gap: issue 12
+        if (autosave)
+            return;
+        autosave = true;
+        StartCoroutine(autoSave());
     }
 
-    /// <summary>Skips the seconds given: the production and work of that time.</summary>
-    public void SkipTime(int seconds, bool flag1, bool flag2, bool flag3)
+    private IEnumerator autoSave()
     {
-        // gap: issue 12
+        while (true)
+        {
+            yield return new WaitForSeconds(AutoSaveTime);
+            Save();
+        }
+    }
+
+    /// <summary>
+    /// Skips the seconds given: the production of that time, times OfflineProduction when the
+    /// player was away, else counted as the hero's and companion's skipped time; with work, the
+    /// companion's work and the attribute points of that time; with away, the trials' and the
+    /// bats' time too; with shards, the scrolls' shards.
+    /// </summary>
+    public void SkipTime(int seconds, bool work, bool away, bool shards)
+    {
+        BigNumber production = PPS.Value * seconds;
+        if (away)
+            production *= OfflineProduction.Value;
+        ManaChange(production);
+        if (!away)
+        {
+            CurrentHero.SkipedPlayedTime.Change(seconds);
+            CurrentPet.SkipedPlayedTime.Change(seconds);
+        }
+        if (work)
+        {
+            if (CurrentPet.Pet != null)
+                CurrentPet.Pet.OfflineWork(seconds);
+            AttributeManager.Offline(seconds, AttributeManager.progress);
+        }
+        if (away)
+        {
+            Statistic.OfflineTimeTotal.Change(seconds);
+            Trials.Offline(seconds);
+            MBSpawner.Offline(seconds);
+        }
+        if (shards)
+            SaveData.ShardsOffline(seconds);
     }
 
     /// <summary>No cloud save: the save kept on this machine, loaded at the start, stays.</summary>
