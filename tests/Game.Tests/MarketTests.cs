@@ -39,7 +39,11 @@ public class MarketTests
 
         // A warp owned is used from its label.
         gm.Shop.Warps[0] = 1;
+        gm.Mana.SetValue(100);
+        game.Run("click Buildings/Building1");
+        gm.Mana.SetValue(0);
         Assert.Contains("Market/Warp1UsesPanel/Warp1Uses: Use (0 left)", game.Run("click Market/Warp1UsesPanel", "show Market"));
+        Assert.True(gm.PPS.Value > 0 && gm.Mana.Value >= gm.PPS.Value * 3000);
 
         // The store is not here: a real-money pack grants nothing.
         gm.Rubies.SetValue(3);
@@ -210,11 +214,19 @@ public class MarketTests
         Assert.Equal(3, gm.Rubies.ValueInt);
         Assert.Equal(4, Application.OpenedURLs.Count);
 
-        // The flags the save keeps.
-        Assert.Equal(new List<int> { 1, 1, 1 }, gm.Social.Save());
-        gm.Social.Load(new List<int> { 1, 0 });
-        gm.Social.Open();
-        Assert.True(gm.Social.wi.activeSelf && gm.Social.dc.activeSelf);
-        Assert.False(gm.Social.tw.activeSelf);
+        game.Run("key Return", "quit");
     });
+
+    [Fact]
+    public void Job37_LinksUsedSurviveASaveAndLoad()
+    {
+        Fresh.Run(() => new GameRun().Run("wait 2", "key H", "click Help/wi", "key Return", "quit"));
+        Fresh.Run(() =>
+        {
+            new GameRun(true).Run("wait 2", "key H");
+            var gm = GameManager.Instance;
+            Assert.True(gm.Social.tw.activeSelf && gm.Social.dc.activeSelf);
+            Assert.False(gm.Social.wi.activeSelf);
+        });
+    }
 }
