@@ -32,6 +32,7 @@ public class GameManager : MonoBehaviour
     public AnimatedText AnimatedText;
     public GameManagerVisual Visual;
     public CloudSaveMessage SaveInfo;
+    public CompareSaveWindow CompareSave;
 
     // Buildings, buying and upgrades (issue 3)
     public List<BuildingVisual> Buildings;
@@ -677,6 +678,13 @@ public class GameManager : MonoBehaviour
         };
         tutorialObject.SetActive(true);
 
+        // Cloud save and the store platform (issue 12)
+        CompareSave = create<CompareSaveWindow>("CompareSaveWindow");
+        button(CompareSave.transform, "LoadCloud", CompareSave.LoadCloud);
+        button(CompareSave.transform, "LoadLocal", CompareSave.LoadLocal);
+        button(CompareSave.transform, "Close", CompareSave.Close);
+        CompareSave.gameObject.SetActive(false);
+
         // Saving and loading (issue 12)
         SaveData = new SaveManager();
         // Export and import, in the settings menu; the field and its buttons show while in use.
@@ -784,6 +792,17 @@ public class GameManager : MonoBehaviour
         // Saving and loading (issue 12)
         SaveData.LoadLocal();
         EnableAutoSave();
+
+        // Cloud save and the store platform (issue 12): once PlayFab has answered, the cloud save
+        // is fetched and offered beside the local one loaded above; a guest is not signed in and
+        // keeps the local.
+        PlayFabManager.instance.OnLogin = () =>
+        {
+            if (PlayFabManager.instance.PlayfabLogIn) PlayFabManager.instance.GetUserData();
+            else LoadWebGL();
+        };
+        PlayFabManager.instance.OnLoad = PlatformAPI.instance.OnLoad;
+        PlatformAPI.instance.GetIDLogin();
     }
 
     /// <summary>Puts the Variables the data and the conditions name into GameContext.</summary>
@@ -891,13 +910,14 @@ public class GameManager : MonoBehaviour
         if (VoidMana.Value > Statistic.MaxVoidManaSession.Value) Statistic.MaxVoidManaSession.SetValue(VoidMana.Value);
     }
 
-    /// <summary>Saves the game on this machine.</summary>
+    /// <summary>Saves the game on this machine and, signed in, in the cloud.</summary>
     public void Save()
     {
         string save = SaveData.Export();
         PlayerPrefs.SetString(SaveManager.Key, save);
         PlayerPrefs.Save();
-        // The cloud copy of the same save string goes here (issue 12, cloud save).
+        // Cloud save (issue 12): the same save string, once the cloud save has been settled.
+        if (cloud_inited && PlayFabManager.instance.PlayfabLogIn) PlayFabManager.instance.SetUserData(save);
     }
 
     /// <summary>Starts saving every AutoSaveTime seconds.</summary>
@@ -951,13 +971,28 @@ public class GameManager : MonoBehaviour
             SaveData.ShardsOffline(seconds);
     }
 
-    /// <summary>Loads the save kept on this machine.</summary>
+    /// <summary>No cloud save: the save kept on this machine, loaded at the start, stays.</summary>
     public void LoadWebGL()
     {
+        cloud_inited = true;
     }
 
-    /// <summary>Offers the cloud save beside the local one.</summary>
+    /// <summary>
+    /// Offers the cloud save (its JSON text) beside the one kept on this machine, which stays
+    /// loaded until the player chooses; with none kept here, the cloud save is loaded.
+    /// </summary>
     public void LoadCloudToCompare(string cloud)
     {
+        SaveData save = Newtonsoft.Json.JsonConvert.DeserializeObject<SaveData>(cloud);
+        SaveData local = SaveData.Local();
+        if (local == null)
+        {
+            SaveData.load_save(save);
+            cloud_inited = true;
+        }
+        else
+        {
+            CompareSave.Open(local, save);
+        }
     }
 }
