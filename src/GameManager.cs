@@ -177,9 +177,6 @@ public class GameManager : MonoBehaviour
         AttributeManager = new AttributeManager(panel);
 
         // Buildings, buying and upgrades (issue 3)
-        // The buy-amount widget's Start reads Paragon: made here until its own part (issue 7)
-        // makes it.
-        if (Paragon == null) Paragon = create<Paragons>("Paragons");
         Buildings = new List<BuildingVisual>();
         BuildCreator = create<BuildingCreator>("Buildings");
         BuildCreator.gameObject.AddComponent<BuildingListAnimation>();
