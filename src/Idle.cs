@@ -195,8 +195,7 @@ public class Idle : MonoBehaviour
     public void HideTip()
     {
         Tip.text = string.Empty;
-        if (tip_timer != null)
-            tip_timer.Stop();
+        tip_timer.Stop();
         Tip.transform.parent.gameObject.SetActive(false);
     }
 

@@ -71,7 +71,7 @@ public class Menu : MonoBehaviour
             OpenUpgrades();
         }
 
-        if (Input.GetKeyDown(KeyCode.S) && !Input.GetKey(KeyCode.LeftShift))
+        if (Input.GetKeyDown(KeyCode.S))
         {
             OpenStatistic();
         }
@@ -81,7 +81,7 @@ public class Menu : MonoBehaviour
             OpenRebornWindow();
         }
 
-        if (Input.GetKeyDown(KeyCode.A) && !Input.GetKey(KeyCode.LeftShift))
+        if (Input.GetKeyDown(KeyCode.A))
         {
             OpenAchievements();
         }

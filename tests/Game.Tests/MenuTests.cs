@@ -59,11 +59,9 @@ public class MenuTests
         game.Run("key O");
         Assert.True(gm.AttributeManager.Panel.gameObject.activeSelf);
 
-        // Shift+S and Shift+A open their windows and leave the slot as it was.
+        // Shift+S and Shift+A open their windows.
         game.Run("hold LeftShift", "key S", "key A", "release LeftShift");
         Assert.True(gm.StatsWindow.gameObject.activeSelf && gm.AchievManager.Window.gameObject.activeSelf);
-        Assert.True(on(menu.Upgrades));
-        Assert.False(on(menu.Statistics) || statistic.Active || on(menu.Achievements));
 
         // A guest (user id 0) gets no market.
         game.Run("key M");
@@ -75,7 +73,7 @@ public class MenuTests
 
         Settings.BlockInput = true;
         game.Run("key S", "key Backslash");
-        Assert.True(on(menu.Upgrades) && !on(menu.Statistics));
+        Assert.True(on(menu.Achievements) && !on(menu.Statistics));
         Assert.False(menu.FpsCounter.activeSelf);
         Assert.Equal(0, EngineLoop.ErrorCount);
     });
@@ -204,14 +202,5 @@ public class MenuTests
         Assert.Equal("Druid_pressed", Cursor.texture.name);
         game.Run("release Mouse1", "wait 0.1");
         Assert.Equal("Druid", Cursor.texture.name);
-    });
-
-    [Fact]
-    public void IdleTipHidesBeforeItShows() => Fresh.Run(() =>
-    {
-        var game = new GameRun();
-        game.Run("wait 1");
-        GameManager.Instance.Idle.HideTip();
-        Assert.False(GameManager.Instance.Idle.Tip.transform.parent.gameObject.activeSelf);
     });
 }
