@@ -182,8 +182,7 @@ public class GameManager : MonoBehaviour
         BuildCreator.gameObject.AddComponent<BuildingListAnimation>();
         for (int tier = 1; tier <= 8; tier++)
         {
-            var building = new GameObject("Building" + tier).AddComponent<BuildingVisual>();
-            building.transform.SetParent(BuildCreator.transform);
+            var building = child<BuildingVisual>(BuildCreator, "Building" + tier);
             building.Tier = tier;
             building.gameObject.AddComponent<UnityEngine.UI.Button>().onClick.AddListener(building.Buy);
             Buildings.Add(building);
@@ -191,15 +190,10 @@ public class GameManager : MonoBehaviour
         BuildCreator.Buildings = Buildings.ToArray();
         // Before anything changes production, since income is summed over every building.
         BuildCreator.Create();
-        MultyBuy = BuyPackPanel = new GameObject("BuyAmount").AddComponent<MultipleBuy>();
-        MultyBuy.transform.SetParent(BuildCreator.transform);
+        MultyBuy = BuyPackPanel = child<MultipleBuy>(BuildCreator, "BuyAmount");
         MultyBuy.Select.SetActive(false);
         foreach (BuyCount count in Enum.GetValues(typeof(BuyCount)))
-        {
-            var select = new GameObject(count.ToString()).AddComponent<UnityEngine.UI.Button>();
-            select.transform.SetParent(MultyBuy.Select.transform);
-            select.onClick.AddListener(() => MultyBuy.SelectClick((int)count));
-        }
+            button(MultyBuy.Select.transform, count.ToString(), () => MultyBuy.SelectClick((int)count));
         var down = MultyBuy.LeftBA.AddComponent<AutoBuyMode>();
         var up = MultyBuy.RightBA.AddComponent<AutoBuyMode>();
         up.TopToBottom = false;
@@ -212,16 +206,12 @@ public class GameManager : MonoBehaviour
         UpgradeManager = create<UpgradeManager>("Upgrades");
         var window = UpgradeManager.gameObject.AddComponent<UpgradeListAnimation>();
         window.canvas = UpgradeManager.gameObject.AddComponent<DisableCanvas>();
-        UpgradeManager.scroll = new GameObject("Grid").AddComponent<UpgradesScrollController>();
-        UpgradeManager.scroll.transform.SetParent(UpgradeManager.transform);
+        UpgradeManager.scroll = child<UpgradesScrollController>(UpgradeManager, "Grid");
         window.sorting = UpgradeManager.scroll.gameObject.AddComponent<ScrollSortingDisable>();
         var cell = UpgradeManager.scroll._Params.cellPrefab;
-        var views = new GameObject("views");
-        views.transform.SetParent(cell.transform);
-        new GameObject("Upgrade").AddComponent<UpgradeVisual>().transform.SetParent(views.transform);
+        child<UpgradeVisual>(child<Transform>(cell.transform, "views"), "Upgrade");
         cell.SetActive(false);
-        var buyAll = new GameObject("BuyAll").AddComponent<BuyAllButton>();
-        buyAll.transform.SetParent(UpgradeManager.transform);
+        var buyAll = child<BuyAllButton>(UpgradeManager, "BuyAll");
         buyAll.manager = UpgradeManager;
         buyAll.button.onClick.AddListener(UpgradeManager.BuyAll);
 
@@ -343,9 +333,7 @@ public class GameManager : MonoBehaviour
         BonusSpawner = create<BonusSpawner>("VoidEntities");
         for (int i = 0; i < 4; i++)
         {
-            var point = new GameObject("Point" + i).transform;
-            point.SetParent(BonusSpawner.transform);
-            BonusSpawner.SpawnPoints.Add(point);
+            BonusSpawner.SpawnPoints.Add(child<Transform>(BonusSpawner, "Point" + i));
             VoidManaManager.VoidCore.Objects.Add(create<BonusClickable>("VoidEntity"));
         }
 
@@ -364,76 +352,59 @@ public class GameManager : MonoBehaviour
         // A bat's turning point at x, under the bats, from 3 below to 3 above the middle
         MBAnchor anchor(string name, float x)
         {
-            var a = create<MBAnchor>(name);
-            a.transform.SetParent(MBSpawner.transform);
+            var a = child<MBAnchor>(MBSpawner, name);
             a.transform.position = new Vector3(x, 0, 0);
             a.top.position = new Vector3(x, 3, 0);
             a.bottom.position = new Vector3(x, -3, 0);
             return a;
         }
-        var bat = new GameObject("Bat").AddComponent<MovableBonus>();
-        bat.transform.SetParent(MBSpawner.transform);
+        var bat = child<MovableBonus>(MBSpawner, "Bat");
         bat.left = anchor("Left", -8);
         bat.right = anchor("Right", 8);
-        bat.visual = new GameObject("Visual").AddComponent<MBonusTrigger>();
-        bat.visual.transform.SetParent(bat.transform);
+        bat.visual = child<MBonusTrigger>(bat, "Visual");
         bat.visual.bonus = bat;
         bat.minVelocity = 2;
         bat.maxVelocity = 4;
         bat.gameObject.SetActive(false);
         MBSpawner.bonus = bat;
 
-        create<OrbVisual>("Visual").transform.SetParent(Orb.transform);
+        child<OrbVisual>(Orb, "Visual");
 
         Calendar = new Calendar();
         var tree = create<NYTree>("NYTree");
         tree.lights = new SpriteRenderer[4];
         for (int i = 0; i < tree.lights.Length; i++)
-        {
-            tree.lights[i] = new GameObject("Light" + i).AddComponent<SpriteRenderer>();
-            tree.lights[i].transform.SetParent(tree.transform);
-        }
-        var christmas = new GameObject("Gift").AddComponent<CristmasEvent>();
-        christmas.transform.SetParent(tree.transform);
+            tree.lights[i] = child<SpriteRenderer>(tree, "Light" + i);
+        var christmas = child<CristmasEvent>(tree, "Gift");
         christmas.gameObject.AddComponent<UnityEngine.UI.Button>().onClick.AddListener(christmas.Reward);
         Calendar.Christmas = tree.gameObject;
         var pumpkin = create<Pumpkin>("Pumpkin");
-        var halloween = new GameObject("Gift").AddComponent<Halloween>();
-        halloween.transform.SetParent(pumpkin.transform);
+        var halloween = child<Halloween>(pumpkin, "Gift");
         halloween.gameObject.AddComponent<UnityEngine.UI.Button>().onClick.AddListener(halloween.Reward);
         Calendar.Halloween = pumpkin.gameObject;
         Calendar.HiddenWord = create<HiddenWord>("HiddenWord");
         for (int i = 0; i < 16; i++)
-        {
-            var letter = new GameObject("Letter" + i).AddComponent<HiddenLetter>();
-            letter.transform.SetParent(Calendar.HiddenWord.transform);
-            Calendar.HiddenWord.letters.Add(letter);
-        }
+            Calendar.HiddenWord.letters.Add(child<HiddenLetter>(Calendar.HiddenWord, "Letter" + i));
 
         Gallery = create<Gallery>("Gallery");
         Gallery.Frame = UnityEngine.Resources.Load<GalleryFrame>("GalleryFrame");
         Gallery.Frame.Cost.transform.parent.SetParent(Gallery.Frame.Lock.transform);
         UnityEngine.Resources.Load<GameObject>("Portraits/void").AddComponent<PortraitEffectMove>().Direction = new Vector2(0.1f, 0);
         UnityEngine.Resources.Load<GameObject>("Portraits/clock").AddComponent<PortraitEffectRotation>().RotationSpeed = 30;
-        Gallery.Preview = new GameObject("Preview").AddComponent<GalleryPreview>();
-        Gallery.Preview.transform.SetParent(Gallery.transform);
+        Gallery.Preview = child<GalleryPreview>(Gallery, "Preview");
         Gallery.Preview.Cost.transform.parent.SetParent(Gallery.Preview.UnlockObj.transform);
         Gallery.Preview.UnlockObj.AddComponent<UnityEngine.UI.Button>().onClick.AddListener(Gallery.Preview.Unlock);
         Gallery.Preview.ChooseObj.AddComponent<UnityEngine.UI.Button>().onClick.AddListener(Gallery.Preview.Choose);
         Gallery.Preview.gameObject.SetActive(false);
-        var tabs = new GameObject("Tabs").transform;
-        tabs.SetParent(Gallery.transform);
+        var tabs = child<Transform>(Gallery, "Tabs");
         for (var key = HeroesNames.Apprentice; key <= HeroesNames.Desolator; key++)
         {
-            var block = new GameObject(key.ToString()).AddComponent<GalleryBlock>();
+            var block = child<GalleryBlock>(Gallery, key.ToString());
             block.Key = key;
-            block.transform.SetParent(Gallery.transform);
             block.gameObject.SetActive(false);
             Gallery.Blocks.Add(block);
             var open = key;
-            var tab = new GameObject(key.ToString()).AddComponent<UnityEngine.UI.Button>();
-            tab.transform.SetParent(tabs);
-            tab.onClick.AddListener(() => Gallery.Open(open));
+            button(tabs, key.ToString(), () => Gallery.Open(open));
         }
 
         // Crafting (issue 10)
@@ -456,9 +427,7 @@ public class GameManager : MonoBehaviour
                 craft.doll.Slots.Add(slot);
             }
         craft.grid = child<ItemGridController>(craft, "Items");
-        var itemViews = new GameObject("views");
-        itemViews.transform.SetParent(craft.grid._Params.cellPrefab.transform);
-        new GameObject("Item").AddComponent<ItemSelectIcon>().transform.SetParent(itemViews.transform);
+        child<ItemSelectIcon>(child<Transform>(craft.grid._Params.cellPrefab.transform, "views"), "Item");
         craft.grid._Params.cellPrefab.SetActive(false);
         CreateNew create = craft.create = child<CreateNew>(craft, "CreateNew");
         create.investment = new CraftInvestment { costRed = 100, costGreen = 100, costBlue = 100, costYellow = 100, progress = 0.1f };
@@ -685,8 +654,7 @@ public class GameManager : MonoBehaviour
         // Saving and loading (issue 12)
         SaveData = new SaveManager();
         // Export and import, in the settings menu; the field and its buttons show while in use.
-        OutSaveWindow saves = new GameObject("Saves").AddComponent<OutSaveWindow>();
-        saves.transform.SetParent(menu.SettingsMenu.transform);
+        OutSaveWindow saves = child<OutSaveWindow>(menu.SettingsMenu, "Saves");
         button(saves.transform, "Export", saves.Export);
         button(saves.transform, "Import", saves.ImportOpen);
         foreach (Component part in new Component[] { saves.Field, saves.Label, saves.Ok, saves.ImportButton })
