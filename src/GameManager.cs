@@ -480,10 +480,9 @@ public class GameManager : MonoBehaviour
 
         // Challenges and trials (issue 8)
         // The challenge and trial pages are the journal's; the rows of challenges come with Init.
-        Journal pages = Paragon.transform.parent.GetComponent<Journal>();
-        ChallengeManager = child<ChallengeManager>(pages, "ChallengeManager");
+        ChallengeManager = child<ChallengeManager>(journal, "ChallengeManager");
         ChallengeManager.gameObject.SetActive(false);
-        ChallengeManager.journal = pages;
+        ChallengeManager.journal = journal;
         ChallengeManager.Start.onClick.AddListener(() => ChallengeManager.StartChallenge(null, null));
         ChallengeManager.Blind = create<Blind>("Blind");
         ChallengeManager.Blind.label.gameObject.SetActive(false);
@@ -491,12 +490,12 @@ public class GameManager : MonoBehaviour
         button(ChallengeManager.Message.transform, "Close", ChallengeManager.Message.Close);
         ChallengeManager.Message.gameObject.SetActive(false);
         ChallengeManager.Sounds = create<ChallengeSounds>("ChallengeSounds");
-        ExilePage exile = ChallengeManager.Page = Reborn.GetComponent<ExilePage>();
-        exile.challenge_label.transform.SetParent(exile.challenge.transform);
-        exile.home.onClick.AddListener(ChallengeManager.Escape);
+        ChallengeManager.Page = exilePage;
+        exilePage.challenge_label.transform.SetParent(exilePage.challenge.transform);
+        exilePage.home.onClick.AddListener(ChallengeManager.Escape);
         GameObject trialPage = new GameObject("Trials");
         trialPage.SetActive(false);
-        trialPage.transform.SetParent(pages.transform);
+        trialPage.transform.SetParent(journal.transform);
         Trials = trialPage.AddComponent<TrialManager>();
         Trials.StartButton.onClick.AddListener(Trials.StartTrial);
         TrialRewardList rewardList = Trials.RewardList = child<TrialRewardList>(Trials, "Rewards");
@@ -611,13 +610,13 @@ public class GameManager : MonoBehaviour
         menu.SettingsMenu = create<SettingMenu>("Settings");
         button(menu.SettingsMenu.transform, "Close", menu.SettingsMenu.Close);
         menu.SettingsMenu.gameObject.SetActive(false);
-        menu.Upgrades = UpgradeManager.GetComponent<UpgradeListAnimation>();
+        menu.Upgrades = window;
         menu.Statistics = Statistics;
-        menu.RebornWindow = Reborn.GetComponent<UpgradeListAnimation>();
+        menu.RebornWindow = rebornWindow;
         menu.Achievements = AchievManager.Window.page;
         menu.Market = Shop;
-        menu.Journal = Paragon.transform.parent.GetComponent<Journal>();
-        menu.Character = CurrentHero.Portrait.GetComponent<HeroFrame>().panel;
+        menu.Journal = journal;
+        menu.Character = character;
         menu.FpsCounter = create<FPSCounter>("FPS").gameObject;
         var cursor = create<CursorManager>("Cursor");
         foreach (HeroesNames hero in Enum.GetValues(typeof(HeroesNames)))
