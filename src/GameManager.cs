@@ -483,6 +483,7 @@ public class GameManager : MonoBehaviour
         ChallengeManager = child<ChallengeManager>(journal, "ChallengeManager");
         ChallengeManager.gameObject.SetActive(false);
         ChallengeManager.journal = journal;
+        journal.challenges = ChallengeManager;
         ChallengeManager.Start.onClick.AddListener(() => ChallengeManager.StartChallenge(null, null));
         ChallengeManager.Blind = create<Blind>("Blind");
         ChallengeManager.Blind.label.gameObject.SetActive(false);
@@ -497,6 +498,7 @@ public class GameManager : MonoBehaviour
         trialPage.SetActive(false);
         trialPage.transform.SetParent(journal.transform);
         Trials = trialPage.AddComponent<TrialManager>();
+        journal.trial = Trials;
         Trials.StartButton.onClick.AddListener(Trials.StartTrial);
         TrialRewardList rewardList = Trials.RewardList = child<TrialRewardList>(Trials, "Rewards");
         string[] rewardRows = { "Resources", "Dust", "Buff", "Coins" };
@@ -745,9 +747,6 @@ public class GameManager : MonoBehaviour
         AchievManager.Init();
 
         // Paragons and attributes, once the counters and keys they read exist (issue 7)
-        Journal journal = Paragon.transform.parent.GetComponent<Journal>();
-        journal.challenges = ChallengeManager;
-        journal.trial = Trials;
         Paragon.Init();
         AttributeManager.Init();
 
