@@ -53,9 +53,7 @@ public class SaveManager
     /// <summary>Loads the save kept on this machine, when there is one.</summary>
     public void LoadLocal()
     {
-        SaveData save = Local();
-        if (save != null)
-            load_save(save);
+        Import(PlayerPrefs.GetString(Key));
     }
 
     /// <summary>A snapshot of the current state.</summary>
