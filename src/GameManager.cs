@@ -316,6 +316,8 @@ public class GameManager : MonoBehaviour
             cauldron.sfx = cauldron.gameObject.AddComponent<AlchemistOrbSFX>();
             cauldron.Button.gameObject.AddComponent<UnityEngine.UI.Button>().onClick.AddListener(cauldron.Activate);
         }
+        // The Alchemist's secret recipe; its effect shows for a moment on each matching cast
+        child<SecretRecipe>(classes.Find(HeroesNames.Alchemist).Orb, "SecretRecipe").transform.Find("ve").gameObject.SetActive(false);
         // The Ironsoul's stances: an image and a sound each
         IronStance stance = UnityEngine.Resources.Load<IronStance>("iron_stance");
         string[] stances = { "Meditation", "Defence", "Attack" };
@@ -711,10 +713,6 @@ public class GameManager : MonoBehaviour
         Scrolls.Init();
         SpellBook.Init();
         BuffManager.Init();
-        var recipe = new GameObject("SecretRecipe");
-        recipe.transform.SetParent(CurrentHero.HeroPanel.Find(HeroesNames.Alchemist).Orb.transform);
-        recipe.AddComponent<SecretRecipe>();
-        recipe.transform.Find("ve").gameObject.SetActive(false);
 
         // Companions (issue 6)
         CurrentPet.Init();
