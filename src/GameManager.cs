@@ -2,8 +2,8 @@
  * The root of scene "main" and the start of the game proper. Awake sets Instance, creates the
  * shared Variables and the scene's objects, and wires them as the scene would. Start calls each
  * part's Init in the order the parts need, registers the GameContext keys, and starts the game.
- * Update adds income to mana, autoclicks through the orb, raises GameTick and GameTickReal, ticks
- * the timers and counts game seconds into Statistic.TimeSession.
+ * Update adds income to mana, raises GameTick and GameTickReal, ticks the timers and counts game
+ * seconds into Statistic.TimeSession (the orb autoclicks in its own Update).
  */
 using System;
 using System.Collections;
