@@ -2,8 +2,8 @@
  * The root of scene "main" and the start of the game proper. Awake sets Instance, creates the
  * shared Variables and the scene's objects, and wires them as the scene would. Start calls each
  * part's Init in the order the parts need, registers the GameContext keys, and starts the game.
- * Update adds income to mana, autoclicks through the orb, raises GameTick and GameTickReal, ticks
- * the timers and counts game seconds into Statistic.TimeSession.
+ * Update adds income to mana, raises GameTick and GameTickReal, ticks the timers and counts game
+ * seconds into Statistic.TimeSession (the orb autoclicks in its own Update).
  */
 using System;
 using System.Collections;
@@ -182,8 +182,7 @@ public class GameManager : MonoBehaviour
         BuildCreator.gameObject.AddComponent<BuildingListAnimation>();
         for (int tier = 1; tier <= 8; tier++)
         {
-            var building = new GameObject("Building" + tier).AddComponent<BuildingVisual>();
-            building.transform.SetParent(BuildCreator.transform);
+            var building = child<BuildingVisual>(BuildCreator, "Building" + tier);
             building.Tier = tier;
             building.gameObject.AddComponent<UnityEngine.UI.Button>().onClick.AddListener(building.Buy);
             Buildings.Add(building);
@@ -191,15 +190,10 @@ public class GameManager : MonoBehaviour
         BuildCreator.Buildings = Buildings.ToArray();
         // Before anything changes production, since income is summed over every building.
         BuildCreator.Create();
-        MultyBuy = BuyPackPanel = new GameObject("BuyAmount").AddComponent<MultipleBuy>();
-        MultyBuy.transform.SetParent(BuildCreator.transform);
+        MultyBuy = BuyPackPanel = child<MultipleBuy>(BuildCreator, "BuyAmount");
         MultyBuy.Select.SetActive(false);
         foreach (BuyCount count in Enum.GetValues(typeof(BuyCount)))
-        {
-            var select = new GameObject(count.ToString()).AddComponent<UnityEngine.UI.Button>();
-            select.transform.SetParent(MultyBuy.Select.transform);
-            select.onClick.AddListener(() => MultyBuy.SelectClick((int)count));
-        }
+            button(MultyBuy.Select.transform, count.ToString(), () => MultyBuy.SelectClick((int)count));
         var down = MultyBuy.LeftBA.AddComponent<AutoBuyMode>();
         var up = MultyBuy.RightBA.AddComponent<AutoBuyMode>();
         up.TopToBottom = false;
@@ -212,16 +206,12 @@ public class GameManager : MonoBehaviour
         UpgradeManager = create<UpgradeManager>("Upgrades");
         var window = UpgradeManager.gameObject.AddComponent<UpgradeListAnimation>();
         window.canvas = UpgradeManager.gameObject.AddComponent<DisableCanvas>();
-        UpgradeManager.scroll = new GameObject("Grid").AddComponent<UpgradesScrollController>();
-        UpgradeManager.scroll.transform.SetParent(UpgradeManager.transform);
+        UpgradeManager.scroll = child<UpgradesScrollController>(UpgradeManager, "Grid");
         window.sorting = UpgradeManager.scroll.gameObject.AddComponent<ScrollSortingDisable>();
         var cell = UpgradeManager.scroll._Params.cellPrefab;
-        var views = new GameObject("views");
-        views.transform.SetParent(cell.transform);
-        new GameObject("Upgrade").AddComponent<UpgradeVisual>().transform.SetParent(views.transform);
+        child<UpgradeVisual>(child<Transform>(cell.transform, "views"), "Upgrade");
         cell.SetActive(false);
-        var buyAll = new GameObject("BuyAll").AddComponent<BuyAllButton>();
-        buyAll.transform.SetParent(UpgradeManager.transform);
+        var buyAll = child<BuyAllButton>(UpgradeManager, "BuyAll");
         buyAll.manager = UpgradeManager;
         buyAll.button.onClick.AddListener(UpgradeManager.BuyAll);
 
@@ -326,6 +316,8 @@ public class GameManager : MonoBehaviour
             cauldron.sfx = cauldron.gameObject.AddComponent<AlchemistOrbSFX>();
             cauldron.Button.gameObject.AddComponent<UnityEngine.UI.Button>().onClick.AddListener(cauldron.Activate);
         }
+        // The Alchemist's secret recipe; its effect shows for a moment on each matching cast
+        child<SecretRecipe>(classes.Find(HeroesNames.Alchemist).Orb, "SecretRecipe").transform.Find("ve").gameObject.SetActive(false);
         // The Ironsoul's stances: an image and a sound each
         IronStance stance = UnityEngine.Resources.Load<IronStance>("iron_stance");
         string[] stances = { "Meditation", "Defence", "Attack" };
@@ -343,9 +335,7 @@ public class GameManager : MonoBehaviour
         BonusSpawner = create<BonusSpawner>("VoidEntities");
         for (int i = 0; i < 4; i++)
         {
-            var point = new GameObject("Point" + i).transform;
-            point.SetParent(BonusSpawner.transform);
-            BonusSpawner.SpawnPoints.Add(point);
+            BonusSpawner.SpawnPoints.Add(child<Transform>(BonusSpawner, "Point" + i));
             VoidManaManager.VoidCore.Objects.Add(create<BonusClickable>("VoidEntity"));
         }
 
@@ -364,76 +354,59 @@ public class GameManager : MonoBehaviour
         // A bat's turning point at x, under the bats, from 3 below to 3 above the middle
         MBAnchor anchor(string name, float x)
         {
-            var a = create<MBAnchor>(name);
-            a.transform.SetParent(MBSpawner.transform);
+            var a = child<MBAnchor>(MBSpawner, name);
             a.transform.position = new Vector3(x, 0, 0);
             a.top.position = new Vector3(x, 3, 0);
             a.bottom.position = new Vector3(x, -3, 0);
             return a;
         }
-        var bat = new GameObject("Bat").AddComponent<MovableBonus>();
-        bat.transform.SetParent(MBSpawner.transform);
+        var bat = child<MovableBonus>(MBSpawner, "Bat");
         bat.left = anchor("Left", -8);
         bat.right = anchor("Right", 8);
-        bat.visual = new GameObject("Visual").AddComponent<MBonusTrigger>();
-        bat.visual.transform.SetParent(bat.transform);
+        bat.visual = child<MBonusTrigger>(bat, "Visual");
         bat.visual.bonus = bat;
         bat.minVelocity = 2;
         bat.maxVelocity = 4;
         bat.gameObject.SetActive(false);
         MBSpawner.bonus = bat;
 
-        create<OrbVisual>("Visual").transform.SetParent(Orb.transform);
+        child<OrbVisual>(Orb, "Visual");
 
         Calendar = new Calendar();
         var tree = create<NYTree>("NYTree");
         tree.lights = new SpriteRenderer[4];
         for (int i = 0; i < tree.lights.Length; i++)
-        {
-            tree.lights[i] = new GameObject("Light" + i).AddComponent<SpriteRenderer>();
-            tree.lights[i].transform.SetParent(tree.transform);
-        }
-        var christmas = new GameObject("Gift").AddComponent<CristmasEvent>();
-        christmas.transform.SetParent(tree.transform);
+            tree.lights[i] = child<SpriteRenderer>(tree, "Light" + i);
+        var christmas = child<CristmasEvent>(tree, "Gift");
         christmas.gameObject.AddComponent<UnityEngine.UI.Button>().onClick.AddListener(christmas.Reward);
         Calendar.Christmas = tree.gameObject;
         var pumpkin = create<Pumpkin>("Pumpkin");
-        var halloween = new GameObject("Gift").AddComponent<Halloween>();
-        halloween.transform.SetParent(pumpkin.transform);
+        var halloween = child<Halloween>(pumpkin, "Gift");
         halloween.gameObject.AddComponent<UnityEngine.UI.Button>().onClick.AddListener(halloween.Reward);
         Calendar.Halloween = pumpkin.gameObject;
         Calendar.HiddenWord = create<HiddenWord>("HiddenWord");
         for (int i = 0; i < 16; i++)
-        {
-            var letter = new GameObject("Letter" + i).AddComponent<HiddenLetter>();
-            letter.transform.SetParent(Calendar.HiddenWord.transform);
-            Calendar.HiddenWord.letters.Add(letter);
-        }
+            Calendar.HiddenWord.letters.Add(child<HiddenLetter>(Calendar.HiddenWord, "Letter" + i));
 
         Gallery = create<Gallery>("Gallery");
         Gallery.Frame = UnityEngine.Resources.Load<GalleryFrame>("GalleryFrame");
         Gallery.Frame.Cost.transform.parent.SetParent(Gallery.Frame.Lock.transform);
         UnityEngine.Resources.Load<GameObject>("Portraits/void").AddComponent<PortraitEffectMove>().Direction = new Vector2(0.1f, 0);
         UnityEngine.Resources.Load<GameObject>("Portraits/clock").AddComponent<PortraitEffectRotation>().RotationSpeed = 30;
-        Gallery.Preview = new GameObject("Preview").AddComponent<GalleryPreview>();
-        Gallery.Preview.transform.SetParent(Gallery.transform);
+        Gallery.Preview = child<GalleryPreview>(Gallery, "Preview");
         Gallery.Preview.Cost.transform.parent.SetParent(Gallery.Preview.UnlockObj.transform);
         Gallery.Preview.UnlockObj.AddComponent<UnityEngine.UI.Button>().onClick.AddListener(Gallery.Preview.Unlock);
         Gallery.Preview.ChooseObj.AddComponent<UnityEngine.UI.Button>().onClick.AddListener(Gallery.Preview.Choose);
         Gallery.Preview.gameObject.SetActive(false);
-        var tabs = new GameObject("Tabs").transform;
-        tabs.SetParent(Gallery.transform);
+        var tabs = child<Transform>(Gallery, "Tabs");
         for (var key = HeroesNames.Apprentice; key <= HeroesNames.Desolator; key++)
         {
-            var block = new GameObject(key.ToString()).AddComponent<GalleryBlock>();
+            var block = child<GalleryBlock>(Gallery, key.ToString());
             block.Key = key;
-            block.transform.SetParent(Gallery.transform);
             block.gameObject.SetActive(false);
             Gallery.Blocks.Add(block);
             var open = key;
-            var tab = new GameObject(key.ToString()).AddComponent<UnityEngine.UI.Button>();
-            tab.transform.SetParent(tabs);
-            tab.onClick.AddListener(() => Gallery.Open(open));
+            button(tabs, key.ToString(), () => Gallery.Open(open));
         }
 
         // Crafting (issue 10)
@@ -456,9 +429,7 @@ public class GameManager : MonoBehaviour
                 craft.doll.Slots.Add(slot);
             }
         craft.grid = child<ItemGridController>(craft, "Items");
-        var itemViews = new GameObject("views");
-        itemViews.transform.SetParent(craft.grid._Params.cellPrefab.transform);
-        new GameObject("Item").AddComponent<ItemSelectIcon>().transform.SetParent(itemViews.transform);
+        child<ItemSelectIcon>(child<Transform>(craft.grid._Params.cellPrefab.transform, "views"), "Item");
         craft.grid._Params.cellPrefab.SetActive(false);
         CreateNew create = craft.create = child<CreateNew>(craft, "CreateNew");
         create.investment = new CraftInvestment { costRed = 100, costGreen = 100, costBlue = 100, costYellow = 100, progress = 0.1f };
@@ -511,10 +482,10 @@ public class GameManager : MonoBehaviour
 
         // Challenges and trials (issue 8)
         // The challenge and trial pages are the journal's; the rows of challenges come with Init.
-        Journal pages = Paragon.transform.parent.GetComponent<Journal>();
-        ChallengeManager = child<ChallengeManager>(pages, "ChallengeManager");
+        ChallengeManager = child<ChallengeManager>(journal, "ChallengeManager");
         ChallengeManager.gameObject.SetActive(false);
-        ChallengeManager.journal = pages;
+        ChallengeManager.journal = journal;
+        journal.challenges = ChallengeManager;
         ChallengeManager.Start.onClick.AddListener(() => ChallengeManager.StartChallenge(null, null));
         ChallengeManager.Blind = create<Blind>("Blind");
         ChallengeManager.Blind.label.gameObject.SetActive(false);
@@ -522,13 +493,14 @@ public class GameManager : MonoBehaviour
         button(ChallengeManager.Message.transform, "Close", ChallengeManager.Message.Close);
         ChallengeManager.Message.gameObject.SetActive(false);
         ChallengeManager.Sounds = create<ChallengeSounds>("ChallengeSounds");
-        ExilePage exile = ChallengeManager.Page = Reborn.GetComponent<ExilePage>();
-        exile.challenge_label.transform.SetParent(exile.challenge.transform);
-        exile.home.onClick.AddListener(ChallengeManager.Escape);
+        ChallengeManager.Page = exilePage;
+        exilePage.challenge_label.transform.SetParent(exilePage.challenge.transform);
+        exilePage.home.onClick.AddListener(ChallengeManager.Escape);
         GameObject trialPage = new GameObject("Trials");
         trialPage.SetActive(false);
-        trialPage.transform.SetParent(pages.transform);
+        trialPage.transform.SetParent(journal.transform);
         Trials = trialPage.AddComponent<TrialManager>();
+        journal.trial = Trials;
         Trials.StartButton.onClick.AddListener(Trials.StartTrial);
         TrialRewardList rewardList = Trials.RewardList = child<TrialRewardList>(Trials, "Rewards");
         string[] rewardRows = { "Resources", "Dust", "Buff", "Coins" };
@@ -642,13 +614,13 @@ public class GameManager : MonoBehaviour
         menu.SettingsMenu = create<SettingMenu>("Settings");
         button(menu.SettingsMenu.transform, "Close", menu.SettingsMenu.Close);
         menu.SettingsMenu.gameObject.SetActive(false);
-        menu.Upgrades = UpgradeManager.GetComponent<UpgradeListAnimation>();
+        menu.Upgrades = window;
         menu.Statistics = Statistics;
-        menu.RebornWindow = Reborn.GetComponent<UpgradeListAnimation>();
+        menu.RebornWindow = rebornWindow;
         menu.Achievements = AchievManager.Window.page;
         menu.Market = Shop;
-        menu.Journal = Paragon.transform.parent.GetComponent<Journal>();
-        menu.Character = CurrentHero.Portrait.GetComponent<HeroFrame>().panel;
+        menu.Journal = journal;
+        menu.Character = character;
         menu.FpsCounter = create<FPSCounter>("FPS").gameObject;
         var cursor = create<CursorManager>("Cursor");
         foreach (HeroesNames hero in Enum.GetValues(typeof(HeroesNames)))
@@ -685,8 +657,7 @@ public class GameManager : MonoBehaviour
         // Saving and loading (issue 12)
         SaveData = new SaveManager();
         // Export and import, in the settings menu; the field and its buttons show while in use.
-        OutSaveWindow saves = new GameObject("Saves").AddComponent<OutSaveWindow>();
-        saves.transform.SetParent(menu.SettingsMenu.transform);
+        OutSaveWindow saves = child<OutSaveWindow>(menu.SettingsMenu, "Saves");
         button(saves.transform, "Export", saves.Export);
         button(saves.transform, "Import", saves.ImportOpen);
         foreach (Component part in new Component[] { saves.Field, saves.Label, saves.Ok, saves.ImportButton })
@@ -742,10 +713,6 @@ public class GameManager : MonoBehaviour
         Scrolls.Init();
         SpellBook.Init();
         BuffManager.Init();
-        var recipe = new GameObject("SecretRecipe");
-        recipe.transform.SetParent(CurrentHero.HeroPanel.Find(HeroesNames.Alchemist).Orb.transform);
-        recipe.AddComponent<SecretRecipe>();
-        recipe.transform.Find("ve").gameObject.SetActive(false);
 
         // Companions (issue 6)
         CurrentPet.Init();
@@ -778,9 +745,6 @@ public class GameManager : MonoBehaviour
         AchievManager.Init();
 
         // Paragons and attributes, once the counters and keys they read exist (issue 7)
-        Journal journal = Paragon.transform.parent.GetComponent<Journal>();
-        journal.challenges = ChallengeManager;
-        journal.trial = Trials;
         Paragon.Init();
         AttributeManager.Init();
 
