@@ -82,12 +82,6 @@ namespace UnityEngine
             Send(mb, "OnDisable");
         }
 
-        internal static void StopCoroutines(MonoBehaviour mb)
-        {
-            foreach (Coroutine co in EngineLoop.coroutines)
-                if (ReferenceEquals(co.owner, mb)) co.done = true;
-        }
-
         internal static void HierarchyChanged(GameObject go, bool active)
         {
             if (active) Activate(go);
@@ -112,7 +106,7 @@ namespace UnityEngine
                 if (c is MonoBehaviour mb)
                 {
                     Disable(mb);
-                    StopCoroutines(mb);
+                    mb.StopAllCoroutines();
                 }
             }
             foreach (Transform child in go.transformField.children.ToArray())
@@ -158,7 +152,7 @@ namespace UnityEngine
 
         static void End(MonoBehaviour mb)
         {
-            StopCoroutines(mb);
+            mb.StopAllCoroutines();
             if (mb.awoken && !mb.dead) Send(mb, "OnDestroy");
         }
 
