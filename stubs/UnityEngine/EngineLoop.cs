@@ -148,26 +148,23 @@ namespace UnityEngine
         // The behaviours on objects active in hierarchy, in hierarchy order.
         static List<MonoBehaviour> Behaviours()
         {
-            var objects = new List<GameObject>();
-            foreach (SceneData scene in new[] { current, keep })
-                foreach (GameObject root in scene.roots) AddTree(root, objects, true);
             var list = new List<MonoBehaviour>();
-            foreach (GameObject go in objects)
+            foreach (GameObject go in AllLive(true))
                 foreach (Component c in go.components)
                     if (c is MonoBehaviour mb) list.Add(mb);
             return list;
         }
 
-        // Every object of the loaded scenes, in hierarchy order, active or not.
-        internal static List<GameObject> AllLive()
+        // Every object of the loaded scenes, in hierarchy order, active or not (with activeOnly, those active in hierarchy).
+        internal static List<GameObject> AllLive(bool activeOnly = false)
         {
             var all = new List<GameObject>();
             foreach (SceneData scene in new[] { current, keep })
-                foreach (GameObject root in scene.roots) AddTree(root, all, false);
+                foreach (GameObject root in scene.roots) AddTree(root, all, activeOnly);
             return all;
         }
 
-        static void AddTree(GameObject go, List<GameObject> all, bool activeOnly)
+        internal static void AddTree(GameObject go, List<GameObject> all, bool activeOnly)
         {
             if (go.dead || (activeOnly && !go.activeSelfField)) return;
             all.Add(go);
@@ -217,13 +214,13 @@ namespace UnityEngine
 
         public static List<(string path, string text)> Texts(GameObject root = null)
         {
-            var objects = new List<GameObject>();
-            if (root is null)
+            List<GameObject> objects;
+            if (root is null) objects = AllLive(true);
+            else
             {
-                foreach (SceneData scene in new[] { current, keep })
-                    foreach (GameObject r in scene.roots) AddTree(r, objects, true);
+                objects = new List<GameObject>();
+                if (root.activeInHierarchy) AddTree(root, objects, true);
             }
-            else if (root.activeInHierarchy) AddTree(root, objects, true);
             var texts = new List<(string path, string text)>();
             foreach (GameObject go in objects)
             {

@@ -113,12 +113,6 @@ namespace UnityEngine
                 if (child.gameObjectField.activeSelfField) Deactivate(child.gameObjectField);
         }
 
-        static void Collect(GameObject go, List<GameObject> all)
-        {
-            all.Add(go);
-            foreach (Transform child in go.transformField.children) Collect(child.gameObjectField, all);
-        }
-
         // The real removal, at the end of the frame: OnDisable and OnDestroy, then the object equals null.
         internal static void DestroyNow(Object obj)
         {
@@ -126,7 +120,7 @@ namespace UnityEngine
             if (obj is GameObject go)
             {
                 var all = new List<GameObject>();
-                Collect(go, all);
+                EngineLoop.AddTree(go, all, false);
                 foreach (GameObject g in all)
                     foreach (Component c in g.components.ToArray())
                         if (c is MonoBehaviour mb) Disable(mb);

@@ -62,12 +62,9 @@ namespace UnityEngine
 
         public static T FindObjectOfType<T>() where T : Object
         {
-            foreach (GameObject go in EngineLoop.AllLive())
-            {
-                if (!go.activeInHierarchy) continue;
+            foreach (GameObject go in EngineLoop.AllLive(true))
                 foreach (Component c in go.components)
                     if (c is T t && !c.dead) return t;
-            }
             return null;
         }
     }
