@@ -53,6 +53,9 @@ namespace UnityEngine
         // Scripts: their serialized fields. Engine components: all their own fields but [NonSerialized] ones.
         static void CopyFields(object source, object target, Dictionary<object, object> map)
         {
+            foreach (FieldInfo f in SceneFill.SerializedFields(source.GetType()))
+                if (!typeof(Delegate).IsAssignableFrom(f.FieldType))
+                    f.SetValue(target, CopyValue(f.GetValue(source), map, 0));
             const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
             for (Type t = source.GetType(); t != typeof(Component); t = t.BaseType)
             {
@@ -60,12 +63,6 @@ namespace UnityEngine
                 {
                     foreach (FieldInfo f in t.GetFields(flags))
                         if (!f.IsInitOnly && !f.IsDefined(typeof(NonSerializedAttribute), false)) f.SetValue(target, CopyValue(f.GetValue(source), map, 0));
-                }
-                else
-                {
-                    foreach (FieldInfo f in t.GetFields(flags))
-                        if (SceneFill.IsSerialized(f) && !typeof(Delegate).IsAssignableFrom(f.FieldType))
-                            f.SetValue(target, CopyValue(f.GetValue(source), map, 0));
                 }
             }
         }
