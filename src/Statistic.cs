@@ -101,12 +101,9 @@ public static class Statistic
         ulong total = seconds < 0 ? 0 : seconds.ToUlong();
         ulong days = total / 86400, hours = total / 3600 % 24, minutes = total / 60 % 60, secs = total % 60;
         var sb = new StringBuilder();
-        if (clock)
-        {
-            if (days > 0) sb.Append(days).Append("d ");
-            return sb.Append(hours.ToString("00")).Append(':').Append(minutes.ToString("00")).Append(':').Append(secs.ToString("00")).ToString();
-        }
         if (days > 0) sb.Append(days).Append("d ");
+        if (clock)
+            return sb.Append(hours.ToString("00")).Append(':').Append(minutes.ToString("00")).Append(':').Append(secs.ToString("00")).ToString();
         if (days > 0 || hours > 0) sb.Append(hours).Append("h ");
         if (days > 0 || hours > 0 || minutes > 0) sb.Append(minutes).Append("m ");
         return sb.Append(secs).Append('s').ToString();
