@@ -82,12 +82,6 @@ namespace UnityEngine
             Send(mb, "OnDisable");
         }
 
-        internal static void StopCoroutines(MonoBehaviour mb)
-        {
-            foreach (Coroutine co in EngineLoop.coroutines)
-                if (ReferenceEquals(co.owner, mb)) co.done = true;
-        }
-
         internal static void HierarchyChanged(GameObject go, bool active)
         {
             if (active) Activate(go);
@@ -112,17 +106,11 @@ namespace UnityEngine
                 if (c is MonoBehaviour mb)
                 {
                     Disable(mb);
-                    StopCoroutines(mb);
+                    mb.StopAllCoroutines();
                 }
             }
             foreach (Transform child in go.transformField.children.ToArray())
                 if (child.gameObjectField.activeSelfField) Deactivate(child.gameObjectField);
-        }
-
-        static void Collect(GameObject go, List<GameObject> all)
-        {
-            all.Add(go);
-            foreach (Transform child in go.transformField.children) Collect(child.gameObjectField, all);
         }
 
         // The real removal, at the end of the frame: OnDisable and OnDestroy, then the object equals null.
@@ -132,7 +120,7 @@ namespace UnityEngine
             if (obj is GameObject go)
             {
                 var all = new List<GameObject>();
-                Collect(go, all);
+                EngineLoop.AddTree(go, all, false);
                 foreach (GameObject g in all)
                     foreach (Component c in g.components.ToArray())
                         if (c is MonoBehaviour mb) Disable(mb);
@@ -158,7 +146,7 @@ namespace UnityEngine
 
         static void End(MonoBehaviour mb)
         {
-            StopCoroutines(mb);
+            mb.StopAllCoroutines();
             if (mb.awoken && !mb.dead) Send(mb, "OnDestroy");
         }
 
