@@ -2,8 +2,9 @@
  * The current companion (GameManager.CurrentPet): the companion chosen, its level, ability power
  * and played time, the companion list, the portrait and the ability bar. Awake creates the
  * Variables; Init registers them under the "Pet." keys and fills the list. Each frame the chosen
- * companion's update runs and its played time grows. A blocked slot (a forced companion or a
- * challenge rule) refuses any change. Hovering the companion shows its tip and its ability's progress.
+ * companion's update runs; each game second its played time grows. A blocked slot (a forced
+ * companion or a challenge rule) refuses any change. Hovering the companion shows its tip and its
+ * ability's progress.
  */
 using TMPro;
 using UnityEngine;
@@ -32,8 +33,6 @@ public class PetSlot : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler
     public GameObject Ability;
     public Image AbilityFiller;
     public TextMeshProUGUI Tip;
-
-    private float played_timer;
 
     void Awake()
     {
@@ -65,6 +64,7 @@ public class PetSlot : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler
 
         Ability.SetActive(false);
         PetPanel.Init();
+        Statistic.TimeSession.OnChange += second;
     }
 
     private void register(ResourcePet key, Variable value)
@@ -78,13 +78,12 @@ public class PetSlot : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler
             return;
 
         Pet.update();
+    }
 
-        played_timer += Time.deltaTime;
-        if (played_timer >= 1)
-        {
-            PlayedTime.Change((int)played_timer);
-            played_timer -= (int)played_timer;
-        }
+    private void second()
+    {
+        if (Pet != null)
+            PlayedTime.Change(1);
     }
 
     /// <summary>Takes the old companion's effects away and applies the new one's.</summary>
