@@ -77,7 +77,8 @@ public class AttributeManager
         return e;
     }
 
-    private AttributeBar[] Bars()
+    /// <summary>The attribute bars, in the order of Attributes.</summary>
+    public AttributeBar[] Bars()
     {
         return new AttributeBar[] { Panel.intelligence, Panel.insight, Panel.spellcraft, Panel.wisdom,
             Panel.dominance, Panel.patience, Panel.mastery, Panel.empathy };

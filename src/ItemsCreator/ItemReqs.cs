@@ -11,9 +11,7 @@ namespace ItemsCreator
         /// <summary>The level of the attribute Key, from its bar on the attribute panel.</summary>
         public VariableInt Target()
         {
-            AttributePanel p = GameManager.Instance.AttributeManager.Panel;
-            AttributeBar[] bars = { p.intelligence, p.insight, p.spellcraft, p.wisdom, p.dominance, p.patience, p.mastery, p.empathy };
-            return bars[(int)Key].parameter.Level;
+            return GameManager.Instance.AttributeManager.Bars()[(int)Key].parameter.Level;
         }
     }
 }
