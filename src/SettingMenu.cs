@@ -1,7 +1,7 @@
 /*
  * The settings menu: a toggle for each player option of Settings, and the change log. The choices
- * are kept in PlayerPrefs: Awake reads them back into Settings, and while the menu is open a
- * toggle the player flips is copied into Settings and saved.
+ * are kept in PlayerPrefs: Awake reads them back into Settings, and a toggle the player flips is
+ * copied into Settings and saved.
  */
 using UnityEngine;
 using UnityEngine.UI;
@@ -20,6 +20,13 @@ public class SettingMenu : MonoBehaviour
         Settings.ColoredTips = load("ColoredTips", Settings.ColoredTips);
         Settings.AutoClose = load("AutoClose", Settings.AutoClose);
         Settings.VIP3Autoclick = load("VIP3Autoclick", Settings.VIP3Autoclick);
+        Sound.onValueChanged.AddListener(x => Settings.SoundOn = keep("Sound", x));
+        FlyingText.onValueChanged.AddListener(x => Settings.FlyingText = keep("FlyingText", x));
+        Quotes.onValueChanged.AddListener(x => Settings.Quotes = keep("Quotes", x));
+        Particles.onValueChanged.AddListener(x => Settings.Particles = keep("Particles", x));
+        ColoredTips.onValueChanged.AddListener(x => Settings.ColoredTips = keep("ColoredTips", x));
+        AutoClose.onValueChanged.AddListener(x => Settings.AutoClose = keep("AutoClose", x));
+        VIP3Autoclick.onValueChanged.AddListener(x => Settings.VIP3Autoclick = keep("VIP3Autoclick", x));
     }
 
     public void Open()
@@ -45,27 +52,15 @@ public class SettingMenu : MonoBehaviour
         gameObject.SetActive(false);
     }
 
-    void Update()
-    {
-        Settings.SoundOn = keep("Sound", Sound);
-        Settings.FlyingText = keep("FlyingText", FlyingText);
-        Settings.Quotes = keep("Quotes", Quotes);
-        Settings.Particles = keep("Particles", Particles);
-        Settings.ColoredTips = keep("ColoredTips", ColoredTips);
-        Settings.AutoClose = keep("AutoClose", AutoClose);
-        Settings.VIP3Autoclick = keep("VIP3Autoclick", VIP3Autoclick);
-    }
-
     private static bool load(string key, bool value)
     {
         return PlayerPrefs.GetInt(key, value ? 1 : 0) == 1;
     }
 
-    /// <summary>Saves the toggle's state when it differs from the kept one, and gives it.</summary>
-    private static bool keep(string key, Toggle toggle)
+    /// <summary>Saves the toggle's new state, and gives it.</summary>
+    private static bool keep(string key, bool value)
     {
-        int value = toggle.isOn ? 1 : 0;
-        if (PlayerPrefs.GetInt(key, -1) != value) PlayerPrefs.SetInt(key, value);
-        return toggle.isOn;
+        PlayerPrefs.SetInt(key, value ? 1 : 0);
+        return value;
     }
 }
