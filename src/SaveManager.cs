@@ -115,7 +115,7 @@ public class SaveManager
             save.Buffs[buff.ID] = buff.CurrentTime;
         save.Achievements = game.AchievManager.Save();
         AttributeManager attributes = game.AttributeManager;
-        save.Attributes = new List<AttributeBar>(bars()).ConvertAll(x => x.parameter.TrueLevel.ValueInt);
+        save.Attributes = new List<AttributeBar>(attributes.Bars()).ConvertAll(x => x.parameter.TrueLevel.ValueInt);
         save.AttributesFree = attributes.Free.ValueInt;
         save.AttributesTotal = attributes.Total.ValueInt;
         save.AttributesSeached = attributes.Seached.ValueInt;
@@ -214,7 +214,7 @@ public class SaveManager
             buff.SetTime(save.Buffs[buff.ID]);
         game.AchievManager.Load(save.Achievements);
         AttributeManager attributes = game.AttributeManager;
-        AttributeBar[] bars = this.bars();
+        AttributeBar[] bars = attributes.Bars();
         for (int i = 0; i < bars.Length; i++)
         {
             bars[i].parameter.Level.Change(save.Attributes[i] - bars[i].parameter.TrueLevel.ValueInt);
@@ -296,14 +296,6 @@ public class SaveManager
                     result[field.Name + i] = list[i];
         }
         return result;
-    }
-
-    /// <summary>The attribute bars, in the order of Attributes.</summary>
-    private AttributeBar[] bars()
-    {
-        AttributePanel panel = GameManager.Instance.AttributeManager.Panel;
-        return new AttributeBar[] { panel.intelligence, panel.insight, panel.spellcraft, panel.wisdom,
-            panel.dominance, panel.patience, panel.mastery, panel.empathy };
     }
 
     /// <summary>The shards the scrolls build in the seconds given.</summary>
