@@ -1,7 +1,8 @@
 // The host's part of the game (what the Unity player does): it builds the two scenes' root
 // objects, starts "preload", steps frames and passes the player's commands on.
 // Commands, one a line, from stdin or from the file given as the first argument:
-//   wait SECONDS | key NAME | hold NAME | release NAME | click PATH | rclick PATH | show [PATH] | quit
+//   wait SECONDS | key NAME | hold NAME | release NAME | click PATH | rclick PATH | show [PATH]
+//   | type PATH TEXT | hover [PATH] | clipboard | quit
 using System;
 using System.Globalization;
 using System.IO;
@@ -72,6 +73,21 @@ public static class Program
                 if (argument.Length > 0 && root == null) { output.WriteLine("no object " + argument); break; }
                 foreach (var text in EngineLoop.Texts(root))
                     output.WriteLine(text.path + ": " + text.text.Replace("\r", "").Replace("\n", " | "));
+                break;
+            case "type":
+                int cut = argument.IndexOf(' ');
+                string path = cut < 0 ? argument : argument.Substring(0, cut);
+                var field = EngineLoop.Find(path);
+                if (field == null) output.WriteLine("no object " + path);
+                else if (!EngineLoop.Type(field, cut < 0 ? string.Empty : argument.Substring(cut + 1))) output.WriteLine("no input field " + path);
+                break;
+            case "hover":
+                var over = argument.Length == 0 ? null : EngineLoop.Find(argument);
+                if (argument.Length > 0 && over == null) output.WriteLine("no object " + argument);
+                else EngineLoop.Hover(over);
+                break;
+            case "clipboard":
+                output.WriteLine(GUIUtility.systemCopyBuffer);
                 break;
             case "quit":
                 EngineLoop.Quit();

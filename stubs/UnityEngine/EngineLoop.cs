@@ -50,6 +50,7 @@ namespace UnityEngine
         internal static readonly List<AsyncOperation> loads = new List<AsyncOperation>();
         static readonly Dictionary<string, Action> builders = new Dictionary<string, Action>();
         static Action pointerAction;
+        static GameObject pointed;
 
         public static void RegisterScene(string name, Action build)
         {
@@ -91,6 +92,7 @@ namespace UnityEngine
             Action pointer = pointerAction;
             pointerAction = null;
             pointer?.Invoke();
+            SendMouse(pointed, "OnMouseOver");
 
             List<MonoBehaviour> behaviours = RunStarts();
             foreach (MonoBehaviour mb in behaviours) Frame(mb, Life.UpdateMessage);
@@ -224,6 +226,7 @@ namespace UnityEngine
             var texts = new List<(string path, string text)>();
             foreach (GameObject go in objects)
             {
+                if (!Drawn(go)) continue;
                 foreach (Component c in go.components)
                 {
                     if (!(c is Behaviour b) || !b.enabled) continue;
@@ -238,18 +241,57 @@ namespace UnityEngine
             return texts;
         }
 
-        // A player's click: the pointer enters, the button goes down (a frame), up (a frame), and the pointer leaves.
+        // An object under a Canvas that is not enabled is not drawn and takes no pointer events.
+        static bool Drawn(GameObject go)
+        {
+            for (Transform t = go.transformField; t is not null; t = t.parentField)
+                foreach (Component c in t.gameObjectField.components)
+                    if (c is Canvas canvas && !canvas.enabled) return false;
+            return true;
+        }
+
+        // Sets the text of the input field on the object, as typing would; false when it has none.
+        public static bool Type(GameObject go, string text)
+        {
+            foreach (Component c in go.components)
+            {
+                if (c is InputField input) input.text = text;
+                else if (c is TMP_InputField tmpInput) tmpInput.text = text;
+                else continue;
+                return true;
+            }
+            return false;
+        }
+
+        // The pointer leaves the object it was on and rests on this one (none: off every object), then a frame steps.
+        public static void Hover(GameObject go)
+        {
+            PointTo(go);
+            Step(FrameTime);
+        }
+
+        static void PointTo(GameObject go)
+        {
+            if (ReferenceEquals(pointed, go)) return;
+            SendMouse(pointed, "OnMouseExit");
+            SendPointer<IPointerExitHandler>(pointed, 0, (h, e) => h.OnPointerExit(e));
+            pointed = go;
+            SendMouse(go, "OnMouseEnter");
+            SendPointer<IPointerEnterHandler>(go, 0, (h, e) => h.OnPointerEnter(e));
+        }
+
+        // A player's click: the pointer enters, the button goes down (a frame), up (a frame), and the pointer
+        // leaves, unless it rested there before.
         public static void Click(GameObject go, int button = 0)
         {
             KeyCode mouse = KeyCode.Mouse0 + button;
-            SendMouse(go, "OnMouseEnter");
-            SendPointer<IPointerEnterHandler>(go, button, (h, e) => h.OnPointerEnter(e));
+            bool rested = ReferenceEquals(pointed, go);
+            PointTo(go);
             Input.Hold(mouse);
             pointerAction = () =>
             {
                 if (button == 0) SendMouse(go, "OnMouseDown");
                 SendPointer<IPointerDownHandler>(go, button, (h, e) => h.OnPointerDown(e));
-                SendMouse(go, "OnMouseOver");
             };
             Step(FrameTime);
             Input.Release(mouse);
@@ -261,17 +303,15 @@ namespace UnityEngine
                     SendMouse(go, "OnMouseUpAsButton");
                 }
                 SendPointer<IPointerClickHandler>(go, button, (h, e) => h.OnPointerClick(e));
-                SendMouse(go, "OnMouseOver");
             };
             Step(FrameTime);
-            SendMouse(go, "OnMouseExit");
-            SendPointer<IPointerExitHandler>(go, button, (h, e) => h.OnPointerExit(e));
+            if (!rested) PointTo(null);
         }
 
         // OnMouse* go to every behaviour of the object, unless it has colliders and all are off.
         static void SendMouse(GameObject go, string message)
         {
-            if (Object.IsNull(go) || !go.activeInHierarchy) return;
+            if (Object.IsNull(go) || !go.activeInHierarchy || !Drawn(go)) return;
             bool hasCollider = false, colliderOn = false;
             foreach (Component c in go.components)
                 if (c is Collider2D col)
@@ -287,7 +327,7 @@ namespace UnityEngine
         // Event system handlers: the first object up the parent chain that has one gets the event.
         static void SendPointer<T>(GameObject go, int button, Action<T, PointerEventData> call) where T : class
         {
-            if (Object.IsNull(go) || !go.activeInHierarchy) return;
+            if (Object.IsNull(go) || !go.activeInHierarchy || !Drawn(go)) return;
             var data = new PointerEventData(null) { button = (PointerEventData.InputButton)button };
             for (Transform t = go.transformField; t is not null; t = t.parentField)
             {
@@ -330,6 +370,7 @@ namespace UnityEngine
             loads.Clear();
             builders.Clear();
             pointerAction = null;
+            pointed = null;
             FrameTime = 1f / 30;
             Resources.Forget();
             Time.Reset();

@@ -21,7 +21,7 @@ public class AchievementsTests
         game.Run("click Orb");
         Assert.Equal(0, manager.AchievUnlocked.ValueInt);
 
-        string shown = game.Run("click Orb", "show UnlockMessage", "wait 0.2", "show Achievements");
+        string shown = game.Run("click Orb", "show UnlockMessage", "wait 0.2", "key A", "show Achievements");
         Assert.Equal(1, manager.AchievUnlocked.ValueInt);
         Assert.Equal(10, manager.AchievsPoints.ValueInt);
         Assert.Contains("UnlockMessage/labelPanel/label: <b>Achievement</b> | Clicker | <b>unlocked!</b>", shown);

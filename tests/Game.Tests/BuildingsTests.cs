@@ -263,18 +263,16 @@ public class BuildingsTests
     public void Job7_BuildingCounter() => Fresh.Run(() =>
     {
         var game = new GameRun();
-        game.Run("wait 2");
-        var counter = EngineLoop.Find("BuildingCounter").GetComponent<BuildingCounter>();
-        counter.input.text = "5";
-
-        string shown = game.Run("click BuildingCounter", "show BuildingCounter");
+        string shown = game.Run("wait 2", "type BuildingCounter/input 5", "click BuildingCounter", "show BuildingCounter");
 
         var gem = building(1);
         var cost = gem.CostBase * gem.cost_growth.Value.Pow(5) * 10;
         Assert.Contains("level: " + cost.ToReadableString("F2"), shown);
-        string[] lines = GUIUtility.systemCopyBuffer.Trim().Split('\n');
+        string[] lines = game.Run("clipboard").Trim().Split('\n');
         Assert.Equal(20, lines.Length);
         Assert.Equal(cost.ToReadableString("F2"), lines[0].Trim());
         Assert.Equal((gem.CostBase * gem.cost_growth.Value.Pow(1905) * 10).ToReadableString("F2"), lines[19].Trim());
+        shown = game.Run("type BuildingCounter/input 7", "click BuildingCounter", "show BuildingCounter");
+        Assert.Contains("level: " + (gem.CostBase * gem.cost_growth.Value.Pow(7) * 10).ToReadableString("F2"), shown);
     });
 }

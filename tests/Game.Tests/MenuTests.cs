@@ -31,6 +31,12 @@ public class MenuTests
         game.Run("key U");
         Assert.True(on(menu.Upgrades));
         Assert.False(on(menu.Achievements));
+        // A window switched off is not drawn and takes no clicks.
+        Assert.Equal("", game.Run("show Statistics"));
+        var showUnlocked = GameManager.Instance.AchievManager.Window.transform.Find("showUnlocked").GetComponent<UnityEngine.UI.Toggle>();
+        bool was = showUnlocked.isOn;
+        game.Run("click " + EngineLoop.PathOf(showUnlocked.gameObject));
+        Assert.Equal(was, showUnlocked.isOn);
 
         game.Run("key H");
         Assert.True(menu.Help.GetComponent<Canvas>().enabled);

@@ -89,15 +89,14 @@ public class SaveTests
             craft.window.grid.AddData(item);
             GameManager.Instance.Rubies.SetValue(25);
             GameManager.Instance.Shop.BuyVip(1);
-            game.Run("key BackQuote", "click Settings/Saves/Export");
-            File.WriteAllText(exported, Object.FindObjectOfType<OutSaveWindow>().Field.text);
+            string shown = game.Run("key BackQuote", "click Settings/Saves/Export", "show Settings/Saves/EditorLabel/Field");
+            File.WriteAllText(exported, shown.Substring(shown.IndexOf(": ") + 2).Trim());
         });
         Fresh.Run(() =>
         {
             var game = new GameRun();
-            game.Run("wait 1", "key BackQuote", "click Settings/Saves/Import");
-            Object.FindObjectOfType<OutSaveWindow>().Field.text = File.ReadAllText(exported);
-            game.Run("click Settings/Saves/EditorLabel/ImportButton");
+            game.Run("wait 1", "key BackQuote", "click Settings/Saves/Import",
+                "type Settings/Saves/EditorLabel/Field " + File.ReadAllText(exported), "click Settings/Saves/EditorLabel/ImportButton");
             GameManager g = GameManager.Instance;
             Assert.Equal(HeroesNames.Druid, g.CurrentHero.Hero.NameKey);
             Assert.Equal(1, g.Buildings[0].building.Level.ValueInt);
@@ -115,12 +114,10 @@ public class SaveTests
     {
         var game = new GameRun();
         game.Run("wait 1", "click Orb", "key BackQuote", "click Settings/Saves/Import");
-        var window = Object.FindObjectOfType<OutSaveWindow>();
         var mana = GameManager.Instance.Mana.Value;
         foreach (string garbage in new[] { "not a save", "aGVsbG8=", SaveData.ZipString("[1, 2]") })
         {
-            window.Field.text = garbage;
-            string shown = game.Run("click Settings/Saves/EditorLabel/ImportButton", "show Settings/Saves");
+            string shown = game.Run("type Settings/Saves/EditorLabel/Field " + garbage, "click Settings/Saves/EditorLabel/ImportButton", "show Settings/Saves");
             Assert.Contains("Label: Save data invalid.", shown);
         }
         Assert.Equal(mana, GameManager.Instance.Mana.Value);
