@@ -65,9 +65,9 @@ public class Achievement
 	{
 		if(!Unlocked)
 		{
+			Unlocked = true;
 			manager.AchievUnlocked.Change(1);
 			manager.AchievsPoints .Change( Reward);
-			Unlocked = true;
 			manager.unlock_message.Unlock(this);
 			OnChangeUnlock();
 		}

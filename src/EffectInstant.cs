@@ -414,6 +414,7 @@ public class EffectAddShadows : EffectInstant
 
         // The manager's IncomeMod multiplies the grant but is left out of Preview.
         shadows.ShadowEnergy.Change(ApplyW(time) * shadows.IncomeMod.Value);
+        Statistic.Change(Statistic.LSTotal, ApplyW(time) * shadows.IncomeMod.Value);
     }
 
     public override string Preview(string key = "")

@@ -22,6 +22,7 @@ public class PetPanel : MonoBehaviour
         foreach (Pet pet in pets)
         {
             pet.Init();
+            GameContext.ContextAddResource(ResourceType.Pet + "." + pet.NameKey, pet.Level);
             PetChoose choose = new GameObject(pet.NameKey.ToString()).AddComponent<PetChoose>();
             choose.transform.SetParent(transform);
             choose.Pet = pet;

@@ -38,6 +38,7 @@ public static class Statistic
     public static VariableBignumber ClickableCollectTotal = new VariableBignumber(0);
     public static VariableBignumber HCTotal = new VariableBignumber(0);
     public static VariableBignumber CTTotal = new VariableBignumber(0);
+    public static VariableBignumber LSTotal = new VariableBignumber(0);
     // Played and offline seconds over every session, which the save keeps.
     public static VariableBignumber PlayedTimeTotal = new VariableBignumber(0);
     public static VariableBignumber OfflineTimeTotal = new VariableBignumber(0);
@@ -79,6 +80,7 @@ public static class Statistic
         add(ResourceType.Hero, ResourceHero.MaxLevelAllTime, HeroMaxLevelAllTime);
         add(ResourceType.Hero, ResourceHero.HC, HCTotal);
         add(ResourceType.Hero, ResourceHero.CT, CTTotal);
+        add(ResourceType.Hero, ResourceHero.LS, LSTotal);
     }
 
     private static void add(ResourceType type, System.Enum key, Variable variable)

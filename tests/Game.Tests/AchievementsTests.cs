@@ -106,7 +106,7 @@ public class AchievementsTests
         Assert.Equal(common - 1, manager.Window.scroll.Data.Count);
         Assert.DoesNotContain(manager.Window.scroll.Data, x => x.Unlocked);
         cell.ShowTip();
-        Assert.Contains("<b>Automaton</b>", manager.Tip.label.text);
+        Assert.Contains("<b>Clicker II</b>", manager.Tip.label.text);
 
         game.Run("key Escape");
         Assert.False(manager.Window.gameObject.activeSelf);
