@@ -13,6 +13,8 @@ public class Paragons : MonoBehaviour
     public System.Action onChangeLVL;
 
     public int Level;
+    /// <summary>The highest level whose award was given (8: crafting resources, 22: enchanting dust); the save keeps it.</summary>
+    public int Awarded;
 
     public bool AttributesIsAvailable => Level >= 1;
     public bool ChallengesIsAvailable => Level >= 2;
@@ -416,6 +418,18 @@ public class Paragons : MonoBehaviour
 
         for (int j = i; j < list.Count; j++)
             list[j].Deactivation();
+
+        if (Level >= 8 && Awarded < 8)
+        {
+            foreach (VariableInt stock in GameManager.Instance.Craft.map.Values)
+                stock.Change(2000);
+            Awarded = 8;
+        }
+        if (Level >= 22 && Awarded < 22)
+        {
+            GameManager.Instance.Craft.EnchantingDust.Change(2000);
+            Awarded = 22;
+        }
 
         if (Level != lastlvl)
         {

@@ -71,6 +71,8 @@ public class SaveData
     public BigNumber CraftingExp;
     public BigNumber GatheringExp;
     public GamblingToSave Gambling;
+    /// <summary>The highest paragon level whose award was given.</summary>
+    public int ParagonAwarded;
     /// <summary>IDs of the items made, newest first, and of the items worn.</summary>
     public List<int> Items;
     public List<int> ItemsWorn;

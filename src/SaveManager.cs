@@ -134,6 +134,7 @@ public class SaveManager
         save.CraftingExp = game.Craft.Crafting.totalExp;
         save.GatheringExp = game.Craft.Gathering.totalExp;
         save.Gambling = game.Craft.window.gambling.Save();
+        save.ParagonAwarded = game.Paragon.Awarded;
         // The list is made with the first item, which may not have come yet.
         save.Items = (game.Craft.window.grid.Data ?? new List<Item>()).ConvertAll(x => x.ID);
         save.ItemsWorn = game.Craft.window.doll.Slots.FindAll(x => x.Item != null).ConvertAll(x => x.Item.ID);
@@ -246,6 +247,7 @@ public class SaveManager
         game.Craft.Gathering.totalExp = save.GatheringExp;
         game.Craft.Gathering.Recalculate(1000, 2);
         game.Craft.window.gambling.Load(save.Gambling);
+        game.Paragon.Awarded = save.ParagonAwarded;
         // The items made go back into the list, oldest first (those already there stay), and are
         // worn again where the paragon level of the save opens their slots.
         game.Paragon.CheckLevel();

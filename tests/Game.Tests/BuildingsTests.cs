@@ -100,10 +100,7 @@ public class BuildingsTests
         GameManager.Instance.Mana.SetValue(new BigNumber("1e12"));
         Assert.False(EngineLoop.Find("Buildings/BuyAmount").transform.Find("LeftBA").gameObject.activeSelf);
         // The arrows come with paragon level 20.
-        // Paragon levels follow their requirements each second: held at 20 here.
-        Statistic.TimeSession.OnChange -= GameManager.Instance.Paragon.CheckLevel;
-        GameManager.Instance.Paragon.Level = 20;
-        GameManager.Instance.Paragon.onChangeLVL();
+        GameRun.Paragon(20);
 
         game.Run("key DownArrow", "wait 0.5");
         foreach (var visual in GameManager.Instance.Buildings) Assert.Equal(1, visual.building.Level.ValueInt);

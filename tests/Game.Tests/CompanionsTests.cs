@@ -156,16 +156,15 @@ public class CompanionsTests
         Statistic.AutoClicks.SetValue(100000);
         g.AttributeManager.Panel.dominance.parameter.Level.SetValue(30);
         g.LevelReduction.SetValue(80);
-        g.Paragon.Level = 5;
+        GameRun.Paragon(4);
+        pet(PetNames.Pixie).RecalculateLevel(100);
+        Assert.False(ent.IsAvailable());
 
+        GameRun.Paragon(5);
         pet(PetNames.Pixie).RecalculateLevel(99);
         Assert.False(ent.IsAvailable());
         pet(PetNames.Pixie).RecalculateLevel(100);
         Assert.True(ent.IsAvailable());
-        g.Paragon.Level = 4;
-        Assert.False(ent.IsAvailable());
-
-        g.Paragon.Level = 5;
         ent.OnPointerClick(null);
         Assert.IsType<Ent>(g.CurrentPet.Pet);
         Assert.Equal(0, EngineLoop.ErrorCount);

@@ -8,12 +8,11 @@ public class CraftingTests
 {
     static CraftManager craft => GameManager.Instance.Craft;
 
-    // The paragon level given, held there (the paragons would count it again each second).
+    // The paragon level given, through its requirements, in a save whose paragon awards were given.
     static void paragon(int level)
     {
-        Paragons p = GameManager.Instance.Paragon;
-        Statistic.TimeSession.OnChange -= p.CheckLevel;
-        p.Level = level;
+        GameManager.Instance.Paragon.Awarded = 22;
+        GameRun.Paragon(level);
     }
 
     static void resources(int amount)

@@ -3,6 +3,7 @@
 // engine stand-in's static state as a new process would have it.
 using System;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Runtime.ExceptionServices;
 using System.Runtime.Loader;
@@ -20,6 +21,35 @@ public sealed class GameRun
         if (!keepSave && Directory.Exists(SaveFolder)) Directory.Delete(SaveFolder, true);
         EngineLoop.DataFolder = SaveFolder;
         Program.Boot();
+    }
+
+    /// <summary>
+    /// Sets what the paragon levels up to the one given ask, as a long-play save holds it (the
+    /// achievements as each category's level), and counts the level as loading a save does.
+    /// </summary>
+    public static void Paragon(int level)
+    {
+        GameManager gm = GameManager.Instance;
+        Action<int> achievements = k => gm.AchievManager.Load(gm.AchievManager.AchievList.FindAll(x => (int)x.Key < 300).ToDictionary(x => x.Key.ToString(), x => k));
+        Action[] needs =
+        {
+            () => Reborn.Souls.SetValue((BigNumber)"1e10"), () => gm.AttributeManager.Total.SetValue(50),
+            () => gm.ChallengeManager.CompletedChallenges.SetValue(12), () => achievements(4),
+            () => Reborn.Souls.SetValue((BigNumber)"1e60"), () => { }, // the points come with the achievements
+            () => Statistic.HeroMaxLevelAllTime.SetValue(110), () => Reborn.Souls.SetValue((BigNumber)"1e80"),
+            () => gm.AttributeManager.Total.SetValue(300), () => achievements(6),
+            () => Statistic.TotalResourcesCollected.SetValue(10000), () => Reborn.Souls.SetValue((BigNumber)"1e120"),
+            () => Statistic.UnlockedItems.SetValue(5), () => Statistic.UnlockedByTiers[1].SetValue(4),
+            () => gm.ChallengeManager.CompletedChallenges.SetValue(60), () => achievements(7),
+            () => Statistic.UnlockedByTiers[3].SetValue(2), () => Reborn.Souls.SetValue((BigNumber)"1e160"),
+            () => Statistic.HeroMaxLevelAllTime.SetValue(130), () => gm.AttributeManager.Total.SetValue(500),
+            () => achievements(8), () => Reborn.Souls.SetValue((BigNumber)"1e200"),
+            () => Statistic.ResourcesCollected[4].SetValue(2000), () => Reborn.Souls.SetValue((BigNumber)"1e240"),
+            () => Statistic.HeroMaxLevelAllTime.SetValue(150), () => { },
+            () => gm.AttributeManager.Total.SetValue(700), () => Reborn.Souls.SetValue((BigNumber)"1e280"),
+        };
+        for (int i = 0; i < level; i++) needs[i]();
+        gm.Paragon.CheckLevel();
     }
 
     /// <summary>Runs the commands and gives what they printed.</summary>

@@ -61,7 +61,7 @@ public class MenuTests
         var gm = GameManager.Instance;
         game.Run("key O");
         Assert.False(gm.AttributeManager.Panel.gameObject.activeSelf);
-        gm.Paragon.Level = 1;
+        GameRun.Paragon(1);
         game.Run("key O");
         Assert.True(gm.AttributeManager.Panel.gameObject.activeSelf);
 

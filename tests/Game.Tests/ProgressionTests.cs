@@ -1,4 +1,6 @@
 // Issue "Exile, paragons and attributes": jobs 21-23.
+using System.Collections.Generic;
+using Newtonsoft.Json;
 using UnityEngine;
 using Xunit;
 
@@ -77,6 +79,46 @@ public class ProgressionTests
         Assert.True(gm.Paragon.transform.parent.GetComponent<Journal>().trial_switcher.button.interactable);
         Assert.Equal(0, EngineLoop.ErrorCount);
     });
+
+    [Fact]
+    public void Paragons_PastThreeByAchievements_AwardsOnce()
+    {
+        // A save the game made, edited to a long play: 300 achievements and what the levels to 8 ask.
+        Fresh.Run(() =>
+        {
+            new GameRun().Run("wait 1", "key Return");
+            SaveData save = SaveManager.Read(PlayerPrefs.GetString(SaveManager.Key));
+            save.Souls = (BigNumber)"1e80";
+            save.AttributesTotal = 50;
+            save.CompletedChallenges = 12;
+            save.Statistics["HeroMaxLevelAllTime"] = 110;
+            foreach (string key in new List<string>(save.Achievements.Keys))
+                save.Achievements[key] = key.StartsWith("Secret") ? 0 : 4;
+            PlayerPrefs.SetString(SaveManager.Key, SaveData.ZipString(JsonConvert.SerializeObject(save)));
+        });
+        Fresh.Run(() =>
+        {
+            var game = new GameRun(true);
+            game.Run("wait 2", "key I");
+            Assert.Equal(8, GameManager.Instance.Paragon.Level);
+            Assert.True(EngineLoop.Find("Equipment").activeSelf);
+            foreach (VariableInt stock in GameManager.Instance.Craft.map.Values)
+                Assert.Equal(2000, stock.ValueInt);
+            game.Run("key Return");
+        });
+        // Not again on the next start; the dust comes with level 22.
+        Fresh.Run(() =>
+        {
+            new GameRun(true).Run("wait 2");
+            var craft = GameManager.Instance.Craft;
+            Assert.Equal(8, GameManager.Instance.Paragon.Level);
+            Assert.Equal(2000, craft.Red.ValueInt);
+            GameRun.Paragon(22);
+            Assert.Equal(2000, craft.EnchantingDust.Value.ToInt());
+            Assert.Equal(2000, craft.Red.ValueInt);
+            Assert.Equal(0, EngineLoop.ErrorCount);
+        });
+    }
 
     [Fact]
     public void Job23_Attributes() => Fresh.Run(() =>
