@@ -77,6 +77,14 @@ public class GoodsManager : MonoBehaviour
         return key == Goods.BuffPack ? buff_pack_cost : goods[key].Cost;
     }
 
+    /// <summary>The price charged: the cost, less the current sale's discount on the good.</summary>
+    public int Price(Goods key)
+    {
+        Discounts.SaleItem item = discounts.current == null ? null : discounts.current.items.Find(x => x.name == key.ToString());
+        // Truncates the discounted price, so a cost of 30 at 15% off shows 25.
+        return item == null ? Cost(key) : (int)(Cost(key) * (1 - item.discount / 100f));
+    }
+
     public void Open()
     {
         Visual.gameObject.SetActive(true);
@@ -90,7 +98,7 @@ public class GoodsManager : MonoBehaviour
     /// <summary>Buys a good for rubies; with too few the real-money panel opens instead.</summary>
     public void Buy(Goods key)
     {
-        int cost = Cost(key);
+        int cost = Price(key);
         if (GameManager.Instance.Rubies.ValueInt < cost)
         {
             Visual.OpenReal();

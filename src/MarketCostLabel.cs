@@ -24,8 +24,7 @@ public class MarketCostLabel : MonoBehaviour {
         var item = d.current.items.FirstOrDefault(x => x.name == key.ToString());
         if(item != null)
         {
-            // Truncates the discounted price, so a cost of 30 at 15% off shows 25.
-            label.text = "<color=#ffa500ff>" + ((int)(cost * (1 - item.discount / 100f))).ToString() + "</color> (<s> " + cost + " </s>)";
+            label.text = "<color=#ffa500ff>" + GameManager.Instance.Shop.Price(key).ToString() + "</color> (<s> " + cost + " </s>)";
         }
         else
             label.text = cost.ToString();

@@ -100,6 +100,13 @@ public class MarketTests
         Assert.Contains("Market/Warp2/Cost/labelPanel/label: <color=#ffa500ff>17</color> (<s> 20 </s>)", shown);
         Assert.Contains("Market/Warp1/Cost/labelPanel/label: 5", shown);
         Assert.Contains("Market/Discount/stuffPanel/stuff: Warp2 -15%", shown);
+        // Bought at the price shown, refused below it.
+        GameManager.Instance.Rubies.SetValue(16);
+        game.Run("click Market/Warp2");
+        Assert.Equal(16, GameManager.Instance.Rubies.ValueInt);
+        GameManager.Instance.Rubies.SetValue(17);
+        game.Run("click Market/Warp2");
+        Assert.Equal(0, GameManager.Instance.Rubies.ValueInt);
     });
 
     [Fact]
