@@ -261,6 +261,7 @@ public class SaveManager
         }
         game.Craft.OnChange();
 
+        game.Shop.OffVip();
         game.Shop.VipTier = save.VipTier;
         game.Shop.Load();
         game.Shop.Warps = save.Warps;

@@ -169,6 +169,30 @@ public class MarketTests
     });
 
     [Fact]
+    public void Vip_ASaveLoadedOverAGameBringsItsTierOnly() => Fresh.Run(() =>
+    {
+        var game = signedIn();
+        var gm = GameManager.Instance;
+        string export()
+        {
+            string shown = game.Run("click Settings/Saves/Export", "show Settings/Saves/EditorLabel/Field");
+            return shown.Substring(shown.IndexOf(": ") + 2).Trim();
+        }
+        void import(string save) => game.Run("click Settings/Saves/Import", "type Settings/Saves/EditorLabel/Field " + save, "click Settings/Saves/EditorLabel/ImportButton", "wait 1");
+        gm.Rubies.SetValue(60);
+        game.Run("key M", "click Market/UpgradeButton", "wait 1", "key BackQuote");
+        string vip1 = export();
+        game.Run("click Market/UpgradeButton", "wait 1");
+        string vip2 = export();
+        // The VIP2 save's profit in a game of no other tier, then in a VIP1 game.
+        import(vip2);
+        var profit = gm.Profit.Value.ToDouble();
+        import(vip1);
+        import(vip2);
+        near(profit, gm.Profit.Value);
+    });
+
+    [Fact]
     public void Job36_AdsReward() => Fresh.Run(() =>
     {
         var game = new GameRun();
