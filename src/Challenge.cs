@@ -156,6 +156,11 @@ public class Challenge
 			GameManager.Instance.CurrentPet.Unblock();
 		}
 
+		if (!Rules.Market) {
+			GameManager.Instance.Shop.Load();
+			GameManager.Instance.BuffManager.OnBuffs();
+		}
+
 		if (Rules.Remove != null) {
 			Rules.Remove();
 		}

@@ -92,6 +92,25 @@ public class ChallengesTests
     });
 
     [Fact]
+    public void Challenge_EndBringsBackVipAndBuffs() => Fresh.Run(() =>
+    {
+        var game = new GameRun();
+        var gm = reach(game, 2);
+        gm.UserID = 5;
+        gm.Rubies.SetValue(30);
+        game.Run("key M", "click Market/UpgradeButton", "click Market/BuffPack", "key M", "wait 1");
+        var profit = gm.Profit.Value.ToDouble();
+
+        start(game);
+        game.Run("click Orb", "wait 1");
+        Assert.Null(gm.ChallengeManager.ActiveChallenge);
+        near(profit, gm.Profit.Value.ToDouble());
+        var left = gm.BuffManager.buffs[0].CurrentTime;
+        game.Run("wait 2");
+        Assert.True(gm.BuffManager.buffs[0].CurrentTime < left);
+    });
+
+    [Fact]
     public void Job25_Trial() => Fresh.Run(() =>
     {
         var game = new GameRun();
