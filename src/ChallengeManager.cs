@@ -87,15 +87,31 @@ public class ChallengeManager : MonoBehaviour
             Escape();
         Target.SetValue(0);
         GameManager.Instance.Ascend();
+        run(challenge);
+        if (onStart != null)
+            onStart();
+        UpdateText(challenge);
+    }
+
+    /// <summary>Sets the challenge of the ID given (a save's running one) going again; none for another ID.</summary>
+    public void Load(int id)
+    {
+        Challenge challenge = Challenges.Find(x => x.ID == id);
+        if (challenge == null)
+            return;
+        run(challenge);
+        UpdateText(challenge);
+    }
+
+    /// <summary>The challenge runs: its rules, its checks and the blind.</summary>
+    private void run(Challenge challenge)
+    {
         ActiveChallenge = challenge;
         challenge.ApplyRules();
         challenge.Subcribe();
         Blind.StartShowText(challenge.Rules.TimeLimit != 0);
         if (challenge.Rules.TimeLimit != 0)
             Blind.StartBlind(challenge.Rules.TimeLimit);
-        if (onStart != null)
-            onStart();
-        UpdateText(challenge);
     }
 
     /// <summary>The reward comes with the first completion; every completion counts.</summary>

@@ -62,6 +62,8 @@ public class SaveData
     /// <summary>IDs of the challenges completed at least once.</summary>
     public List<int> Challenges;
     public int CompletedChallenges;
+    /// <summary>The ID of the running challenge, 0 when none runs.</summary>
+    public int ActiveChallenge;
     public TrialSave Trials;
 
     public Dictionary<CraftResource, int> Resources;

@@ -124,6 +124,7 @@ public class SaveManager
 
         save.Challenges = game.ChallengeManager.Challenges.FindAll(x => x.Completed).ConvertAll(x => x.ID);
         save.CompletedChallenges = game.ChallengeManager.CompletedChallenges.ValueInt;
+        save.ActiveChallenge = game.ChallengeManager.ActiveChallenge == null ? 0 : game.ChallengeManager.ActiveChallenge.ID;
         save.Trials = game.Trials.Save();
 
         save.Resources = new Dictionary<CraftResource, int>();
@@ -159,6 +160,8 @@ public class SaveManager
     public void load_save(SaveData save)
     {
         GameManager game = GameManager.Instance;
+        // A challenge running when a save loads over the game ends first, as starting another ends it.
+        game.ChallengeManager.Escape();
         game.UpgradeManager.Load(save.Upgrades);
         BigNumber value;
         foreach (var counter in counters())
@@ -267,6 +270,8 @@ public class SaveManager
         game.Shop.Warps = save.Warps;
         game.Shop.GetMysts = save.GetMysts;
         game.Shop.Visual.RPacks = save.RPacks;
+        // The running challenge's rules take the VIP tier and the buffs loaded above off again.
+        game.ChallengeManager.Load(save.ActiveChallenge);
 
         game.Social.Load(save.Links);
         game.Calendar.Christmas.transform.Find("Gift").gameObject.SetActive(!save.ChristmasTaken);

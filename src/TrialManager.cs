@@ -90,10 +90,10 @@ public class TrialManager : MonoBehaviour
         regenerate(seconds);
     }
 
-    /// <summary>The runes, the counts, the time to the next rune and the rewards' pacers, for the save.</summary>
+    /// <summary>The running trial, the runes, the counts, the time to the next rune and the rewards' pacers, for the save.</summary>
     public TrialSave Save()
     {
-        var save = new TrialSave { completed = Completed.ValueInt, tries = tries, timer = timer, keys = Keys.ValueInt };
+        var save = new TrialSave { active = active, completed = Completed.ValueInt, tries = tries, timer = timer, keys = Keys.ValueInt };
         save.Add(DustGambling.DropType.Relic, rewards.relicDrop.tries, rewards.relicDrop.good);
         save.Add(DustGambling.DropType.Coin, rewards.coinsDrop.tries, rewards.coinsDrop.good);
         return save;
@@ -107,6 +107,9 @@ public class TrialManager : MonoBehaviour
         Keys.SetValue(save.keys);
         rewards.relicDrop.Load(save.Get(DustGambling.DropType.Relic));
         rewards.coinsDrop.Load(save.Get(DustGambling.DropType.Coin));
+        active = save.active;
+        if (active != -1)
+            trials[active].Load();
     }
 
     public void CompleteTrial()

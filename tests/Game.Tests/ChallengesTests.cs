@@ -111,6 +111,36 @@ public class ChallengesTests
     });
 
     [Fact]
+    public void ChallengeAndTrial_RunAgainAfterARestart()
+    {
+        Fresh.Run(() =>
+        {
+            var game = new GameRun();
+            var gm = reach(game, 3);
+            foreach (var c in gm.ChallengeManager.Challenges) c.Completed = true;
+            gm.Trials.Keys.SetValue(1);
+            game.Run("key T", "click Journal/Trials/StartButton", "click TrialConfirm/firstPanel/first", "click ConfirmWindow/Accept", "wait 3", "key Return", "quit");
+        });
+        Fresh.Run(() =>
+        {
+            var game = new GameRun(true);
+            Assert.Contains("Blind/labelPanel/label: 00:00:0", game.Run("wait 2", "show Blind"));
+            var gm = GameManager.Instance;
+            Assert.NotNull(gm.ChallengeManager.ActiveChallenge);
+            Assert.True(Statistic.TimeSession.ValueInt >= 4);
+            Assert.Equal(0, gm.Trials.active);
+            Assert.Equal(0, gm.Trials.Keys.ValueInt);
+
+            gm.ManaChange((BigNumber)"1e9");
+            gm.ChallengeManager.Target.SetValue(1);
+            game.Run("wait 1");
+            Assert.Null(gm.ChallengeManager.ActiveChallenge);
+            Assert.Equal(1, gm.Trials.Completed.ValueInt);
+            Assert.Equal(0, EngineLoop.ErrorCount);
+        });
+    }
+
+    [Fact]
     public void Job25_Trial() => Fresh.Run(() =>
     {
         var game = new GameRun();
