@@ -20,7 +20,8 @@ public class Calendar
 
     public string Word = "MYSTERY";
 
-    private int character;
+    /// <summary>The letters of the word found so far.</summary>
+    public int character;
 
     public void Init()
     {

@@ -88,6 +88,8 @@ public class SaveData
     /// <summary>Whether the Christmas and the Halloween gift were taken.</summary>
     public bool ChristmasTaken;
     public bool HalloweenTaken;
+    /// <summary>The letters of the calendar's word found so far.</summary>
+    public int WordLetters;
     public GalleryToSave Gallery;
     public DropToSave Bats;
 

@@ -147,6 +147,7 @@ public class SaveManager
         save.Links = game.Social.Save();
         save.ChristmasTaken = !game.Calendar.Christmas.transform.Find("Gift").gameObject.activeSelf;
         save.HalloweenTaken = !game.Calendar.Halloween.transform.Find("Gift").gameObject.activeSelf;
+        save.WordLetters = game.Calendar.character;
         save.Gallery = game.Gallery.Save();
         save.Bats = game.MBSpawner.Save();
         return save;
@@ -276,6 +277,7 @@ public class SaveManager
         game.Social.Load(save.Links);
         game.Calendar.Christmas.transform.Find("Gift").gameObject.SetActive(!save.ChristmasTaken);
         game.Calendar.Halloween.transform.Find("Gift").gameObject.SetActive(!save.HalloweenTaken);
+        game.Calendar.character = save.WordLetters;
         game.Gallery.Load(save.Gallery);
         game.MBSpawner.Load(save.Bats);
         game.VoidMana.SetValue(save.VoidMana);

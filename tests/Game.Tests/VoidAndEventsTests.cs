@@ -174,6 +174,25 @@ public class VoidAndEventsTests
     });
 
     [Fact]
+    public void HiddenWord_LettersFoundSurviveARestart()
+    {
+        Fresh.Run(() =>
+        {
+            var game = new GameRun();
+            game.Run("wait 2");
+            // Two secret bats caught, each moving the word on.
+            GameManager.Instance.Calendar.LoadCharacter();
+            GameManager.Instance.Calendar.LoadCharacter();
+            game.Run("key Return", "quit");
+        });
+        Fresh.Run(() =>
+        {
+            new GameRun(true).Run("wait 2");
+            Assert.Equal("S", GameManager.Instance.Calendar.GetCharacterS());
+        });
+    }
+
+    [Fact]
     public void SecretBats_SpellTheCalendarsWordThenStop() => Fresh.Run(() =>
     {
         var game = new GameRun();
