@@ -124,6 +124,7 @@ public class SaveManager
 
         save.Challenges = game.ChallengeManager.Challenges.FindAll(x => x.Completed).ConvertAll(x => x.ID);
         save.CompletedChallenges = game.ChallengeManager.CompletedChallenges.ValueInt;
+        save.ActiveChallenge = game.ChallengeManager.ActiveChallenge == null ? 0 : game.ChallengeManager.ActiveChallenge.ID;
         save.Trials = game.Trials.Save();
 
         save.Resources = new Dictionary<CraftResource, int>();
@@ -147,6 +148,7 @@ public class SaveManager
         save.Links = game.Social.Save();
         save.ChristmasTaken = !game.Calendar.Christmas.transform.Find("Gift").gameObject.activeSelf;
         save.HalloweenTaken = !game.Calendar.Halloween.transform.Find("Gift").gameObject.activeSelf;
+        save.WordLetters = game.Calendar.character;
         save.Gallery = game.Gallery.Save();
         save.Bats = game.MBSpawner.Save();
         return save;
@@ -160,6 +162,8 @@ public class SaveManager
     public void load_save(SaveData save)
     {
         GameManager game = GameManager.Instance;
+        // A challenge running when a save loads over the game ends first, as starting another ends it.
+        game.ChallengeManager.Escape();
         game.UpgradeManager.Load(save.Upgrades);
         BigNumber value;
         foreach (var counter in counters())
@@ -263,15 +267,19 @@ public class SaveManager
         }
         game.Craft.OnChange();
 
+        game.Shop.OffVip();
         game.Shop.VipTier = save.VipTier;
         game.Shop.Load();
         game.Shop.Warps = save.Warps;
         game.Shop.GetMysts = save.GetMysts;
         game.Shop.Visual.RPacks = save.RPacks;
+        // The running challenge's rules take the VIP tier and the buffs loaded above off again.
+        game.ChallengeManager.Load(save.ActiveChallenge);
 
         game.Social.Load(save.Links);
         game.Calendar.Christmas.transform.Find("Gift").gameObject.SetActive(!save.ChristmasTaken);
         game.Calendar.Halloween.transform.Find("Gift").gameObject.SetActive(!save.HalloweenTaken);
+        game.Calendar.character = save.WordLetters;
         game.Gallery.Load(save.Gallery);
         game.MBSpawner.Load(save.Bats);
         game.VoidMana.SetValue(save.VoidMana);

@@ -100,6 +100,13 @@ public class MarketTests
         Assert.Contains("Market/Warp2/Cost/labelPanel/label: <color=#ffa500ff>17</color> (<s> 20 </s>)", shown);
         Assert.Contains("Market/Warp1/Cost/labelPanel/label: 5", shown);
         Assert.Contains("Market/Discount/stuffPanel/stuff: Warp2 -15%", shown);
+        // Bought at the price shown, refused below it.
+        GameManager.Instance.Rubies.SetValue(16);
+        game.Run("click Market/Warp2");
+        Assert.Equal(16, GameManager.Instance.Rubies.ValueInt);
+        GameManager.Instance.Rubies.SetValue(17);
+        game.Run("click Market/Warp2");
+        Assert.Equal(0, GameManager.Instance.Rubies.ValueInt);
     });
 
     [Fact]
@@ -159,6 +166,30 @@ public class MarketTests
         gm.Shop.Load();
         near(profit * 1.25, gm.Profit.Value);
         Assert.True(gm.Shop.VipIcon.gameObject.activeSelf);
+    });
+
+    [Fact]
+    public void Vip_ASaveLoadedOverAGameBringsItsTierOnly() => Fresh.Run(() =>
+    {
+        var game = signedIn();
+        var gm = GameManager.Instance;
+        string export()
+        {
+            string shown = game.Run("click Settings/Saves/Export", "show Settings/Saves/EditorLabel/Field");
+            return shown.Substring(shown.IndexOf(": ") + 2).Trim();
+        }
+        void import(string save) => game.Run("click Settings/Saves/Import", "type Settings/Saves/EditorLabel/Field " + save, "click Settings/Saves/EditorLabel/ImportButton", "wait 1");
+        gm.Rubies.SetValue(60);
+        game.Run("key M", "click Market/UpgradeButton", "wait 1", "key BackQuote");
+        string vip1 = export();
+        game.Run("click Market/UpgradeButton", "wait 1");
+        string vip2 = export();
+        // The VIP2 save's profit in a game of no other tier, then in a VIP1 game.
+        import(vip2);
+        var profit = gm.Profit.Value.ToDouble();
+        import(vip1);
+        import(vip2);
+        near(profit, gm.Profit.Value);
     });
 
     [Fact]
