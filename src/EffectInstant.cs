@@ -128,7 +128,7 @@ public class EffectAddProductionPeriodic : EffectAddProduction
 [Serializable]
 public class EffectAddOfflineProduction : EffectInstant
 {
-    public float diminishing_param;
+    public float diminishing_param = 1;
 
     public EffectAddOfflineProduction(float t)
     {

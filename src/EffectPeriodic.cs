@@ -151,13 +151,14 @@ public class EffectOrnaments : EffectDiminishing
     private Variable hc;
 
     public EffectOrnaments() {
-        hc = GameContext.GetResource("Exorcist.MaxCharges");
     }
 
     public override void Apply()
     {
         if (applyed)
             return;
+        // Looked up here: the spell book builds its effects before the Exorcist registers it.
+        hc = GameContext.GetResource("Exorcist.MaxCharges");
         // The bonus is stored so Delete subtracts the same amount even if the exponents change
         // while the effect is applied.
         bonus = getBonus();
