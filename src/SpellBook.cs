@@ -76,6 +76,11 @@ public class SpellBook
             case Spells.DayIntoNight:
             case Spells.ShadowsOfTheVoid:
             case Spells.UmbralRage: return new List<IEffect> { new SimpleEffect(gm.Profit, 0, 1), new DrainShadows(s.NameKey, 1, 0) };
+            case Spells.Smite: return new List<IEffect> { new EffectUseMega(1) };
+            case Spells.HallowedWritings: return new List<IEffect> { new EffectOrnaments() };
+            case Spells.FlashFire: return new List<IEffect> { new EffectAddOfflineProduction(20) };
+            case Spells.VoidPrison: return new List<IEffect> { new EffectAddCollectItem(1, 0.1f) };
+            case Spells.TemporalDistortion: return new List<IEffect> { new EffectFunction(() => { Time.timeScale += gm.CurrentHero.ClassBonusStacks.Value.ToFloat(); gm.CurrentHero.ClassBonusStacks.SetValue(0); }) };
         }
         if (s.Type == SpellTypeGroup.Evocation) return new List<IEffect> { new EffectAddProduction(20) };
         if (s.Type == SpellTypeGroup.Summoning) return new List<IEffect> { new EffectAutoClick(1, 1, 0, 0) };

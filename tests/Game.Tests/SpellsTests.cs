@@ -1,6 +1,7 @@
 // Issue "Spells: scrolls, casting, the spell book, spell effects, spell sets, shards and buffs":
 // jobs 8-13, then the rules they rest on.
 using System.Collections.Generic;
+using Newtonsoft.Json;
 using UnityEngine;
 using Xunit;
 
@@ -359,4 +360,108 @@ public class SpellsTests
         Assert.False(shown.activeSelf);
         Assert.Equal(0, EngineLoop.ErrorCount);
     });
+
+    // A save the game made, edited: the class given unlocked and played, a hundred mana gems, the
+    // spell in the first scroll with a charge, and what more the edit sets; the next start loads it.
+    static void save(HeroesNames hero, Spells key, System.Action<SaveData> edit = null)
+    {
+        new GameRun().Run("wait 1", "key Return");
+        SaveData save = SaveManager.Read(PlayerPrefs.GetString(SaveManager.Key));
+        save.Classes.Add(hero);
+        save.Hero = hero;
+        save.Buildings[0] = 100;
+        save.Scrolls[0] = key;
+        save.Spells[key].charges = 1;
+        if (edit != null) edit(save);
+        PlayerPrefs.SetString(SaveManager.Key, SaveData.ZipString(JsonConvert.SerializeObject(save)));
+    }
+
+    [Fact]
+    public void SmiteGivesHallowedClicksMana()
+    {
+        Fresh.Run(() => save(HeroesNames.Exorcist, Spells.Smite));
+        Fresh.Run(() =>
+        {
+            var game = new GameRun(true);
+            game.Run("wait 1");
+            var mana = GameManager.Instance.Mana.Value;
+            game.Run("click Scrolls/Scroll1");
+            Assert.Equal(2UL, Statistic.HCTotal.ValueInt);
+            Assert.True(GameManager.Instance.Mana.Value - mana >= 2 * GameManager.Instance.Orb.click_profit.Value * GameContext.GetResource("Exorcist.MegaProfit").Value);
+        });
+    }
+
+    [Fact]
+    public void HallowedWritingsRaisesMaxHallowedClicksWhileItLasts()
+    {
+        Fresh.Run(() => save(HeroesNames.Heretic, Spells.HallowedWritings, s => s.VoidMana = new BigNumber("1e6")));
+        Fresh.Run(() =>
+        {
+            var game = new GameRun(true);
+            game.Run("wait 1");
+            int bonus = GameManager.Instance.VoidMana.Value.Exponent;
+            Assert.True(bonus >= 5);
+            string shown = game.Run("click Scrolls/Scroll1", "show Hero");
+            Assert.Contains("mega_clicks(Clone)/labelPanel/label: 0/" + (10 + bonus), shown);
+            shown = game.Run("wait 61", "show Hero");
+            Assert.Contains("mega_clicks(Clone)/labelPanel/label: 1/10", shown);
+        });
+    }
+
+    [Fact]
+    public void FlashFireGrantsOfflineProduction()
+    {
+        Fresh.Run(() => save(HeroesNames.Umbramancer, Spells.FlashFire, s => s.Attributes[3] = 10));
+        Fresh.Run(() =>
+        {
+            var game = new GameRun(true);
+            game.Run("wait 1");
+            GameManager gm = GameManager.Instance;
+            var mana = gm.Mana.Value;
+            game.Run("click Scrolls/Scroll1");
+            var expected = gm.PPS.Value * 20 * 2 * gm.OfflineProduction.Value;
+            Assert.InRange((gm.Mana.Value - mana).ToDouble(), expected.ToDouble(), expected.ToDouble() + gm.PPS.Value.ToDouble());
+        });
+    }
+
+    [Fact]
+    public void VoidPrisonCollectsVoidEntities()
+    {
+        Fresh.Run(() => save(HeroesNames.Voidmancer, Spells.VoidPrison));
+        Fresh.Run(() =>
+        {
+            var game = new GameRun(true);
+            game.Run("wait 1", "click Scrolls/Scroll1");
+            Assert.Equal(2UL, Statistic.ClickableCollect.ValueInt);
+            Assert.True(GameManager.Instance.VoidMana.Value > 0);
+            game.Run("wait 10.1");
+            Assert.Equal(4UL, Statistic.ClickableCollect.ValueInt);
+        });
+    }
+
+    [Fact]
+    public void TemporalDistortionSpendsCompressedTime()
+    {
+        Fresh.Run(() => save(HeroesNames.Chronomancer, Spells.TemporalDistortion, s => s.SubResource = 1000));
+        Fresh.Run(() =>
+        {
+            var game = new GameRun(true);
+            game.Run("wait 1");
+            GameManager gm = GameManager.Instance;
+            var mana = gm.Mana.Value;
+            game.Run("wait 1");
+            var before = gm.Mana.Value - mana;
+            float spent = gm.CurrentHero.ClassBonusStacks.Value.ToFloat();
+            Assert.True(spent >= 5);
+            game.Run("click Scrolls/Scroll1");
+            Assert.InRange(Time.timeScale, 1 + spent, Mathf.Min(1.1f + spent, 10));
+            Assert.InRange(gm.CurrentHero.ClassBonusStacks.Value.ToDouble(), 0, 0.01);
+            mana = gm.Mana.Value;
+            game.Run("wait 1");
+            Assert.True(gm.Mana.Value - mana > before * 4);
+            game.Run("wait 70");
+            Assert.Equal(1, Time.timeScale);
+            Assert.Equal(0, EngineLoop.ErrorCount);
+        });
+    }
 }
