@@ -164,6 +164,8 @@ public class SaveManager
         GameManager game = GameManager.Instance;
         // A challenge running when a save loads over the game ends first, as starting another ends it.
         game.ChallengeManager.Escape();
+        // The achievements first, so that the counters loaded after them unlock only those not yet earned.
+        game.AchievManager.Load(save.Achievements);
         game.UpgradeManager.Load(save.Upgrades);
         BigNumber value;
         foreach (var counter in counters())
@@ -217,7 +219,6 @@ public class SaveManager
 
         foreach (Buff buff in game.BuffManager.buffs)
             buff.SetTime(save.Buffs[buff.ID]);
-        game.AchievManager.Load(save.Achievements);
         AttributeManager attributes = game.AttributeManager;
         AttributeBar[] bars = attributes.Bars();
         for (int i = 0; i < bars.Length; i++)

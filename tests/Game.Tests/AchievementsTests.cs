@@ -66,21 +66,28 @@ public class AchievementsTests
     });
 
     [Fact]
-    public void LoadedLevels_CountWithoutPopUps() => Fresh.Run(() =>
+    public void EarnedLevels_ComeBackAfterARestartWithoutPopUps()
     {
-        var game = new GameRun();
-        game.Run("wait 2");
-        var manager = GameManager.Instance.AchievManager;
+        Fresh.Run(() =>
+        {
+            var game = new GameRun();
+            game.Run("wait 2");
+            Statistic.Clicks.SetValue(99);
+            game.Run("click Orb", "key Return", "quit");
+        });
+        Fresh.Run(() =>
+        {
+            var game = new GameRun(true);
+            game.Run("wait 2");
+            var manager = GameManager.Instance.AchievManager;
+            Assert.Equal(1, manager.AchievUnlocked.ValueInt);
+            Assert.Equal(10, manager.AchievsPoints.ValueInt);
+            Assert.Equal("", game.Run("show UnlockMessage"));
 
-        manager.Load(new Dictionary<string, int> { { "Click", 1 }, { "Mana", 1 } });
-        Assert.Equal(2, manager.AchievUnlocked.ValueInt);
-        Assert.Equal(20, manager.AchievsPoints.ValueInt);
-        Assert.False(manager.unlock_message.gameObject.activeSelf);
-        Assert.Equal(1, manager.Save()["Click"]);
-
-        Statistic.AutoClicksTotal.SetValue(1000);
-        Assert.True(manager.unlock_message.gameObject.activeSelf);
-    });
+            Statistic.AutoClicksTotal.SetValue(1000);
+            Assert.Contains("Automaton", game.Run("show UnlockMessage"));
+        });
+    }
 
     [Fact]
     public void Job27_AchievementsWindow() => Fresh.Run(() =>
