@@ -99,7 +99,6 @@ public class BigNumber
     }
 
     public static implicit operator BigNumber(int value) { return new BigNumber(value); }
-    public static implicit operator BigNumber(long value) { return new BigNumber(value); }
     public static implicit operator BigNumber(float value) { return new BigNumber(value); }
     public static implicit operator BigNumber(double value) { return new BigNumber(value); }
     public static implicit operator BigNumber(ulong value) { return new BigNumber(value); }

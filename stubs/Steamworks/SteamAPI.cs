@@ -113,12 +113,6 @@ namespace Steamworks
 			}
 		}
 
-		public static void Shutdown()
-		{
-			IsRunning = false;
-			pending.Clear();
-		}
-
 		internal static void Post(Action callback)
 		{
 			pending.Enqueue(callback);

@@ -18,9 +18,6 @@ namespace Steamworks
 		// Null until a UserStatsReceived callback has brought the stored values in.
 		private static Store current;
 
-		/// <summary>The user's stats as last received or set (StoreStats writes them to the file).</summary>
-		public static IReadOnlyDictionary<string, int> Stats => current?.Stats;
-
 		/// <summary>The user's achievements as last received or set (true = unlocked).</summary>
 		public static IReadOnlyDictionary<string, bool> Achievements => current?.Achievements;
 

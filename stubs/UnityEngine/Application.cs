@@ -1,7 +1,6 @@
 // Stand-in for UnityEngine's Application, Debug, GUIUtility and Cursor (no engine here): values kept for the host to read.
 using System;
 using System.Collections.Generic;
-using System.IO;
 
 namespace UnityEngine
 {
@@ -9,16 +8,6 @@ namespace UnityEngine
     {
         // Every url the game asked to open, in order.
         public static readonly List<string> OpenedURLs = new List<string>();
-
-        public static string persistentDataPath
-        {
-            get
-            {
-                string folder = EngineLoop.DataFolder;
-                Directory.CreateDirectory(folder);
-                return folder;
-            }
-        }
 
         public static void OpenURL(string url) => OpenedURLs.Add(url);
 
@@ -40,7 +29,7 @@ namespace UnityEngine
         public static string systemCopyBuffer { get; set; } = "";
     }
 
-    public enum CursorMode { Auto, ForceSoftware }
+    public enum CursorMode { ForceSoftware }
 
     public static class Cursor
     {

@@ -43,9 +43,7 @@ namespace UnityEngine
         internal Material() { }
 
         public void SetFloat(string name, float value) => floats[name] = value;
-        public float GetFloat(string name) => floats.TryGetValue(name, out float v) ? v : 0f;
         public void SetColor(string name, Color value) => colors[name] = value;
-        public Color GetColor(string name) => colors.TryGetValue(name, out Color v) ? v : new Color(0, 0, 0, 0);
     }
 
     public sealed class AudioClip : Object
@@ -62,34 +60,10 @@ namespace UnityEngine
         public string text { get; }
     }
 
-    public struct Keyframe
-    {
-        public float time, value;
-
-        public Keyframe(float time, float value) { this.time = time; this.value = value; }
-    }
-
     [Serializable]
     public class AnimationCurve
     {
-        public Keyframe[] keys;
-
-        public AnimationCurve() : this(new Keyframe[0]) { }
-
-        public AnimationCurve(params Keyframe[] keys) { this.keys = keys ?? new Keyframe[0]; }
-
-        // Straight lines between the keys (held flat past the ends); 1 when there are no keys.
-        public float Evaluate(float time)
-        {
-            if (keys == null || keys.Length == 0) return 1f;
-            if (time <= keys[0].time) return keys[0].value;
-            for (int i = 1; i < keys.Length; i++)
-            {
-                if (time > keys[i].time) continue;
-                Keyframe a = keys[i - 1], b = keys[i];
-                return b.time > a.time ? a.value + (b.value - a.value) * (time - a.time) / (b.time - a.time) : b.value;
-            }
-            return keys[keys.Length - 1].value;
-        }
+        // A curve has no keys without a scene file: it stays at 1.
+        public float Evaluate(float time) => 1f;
     }
 }

@@ -57,11 +57,6 @@ namespace UnityEngine
                 if (ReferenceEquals(co.owner, this) && co.root == routine) co.done = true;
         }
 
-        public void StopCoroutine(Coroutine routine)
-        {
-            if (routine is not null && ReferenceEquals(routine.owner, this)) routine.done = true;
-        }
-
         public void StopAllCoroutines()
         {
             foreach (Coroutine co in EngineLoop.coroutines)

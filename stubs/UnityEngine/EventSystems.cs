@@ -5,7 +5,7 @@ namespace UnityEngine.EventSystems
 
     public class PointerEventData
     {
-        public enum InputButton { Left = 0, Right = 1, Middle = 2 }
+        public enum InputButton { Left = 0, Right = 1 }
 
         public PointerEventData(EventSystem eventSystem) { }
 

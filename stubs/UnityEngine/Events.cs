@@ -13,8 +13,6 @@ namespace UnityEngine.Events
         [NonSerialized] readonly List<UnityAction> listeners = new List<UnityAction>();
 
         public void AddListener(UnityAction call) => listeners.Add(call);
-        public void RemoveListener(UnityAction call) => listeners.Remove(call);
-        public void RemoveAllListeners() => listeners.Clear();
 
         // Inspector-set listeners only: there are none without a scene file.
         public int GetPersistentEventCount() => 0;
@@ -31,7 +29,6 @@ namespace UnityEngine.Events
         [NonSerialized] readonly List<UnityAction<T0>> listeners = new List<UnityAction<T0>>();
 
         public void AddListener(UnityAction<T0> call) => listeners.Add(call);
-        public void RemoveListener(UnityAction<T0> call) => listeners.Remove(call);
 
         public void Invoke(T0 arg0)
         {

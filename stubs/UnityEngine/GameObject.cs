@@ -12,8 +12,6 @@ namespace UnityEngine
         // Set on root objects only: the scene whose root list holds this object.
         internal SceneData scene;
 
-        public GameObject() : this("New Game Object") { }
-
         public GameObject(string name) : this(name, EngineLoop.CreationScene) { }
 
         internal GameObject(string name, SceneData scene)

@@ -8,7 +8,7 @@ namespace UnityEngine
     public static class PlayerPrefs
     {
         const string FileName = "playerprefs.json";
-        // Each value is an int, a float or a string.
+        // Each value is an int or a string.
         static Dictionary<string, object> values;
 
         static string FilePath => Path.Combine(EngineLoop.DataFolder, FileName);
@@ -24,9 +24,9 @@ namespace UnityEngine
                     var saved = JsonSerializer.Deserialize<Dictionary<string, JsonElement>>(File.ReadAllText(FilePath));
                     foreach (var kv in saved)
                     {
-                        // Stored as {"i": 1} / {"f": 1.5} / {"s": "text"}.
+                        // Stored as {"i": 1} / {"s": "text"}.
                         foreach (JsonProperty p in kv.Value.EnumerateObject())
-                            values[kv.Key] = p.Name == "i" ? p.Value.GetInt32() : p.Name == "f" ? p.Value.GetSingle() : (object)p.Value.GetString();
+                            values[kv.Key] = p.Name == "i" ? p.Value.GetInt32() : (object)p.Value.GetString();
                     }
                 }
                 return values;
@@ -34,24 +34,14 @@ namespace UnityEngine
         }
 
         public static int GetInt(string key, int defaultValue = 0) => Values.TryGetValue(key, out object v) && v is int i ? i : defaultValue;
-        public static float GetFloat(string key, float defaultValue = 0f) => Values.TryGetValue(key, out object v) && v is float f ? f : defaultValue;
         public static string GetString(string key, string defaultValue = "") => Values.TryGetValue(key, out object v) && v is string s ? s : defaultValue;
 
         public static void SetInt(string key, int value) => Set(key, value);
-        public static void SetFloat(string key, float value) => Set(key, value);
         public static void SetString(string key, string value) => Set(key, value ?? "");
-
-        public static bool HasKey(string key) => Values.ContainsKey(key);
 
         public static void DeleteKey(string key)
         {
             Values.Remove(key);
-            Save();
-        }
-
-        public static void DeleteAll()
-        {
-            Values.Clear();
             Save();
         }
 
@@ -65,7 +55,7 @@ namespace UnityEngine
         {
             var saved = new Dictionary<string, Dictionary<string, object>>();
             foreach (var kv in Values)
-                saved[kv.Key] = new Dictionary<string, object> { [kv.Value is int ? "i" : kv.Value is float ? "f" : "s"] = kv.Value };
+                saved[kv.Key] = new Dictionary<string, object> { [kv.Value is int ? "i" : "s"] = kv.Value };
             Directory.CreateDirectory(EngineLoop.DataFolder);
             File.WriteAllText(FilePath, JsonSerializer.Serialize(saved));
         }
