@@ -270,14 +270,25 @@ namespace UnityEngine
             Step(FrameTime);
         }
 
+        // Pointer exit and enter reach, as in Unity, only the objects left or entered: not those above both.
         static void PointTo(GameObject go)
         {
             if (ReferenceEquals(pointed, go)) return;
+            Transform both = Object.IsNull(pointed) || Object.IsNull(go) ? null : Above(pointed, go);
             SendMouse(pointed, "OnMouseExit");
-            SendPointer<IPointerExitHandler>(pointed, 0, (h, e) => h.OnPointerExit(e));
+            SendPointer<IPointerExitHandler>(pointed, 0, (h, e) => h.OnPointerExit(e), both);
             pointed = go;
             SendMouse(go, "OnMouseEnter");
-            SendPointer<IPointerEnterHandler>(go, 0, (h, e) => h.OnPointerEnter(e));
+            SendPointer<IPointerEnterHandler>(go, 0, (h, e) => h.OnPointerEnter(e), both);
+        }
+
+        // The nearest object that holds both (either one included), or null.
+        static Transform Above(GameObject a, GameObject b)
+        {
+            for (Transform t = a.transformField; t is not null; t = t.parentField)
+                for (Transform u = b.transformField; u is not null; u = u.parentField)
+                    if (ReferenceEquals(t, u)) return t;
+            return null;
         }
 
         // A player's click: the pointer enters, the button goes down (a frame), up (a frame), and the pointer
@@ -324,12 +335,12 @@ namespace UnityEngine
                 if (c is MonoBehaviour mb && mb.awoken && !mb.dead) Life.Send(mb, message);
         }
 
-        // Event system handlers: the first object up the parent chain that has one gets the event.
-        static void SendPointer<T>(GameObject go, int button, Action<T, PointerEventData> call) where T : class
+        // Event system handlers: the first object up the parent chain (below stop) that has one gets the event.
+        static void SendPointer<T>(GameObject go, int button, Action<T, PointerEventData> call, Transform stop = null) where T : class
         {
             if (Object.IsNull(go) || !go.activeInHierarchy || !Drawn(go)) return;
             var data = new PointerEventData(null) { button = (PointerEventData.InputButton)button };
-            for (Transform t = go.transformField; t is not null; t = t.parentField)
+            for (Transform t = go.transformField; t is not null && !ReferenceEquals(t, stop); t = t.parentField)
             {
                 var handlers = new List<T>();
                 foreach (Component c in t.gameObjectField.components)
