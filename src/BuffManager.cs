@@ -24,6 +24,7 @@ public class BuffManager : MonoBehaviour
         Buff buff = new GameObject(id.ToString()).AddComponent<Buff>();
         buff.transform.SetParent(transform);
         buff.Description = description;
+        GameManager.JoinTip(buff, buff.ShowTip, buff.HideTip);
         buff.effect.Add(new SimpleEffect(GameContext.GetResource(target), 0, 2));
         buff.Init((int)id, 0);
         buff.gameObject.SetActive(false);

@@ -64,6 +64,7 @@ public class Chronomancer : Hero
         if (counter == null)
         {
             counter = GameObject.Instantiate<ChronoCounter>(Resources.Load<ChronoCounter>("chrono"));
+            GameManager.JoinTip(counter, counter.ShowTip, counter.HideTip);
             counter.transform.SetParent(GameManager.Instance.CurrentHero.transform);
             counter.transform.localPosition = new Vector3(-40f, -110f, 0);
             counter.transform.localScale = Vector3.one;

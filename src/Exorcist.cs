@@ -197,6 +197,7 @@ public class Exorcist : Hero {
 
     if (counter == null) {
 	  counter = GameObject.Instantiate(Resources.Load<MegaClicksCounter>("mega_clicks"));
+	  GameManager.JoinTip(counter, counter.ShowTip, counter.HideTip);
 	  counter.transform.SetParent(GameManager.Instance.CurrentHero.transform);
 	  counter.transform.localPosition = new Vector3(-40f, -110f, 0f);
 	  counter.transform.localScale = Vector3.one;

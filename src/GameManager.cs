@@ -116,6 +116,7 @@ public class GameManager : MonoBehaviour
 
         Orb = create<Orb>("Orb");
         Idle = create<Idle>("Idle");
+        JoinTip(Idle, Idle.ShowTip, Idle.HideTip);
         AnimatedText = create<AnimatedText>("AnimatedText");
         AnimatedText.text_prefab = UnityEngine.Resources.Load<FlyingTextAnimation>("flying_text");
         Visual = create<GameManagerVisual>("Screen");
@@ -161,6 +162,7 @@ public class GameManager : MonoBehaviour
         {
             bars[i] = child<AttributeBar>(panel, ((Attributes)i).ToString());
             bars[i].buy.onClick.AddListener(bars[i].Buy);
+            JoinTip(bars[i], bars[i].ShowTip, bars[i].HideTip);
             // A perk's fade icon sits in a holder of its own, which the bar places.
             for (int j = 1; j < GlobalData.Attributes[i].Count; j++)
                 bars[i].PerkFades.Add(child<UnityEngine.UI.Image>(child<Transform>(bars[i], "Perk" + j), "Fade"));
@@ -226,14 +228,19 @@ public class GameManager : MonoBehaviour
         for (int i = 1; i <= 6; i++) Scrolls.Scrolls.Add(child<Scroll>(Scrolls, "Scroll" + i));
         ShardsPoolVisual pool = child<ShardsPoolVisual>(Scrolls, "Pool");
         pool.Tip = pool.gameObject.AddComponent<MenuTip>();
+        JoinTip(pool, pool.ShowTip, pool.HideTip);
         SpellChoosePanel choose = Scrolls.ChoosePanel = create<SpellChoosePanel>("ChoosePanel");
         choose.gameObject.SetActive(false);
         child<UnityEngine.UI.Button>(choose, "Close").onClick.AddListener(choose.Close);
         EmptySpellChoose clear = child<EmptySpellChoose>(choose, "Clear");
         clear.gameObject.AddComponent<UnityEngine.UI.Button>().onClick.AddListener(clear.Choose);
         AutocastModes modes = choose.Autocast = child<AutocastModes>(choose, "Autocast");
-        child<UnityEngine.UI.Button>(modes, "Reckless").onClick.AddListener(modes.EnableCareless);
-        child<UnityEngine.UI.Button>(modes, "Careful").onClick.AddListener(modes.EnableCareful);
+        var reckless = child<UnityEngine.UI.Button>(modes, "Reckless");
+        reckless.onClick.AddListener(modes.EnableCareless);
+        JoinTip(reckless, modes.ShowCarelessTip, modes.HideTip);
+        var careful = child<UnityEngine.UI.Button>(modes, "Careful");
+        careful.onClick.AddListener(modes.EnableCareful);
+        JoinTip(careful, modes.ShowCarefulTip, modes.HideTip);
         SpellBook = new SpellBook();
         SetsPanel sets = SpellBook.SetsPanel = child<SetsPanel>(choose, "Sets");
         sets.prefab = child<SpellSet>(sets, "SpellSet");
@@ -315,6 +322,7 @@ public class GameManager : MonoBehaviour
             cauldron.Icons = new[] { UnityEngine.Resources.Load<Sprite>("Anima"), UnityEngine.Resources.Load<Sprite>("Matera"), UnityEngine.Resources.Load<Sprite>("Altera") };
             cauldron.sfx = cauldron.gameObject.AddComponent<AlchemistOrbSFX>();
             cauldron.Button.gameObject.AddComponent<UnityEngine.UI.Button>().onClick.AddListener(cauldron.Activate);
+            JoinTip(cauldron, cauldron.ShowTip, cauldron.HideTip);
         }
         // The Alchemist's secret recipe; its effect shows for a moment on each matching cast
         child<SecretRecipe>(classes.Find(HeroesNames.Alchemist).Orb, "SecretRecipe").transform.Find("ve").gameObject.SetActive(false);
@@ -417,8 +425,10 @@ public class GameManager : MonoBehaviour
         child<UnityEngine.UI.Button>(craft, "Close").onClick.AddListener(craft.Close);
         craft.tip = child<FlexTip>(craft, "Tip");
         craft.tip.gameObject.SetActive(false);
-        child<CraftingTip>(craft, "Crafting");
-        child<GatheringTip>(craft, "Gathering");
+        var crafting = child<CraftingTip>(craft, "Crafting");
+        JoinTip(crafting, crafting.ShowTip, crafting.HideTip);
+        var gathering = child<GatheringTip>(craft, "Gathering");
+        JoinTip(gathering, gathering.ShowTip, gathering.HideTip);
         craft.doll = child<ItemsDoll>(craft, "Doll");
         foreach (SlotKey key in Enum.GetValues(typeof(SlotKey)))
             for (int i = 1; i <= (key == SlotKey.Ring ? 2 : 1); i++)
@@ -577,6 +587,7 @@ public class GameManager : MonoBehaviour
         Shop.VipIcon = vipObject.AddComponent<VipUI>();
         Shop.VipIcon.icons = new[] { market.VIP1, market.VIP2, market.VIP3, market.VIP4, market.VIP5 };
         Shop.VipIcon.Tip.transform.parent.gameObject.SetActive(false);
+        JoinTip(Shop.VipIcon, Shop.VipIcon.ShowTip, Shop.VipIcon.HideTip);
         // The ads reward: production doubled for half an hour.
         var ads = create<AdsRewardManager>("Ads");
         ads.reward = ads.gameObject.AddComponent<AdsReward>();
@@ -589,6 +600,7 @@ public class GameManager : MonoBehaviour
         ads.bonus = child<AdsBonusUI>(ads, "Bonus");
         ads.bonus.target = ads.reward;
         ads.bonus.Tip.transform.parent.gameObject.SetActive(false);
+        JoinTip(ads.bonus, ads.bonus.ShowTip, ads.bonus.HideTip);
         ads.bonus.gameObject.SetActive(false);
 
         // Achievements and statistics (issue 9)
@@ -679,6 +691,14 @@ public class GameManager : MonoBehaviour
         b.transform.SetParent(parent);
         b.onClick.AddListener(action);
         return b.gameObject;
+    }
+
+    /// <summary>Shows a tip while the pointer rests on the object: show on entering, hide on leaving.</summary>
+    public static void JoinTip(Component owner, UnityEngine.Events.UnityAction show, UnityEngine.Events.UnityAction hide)
+    {
+        var hover = owner.gameObject.AddComponent<UIButton>();
+        hover.OnEnter.AddListener(show);
+        hover.OnExit.AddListener(hide);
     }
 
     void Start()

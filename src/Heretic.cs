@@ -115,6 +115,7 @@ public class Heretic : Hero
 		if (counter == null)
 		{
 			counter = UnityEngine.Object.Instantiate<MegaClicksCounter>(Resources.Load<MegaClicksCounter>("mega_clicks"));
+			GameManager.JoinTip(counter, counter.ShowTip, counter.HideTip);
 			counter.transform.SetParent(GameManager.Instance.CurrentHero.transform);
 			counter.transform.localPosition = new Vector3(-40, -110, 0);
 			counter.transform.localScale = Vector3.one;

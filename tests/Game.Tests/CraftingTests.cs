@@ -65,8 +65,8 @@ public class CraftingTests
         Assert.Equal(1, craft.Red.ValueInt);
         Assert.Equal(1, craft.Yellow.ValueInt);
         Assert.Equal(4UL, Statistic.TotalResourcesCollected.ValueInt);
-        EngineLoop.Find("Equipment/Gathering").GetComponent<GatheringTip>().ShowTip();
-        Assert.Contains("Equipment/Tip/labelPanel/label: <b>Gathering</b> |  | Level 0 | Progress: 4 / 1000", game.Run("show Equipment/Tip"));
+        Assert.Contains("Equipment/Tip/labelPanel/label: <b>Gathering</b> |  | Level 0 | Progress: 4 / 1000", game.Run("hover Equipment/Gathering", "show Equipment/Tip"));
+        Assert.Contains("label: <b>Crafting</b> |  | Level 0", game.Run("hover Equipment/Crafting", "show Equipment/Tip"));
 
         resources(250);
         string shown = game.Run("click Equipment/CreateNew/button", "show Equipment");

@@ -137,6 +137,7 @@ public class HeroesTests
         string shown = game.Run("wait 5", "show Hero");
         Assert.InRange(GameManager.Instance.CurrentHero.ClassBonusStacks.Value.ToDouble(), 0.9, 1.1);
         Assert.Contains("chrono(Clone)/labelPanel/label: 1/5", shown);
+        Assert.Contains("Hero/TipPanel/Tip: Compressed time: | 1 / 5", game.Run("hover Hero", "hover Hero/chrono(Clone)", "show Hero"));
 
         Time.timeScale = 30;
         game.Run("wait 0.1");
@@ -213,6 +214,7 @@ public class HeroesTests
 
         game.Run("click Orb/Alchemist/Button");
         Assert.Equal(Alchemist.Effect.Evocation, alchemist.active);
+        Assert.Contains("Tip/labelPanel/label: <b>Evocation Elixir</b> is active", game.Run("hover Orb/Alchemist", "show Tip"));
         Assert.True(alchemist.bonus_evo > 1);
         Assert.Equal(alchemist.bonus_evo, GameManager.Instance.Scrolls.EvocationEfficiency.Value);
 

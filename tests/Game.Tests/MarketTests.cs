@@ -123,6 +123,7 @@ public class MarketTests
         Assert.Same(gm.Shop.Visual.VIP1, gm.Shop.VipIcon.Icon.sprite);
         gm.Shop.Visual.Left.tip.Open();
         Assert.StartsWith("<b>VIP 1</b>", gm.Shop.Visual.Left.tip.Tips.text);
+        Assert.Contains("Vip/TipPanel/Tip: <b>VIP 1</b> |  | Increase profits by 25.00%", game.Run("hover Vip", "show Vip"));
         Assert.Contains("Market/VipLavelPanel/VipLavel: <sprite=0> 40", game.Run("show Market"));
 
         for (int i = 0; i < 4; i++) game.Run("click Market/UpgradeButton", "wait 1");
@@ -174,8 +175,7 @@ public class MarketTests
         game.Run("click Ads/Watch/button", "wait 1.5");
         Assert.True(ads.reward.Active);
         near(profit * 2, gm.Profit.Value);
-        ads.bonus.ShowTip();
-        Assert.Contains("Time left: 1s", game.Run("show Ads/Bonus"));
+        Assert.Contains("Time left: 1s", game.Run("hover Ads/Bonus", "show Ads/Bonus"));
         Assert.InRange(ads.bonus.CD.fillAmount, 0.4f, 0.7f);
 
         game.Run("wait 2");

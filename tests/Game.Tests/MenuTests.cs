@@ -155,6 +155,16 @@ public class MenuTests
     });
 
     [Fact]
+    public void Tips_ShowWhileThePointerRests() => Fresh.Run(() =>
+    {
+        var game = new GameRun();
+        Assert.Contains("Idle/TipPanel/Tip: <b>Idle mode</b> |  | <b>Off</b> |  | Increase production by 25.00%", game.Run("wait 2", "hover Idle", "wait 0.5", "show Idle"));
+        Assert.Contains("Scrolls/Pool/TipsPanel/Tips: Shards in pool ", game.Run("hover Scrolls/Pool", "show Scrolls"));
+        Assert.Contains("Tip: Disable 'Reckless' autocast mode.", game.Run("rclick Scrolls/Scroll1", "hover ChoosePanel/Autocast/Reckless", "show ChoosePanel/Autocast"));
+        Assert.Equal("", game.Run("hover", "show ChoosePanel/Autocast"));
+    });
+
+    [Fact]
     public void Job49_Helpers() => Fresh.Run(() =>
     {
         var game = new GameRun();

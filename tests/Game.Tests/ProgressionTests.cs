@@ -104,6 +104,7 @@ public class ProgressionTests
         game.Run("click AttributePanel/Intelligence/buy", "hold LeftControl", "click AttributePanel/Intelligence/buy",
             "release LeftControl", "hold LeftShift", "click AttributePanel/Intelligence/buy", "release LeftShift");
         Assert.Equal(31, intelligence.Level.ValueInt);
+        Assert.Contains("Tip: <b>Intelligence</b>  31", game.Run("hover AttributePanel/Intelligence", "show AttributePanel/Intelligence"));
         Assert.Equal(0, am.Free.ValueInt);
         // The main effect (+1% a point) and the perk at 10 (+25%).
         Assert.Equal(profit * 1.31 * 1.25, gm.Profit.Value.ToDouble(), 6);
