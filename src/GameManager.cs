@@ -643,6 +643,8 @@ public class GameManager : MonoBehaviour
         CurrentHero.OnSelect += cursor.UpdateCursor;
         var hideAll = create<HideAll>("HideAll");
         hideAll.list = new ListAnimation[] { BuildCreator.GetComponent<BuildingListAnimation>(), menu.Upgrades, menu.Statistics, menu.RebornWindow, menu.Achievements };
+        // Hidden, a window of the shared slot folds up to the top of its anchors.
+        for (int i = 1; i < hideAll.list.Length; i++) hideAll.list[i].CloseSize = 1;
         hideAll.gameObject.AddComponent<UIButton>().OnClick.AddListener(hideAll.Change);
         // The tutorial starts (OnEnable) once its panels are set.
         var tutorialObject = new GameObject("Tutorial");

@@ -172,12 +172,15 @@ public class MenuTests
         var hideAll = EngineLoop.Find("HideAll").GetComponent<HideAll>();
         Assert.Same(hideAll.CloseSprite, hideAll.Sprite.sprite);
         var list = GameManager.Instance.BuildCreator.GetComponent<BuildingListAnimation>();
+        var window = GameManager.Instance.UpgradeManager.GetComponent<UpgradeListAnimation>();
         game.Run("key Space", "wait 0.5");
         Assert.Same(hideAll.OpenSprite, hideAll.Sprite.sprite);
         Assert.Equal(list.CloseSpacing, list.Grid.spacing.y);
+        Assert.Equal(window.CloseSize, window._transform.anchorMin.y);
         game.Run("click HideAll", "wait 0.5");
         Assert.Same(hideAll.CloseSprite, hideAll.Sprite.sprite);
         Assert.Equal(list.OpenSpacing, list.Grid.spacing.y);
+        Assert.Equal(window.OpenSize, window._transform.anchorMin.y);
 
         var confirm = GameManager.Instance.ConfirmWindow;
         string done = "";
