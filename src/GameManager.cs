@@ -372,6 +372,9 @@ public class GameManager : MonoBehaviour
         bat.left = anchor("Left", -8);
         bat.right = anchor("Right", 8);
         bat.visual = child<MBonusTrigger>(bat, "Visual");
+        // The drop's picture and text show under the bat's message, which hides with the bat.
+        MBSpawner.transform.Find("image").SetParent(bat.message.transform);
+        MBSpawner.transform.Find("textPanel").SetParent(bat.message.transform);
         bat.visual.bonus = bat;
         bat.minVelocity = 2;
         bat.maxVelocity = 4;

@@ -90,10 +90,10 @@ public class VoidAndEventsTests
         string shown = game.Run("click Bats/Bat/Visual", "show Bats");
         Assert.Equal(1UL, Statistic.Bats.ValueInt);
         Assert.Equal(1UL, Statistic.BatsInExile.ValueInt);
-        Assert.Contains("Bats/textPanel/text: + 200.00", shown);
+        Assert.Contains("Bats/Bat/message/textPanel/text: + 200.00", shown);
         Assert.InRange(gm.VoidMana.Value.ToDouble(), 190, 200);
         Assert.False(bat.visual.gameObject.activeSelf);
-        game.Run("wait 2.1");
+        Assert.Equal("", game.Run("wait 2.1", "show Bats"));
         Assert.False(bat.gameObject.activeSelf);
         Assert.Equal(0, EngineLoop.ErrorCount);
     });
