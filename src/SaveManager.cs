@@ -180,6 +180,7 @@ public class SaveManager
         hero.PlayedTime.SetValue(save.HeroTime);
         hero.SkipedPlayedTime.SetValue(save.HeroSkipedTime);
         new SubResourceSave().Load(save.SubResource);
+        hero.Hero.PostLoad();
 
         PetSlot pet = game.CurrentPet;
         foreach (PetChoose choose in pet.PetPanel.Pets)

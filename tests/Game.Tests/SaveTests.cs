@@ -64,6 +64,29 @@ public class SaveTests
     }
 
     [Fact]
+    public void HereticKeepsUpgrade395AfterALoad()
+    {
+        Fresh.Run(() =>
+        {
+            new GameRun().Run("wait 1", "key Return");
+            SaveData save = SaveManager.Read(PlayerPrefs.GetString(SaveManager.Key));
+            save.Hero = HeroesNames.Heretic;
+            save.Classes.Add(HeroesNames.Heretic);
+            save.Upgrades.Add("395");
+            save.Buffs[(int)ResourcesGame.BuffProfit] = 600;
+            PlayerPrefs.SetString(SaveManager.Key, SaveData.ZipString(JsonConvert.SerializeObject(save)));
+        });
+        Fresh.Run(() =>
+        {
+            var game = new GameRun(true);
+            Assert.Contains("ChoosePanel/VoidPrison/", game.Run("wait 2", "rclick Scrolls/Scroll1", "show ChoosePanel"));
+            Assert.Contains("Hero/TipPanel/Tip: Generation Time: 40 sec.", game.Run("click ChoosePanel/Close", "hover Hero", "hover Hero/mega_clicks(Clone)", "show Hero"));
+            Assert.Contains("Buffs/BuffProfit/TipPanel/Tip: Production doubled. |  | Time left: 00:09:5", game.Run("hover Buffs/BuffProfit", "show Buffs"));
+            Assert.Equal("", game.Run("hover", "show Buffs"));
+        });
+    }
+
+    [Fact]
     public void SecondEnterWithinTenSecondsDoesNotSave() => Fresh.Run(() =>
     {
         var game = new GameRun();
