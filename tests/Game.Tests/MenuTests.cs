@@ -155,6 +155,16 @@ public class MenuTests
     });
 
     [Fact]
+    public void Tips_ShowWhileThePointerRests() => Fresh.Run(() =>
+    {
+        var game = new GameRun();
+        Assert.Contains("Idle/TipPanel/Tip: <b>Idle mode</b> |  | <b>Off</b> |  | Increase production by 25.00%", game.Run("wait 2", "hover Idle", "wait 0.5", "show Idle"));
+        Assert.Contains("Scrolls/Pool/TipsPanel/Tips: Shards in pool ", game.Run("hover Scrolls/Pool", "show Scrolls"));
+        Assert.Contains("Tip: Disable 'Reckless' autocast mode.", game.Run("rclick Scrolls/Scroll1", "hover ChoosePanel/Autocast/Reckless", "show ChoosePanel/Autocast"));
+        Assert.Equal("", game.Run("hover", "show ChoosePanel/Autocast"));
+    });
+
+    [Fact]
     public void Job49_Helpers() => Fresh.Run(() =>
     {
         var game = new GameRun();
@@ -162,12 +172,15 @@ public class MenuTests
         var hideAll = EngineLoop.Find("HideAll").GetComponent<HideAll>();
         Assert.Same(hideAll.CloseSprite, hideAll.Sprite.sprite);
         var list = GameManager.Instance.BuildCreator.GetComponent<BuildingListAnimation>();
+        var window = GameManager.Instance.UpgradeManager.GetComponent<UpgradeListAnimation>();
         game.Run("key Space", "wait 0.5");
         Assert.Same(hideAll.OpenSprite, hideAll.Sprite.sprite);
         Assert.Equal(list.CloseSpacing, list.Grid.spacing.y);
+        Assert.Equal(window.CloseSize, window._transform.anchorMin.y);
         game.Run("click HideAll", "wait 0.5");
         Assert.Same(hideAll.CloseSprite, hideAll.Sprite.sprite);
         Assert.Equal(list.OpenSpacing, list.Grid.spacing.y);
+        Assert.Equal(window.OpenSize, window._transform.anchorMin.y);
 
         var confirm = GameManager.Instance.ConfirmWindow;
         string done = "";
