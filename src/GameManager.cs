@@ -34,49 +34,49 @@ public class GameManager : MonoBehaviour
     public CloudSaveMessage SaveInfo;
     public CompareSaveWindow CompareSave;
 
-    // Buildings, buying and upgrades (issue 3)
+    // Buildings, buying and upgrades
     public List<BuildingVisual> Buildings;
     public BuildingCreator BuildCreator;
     public MultipleBuy MultyBuy;
     public MultipleBuy BuyPackPanel;
     public UpgradeManager UpgradeManager;
 
-    // Spells, scrolls and buffs (issue 4)
+    // Spells, scrolls and buffs
     public ScrollPanel Scrolls;
     public SpellBook SpellBook;
     public BuffManager BuffManager;
 
-    // Heroes (issue 5)
+    // Heroes
     public HeroSlot CurrentHero;
 
-    // Companions (issue 6)
+    // Companions
     public PetSlot CurrentPet;
 
-    // Exile, paragons and attributes (issue 7)
+    // Exile, paragons and attributes
     public Reborn Reborn;
     public Paragons Paragon;
     public AttributeManager AttributeManager;
 
-    // Challenges and trials (issue 8)
+    // Challenges and trials
     public ChallengeManager ChallengeManager;
     public TrialManager Trials;
 
-    // Achievements and statistics (issue 9)
+    // Achievements and statistics
     public AchievementManager AchievManager;
     public StatsWindow StatsWindow;
     public UpgradeListAnimation Statistics;
 
-    // Crafting (issue 10)
+    // Crafting
     public CraftManager Craft;
     public ResourceManager Resources;
 
-    // Market (issue 11)
+    // Market
     public GoodsManager Shop;
 
-    // Saving and loading (issue 12)
+    // Saving and loading
     public SaveManager SaveData;
 
-    // Void mana, bats, gallery and events (issue 13)
+    // Void mana, bats, gallery and events
     public VoidMana VoidManaManager;
     public VariableBignumber VoidMana;
     public BonusSpawner BonusSpawner;
@@ -84,7 +84,7 @@ public class GameManager : MonoBehaviour
     public Gallery Gallery;
     public Calendar Calendar;
 
-    // Menu, tooltips and dialogs (issue 14)
+    // Menu, tooltips and dialogs
     public FlexTip Tip;
     public Confirmation ConfirmWindow;
     public Links Social;
@@ -123,7 +123,7 @@ public class GameManager : MonoBehaviour
         SaveInfo = create<CloudSaveMessage>("SaveInfo");
         SaveInfo.gameObject.SetActive(false);
 
-        // Exile, paragons and attributes (issue 7)
+        // Exile, paragons and attributes
         Reborn = create<Reborn>("RebornWindow");
         UpgradeListAnimation rebornWindow = Reborn.gameObject.AddComponent<UpgradeListAnimation>();
         rebornWindow.canvas = Reborn.gameObject.AddComponent<DisableCanvas>();
@@ -178,7 +178,7 @@ public class GameManager : MonoBehaviour
         panel.empathy = bars[7];
         AttributeManager = new AttributeManager(panel);
 
-        // Buildings, buying and upgrades (issue 3)
+        // Buildings, buying and upgrades
         Buildings = new List<BuildingVisual>();
         BuildCreator = create<BuildingCreator>("Buildings");
         BuildCreator.gameObject.AddComponent<BuildingListAnimation>();
@@ -217,7 +217,7 @@ public class GameManager : MonoBehaviour
         buyAll.manager = UpgradeManager;
         buyAll.button.onClick.AddListener(UpgradeManager.BuyAll);
 
-        // Spells, scrolls and buffs (issue 4)
+        // Spells, scrolls and buffs
         T child<T>(Component parent, string name) where T : Component
         {
             var go = new GameObject(name);
@@ -265,11 +265,11 @@ public class GameManager : MonoBehaviour
         shard.MaxLifeTime = 5;
         BuffManager = create<BuffManager>("Buffs");
 
-        // Companions (issue 6)
+        // Companions
         CurrentPet = create<PetSlot>("Pet");
         CurrentPet.PetPanel = create<PetPanel>("PetPanel");
 
-        // Heroes (issue 5)
+        // Heroes
         CurrentHero = create<HeroSlot>("Hero");
         CurrentHero.Portrait = child<PortraitFrame>(CurrentHero, "Portrait");
         CharacterPanel character = create<CharacterPanel>("CharacterPanel");
@@ -337,7 +337,7 @@ public class GameManager : MonoBehaviour
             stance.clips[i] = UnityEngine.Resources.Load<AudioClip>(stances[i]);
         }
 
-        // Void mana, bats, gallery and events (issue 13)
+        // Void mana, bats, gallery and events
         VoidManaManager = create<VoidMana>("VoidMana");
         VoidManaManager.VoidCore = new BonusBehavior();
         BonusSpawner = create<BonusSpawner>("VoidEntities");
@@ -420,7 +420,7 @@ public class GameManager : MonoBehaviour
             button(tabs, key.ToString(), () => Gallery.Open(open));
         }
 
-        // Crafting (issue 10)
+        // Crafting
         Resources = new ResourceManager();
         Craft = new CraftManager();
         CraftWindow craft = Craft.window = create<CraftWindow>("Equipment");
@@ -493,7 +493,7 @@ public class GameManager : MonoBehaviour
         trade.left.key = CraftResource.Red;
         trade.right.key = CraftResource.Green;
 
-        // Challenges and trials (issue 8)
+        // Challenges and trials
         // The challenge and trial pages are the journal's; the rows of challenges come with Init.
         ChallengeManager = child<ChallengeManager>(journal, "ChallengeManager");
         ChallengeManager.gameObject.SetActive(false);
@@ -537,7 +537,7 @@ public class GameManager : MonoBehaviour
             result.gameObject.SetActive(false);
         }
 
-        // Market (issue 11)
+        // Market
         // The manager is also the menu's market entry, whose tip tells a guest why it stays shut.
         Shop = create<GoodsManager>("Shop");
         ShopTip shopTip = Shop.gameObject.AddComponent<ShopTip>();
@@ -606,7 +606,7 @@ public class GameManager : MonoBehaviour
         JoinTip(ads.bonus, ads.bonus.ShowTip, ads.bonus.HideTip);
         ads.bonus.gameObject.SetActive(false);
 
-        // Achievements and statistics (issue 9)
+        // Achievements and statistics
         AchievManager = create<AchievementManager>("AchievementManager");
         Statistics = create<UpgradeListAnimation>("Statistics");
         Statistics.canvas = Statistics.gameObject.AddComponent<DisableCanvas>();
@@ -614,7 +614,7 @@ public class GameManager : MonoBehaviour
         StatsWindow = create<StatsWindow>("StatsWindow");
         StatsWindow.gameObject.SetActive(false);
 
-        // Menu, tooltips and dialogs (issue 14)
+        // Menu, tooltips and dialogs
         Tip = create<FlexTip>("Tip");
         Tip.gameObject.SetActive(false);
         ConfirmWindow = create<Confirmation>("ConfirmWindow");
@@ -664,14 +664,14 @@ public class GameManager : MonoBehaviour
         };
         tutorialObject.SetActive(true);
 
-        // Cloud save and the store platform (issue 12)
+        // Cloud save and the store platform
         CompareSave = create<CompareSaveWindow>("CompareSaveWindow");
         button(CompareSave.transform, "LoadCloud", CompareSave.LoadCloud);
         button(CompareSave.transform, "LoadLocal", CompareSave.LoadLocal);
         button(CompareSave.transform, "Close", CompareSave.Close);
         CompareSave.gameObject.SetActive(false);
 
-        // Saving and loading (issue 12)
+        // Saving and loading
         SaveData = new SaveManager();
         // Export and import, in the settings menu; the field and its buttons show while in use.
         OutSaveWindow saves = child<OutSaveWindow>(menu.SettingsMenu, "Saves");
@@ -715,13 +715,13 @@ public class GameManager : MonoBehaviour
         register();
         Profit.OnChange += () => AddProfit(0);
 
-        // Exile, paragons and attributes (issue 7)
+        // Exile, paragons and attributes
         GameContext.ContextAddResource(ResourceType.Base + "." + ResourceBase.Souls, Reborn.Souls);
         GameContext.ContextAddResource(ResourceType.Base + "." + ResourceBase.SoulPower, Reborn.SoulPower);
         Reborn.Init();
         Reborn.Restart();
 
-        // Void mana, before the heroes and companions (issue 13)
+        // Void mana, before the heroes and companions
         VoidManaManager.Init();
         VoidMana = VoidManaManager.Value;
         GameContext.ContextAddResource(ResourceType.VoidMana + "." + ResourceVoidMana.Value, VoidMana);
@@ -731,33 +731,33 @@ public class GameManager : MonoBehaviour
         BonusSpawner.Init(VoidManaManager.VoidCore);
         MBSpawner.Init();
 
-        // Buildings, buying and upgrades (issue 3)
+        // Buildings, buying and upgrades
         UpgradeManager.Init();
 
-        // Spells, scrolls and buffs (issue 4)
+        // Spells, scrolls and buffs
         Scrolls.Init();
         SpellBook.Init();
         BuffManager.Init();
 
-        // Companions (issue 6)
+        // Companions
         CurrentPet.Init();
 
-        // Heroes (issue 5)
+        // Heroes
         CurrentHero.Init();
 
-        // Void mana, bats, gallery and events (issue 13)
+        // Void mana, bats, gallery and events
         Gallery.Init();
         CurrentHero.OnSelect += CurrentHero.Portrait.UpdateFrame;
         Calendar.Init();
 
-        // Crafting (issue 10)
+        // Crafting
         Craft.Init();
 
-        // Challenges and trials (issue 8)
+        // Challenges and trials
         ChallengeManager.Init();
         Trials.Init();
 
-        // Market (issue 11)
+        // Market
         Shop.Init();
         foreach (GoodsManager.Goods key in Enum.GetValues(typeof(GoodsManager.Goods)))
             Shop.Visual.transform.Find(key + "/Cost").GetComponent<MarketCostLabel>().cost = Shop.Cost(key);
@@ -766,20 +766,20 @@ public class GameManager : MonoBehaviour
         Social.wi.AddComponent<UnityEngine.UI.Button>().onClick.AddListener(Social.OpenWiki);
         Social.dc.AddComponent<UnityEngine.UI.Button>().onClick.AddListener(Social.OpenDiscord);
 
-        // Achievements and statistics (issue 9)
+        // Achievements and statistics
         AchievManager.Init();
 
-        // Paragons and attributes, once the counters and keys they read exist (issue 7)
+        // Paragons and attributes, once the counters and keys they read exist
         Paragon.Init();
         AttributeManager.Init();
 
-        // Menu, tooltips and dialogs (issue 14)
+        // Menu, tooltips and dialogs
 
-        // Saving and loading (issue 12)
+        // Saving and loading
         SaveData.LoadLocal();
         EnableAutoSave();
 
-        // Cloud save and the store platform (issue 12): once PlayFab has answered, the cloud save
+        // Cloud save and the store platform: once PlayFab has answered, the cloud save
         // is fetched and offered beside the local one loaded above; a guest is not signed in and
         // keeps the local.
         PlayFabManager.instance.OnLogin = () =>
@@ -902,7 +902,7 @@ public class GameManager : MonoBehaviour
         string save = SaveData.Export();
         PlayerPrefs.SetString(SaveManager.Key, save);
         PlayerPrefs.Save();
-        // Cloud save (issue 12): the same save string, once the cloud save has been settled.
+        // Cloud save: the same save string, once the cloud save has been settled.
         if (cloud_inited && PlayFabManager.instance.PlayfabLogIn) PlayFabManager.instance.SetUserData(save);
     }
 

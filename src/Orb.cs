@@ -24,11 +24,11 @@ public class Orb : MonoBehaviour
 
     public Action OnManualClick, OnAutoClick;
 
-    // Hallowed clicks of the Exorcist and the Heretic (issue 5)
+    // Hallowed clicks of the Exorcist and the Heretic
     public MegaClick mega;
     public Action OnMega;
 
-    // Shards thrown by manual clicks (issue 4)
+    // Shards thrown by manual clicks
     public AnimatedShards AnimatedShards;
 
     private float autoclick_timer;
