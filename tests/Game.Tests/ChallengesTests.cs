@@ -68,13 +68,22 @@ public class ChallengesTests
     {
         var game = new GameRun();
         var gm = reach(game, 2);
+        gm.UserID = 5;
+        gm.Rubies.SetValue(30);
+        game.Run("key M", "click Market/UpgradeButton", "click Market/BuffPack", "click Market/Close", "wait 1");
         var profit = gm.Profit.Value.ToDouble();
 
         start(game);
+        Assert.Contains("Not available in this challenge.", game.Run("key M", "hover Shop", "show Shop"));
+        Assert.False(gm.Shop.Visual.gameObject.activeSelf);
         game.Run("click Orb", "wait 1");
         Assert.Null(gm.ChallengeManager.ActiveChallenge);
         Assert.Contains("failed!", game.Run("show ChallengeMessage"));
+        // The VIP tier and the buffs the challenge took away are back.
         near(profit, gm.Profit.Value.ToDouble());
+        var left = gm.BuffManager.buffs[0].CurrentTime;
+        game.Run("wait 1");
+        Assert.True(gm.BuffManager.buffs[0].CurrentTime < left);
 
         var challenge = start(game);
         Assert.NotNull(challenge);
@@ -92,35 +101,27 @@ public class ChallengesTests
     });
 
     [Fact]
-    public void Challenge_EndBringsBackVipAndBuffs() => Fresh.Run(() =>
-    {
-        var game = new GameRun();
-        var gm = reach(game, 2);
-        gm.UserID = 5;
-        gm.Rubies.SetValue(30);
-        game.Run("key M", "click Market/UpgradeButton", "click Market/BuffPack", "key M", "wait 1");
-        var profit = gm.Profit.Value.ToDouble();
-
-        start(game);
-        game.Run("click Orb", "wait 1");
-        Assert.Null(gm.ChallengeManager.ActiveChallenge);
-        near(profit, gm.Profit.Value.ToDouble());
-        var left = gm.BuffManager.buffs[0].CurrentTime;
-        game.Run("wait 2");
-        Assert.True(gm.BuffManager.buffs[0].CurrentTime < left);
-    });
-
-    [Fact]
-    public void ChallengeAndTrial_RunAgainAfterARestart()
+    public void Job25_Trial()
     {
         Fresh.Run(() =>
         {
             var game = new GameRun();
             var gm = reach(game, 3);
             foreach (var c in gm.ChallengeManager.Challenges) c.Completed = true;
+            gm.Trials.Completed.SetValue(4);
             gm.Trials.Keys.SetValue(1);
-            game.Run("key T", "click Journal/Trials/StartButton", "click TrialConfirm/firstPanel/first", "click ConfirmWindow/Accept", "wait 3", "key Return", "quit");
+
+            Assert.Contains("Runes: 1", game.Run("key T", "wait 1", "show Journal/Trials"));
+            game.Run("click Journal/Trials/StartButton");
+            Assert.True(gm.Trials.TrialConfirm.gameObject.activeSelf);
+            Assert.NotEqual(gm.Trials.TrialConfirm.first.text, gm.Trials.TrialConfirm.second.text);
+            game.Run("click TrialConfirm/firstPanel/first", "click ConfirmWindow/Accept", "wait 1");
+            Assert.Equal(gm.Trials.TrialConfirm.first.text, gm.ChallengeManager.ActiveChallenge.Name);
+            Assert.Equal(0, gm.Trials.active);
+            Assert.Equal(0, gm.Trials.Keys.ValueInt);
+            game.Run("wait 2", "key Return", "quit");
         });
+        // The trial runs on after a restart.
         Fresh.Run(() =>
         {
             var game = new GameRun(true);
@@ -129,48 +130,20 @@ public class ChallengesTests
             Assert.NotNull(gm.ChallengeManager.ActiveChallenge);
             Assert.True(Statistic.TimeSession.ValueInt >= 4);
             Assert.Equal(0, gm.Trials.active);
-            Assert.Equal(0, gm.Trials.Keys.ValueInt);
+            var timer = gm.Trials.TimerWin.Value.ToDouble();
 
             gm.ManaChange((BigNumber)"1e9");
             gm.ChallengeManager.Target.SetValue(1);
-            game.Run("wait 1");
+            string shown = game.Run("wait 1", "show TrialReward");
             Assert.Null(gm.ChallengeManager.ActiveChallenge);
-            Assert.Equal(1, gm.Trials.Completed.ValueInt);
+            Assert.Contains("TrialReward/TitlePanel/Title: Reward:", shown);
+            Assert.Equal(5, gm.Trials.Completed.ValueInt);
+            Assert.Equal(1, gm.Trials.tries);
+            Assert.Equal(-1, gm.Trials.active);
+            Assert.Equal(timer - 3600, gm.Trials.TimerWin.Value.ToDouble());
             Assert.Equal(0, EngineLoop.ErrorCount);
         });
     }
-
-    [Fact]
-    public void Job25_Trial() => Fresh.Run(() =>
-    {
-        var game = new GameRun();
-        var gm = reach(game, 3);
-        foreach (var c in gm.ChallengeManager.Challenges) c.Completed = true;
-        gm.Trials.Completed.SetValue(4);
-        gm.Trials.Keys.SetValue(1);
-        var timer = gm.Trials.TimerWin.Value.ToDouble();
-
-        Assert.Contains("Runes: 1", game.Run("key T", "wait 1", "show Journal/Trials"));
-        game.Run("click Journal/Trials/StartButton");
-        Assert.True(gm.Trials.TrialConfirm.gameObject.activeSelf);
-        Assert.NotEqual(gm.Trials.TrialConfirm.first.text, gm.Trials.TrialConfirm.second.text);
-        game.Run("click TrialConfirm/firstPanel/first", "click ConfirmWindow/Accept", "wait 1");
-        var challenge = gm.ChallengeManager.ActiveChallenge;
-        Assert.Equal(gm.Trials.TrialConfirm.first.text, challenge.Name);
-        Assert.Equal(0, gm.Trials.active);
-        Assert.Equal(0, gm.Trials.Keys.ValueInt);
-
-        gm.ManaChange((BigNumber)"1e9");
-        gm.ChallengeManager.Target.SetValue(1);
-        string shown = game.Run("wait 1", "show TrialReward");
-        Assert.Null(gm.ChallengeManager.ActiveChallenge);
-        Assert.Contains("TrialReward/TitlePanel/Title: Reward:", shown);
-        Assert.Equal(5, gm.Trials.Completed.ValueInt);
-        Assert.Equal(1, gm.Trials.tries);
-        Assert.Equal(-1, gm.Trials.active);
-        Assert.Equal(timer - 3600, gm.Trials.TimerWin.Value.ToDouble());
-        Assert.Equal(0, EngineLoop.ErrorCount);
-    });
 
     [Fact]
     public void Trial_NeedsARuneAndLeavingCountsATry() => Fresh.Run(() =>

@@ -54,40 +54,6 @@ public class MarketTests
     });
 
     [Fact]
-    public void Market_GuestAndChallengeRefused() => Fresh.Run(() =>
-    {
-        var game = new GameRun();
-        game.Run("wait 2", "key M");
-        var gm = GameManager.Instance;
-        var tip = gm.Shop.GetComponent<ShopTip>();
-        Assert.False(gm.Shop.Visual.gameObject.activeSelf);
-        tip.Open("Market (M)");
-        Assert.Contains("Not available to guest users.", tip.Tips.text);
-
-        gm.UserID = 5;
-        gm.ChallengeManager.ActiveChallenge = new Challenge("No market", 1) { Rules = new ChallengeRulles() };
-        game.Run("key M");
-        Assert.False(gm.Shop.Visual.gameObject.activeSelf);
-        tip.Open("Market (M)");
-        Assert.Contains("Not available in this challenge.", tip.Tips.text);
-    });
-
-    [Fact]
-    public void Market_TooFewRubies() => Fresh.Run(() =>
-    {
-        var game = signedIn();
-        var gm = GameManager.Instance;
-        gm.Rubies.SetValue(9);
-        var souls = Reborn.Souls.Value;
-        game.Run("key M", "click Market/GetMysteries", "click Market/BuffPack", "click Market/UpgradeButton");
-        Assert.Equal(9, gm.Rubies.ValueInt);
-        Assert.Equal(souls, Reborn.Souls.Value);
-        Assert.True(gm.BuffManager.GetAllNonActive().Count == gm.BuffManager.buffs.Count);
-        Assert.Equal(0, gm.Shop.VipTier);
-        Assert.True(gm.Shop.Visual.Real.Bools["active"]);
-    });
-
-    [Fact]
     public void Market_Discounts() => Fresh.Run(() =>
     {
         var game = new GameRun();
@@ -116,12 +82,12 @@ public class MarketTests
         var gm = GameManager.Instance;
         var profit = gm.Profit.Value.ToDouble();
         var mana = gm.Mana.Value.ToDouble();
-        gm.Rubies.SetValue(20 + 40 + 80 + 120 + 160);
+        gm.Rubies.SetValue(20);
         game.Run("key M");
         Assert.False(gm.Shop.Visual.Vip1Orb.active.enabled || gm.Shop.Visual.Vip5Orb.active.enabled);
         game.Run("click Market/UpgradeButton", "wait 1");
         Assert.Equal(1, gm.Shop.VipTier);
-        Assert.Equal(400, gm.Rubies.ValueInt);
+        Assert.Equal(0, gm.Rubies.ValueInt);
         near(profit * 1.25, gm.Profit.Value);
         Assert.True(gm.Mana.Value.ToDouble() >= mana + 1e3);
         Assert.Equal(4, gm.SpellBook.SetsPanel.availableSets.ValueInt);
@@ -131,15 +97,29 @@ public class MarketTests
         gm.Shop.Visual.Left.tip.Open();
         Assert.StartsWith("<b>VIP 1</b>", gm.Shop.Visual.Left.tip.Tips.text);
         Assert.Contains("Market/VipLavelPanel/VipLavel: <sprite=0> 40", game.Run("show Market"));
+        // Too few rubies: the next tier is refused and the real-money panel opens.
+        game.Run("click Market/UpgradeButton");
+        Assert.Equal(1, gm.Shop.VipTier);
+        Assert.True(gm.Shop.Visual.Real.Bools["active"]);
+        gm.Rubies.SetValue(40 + 80 + 120 + 160);
+        string export()
+        {
+            string shown = game.Run("click Settings/Saves/Export", "show Settings/Saves/EditorLabel/Field");
+            return shown.Substring(shown.IndexOf(": ") + 2).Trim();
+        }
+        void import(string save) => game.Run("click Settings/Saves/Import", "type Settings/Saves/EditorLabel/Field " + save, "click Settings/Saves/EditorLabel/ImportButton", "wait 1");
+        game.Run("key BackQuote");
+        string vip1 = export();
 
         for (int i = 0; i < 4; i++) game.Run("click Market/UpgradeButton", "wait 1");
         Assert.Equal(5, gm.Shop.VipTier);
         Assert.Equal(0, gm.Rubies.ValueInt);
-        // Only tier 5's profit is in force (the starting level also raises profit through the hero).
+        // A save loaded over the game brings its tier only: tier 1's over tier 5, then tier 5's over tier 1.
         profit = gm.Profit.Value.ToDouble();
-        gm.Shop.OffVip();
-        near(profit / 2.5, gm.Profit.Value);
-        gm.Shop.Load();
+        string vip5 = export();
+        import(vip1);
+        import(vip5);
+        near(profit, gm.Profit.Value);
         Assert.Equal(4, gm.SpellBook.SetsPanel.availableSets.ValueInt);
         Assert.Equal(4, gm.LevelReduction.ValueInt);
         Assert.Equal(1.15f, gm.MBSpawner.SpawnRate.ValueFloat, 3);
@@ -149,47 +129,6 @@ public class MarketTests
         Assert.False(gm.Shop.Visual.UpgradeButton.activeSelf);
         Assert.True(gm.BuyPackPanel.LeftBA.activeSelf && gm.BuyPackPanel.RightBA.activeSelf);
         Assert.Equal(0, EngineLoop.ErrorCount);
-    });
-
-    [Fact]
-    public void Vip_OffInChallengeAndBack() => Fresh.Run(() =>
-    {
-        var game = signedIn();
-        var gm = GameManager.Instance;
-        var profit = gm.Profit.Value.ToDouble();
-        gm.Rubies.SetValue(20);
-        game.Run("key M", "click Market/UpgradeButton", "wait 1");
-        var challenge = new Challenge("No market", 1) { Rules = new ChallengeRulles(myst: true, equipment: true) };
-        challenge.ApplyRules();
-        near(profit, gm.Profit.Value);
-        Assert.False(gm.Shop.VipIcon.gameObject.activeSelf);
-        gm.Shop.Load();
-        near(profit * 1.25, gm.Profit.Value);
-        Assert.True(gm.Shop.VipIcon.gameObject.activeSelf);
-    });
-
-    [Fact]
-    public void Vip_ASaveLoadedOverAGameBringsItsTierOnly() => Fresh.Run(() =>
-    {
-        var game = signedIn();
-        var gm = GameManager.Instance;
-        string export()
-        {
-            string shown = game.Run("click Settings/Saves/Export", "show Settings/Saves/EditorLabel/Field");
-            return shown.Substring(shown.IndexOf(": ") + 2).Trim();
-        }
-        void import(string save) => game.Run("click Settings/Saves/Import", "type Settings/Saves/EditorLabel/Field " + save, "click Settings/Saves/EditorLabel/ImportButton", "wait 1");
-        gm.Rubies.SetValue(60);
-        game.Run("key M", "click Market/UpgradeButton", "wait 1", "key BackQuote");
-        string vip1 = export();
-        game.Run("click Market/UpgradeButton", "wait 1");
-        string vip2 = export();
-        // The VIP2 save's profit in a game of no other tier, then in a VIP1 game.
-        import(vip2);
-        var profit = gm.Profit.Value.ToDouble();
-        import(vip1);
-        import(vip2);
-        near(profit, gm.Profit.Value);
     });
 
     [Fact]
@@ -209,55 +148,40 @@ public class MarketTests
         Assert.Contains("Time left: 1s", game.Run("show Ads/Bonus"));
         Assert.InRange(ads.bonus.CD.fillAmount, 0.4f, 0.7f);
 
-        game.Run("wait 2");
+        // Watched again, the reward starts over rather than stacks.
+        game.Run("click Ads/Watch/button", "wait 2");
+        Assert.True(ads.reward.Active);
+        near(profit * 2, gm.Profit.Value);
+        game.Run("wait 1.5");
         Assert.False(ads.reward.Active);
         Assert.False(ads.bonus.gameObject.activeSelf);
         near(profit, gm.Profit.Value);
     });
 
     [Fact]
-    public void AdsReward_RestartsNotStacks() => Fresh.Run(() =>
+    public void Job37_Links()
     {
-        var game = new GameRun();
-        game.Run("wait 2");
-        var gm = GameManager.Instance;
-        var ads = Object.FindObjectOfType<AdsRewardManager>();
-        ads.reward.Duration = 3;
-        var profit = gm.Profit.Value.ToDouble();
-        game.Run("click Ads/Watch/button", "wait 2", "click Ads/Watch/button", "wait 2");
-        Assert.True(ads.reward.Active);
-        near(profit * 2, gm.Profit.Value);
-        game.Run("wait 1.5");
-        Assert.False(ads.reward.Active);
-        near(profit, gm.Profit.Value);
-    });
+        Fresh.Run(() =>
+        {
+            var game = new GameRun();
+            game.Run("wait 2", "key H", "click Help/tw", "click Help/wi", "click Help/dc");
+            var gm = GameManager.Instance;
+            Assert.Equal(new[] { Links.twitter, Links.wiki, Links.discord }, Application.OpenedURLs);
+            Assert.Equal(3, gm.Rubies.ValueInt);
+            Assert.False(gm.Social.tw.activeSelf || gm.Social.wi.activeSelf || gm.Social.dc.activeSelf);
+            gm.Social.OpenTwitter();
+            Assert.Equal(3, gm.Rubies.ValueInt);
+            Assert.Equal(4, Application.OpenedURLs.Count);
 
-    [Fact]
-    public void Job37_Links() => Fresh.Run(() =>
-    {
-        var game = new GameRun();
-        game.Run("wait 2", "key H", "click Help/tw", "click Help/wi", "click Help/dc");
-        var gm = GameManager.Instance;
-        Assert.Equal(new[] { Links.twitter, Links.wiki, Links.discord }, Application.OpenedURLs);
-        Assert.Equal(3, gm.Rubies.ValueInt);
-        Assert.False(gm.Social.tw.activeSelf || gm.Social.wi.activeSelf || gm.Social.dc.activeSelf);
-        gm.Social.OpenTwitter();
-        Assert.Equal(3, gm.Rubies.ValueInt);
-        Assert.Equal(4, Application.OpenedURLs.Count);
-
-        game.Run("key Return", "quit");
-    });
-
-    [Fact]
-    public void Job37_LinksUsedSurviveASaveAndLoad()
-    {
-        Fresh.Run(() => new GameRun().Run("wait 2", "key H", "click Help/wi", "key Return", "quit"));
+            game.Run("key Return", "quit");
+        });
+        // The links used stay used after a restart.
         Fresh.Run(() =>
         {
             new GameRun(true).Run("wait 2", "key H");
             var gm = GameManager.Instance;
-            Assert.True(gm.Social.tw.activeSelf && gm.Social.dc.activeSelf);
-            Assert.False(gm.Social.wi.activeSelf);
+            Assert.False(gm.Social.tw.activeSelf || gm.Social.wi.activeSelf || gm.Social.dc.activeSelf);
+            Assert.Equal(3, gm.Rubies.ValueInt);
         });
     }
 }

@@ -69,8 +69,9 @@ public class MenuTests
         game.Run("hold LeftShift", "key S", "key A", "release LeftShift");
         Assert.True(gm.StatsWindow.gameObject.activeSelf && gm.AchievManager.Window.gameObject.activeSelf);
 
-        // A guest (user id 0) gets no market.
-        game.Run("key M");
+        // A guest (user id 0) gets no market; its tip says why.
+        Assert.Contains("Not available to guest users.", game.Run("key M", "hover Shop", "show Shop"));
+        Assert.False(gm.Shop.Visual.gameObject.activeSelf);
 
         Statistic.Clicks.SetValue(25);
         GameManager.Instance.Mana.SetValue(100);
@@ -143,7 +144,7 @@ public class MenuTests
     });
 
     [Fact]
-    public void Job48_MysteriesShowAll() => Fresh.Run(() =>
+    public void Tutorial_MysteriesShowAll() => Fresh.Run(() =>
     {
         var game = new GameRun();
         game.Run("wait 1");
