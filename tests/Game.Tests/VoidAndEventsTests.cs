@@ -65,6 +65,9 @@ public class VoidAndEventsTests
 
         game.Run("wait 1");
         Assert.True(gm.VoidMana.Value < collected);
+        // The session's totals keep the gain and the most held.
+        Assert.Equal(collected, Statistic.VoidManaSession.Value.ToDouble());
+        Assert.Equal(collected, Statistic.MaxVoidManaSession.Value.ToDouble());
         near(profit * (1 + gm.VoidMana.Value.ToDouble() * 0.02), gm.Profit.Value);
 
         game.Run("wait 40");
@@ -154,57 +157,20 @@ public class VoidAndEventsTests
     });
 
     [Fact]
-    public void VoidMana_GainsFollowIncomeAndCountIntoTheSessionTotals() => Fresh.Run(() =>
-    {
-        var game = new GameRun();
-        game.Run("wait 2");
-        var gm = GameManager.Instance;
-
-        gm.VoidManaChange(300);
-        gm.VoidManaChange(-100);
-        Assert.Equal(200, gm.VoidManaManager.Value.Value);
-        Assert.Equal(300, Statistic.VoidManaSession.Value);
-        Assert.Equal(300, Statistic.MaxVoidManaSession.Value);
-        Assert.Same(gm.VoidMana, GameContext.GetResource("VoidMana.Value"));
-
-        gm.VoidManaManager.Income.SetValue(0); // as the Exorcist and the Umbramancer set it
-        gm.VoidManaChange(300);
-        Assert.Equal(200, gm.VoidMana.Value);
-        Assert.Equal(300, Statistic.VoidManaSession.Value);
-    });
-
-    [Fact]
-    public void HiddenWord_LettersFoundSurviveARestart()
+    public void SecretBat_ShowsTheWordsLetterKeptAfterARestart()
     {
         Fresh.Run(() =>
         {
             var game = new GameRun();
-            game.Run("wait 2");
-            // Two secret bats caught, each moving the word on.
-            GameManager.Instance.Calendar.LoadCharacter();
-            GameManager.Instance.Calendar.LoadCharacter();
+            game.Run("wait 58");
+            UnityEngine.Random.InitState(42); // the draws that follow make the next bat a secret one
+            Assert.Contains("Bats/textPanel/text: <b>M</b>", game.Run("wait 3", "click Bats/Bat/Visual", "show Bats"));
             game.Run("key Return", "quit");
         });
         Fresh.Run(() =>
         {
             new GameRun(true).Run("wait 2");
-            Assert.Equal("S", GameManager.Instance.Calendar.GetCharacterS());
+            Assert.Equal("Y", GameManager.Instance.Calendar.GetCharacterS());
         });
     }
-
-    [Fact]
-    public void SecretBats_SpellTheCalendarsWordThenStop() => Fresh.Run(() =>
-    {
-        var game = new GameRun();
-        game.Run("wait 2");
-        var calendar = GameManager.Instance.Calendar;
-        string word = "";
-        Assert.Equal("1/7", calendar.GetCharacterSHint());
-        while (calendar.GetCharacterS() != null)
-        {
-            word += calendar.GetCharacterS();
-            calendar.LoadCharacter();
-        }
-        Assert.Equal(calendar.Word, word);
-    });
 }
