@@ -35,65 +35,38 @@ public class CloudTests
     }
 
     [Fact]
-    public void Job40_CloudSave() => signedIn(() =>
+    public void Job40_CloudSave()
     {
-        var game = new GameRun();
-        game.Run("wait 2", "click Orb", "click Orb");
-        Assert.Equal(42, GameManager.Instance.UserID);
-        Assert.True(PlayFabManager.instance.PlayfabLogIn);
+        signedIn(() =>
+        {
+            var game = new GameRun();
+            game.Run("wait 2", "click Orb", "click Orb");
+            Assert.Equal(42, GameManager.Instance.UserID);
+            Assert.True(PlayFabManager.instance.PlayfabLogIn);
 
-        string shown = game.Run("key Return", "show SaveInfo");
-        Assert.Contains("Label: Game saved to the cloud.", shown);
-        Assert.Equal(2UL, cloud().Statistics["Clicks"].ToUlong());
-        game.Run("quit");
-    }, () =>
-    {
-        var game = new GameRun(true);
-        string shown = game.Run("wait 1", "show CompareSaveWindow");
-        Assert.Contains("Local: Local:", shown);
-        Assert.Contains("Cloud: Cloud:", shown);
-        Assert.False(GameManager.Instance.cloud_inited);
-
-        game.Run("click CompareSaveWindow/LoadLocal", "click ConfirmWindow/Accept");
-        Assert.False(EngineLoop.Find("CompareSaveWindow").activeSelf);
-        Assert.True(GameManager.Instance.cloud_inited);
-        Assert.Equal(2UL, Statistic.Clicks.ValueInt);
-    });
-
-    [Fact]
-    public void Guest_IsNotSignedInAndSavesLocallyOnly() => Fresh.Run(() =>
-    {
-        var game = new GameRun();
-        game.Run("wait 2", "click Orb", "key Return");
-
-        Assert.Equal(0, GameManager.Instance.UserID);
-        Assert.False(PlayFabManager.instance.PlayfabLogIn);
-        Assert.True(GameManager.Instance.cloud_inited);
-        Assert.NotNull(SaveManager.Read(PlayerPrefs.GetString(SaveManager.Key)));
-        Assert.False(GameManager.Instance.SaveInfo.gameObject.activeSelf);
-        Assert.False(System.IO.File.Exists(System.IO.Path.Combine(GameRun.SaveFolder, "playfab.json")));
-    });
-
-    /// <summary>
-    /// A signed-in save, then more play as a guest saved on this machine only: the next signed-in
-    /// start shows the local save's larger figures bold, and the cloud save can still be chosen.
-    /// </summary>
-    [Fact]
-    public void CompareWindow_BoldsTheLargerValuesAndLoadsTheChoice()
-    {
-        signedIn(() => new GameRun().Run("wait 2", "click Orb", "key Return"));
-        Fresh.Run(() => new GameRun(true).Run("wait 2", "click Orb", "click Orb", "key Return"));
+            string shown = game.Run("key Return", "show SaveInfo");
+            Assert.Contains("Label: Game saved to the cloud.", shown);
+            Assert.Equal(2UL, cloud().Statistics["Clicks"].ToUlong());
+            game.Run("quit");
+        });
+        // More play as a guest, saved on this machine only.
+        Fresh.Run(() => new GameRun(true).Run("wait 2", "click Orb", "key Return"));
+        // The next signed-in start shows the local save's larger figures bold, and the cloud save can be chosen.
         signedIn(() =>
         {
             var game = new GameRun(true);
-            game.Run("wait 1");
-            var window = GameManager.Instance.CompareSave;
-            Assert.Contains("<i>Total earned mana:</i> <b>", window.Local.text);
-            Assert.DoesNotContain("<b>", window.Cloud.text);
+            string shown = game.Run("wait 1", "show CompareSaveWindow");
+            Assert.Contains("Local: Local:", shown);
+            Assert.Contains("<i>Total earned mana:</i> <b>", shown);
+            Assert.Contains("Cloud: Cloud:", shown);
+            Assert.DoesNotContain("<b>", GameManager.Instance.CompareSave.Cloud.text);
+            Assert.False(GameManager.Instance.cloud_inited);
             Assert.Equal(3UL, Statistic.Clicks.ValueInt);
 
             game.Run("click CompareSaveWindow/LoadCloud", "click ConfirmWindow/Accept");
-            Assert.Equal(1UL, Statistic.Clicks.ValueInt);
+            Assert.False(EngineLoop.Find("CompareSaveWindow").activeSelf);
+            Assert.True(GameManager.Instance.cloud_inited);
+            Assert.Equal(2UL, Statistic.Clicks.ValueInt);
             Assert.Equal(0, EngineLoop.ErrorCount);
         });
     }

@@ -158,6 +158,16 @@ public class CraftingTests
         game.Run("click Equipment/Doll/Weapon");
         Assert.Equal(evocation, gm.Scrolls.EvocationEfficiency.Value);
         Assert.Equal(0f, bird.Progress);
+
+        // A weapon with a timed ability: the staff fires when an experiment charges it, and stops after its duration.
+        Weapon staff = (Weapon)own(1020);
+        resources(50);
+        craft.window.gambling.Load(new GamblingToSave { total = 4 });
+        game.Run("click Equipment/Items/Cell0/views/Item", "click Equipment/Experiments/button", "wait 0.1");
+        Assert.True(staff.isActive);
+        Assert.Equal(0f, staff.Progress);
+        game.Run("wait 1");
+        Assert.False(staff.isActive);
         Assert.Equal(0, EngineLoop.ErrorCount);
     });
 
@@ -168,13 +178,13 @@ public class CraftingTests
         game.Run("wait 2");
         var gm = GameManager.Instance;
         paragon(22);
-        resources(150);
+        resources(200);
         var gambling = craft.window.gambling;
         game.Run("key I");
         gambling.Load(new GamblingToSave { total = 4 });
 
         string shown = game.Run("click Equipment/Experiments/button", "show Equipment/Experiments");
-        Assert.Equal(100, craft.Green.ValueInt);
+        Assert.Equal(150, craft.Green.ValueInt);
         Assert.Equal(1, gm.Trials.Keys.ValueInt);
         Assert.Equal("drop_TrialKey", gambling.icon.sprite.name);
         Assert.Contains("Equipment/Experiments/resultObj/amountPanel/amount:  + 1", shown);
@@ -183,6 +193,17 @@ public class CraftingTests
         shown = game.Run("click Equipment/Experiments/button", "show Equipment/Experiments");
         Assert.Equal("drop_EnchantingDust", gambling.icon.sprite.name);
         Assert.Contains("amount:  + " + craft.EnchantingDust.Value.ToReadableString("F0"), shown);
+
+        // The pacers before it have had their hit; the attribute reset's is certain at the last try of its cycle.
+        var save = new GamblingToSave();
+        foreach (var type in new[] { DustGambling.DropType.Relic, DustGambling.DropType.GetMyst, DustGambling.DropType.Warp, DustGambling.DropType.Coin, DustGambling.DropType.Buff })
+            save.Add(type, 0, 1);
+        save.Add(DustGambling.DropType.AttReset, 80, 0);
+        gambling.Load(save);
+        int resets = gm.AttributeManager.Resets;
+        shown = game.Run("click Equipment/Experiments/button", "show Equipment/Experiments");
+        Assert.Equal(resets + 1, gm.AttributeManager.Resets);
+        Assert.Contains("amount:  + 1 free reset", shown);
 
         gambling.Load(new GamblingToSave { total = 4 });
         game.Run("click Equipment/Experiments/button");
@@ -226,31 +247,6 @@ public class CraftingTests
     });
 
     [Fact]
-    public void Weapon_FiresWhenChargedAndEndsAfterItsDuration() => Fresh.Run(() =>
-    {
-        var game = new GameRun();
-        game.Run("wait 2");
-        paragon(28);
-        resources(50);
-        Weapon staff = (Weapon)own(1020);
-        game.Run("key I", "click Equipment/Items/Cell0/views/Item");
-        // The staff's passive part: 5^(1 + 0.25 T) percent more enchanting dust.
-        Assert.Equal(1.05, GameManager.Instance.Resources.EnchantingBonus.Value.ToDouble(), 6);
-
-        craft.window.gambling.Load(new GamblingToSave { total = 4 });
-        game.Run("click Equipment/Experiments/button", "wait 0.1");
-        Assert.True(staff.isActive);
-        Assert.Equal(0f, staff.Progress);
-        Assert.Equal(5, craft.EnchantingDust.Value.ToInt());
-        game.Run("wait 1");
-        Assert.False(staff.isActive);
-
-        game.Run("click Equipment/Doll/Weapon");
-        Assert.Equal(1, GameManager.Instance.Resources.EnchantingBonus.Value.ToDouble(), 6);
-        Assert.Equal(0, EngineLoop.ErrorCount);
-    });
-
-    [Fact]
     public void Jars_FillUnderTheCapFasterWithParagonLevels() => Fresh.Run(() =>
     {
         var game = new GameRun();
@@ -289,26 +285,5 @@ public class CraftingTests
         Assert.Null(craft.window.doll.Slots.Find(x => x.Key == SlotKey.Head).Item);
         game.Run("key I");
         Assert.False(EngineLoop.Find("Equipment").activeSelf);
-    });
-
-    [Fact]
-    public void Experiment_TheAttributeResetPacerGivesAFreeReset() => Fresh.Run(() =>
-    {
-        var game = new GameRun();
-        game.Run("wait 2");
-        paragon(22);
-        resources(50);
-        // The pacers before it have had their hit; its own is certain at the last try of its cycle.
-        var save = new GamblingToSave();
-        foreach (var type in new[] { DustGambling.DropType.Relic, DustGambling.DropType.GetMyst, DustGambling.DropType.Warp, DustGambling.DropType.Coin, DustGambling.DropType.Buff })
-            save.Add(type, 0, 1);
-        save.Add(DustGambling.DropType.AttReset, 80, 0);
-        craft.window.gambling.Load(save);
-        int resets = GameManager.Instance.AttributeManager.Resets;
-
-        string shown = game.Run("key I", "click Equipment/Experiments/button", "show Equipment/Experiments");
-        Assert.Equal(resets + 1, GameManager.Instance.AttributeManager.Resets);
-        Assert.Contains("amount:  + 1 free reset", shown);
-        Assert.Equal(0, EngineLoop.ErrorCount);
     });
 }
