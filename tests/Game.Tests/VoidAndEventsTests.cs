@@ -164,7 +164,7 @@ public class VoidAndEventsTests
             var game = new GameRun();
             game.Run("wait 58");
             UnityEngine.Random.InitState(42); // the draws that follow make the next bat a secret one
-            Assert.Contains("Bats/textPanel/text: <b>M</b>", game.Run("wait 3", "click Bats/Bat/Visual", "show Bats"));
+            Assert.Contains("Bats/Bat/message/textPanel/text: <b>M</b>", game.Run("wait 3", "click Bats/Bat/Visual", "show Bats"));
             game.Run("key Return", "quit");
         });
         Fresh.Run(() =>
