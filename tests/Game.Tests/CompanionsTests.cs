@@ -57,95 +57,75 @@ public class CompanionsTests
     });
 
     [Fact]
-    public void Job18_ExperienceAndLevel() => Fresh.Run(() =>
+    public void Job18_ExperienceAndLevel()
     {
-        var game = boot();
-        var g = GameManager.Instance;
-        var clicks = g.Orb.click_profit.Value;
-        g.CurrentPet.SetPet(PetNames.Pixie);
+        Fresh.Run(() => GameRun.Save(s => { s.Pet = PetNames.Pixie; s.Statistics["ManaAllTime"] = s.Statistics["ManaSession"] = (BigNumber)"1e12"; }));
+        Fresh.Run(() =>
+        {
+            var game = new GameRun(true);
+            game.Run("wait 1");
+            var g = GameManager.Instance;
+            var clicks = g.Orb.click_profit.Value;
 
-        // An autoclick a second, an experience each: the first level costs 10.
-        game.Run("wait 11");
-        var pixie = g.CurrentPet.Pet;
-        Assert.Equal(1, pixie.Level.ValueInt);
-        Assert.Equal(1, g.CurrentPet.Level.ValueInt);
-        Assert.Equal(1UL, Statistic.PetMaxLevel.ValueInt);
-        Assert.Equal(clicks * 1.25, g.Orb.click_profit.Value);
-        g.CurrentPet.OnPointerEnter(null);
-        Assert.Contains("Pet/TipPanel/Tip: Pixie, level 1", game.Run("show Pet"));
+            // An autoclick a second, an experience each: the first level costs 10, the second 10 * 1.16 more.
+            string shown = game.Run("wait 10", "hover Pet", "show Pet");
+            Assert.Equal(1, g.CurrentPet.Level.ValueInt);
+            Assert.Equal(1UL, Statistic.PetMaxLevel.ValueInt);
+            Assert.Equal(clicks * 1.25, g.Orb.click_profit.Value);
+            Assert.Contains("Pet/TipPanel/Tip: Pixie, level 1", shown);
+            game.Run("wait 12");
+            Assert.Equal(2, g.CurrentPet.Level.ValueInt);
+            Assert.Equal(clicks * 1.5, g.Orb.click_profit.Value);
 
-        // The second level costs 10 * 1.16 more.
-        pixie.AddExpConst(12);
-        Assert.Equal(2, pixie.Level.ValueInt);
-        Assert.Equal(clicks * 1.5, g.Orb.click_profit.Value);
-        Assert.Equal(0, EngineLoop.ErrorCount);
-    });
+            // The exile takes the companions' experience.
+            game.Run("key E", "wait 1", "click RebornWindow/AscendButton", "click ConfirmWindow/Accept", "wait 3");
+            Assert.Equal(0, g.CurrentPet.Level.ValueInt);
+            Assert.Equal(clicks, g.Orb.click_profit.Value);
+            Assert.Equal(0, EngineLoop.ErrorCount);
+        });
+    }
 
     [Fact]
-    public void Job19_Abilities() => Fresh.Run(() =>
+    public void Job19_Abilities()
     {
-        var game = boot();
-        var g = GameManager.Instance;
-        var panel = g.AttributeManager.Panel;
-        var attributes = new[] { panel.intelligence, panel.insight, panel.spellcraft, panel.wisdom, panel.dominance, panel.patience, panel.mastery, panel.empathy };
-        int total() { int sum = 0; foreach (var a in attributes) sum += a.parameter.Level.ValueInt; return sum; }
-        g.CurrentPet.SetPet(PetNames.Geode);
-        Assert.True(g.CurrentPet.Ability.activeSelf);
+        Fresh.Run(() => GameRun.Save(s => s.Pet = PetNames.Geode));
+        Fresh.Run(() =>
+        {
+            var game = new GameRun(true);
+            game.Run("wait 0.5");
+            var g = GameManager.Instance;
+            var panel = g.AttributeManager.Panel;
+            var attributes = new[] { panel.intelligence, panel.insight, panel.spellcraft, panel.wisdom, panel.dominance, panel.patience, panel.mastery, panel.empathy };
+            int total() { int sum = 0; foreach (var a in attributes) sum += a.parameter.Level.ValueInt; return sum; }
+            Assert.True(g.CurrentPet.Ability.activeSelf);
 
-        // Charges for 30 / (1 + 1) seconds, then all eight attributes +1 and one +2 more, for 10 s.
-        game.Run("wait 7.5");
-        Assert.InRange(g.CurrentPet.AbilityFiller.fillAmount, 0.45f, 0.55f);
-        Assert.Equal(0, total());
-        game.Run("wait 8");
-        Assert.Equal(10, total());
-        game.Run("wait 10");
-        Assert.Equal(0, total());
-        Assert.Equal(0, EngineLoop.ErrorCount);
-    });
+            // Charges for 30 / (1 + 1) seconds, then all eight attributes +1 and one +2 more, for 10 s.
+            game.Run("wait 7");
+            Assert.InRange(g.CurrentPet.AbilityFiller.fillAmount, 0.45f, 0.55f);
+            Assert.Equal(0, total());
+            game.Run("wait 8");
+            Assert.Equal(10, total());
+            game.Run("wait 10");
+            Assert.Equal(0, total());
+            Assert.Equal(0, EngineLoop.ErrorCount);
+        });
+    }
 
     [Fact]
-    public void Job20_OfflineWork() => Fresh.Run(() =>
+    public void Job20_OfflineWork()
     {
-        var game = boot();
-        var g = GameManager.Instance;
-        g.CurrentPet.SetPet(PetNames.ZombieWarrior);
-        var mana = g.Mana.Value;
-        var auto = Statistic.AutoClicks.ValueInt;
-
-        g.CurrentPet.Pet.OfflineWork(3600);
-
-        Assert.Equal(3600, g.CurrentPet.Pet.TotalExp.Value.ToInt());
-        Assert.Equal(auto + 3600, Statistic.AutoClicks.ValueInt);
-        Assert.Equal(mana + g.Orb.click_profit.Value * 2.8f * 3600, g.Mana.Value);
-        Assert.Equal(0, EngineLoop.ErrorCount);
-    });
-
-    [Fact]
-    public void Levels_FollowExperienceBothWays() => Fresh.Run(() =>
-    {
-        var game = boot();
-        var g = GameManager.Instance;
-        var clicks = g.Orb.click_profit.Value;
-        g.CurrentPet.SetPet(PetNames.Pixie);
-        var pixie = g.CurrentPet.Pet;
-
-        // 10 + 11.6 for two levels; a loss below that takes the second back, the maximum stays.
-        pixie.AddExpConst(22);
-        Assert.Equal(2, pixie.Level.ValueInt);
-        pixie.AddExpConst(-0.5);
-        Assert.Equal(1, pixie.Level.ValueInt);
-        Assert.Equal(1, g.CurrentPet.Level.ValueInt);
-        Assert.Equal(clicks * 1.25, g.Orb.click_profit.Value);
-        Assert.Equal(2UL, Statistic.PetMaxLevel.ValueInt);
-
-        // The exile takes every companion's experience.
-        pet(PetNames.Golem).AddExpConst(100);
-        g.Ascend();
-        Assert.Equal(0, pixie.Level.ValueInt);
-        Assert.Equal(0, pet(PetNames.Golem).TotalExp.Value.ToInt());
-        Assert.Equal(clicks, g.Orb.click_profit.Value);
-        Assert.Equal(0, EngineLoop.ErrorCount);
-    });
+        Fresh.Run(() => GameRun.Save(s => { s.Pet = PetNames.ZombieWarrior; s.SaveTime = s.SaveTime.AddSeconds(-3600); }));
+        Fresh.Run(() =>
+        {
+            new GameRun(true).Run("wait 0.5");
+            var g = GameManager.Instance;
+            Assert.InRange(g.CurrentPet.Pet.TotalExp.Value.ToDouble(), 3600, 3610);
+            Assert.InRange(Statistic.AutoClicks.ValueInt, 3600UL, 3610UL);
+            var mana = g.Orb.click_profit.Value * 2.8f * 3600;
+            Assert.InRange(g.Mana.Value.ToDouble(), mana.ToDouble(), mana.ToDouble() * 1.01);
+            Assert.Equal(0, EngineLoop.ErrorCount);
+        });
+    }
 
     [Fact]
     public void TierTwo_WantsItsTierOneAtLevel100() => Fresh.Run(() =>

@@ -7,6 +7,7 @@ using System.Linq;
 using System.Reflection;
 using System.Runtime.ExceptionServices;
 using System.Runtime.Loader;
+using Newtonsoft.Json;
 using UnityEngine;
 using Xunit;
 
@@ -50,6 +51,15 @@ public sealed class GameRun
         };
         for (int i = 0; i < level; i++) needs[i]();
         gm.Paragon.CheckLevel();
+    }
+
+    /// <summary>Starts a new game, saves it (Enter) and edits the save in the game's own format; the next start loads it.</summary>
+    public static void Save(Action<SaveData> edit)
+    {
+        new GameRun().Run("wait 1", "key Return");
+        SaveData save = SaveManager.Read(PlayerPrefs.GetString(SaveManager.Key));
+        edit(save);
+        PlayerPrefs.SetString(SaveManager.Key, SaveData.ZipString(JsonConvert.SerializeObject(save)));
     }
 
     /// <summary>Runs the commands and gives what they printed.</summary>
