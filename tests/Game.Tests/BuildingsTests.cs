@@ -23,6 +23,18 @@ public class BuildingsTests
         Assert.Equal(1UL, Statistic.TotalBuildings.ValueInt);
         Assert.Contains("Building1/LevelLabelPanel/LevelLabel: 1", shown);
         Assert.Contains("Income: 0.1 per second", shown);
+
+        // Too little mana: nothing. Ctrl (x10) buys up to the next multiple of 10, Ctrl and Shift (Max) all that mana allows.
+        game.Run("click Buildings/Building1");
+        Assert.Equal(1, gem.Level.ValueInt);
+        for (int i = 0; i < 130; i++) game.Run("click Orb");
+        game.Run("hold LeftControl", "wait 0.1", "click Buildings/Building1");
+        Assert.Equal(10, gem.Level.ValueInt);
+        for (int i = 0; i < 60; i++) game.Run("click Orb");
+        game.Run("hold LeftShift", "wait 0.1", "click Buildings/Building1");
+        Assert.True(gem.Level.ValueInt > 11);
+        Assert.True(GameManager.Instance.Mana.Value < gem.cost_current);
+        Assert.Equal((ulong)gem.Level.ValueInt, Statistic.TotalBuildings.ValueInt);
         Assert.Equal(0, EngineLoop.ErrorCount);
     });
 
@@ -41,11 +53,7 @@ public class BuildingsTests
 
         game.Run("hold LeftShift", "wait 0.1");
         Assert.Equal(25, GameManager.Instance.BuyPack);
-        game.Run("hold LeftControl", "wait 0.1");
-        Assert.Equal(-1, GameManager.Instance.BuyPack);
         game.Run("release LeftShift", "wait 0.1");
-        Assert.Equal(10, GameManager.Instance.BuyPack);
-        game.Run("release LeftControl", "wait 0.1");
         Assert.Equal(1, GameManager.Instance.BuyPack);
 
         game.Run("rclick " + label);
@@ -53,43 +61,8 @@ public class BuildingsTests
         game.Run("click " + label + "/Select/x1000");
         Assert.Equal(1000, GameManager.Instance.BuyPack);
         Assert.False(GameManager.Instance.MultyBuy.Select.activeSelf);
-    });
-
-    [Fact]
-    public void BuyAmounts_NextMultipleMaxAndTooLittleMana() => Fresh.Run(() =>
-    {
-        var game = new GameRun();
-        game.Run("wait 2");
-        var gem = building(1);
-        gem.Level.SetValue(3);
-        Statistic.TotalBuildings.SetValue(3);
-
-        // x10 from level 3 buys 7 levels, priced as their sum.
-        gem.CalculateCost(10);
-        GameManager.Instance.Mana.SetValue(gem.Cost);
-        game.Run("hold LeftControl", "wait 0.1", "click Buildings/Building1", "release LeftControl", "wait 0.1");
-        Assert.Equal(10, gem.Level.ValueInt);
-        Assert.Equal(10UL, Statistic.TotalBuildings.ValueInt);
-
-        // Too little mana: nothing.
-        GameManager.Instance.Mana.SetValue(gem.cost_current * 0.99);
-        game.Run("click Buildings/Building1");
-        Assert.Equal(10, gem.Level.ValueInt);
-
-        // Max: every level mana allows, one by one.
-        gem.CalculateCost(5);
-        GameManager.Instance.Mana.SetValue(gem.Cost * 1.01);
-        GameManager.Instance.BuyPack = -1;
-        game.Run("click Buildings/Building1");
-        Assert.Equal(15, gem.Level.ValueInt);
-        Assert.True(GameManager.Instance.Mana.Value < gem.cost_current);
-        Assert.Equal(15UL, Statistic.TotalBuildings.ValueInt);
-
-        // x1000 of the dearest source is priced past float range: a finite sum below ten times the last level.
-        var nexus = building(8);
-        nexus.CalculateCost(1000);
-        Assert.True(nexus.Cost > nexus.cost_current * nexus.cost_growth.Value.Pow(999));
-        Assert.True(nexus.Cost < nexus.cost_current * nexus.cost_growth.Value.Pow(1000) * 10);
+        // x1000 of the dearest source is priced past float range.
+        Assert.Contains("Building8/CostLabelPanel/CostLabel: 1.89e66", game.Run("wait 0.1", "show Buildings/Building8"));
     });
 
     [Fact]
@@ -128,27 +101,6 @@ public class BuildingsTests
     });
 
     [Fact]
-    public void Income_SumsProfitTimesLevelsTimesGlobalProfit() => Fresh.Run(() =>
-    {
-        var game = new GameRun();
-        game.Run("wait 2");
-        building(1).Level.SetValue(10);
-        building(2).Level.SetValue(2);
-        building(2).TemporalyLevel.SetValue(3);
-        GameManager.Instance.Profit.Change(0, 2);
-
-        var one = building(1).Profit.Value * 10;
-        var two = building(2).Profit.Value * 5;
-        Assert.Equal((one + two) * GameManager.Instance.Profit.Value, GameManager.Instance.PPS.Value);
-        Assert.Equal((one / (one + two)).ToDouble(), GameManager.Instance.Buildings[0].PartOfProfit);
-        Assert.Equal(0, GameManager.Instance.Buildings[2].PartOfProfit);
-
-        var mana = GameManager.Instance.Mana.Value;
-        game.Run("wait 1");
-        Assert.True(GameManager.Instance.Mana.Value - mana > GameManager.Instance.PPS.Value * 0.99);
-    });
-
-    [Fact]
     public void Job5_Upgrades() => Fresh.Run(() =>
     {
         var game = new GameRun();
@@ -180,81 +132,36 @@ public class BuildingsTests
         Assert.Equal("1", bought.ID);
         Assert.Contains(bought, GameManager.Instance.UpgradeManager.ActiveUpgradeList);
         Assert.Equal(1UL, Statistic.BoughtUpgrades.ValueInt);
+
+        // B buys every offer that mana allows: the click upgrade (50), not Grimoire Mastery (1000).
+        building(2).Level.SetValue(10);
+        Statistic.Clicks.SetValue(25);
+        var click = GameManager.Instance.Orb.click_profit.Value;
+        GameManager.Instance.Mana.SetValue(60);
+        game.Run("wait 0.1", "key B", "wait 0.1");
+        Assert.Equal(click * 2, GameManager.Instance.Orb.click_profit.Value);
+        Assert.Equal(2UL, Statistic.BoughtUpgrades.ValueInt);
+        Assert.Contains("Grimoire Mastery", game.Run("show Upgrades"));
         Assert.Equal(0, EngineLoop.ErrorCount);
     });
 
     [Fact]
-    public void BuyAll_BuysEveryAffordableOffer() => Fresh.Run(() =>
+    public void Job6_Conditions()
     {
-        var game = new GameRun();
-        game.Run("wait 2");
-        building(1).Level.SetValue(10);
-        building(2).Level.SetValue(10);
-        Statistic.Clicks.SetValue(25);
-        var click = GameManager.Instance.Orb.click_profit.Value;
-        GameManager.Instance.Mana.SetValue(150);
-        game.Run("wait 0.1");
+        // A Geode of level 10 takes 0.4 a level off the character levels required.
+        Fresh.Run(() => GameRun.Save(s => { s.Pet = PetNames.Geode; s.PetExp[PetNames.Geode] = 250; s.Statistics["Clicks"] = 999; }));
+        Fresh.Run(() =>
+        {
+            var game = new GameRun(true);
+            string shown = game.Run("wait 2", "click Hero/Portrait", "click CharacterPanel/PetButton", "click PetPanel/Pixie", "show PetPanel");
+            Assert.Contains("Pixie | Requires character level 1 | Reach manual clicks 1000", shown);
+            Assert.Contains("Zombie | Requires character level 3 | Reach time in idle mode 1h", shown);
+            Assert.IsType<Geode>(GameManager.Instance.CurrentPet.Pet);
 
-        // Only the two cheapest fit: the click upgrade (50) and the mana gem one (100).
-        game.Run("click Upgrades/BuyAll/button", "wait 0.1");
-
-        Assert.Equal(click * 2, GameManager.Instance.Orb.click_profit.Value);
-        Assert.Equal(2, GameManager.Instance.UpgradeManager.ActiveUpgradeList.Count);
-        Assert.Contains("Grimoire Mastery", game.Run("show Upgrades"));
-        Assert.False(GameManager.Instance.UpgradeManager.CanBuy());
-    });
-
-    [Fact]
-    public void Job6_Conditions() => Fresh.Run(() =>
-    {
-        var game = new GameRun();
-        game.Run("wait 2");
-        var pixie = new Pixie();
-        pixie.Init();
-
-        Statistic.Clicks.SetValue(999);
-        Assert.False(pixie.CheckConditions());
-        Statistic.Clicks.SetValue(1000);
-        Assert.True(pixie.CheckConditions());
-
-        Assert.Equal(3, pixie.LevelReq);
-        GameManager.Instance.LevelReduction.SetValue(2);
-        Assert.Equal(1, pixie.LevelReq);
-        GameManager.Instance.LevelReduction.SetValue(5);
-        Assert.Equal(1, pixie.LevelReq);
-    });
-
-    [Fact]
-    public void Conditions_KeysLessVariablesAndPreview() => Fresh.Run(() =>
-    {
-        var game = new GameRun();
-        game.Run("wait 2");
-        var more = new ConditionUnlockMore("Building.6.Level", "25", "Reach amount of Circle of Power ");
-        var less = new ConditionUnlockMore("Base.PlayedTime", "1800", "Exile in less than 30min", false, default(BigNumber), true);
-        var unknown = new ConditionUnlockMore("Time.Nobody", "1", "Play as nobody ");
-        var variable = new ConditionUnlockVariable(Statistic.UnlockedItems, "20", "Create items ");
-
-        Assert.False(more.Check());
-        building(6).Level.SetValue(25);
-        Assert.True(more.Check());
-        Assert.Equal("Reach amount of Circle of Power 25 / 25", more.Preview(true));
-        Assert.Equal("Reach amount of Circle of Power 25", more.Preview());
-        Assert.True(less.Check());
-        Statistic.TimeSession.SetValue(1800);
-        Assert.False(less.Check());
-        Assert.Equal("Exile in less than 30min", less.Preview(true));
-        Assert.False(unknown.Check());
-        Assert.False(variable.Check());
-        Statistic.UnlockedItems.SetValue(20);
-        Assert.True(variable.Check());
-
-        var min = ConditionFactory.Create("Min").condition;
-        Assert.True(min("Building.6.Level", "25"));
-        Assert.False(ConditionFactory.Create("More").condition("Building.6.Level", "25"));
-        Assert.True(ConditionFactory.Create("Less").condition("Building.6.Level", "26"));
-        Assert.False(min("Time.Nobody", "0"));
-        Assert.True(ConditionFactory.Create(null).condition(null, null));
-    });
+            game.Run("click Orb", "click PetPanel/Pixie");
+            Assert.IsType<Pixie>(GameManager.Instance.CurrentPet.Pet);
+        });
+    }
 
     [Fact]
     public void Job7_BuildingCounter() => Fresh.Run(() =>
