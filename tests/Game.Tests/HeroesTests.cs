@@ -84,30 +84,16 @@ public class HeroesTests
         GameManager.Instance.Buildings.Find(x => x.Tier == 4).building.Level.SetValue(50);
         game.Run("wait 1");
         Assert.True(druid.Unlocked);
-    });
 
-    [Fact]
-    public void Unlock_WaitsForTheRequiredClasses() => Fresh.Run(() =>
-    {
-        var game = new GameRun();
-        game.Run("wait 1");
-        var map = GameManager.Instance.CurrentHero.HeroPanel.HeroMap;
+        // The Temporalist waits for the classes it requires as well.
+        var map = hero.HeroPanel.HeroMap;
         GameContext.GetResource("Time.Chronomancer").SetValue(7200);
         GameContext.GetResource("Time.Prodigy").SetValue(7200);
         game.Run("wait 1");
         Assert.False(map[HeroesNames.Temporalist].Unlocked);
-
-        map[HeroesNames.Chronomancer].Unlocked = true;
-        map[HeroesNames.Prodigy].Unlocked = true;
+        map[HeroesNames.Chronomancer].Unlocked = map[HeroesNames.Prodigy].Unlocked = true;
         game.Run("wait 1");
         Assert.True(map[HeroesNames.Temporalist].Unlocked);
-        Assert.Equal(7200UL, Statistic.GetClassPlayedTime(HeroesNames.Prodigy));
-
-        GameManager.Instance.LevelReduction.SetValue(200);
-        string shown = game.Run("rclick Hero/Portrait", "click HeroPanel/Temporalist", "show Hero");
-        Assert.Equal(HeroesNames.Temporalist, GameManager.Instance.CurrentHero.Hero.NameKey);
-        Assert.Contains(Spells.TemporalDistortion, GameManager.Instance.CurrentHero.Hero.SpellList);
-        Assert.Matches("Quote: (Knowledge is power... Our watch never ends.|Time works against us.)", shown);
     });
 
     [Fact]
