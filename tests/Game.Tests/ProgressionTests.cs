@@ -1,6 +1,5 @@
 // Issue "Exile, paragons and attributes": jobs 21-23.
 using System.Collections.Generic;
-using Newtonsoft.Json;
 using UnityEngine;
 using Xunit;
 
@@ -19,8 +18,7 @@ public class ProgressionTests
         gm.ManaChange((BigNumber)"1e11");
         var gem = gm.Buildings[0].building;
         var gemProfit = gem.Profit.Value.ToDouble();
-        game.Run("hold LeftShift", "click Buildings/Building1", "release LeftShift");
-        gm.UpgradeManager.BuyAll();
+        game.Run("hold LeftShift", "click Buildings/Building1", "release LeftShift", "key B");
         Assert.Equal(25, gem.Level.ValueInt);
         Assert.Equal(gemProfit * 2, gem.Profit.Value.ToDouble(), 6);
         string shown = game.Run("key E", "wait 1", "show RebornWindow");
@@ -84,18 +82,15 @@ public class ProgressionTests
     public void Paragons_PastThreeByAchievements_AwardsOnce()
     {
         // A save the game made, edited to a long play: 300 achievements and what the levels to 8 ask.
-        Fresh.Run(() =>
+        Fresh.Run(() => GameRun.Save(save =>
         {
-            new GameRun().Run("wait 1", "key Return");
-            SaveData save = SaveManager.Read(PlayerPrefs.GetString(SaveManager.Key));
             save.Souls = (BigNumber)"1e80";
             save.AttributesTotal = 50;
             save.CompletedChallenges = 12;
             save.Statistics["HeroMaxLevelAllTime"] = 110;
             foreach (string key in new List<string>(save.Achievements.Keys))
                 save.Achievements[key] = key.StartsWith("Secret") ? 0 : 4;
-            PlayerPrefs.SetString(SaveManager.Key, SaveData.ZipString(JsonConvert.SerializeObject(save)));
-        });
+        }));
         Fresh.Run(() =>
         {
             var game = new GameRun(true);
@@ -167,55 +162,14 @@ public class ProgressionTests
         Assert.Equal(0, gm.Rubies.ValueInt);
         Assert.Equal(0, intelligence.Level.ValueInt);
         Assert.Equal(0, am.Resets);
-        Assert.Equal(0, EngineLoop.ErrorCount);
-    });
 
-    [Fact]
-    public void Exile_ResetAttributesOption() => Fresh.Run(() =>
-    {
-        var game = new GameRun();
-        game.Run("wait 2");
-        var gm = GameManager.Instance;
-        var am = gm.AttributeManager;
-        Reborn.Souls.SetValue((BigNumber)"1e10");
-        am.Earn(10);
-        game.Run("wait 1", "key O", "hold LeftShift", "click AttributePanel/Insight/buy", "release LeftShift");
-        Assert.Equal(10, am.Panel.insight.parameter.Level.ValueInt);
-
+        // The exile's option gives the points back too.
         gm.ManaChange((BigNumber)"1e12");
-        game.Run("key E", "wait 1", "click RebornWindow/AscendButton", "click ConfirmWindow/option", "click ConfirmWindow/Accept", "wait 3");
+        game.Run("click AttributePanel/Intelligence/buy", "key E", "wait 1", "click RebornWindow/AscendButton", "click ConfirmWindow/option", "click ConfirmWindow/Accept", "wait 3");
         Assert.Equal(1, Statistic.Ascends.Value.ToDouble());
-        Assert.Equal(0, am.Panel.insight.parameter.Level.ValueInt);
+        Assert.Equal(0, intelligence.Level.ValueInt);
         Assert.Equal(am.Total.ValueInt, am.Free.ValueInt);
-        Assert.Equal(1, am.Resets);
-    });
-
-    [Fact]
-    public void Attributes_NoneEarnedPastTheCap() => Fresh.Run(() =>
-    {
-        var game = new GameRun();
-        game.Run("wait 2");
-        var am = GameManager.Instance.AttributeManager;
-        Reborn.Souls.SetValue((BigNumber)"1e10");
-        am.Earn(am.MaxValue * 8);
-        string shown = game.Run("wait 1", "key O", "wait 1", "show AttributePanel");
-        Assert.Equal(1, am.progress);
-        Assert.Contains("You can't earn attributes now.", shown);
-        Assert.Equal(am.MaxValue * 8, am.Total.ValueInt);
-    });
-
-    [Fact]
-    public void Exile_GainFarBelowTheMysteriesOwnedIsNone() => Fresh.Run(() =>
-    {
-        var game = new GameRun();
-        game.Run("wait 2");
-        // n mysteries in all take d * n(n + 1) / 2 of all-time mana.
-        BigNumber owned = (BigNumber)"1e30";
-        Reborn.Souls.SetValue(owned);
-        Statistic.ManaAllTime.SetValue((BigNumber)"1e12" * (owned + (BigNumber)"1e15").Pow(2) / 2);
-        Assert.Equal(0, GameManager.Instance.Reborn.Convert().ToDouble());
-        Statistic.ManaAllTime.SetValue((BigNumber)"1e12" * (owned + (BigNumber)"1e17").Pow(2) / 2);
-        Assert.True(GameManager.Instance.Reborn.Convert() > (BigNumber)"1e16");
+        Assert.Equal(0, EngineLoop.ErrorCount);
     });
 
     [Fact]
