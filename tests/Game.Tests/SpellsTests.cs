@@ -1,7 +1,6 @@
 // Issue "Spells: scrolls, casting, the spell book, spell effects, spell sets, shards and buffs":
 // jobs 8-13, then the rules they rest on.
 using System.Collections.Generic;
-using Newtonsoft.Json;
 using UnityEngine;
 using Xunit;
 
@@ -363,18 +362,15 @@ public class SpellsTests
 
     // A save the game made, edited: the class given unlocked and played, a hundred mana gems, the
     // spell in the first scroll with a charge, and what more the edit sets; the next start loads it.
-    static void save(HeroesNames hero, Spells key, System.Action<SaveData> edit = null)
+    static void save(HeroesNames hero, Spells key, System.Action<SaveData> edit = null) => GameRun.Save(save =>
     {
-        new GameRun().Run("wait 1", "key Return");
-        SaveData save = SaveManager.Read(PlayerPrefs.GetString(SaveManager.Key));
         save.Classes.Add(hero);
         save.Hero = hero;
         save.Buildings[0] = 100;
         save.Scrolls[0] = key;
         save.Spells[key].charges = 1;
         if (edit != null) edit(save);
-        PlayerPrefs.SetString(SaveManager.Key, SaveData.ZipString(JsonConvert.SerializeObject(save)));
-    }
+    });
 
     [Fact]
     public void SmiteGivesHallowedClicksMana()
