@@ -174,6 +174,34 @@ public class ProgressionTests
     });
 
     [Fact]
+    public void Attributes_NoneEarnedPastTheCap() => Fresh.Run(() =>
+    {
+        var game = new GameRun();
+        game.Run("wait 2");
+        var am = GameManager.Instance.AttributeManager;
+        Reborn.Souls.SetValue((BigNumber)"1e10");
+        am.Earn(am.MaxValue * 8);
+        string shown = game.Run("wait 1", "key O", "wait 1", "show AttributePanel");
+        Assert.Equal(1, am.progress);
+        Assert.Contains("You can't earn attributes now.", shown);
+        Assert.Equal(am.MaxValue * 8, am.Total.ValueInt);
+    });
+
+    [Fact]
+    public void Exile_GainFarBelowTheMysteriesOwnedIsNone() => Fresh.Run(() =>
+    {
+        var game = new GameRun();
+        game.Run("wait 2");
+        // n mysteries in all take d * n(n + 1) / 2 of all-time mana.
+        BigNumber owned = (BigNumber)"1e30";
+        Reborn.Souls.SetValue(owned);
+        Statistic.ManaAllTime.SetValue((BigNumber)"1e12" * (owned + (BigNumber)"1e15").Pow(2) / 2);
+        Assert.Equal(0, GameManager.Instance.Reborn.Convert().ToDouble());
+        Statistic.ManaAllTime.SetValue((BigNumber)"1e12" * (owned + (BigNumber)"1e17").Pow(2) / 2);
+        Assert.True(GameManager.Instance.Reborn.Convert() > (BigNumber)"1e16");
+    });
+
+    [Fact]
     public void Paragons_Level34LeavesLevel33sReward() => Fresh.Run(() =>
     {
         var game = new GameRun();
