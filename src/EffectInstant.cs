@@ -413,8 +413,9 @@ public class EffectAddShadows : EffectInstant
         if (shadows == null) return;
 
         // The manager's IncomeMod multiplies the grant but is left out of Preview.
-        shadows.ShadowEnergy.Change(ApplyW(time) * shadows.IncomeMod.Value);
-        Statistic.Change(Statistic.LSTotal, ApplyW(time) * shadows.IncomeMod.Value);
+        BigNumber gain = ApplyW(time) * shadows.IncomeMod.Value;
+        shadows.ShadowEnergy.Change(gain);
+        Statistic.Change(Statistic.LSTotal, gain);
     }
 
     public override string Preview(string key = "")
