@@ -57,6 +57,12 @@ public sealed class GameRun
     public static void Save(Action<SaveData> edit)
     {
         new GameRun().Run("wait 1", "key Return");
+        Edit(edit);
+    }
+
+    /// <summary>Edits the kept save in the game's own format.</summary>
+    public static void Edit(Action<SaveData> edit)
+    {
         SaveData save = SaveManager.Read(PlayerPrefs.GetString(SaveManager.Key));
         edit(save);
         PlayerPrefs.SetString(SaveManager.Key, SaveData.ZipString(JsonConvert.SerializeObject(save)));

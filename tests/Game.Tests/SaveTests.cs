@@ -2,7 +2,6 @@
 // credited, and export and import move a run as text. A start of its own needs fresh static state,
 // so each start runs in its own Fresh.Run.
 using System.IO;
-using Newtonsoft.Json;
 using UnityEngine;
 using Xunit;
 
@@ -23,9 +22,7 @@ public class SaveTests
     /// <summary>Moves the kept save's time back by the seconds given.</summary>
     static void moveSaveBack(double seconds)
     {
-        SaveData save = SaveManager.Read(PlayerPrefs.GetString(SaveManager.Key));
-        save.SaveTime = save.SaveTime.AddSeconds(-seconds);
-        PlayerPrefs.SetString(SaveManager.Key, SaveData.ZipString(JsonConvert.SerializeObject(save)));
+        GameRun.Edit(save => save.SaveTime = save.SaveTime.AddSeconds(-seconds));
     }
 
     [Fact]
@@ -66,16 +63,13 @@ public class SaveTests
     [Fact]
     public void HereticKeepsUpgrade395AfterALoad()
     {
-        Fresh.Run(() =>
+        Fresh.Run(() => GameRun.Save(save =>
         {
-            new GameRun().Run("wait 1", "key Return");
-            SaveData save = SaveManager.Read(PlayerPrefs.GetString(SaveManager.Key));
             save.Hero = HeroesNames.Heretic;
             save.Classes.Add(HeroesNames.Heretic);
             save.Upgrades.Add("395");
             save.Buffs[(int)ResourcesGame.BuffProfit] = 600;
-            PlayerPrefs.SetString(SaveManager.Key, SaveData.ZipString(JsonConvert.SerializeObject(save)));
-        });
+        }));
         Fresh.Run(() =>
         {
             var game = new GameRun(true);
