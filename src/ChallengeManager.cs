@@ -86,8 +86,9 @@ public class ChallengeManager : MonoBehaviour
         if (ActiveChallenge != null)
             Escape();
         Target.SetValue(0);
-        GameManager.Instance.Ascend();
+        // The rules come first, so that the run starts with the starting mana they leave.
         run(challenge);
+        GameManager.Instance.Ascend();
         if (onStart != null)
             onStart();
         UpdateText(challenge);
@@ -143,6 +144,14 @@ public class ChallengeManager : MonoBehaviour
         Sounds.Fail();
         if (afterEscape != null)
             afterEscape();
+    }
+
+    /// <summary>Ends the running challenge with no failure, as a save loads over it; the trial's handlers go with it.</summary>
+    public void Stop()
+    {
+        if (ActiveChallenge != null)
+            end(ActiveChallenge);
+        afterComplete = afterEscape = null;
     }
 
     private void end(Challenge challenge)

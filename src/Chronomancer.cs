@@ -122,6 +122,12 @@ public class Chronomancer : Hero
         GameManager.Instance.BuildCreator.SetBuilding(8, "Temporal Anchor");
     }
 
+    /// <summary>The label shows the loaded meter, which AddChrono leaves as it is when full.</summary>
+    public override void PostLoad()
+    {
+        update_counter();
+    }
+
     private void update_counter()
     {
         counter.SetCont(chrono.current.Value.ToInt() + "/" + chrono.maxValue.ValueFloat.ToString("F0"));

@@ -135,7 +135,7 @@ public class Hero : Spec
     {
     }
 
-    /// <summary>Redoes after loading a save what the class's bought upgrades changed.</summary>
+    /// <summary>Redoes after loading a save what the class's bought upgrades and loaded resource changed.</summary>
     public virtual void PostLoad()
     {
     }

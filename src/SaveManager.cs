@@ -162,8 +162,8 @@ public class SaveManager
     public void load_save(SaveData save)
     {
         GameManager game = GameManager.Instance;
-        // A challenge running when a save loads over the game ends first, as starting another ends it.
-        game.ChallengeManager.Escape();
+        // A challenge running when a save loads over the game ends first, with no failure: the save's challenge and trial stand.
+        game.ChallengeManager.Stop();
         // The achievements first, so that the counters loaded after them unlock only those not yet earned.
         game.AchievManager.Load(save.Achievements);
         game.UpgradeManager.Load(save.Upgrades);

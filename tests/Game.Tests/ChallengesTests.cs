@@ -1,4 +1,5 @@
 // Issue "Challenges and trials": jobs 24-25.
+using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -28,11 +29,18 @@ public class ChallengesTests
         return GameManager.Instance.ChallengeManager.ActiveChallenge;
     }
 
+    /// <summary>Job 24's save without a challenge, exported before the challenge and imported over it after a restart.</summary>
+    static string exported = GameRun.SaveFolder + ".challenge";
+
     [Fact]
-    public void Job24_Challenge() => Fresh.Run(() =>
+    public void Job24_Challenge() => GameRun.SignedIn(
+        () => GameRun.Save(s => { s.VipTier = 2; s.Buffs[(int)ResourcesGame.BuffProfit] = 600; }), () =>
     {
-        var game = new GameRun();
+        var game = new GameRun(true);
+        game.Run("wait 1", "click CompareSaveWindow/LoadLocal", "click ConfirmWindow/Accept");
         var gm = reach(game, 2);
+        string shown = game.Run("key BackQuote", "click Settings/Saves/Export", "show Settings/Saves/EditorLabel/Field", "key BackQuote");
+        File.WriteAllText(exported, shown.Substring(shown.IndexOf(": ") + 2).Trim());
         var profit = gm.Profit.Value.ToDouble();
         gm.ManaChange((BigNumber)"1e6");
         game.Run("hold LeftShift", "click Buildings/Building1", "release LeftShift");
@@ -46,9 +54,12 @@ public class ChallengesTests
         var challenge = start(game);
         Assert.Equal("Powerless", challenge.Name);
         Assert.Equal(0, gm.Buildings[0].building.Level.ValueInt);
-        near(profit / (1 + (Reborn.Souls.Value * Reborn.SoulPower.Value).ToDouble()), gm.Profit.Value.ToDouble());
+        // The VIP is off, and so is its starting mana of 1e9.
+        Assert.Equal(0, gm.Mana.Value.ToDouble());
+        // Without the mysteries, the VIP's 50% and the buff's doubling.
+        near(profit / (1 + (Reborn.Souls.Value * Reborn.SoulPower.Value).ToDouble()) / 3, gm.Profit.Value.ToDouble());
         Assert.Contains("Blind/labelPanel/label: 00:00:0", game.Run("wait 2", "show Blind"));
-        Assert.Contains("Challenge Powerless", game.Run("key E", "wait 1", "show RebornWindow"));
+        Assert.Contains("Challenge Powerless", game.Run("key E", "wait 1", "show RebornWindow", "key Return"));
 
         var attributes = gm.AttributeManager.Total.Value.ToDouble();
         gm.ManaChange((BigNumber)"1e9");
@@ -60,6 +71,25 @@ public class ChallengesTests
         // Five for the reward, and maybe one more earned with time meanwhile.
         Assert.InRange(gm.AttributeManager.Total.Value.ToDouble() - attributes, 5, 6);
         near(profit, gm.Profit.Value.ToDouble());
+        Assert.Equal(0, EngineLoop.ErrorCount);
+    }, () =>
+    {
+        // The save made during the challenge, chosen again at the next start, is no failure: the challenge goes on.
+        var game = new GameRun(true);
+        string shown = game.Run("wait 1", "click CompareSaveWindow/LoadLocal", "click ConfirmWindow/Accept", "wait 1", "show ChallengeMessage", "show Blind");
+        Assert.DoesNotContain("failed!", shown);
+        Assert.Contains("Blind/labelPanel/label: 00:00:0", shown);
+        Assert.True(Statistic.TimeSession.ValueInt >= 4);
+        Assert.Contains("Not available in this challenge.", game.Run("key M", "hover Shop", "show Shop", "key M"));
+
+        // A save without a challenge imported over it leaves it off, with no failure, and the VIP and the buff back.
+        shown = game.Run("key BackQuote", "click Settings/Saves/Import", "type Settings/Saves/EditorLabel/Field " + File.ReadAllText(exported),
+            "click Settings/Saves/EditorLabel/ImportButton", "wait 1", "show ChallengeMessage", "show Blind", "hover Vip", "show Vip", "hover Buffs/BuffProfit", "show Buffs");
+        Assert.Null(GameManager.Instance.ChallengeManager.ActiveChallenge);
+        Assert.DoesNotContain("failed!", shown);
+        Assert.DoesNotContain("Blind/", shown);
+        Assert.Contains("Vip/TipPanel/Tip: <b>VIP 2</b>", shown);
+        Assert.Contains("Buffs/BuffProfit/TipPanel/Tip: Production doubled. |  | Time left: 00:09:5", shown);
         Assert.Equal(0, EngineLoop.ErrorCount);
     });
 
@@ -103,7 +133,7 @@ public class ChallengesTests
     [Fact]
     public void Job25_Trial()
     {
-        Fresh.Run(() =>
+        GameRun.SignedIn(() =>
         {
             var game = new GameRun();
             var gm = reach(game, 3);
@@ -120,21 +150,24 @@ public class ChallengesTests
             Assert.Equal(0, gm.Trials.active);
             Assert.Equal(0, gm.Trials.Keys.ValueInt);
             game.Run("wait 2", "key Return", "quit");
-        });
-        // The trial runs on after a restart.
-        Fresh.Run(() =>
+        },
+        // The trial runs on after a restart where the save made during it is chosen again, as no failure.
+        () =>
         {
             var game = new GameRun(true);
-            Assert.Contains("Blind/labelPanel/label: 00:00:0", game.Run("wait 2", "show Blind"));
+            string shown = game.Run("wait 1", "click CompareSaveWindow/LoadLocal", "click ConfirmWindow/Accept", "wait 1", "show ChallengeMessage", "show Blind");
+            Assert.DoesNotContain("failed!", shown);
+            Assert.Contains("Blind/labelPanel/label: 00:00:0", shown);
             var gm = GameManager.Instance;
             Assert.NotNull(gm.ChallengeManager.ActiveChallenge);
             Assert.True(Statistic.TimeSession.ValueInt >= 4);
             Assert.Equal(0, gm.Trials.active);
+            Assert.Equal(0, gm.Trials.tries);
             var timer = gm.Trials.TimerWin.Value.ToDouble();
 
             gm.ManaChange((BigNumber)"1e9");
             gm.ChallengeManager.Target.SetValue(1);
-            string shown = game.Run("wait 1", "show TrialReward");
+            shown = game.Run("wait 1", "show TrialReward");
             Assert.Null(gm.ChallengeManager.ActiveChallenge);
             Assert.Contains("TrialReward/TitlePanel/Title: Reward:", shown);
             Assert.Equal(5, gm.Trials.Completed.ValueInt);

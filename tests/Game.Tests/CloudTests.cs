@@ -1,7 +1,5 @@
 // Cloud save and the store platform (issue 12): jobs 40-41. The signed-in user of the Kartridge
-// stand-in comes from KARTRIDGE_USER_ID; a start of its own needs fresh static state, so each start
-// runs in its own Fresh.Run.
-using System;
+// stand-in comes from KARTRIDGE_USER_ID (GameRun.SignedIn).
 using System.Collections.Generic;
 using Kongregate;
 using UnityEngine;
@@ -9,20 +7,6 @@ using Xunit;
 
 public class CloudTests
 {
-    /// <summary>Runs the starts with the user 42 signed in to the store.</summary>
-    static void signedIn(params Action[] starts)
-    {
-        Environment.SetEnvironmentVariable("KARTRIDGE_USER_ID", "42");
-        try
-        {
-            foreach (Action start in starts) Fresh.Run(start);
-        }
-        finally
-        {
-            Environment.SetEnvironmentVariable("KARTRIDGE_USER_ID", null);
-        }
-    }
-
     /// <summary>The save PlayFab keeps for the user signed in, or null.</summary>
     static SaveData cloud()
     {
@@ -37,7 +21,7 @@ public class CloudTests
     [Fact]
     public void Job40_CloudSave()
     {
-        signedIn(() =>
+        GameRun.SignedIn(() =>
         {
             var game = new GameRun();
             game.Run("wait 2", "click Orb", "click Orb");
@@ -52,7 +36,7 @@ public class CloudTests
         // More play as a guest, saved on this machine only.
         Fresh.Run(() => new GameRun(true).Run("wait 2", "click Orb", "key Return"));
         // The next signed-in start shows the local save's larger figures bold, and the cloud save can be chosen.
-        signedIn(() =>
+        GameRun.SignedIn(() =>
         {
             var game = new GameRun(true);
             string shown = game.Run("wait 1", "show CompareSaveWindow");
@@ -72,7 +56,7 @@ public class CloudTests
     }
 
     [Fact]
-    public void CloudSaveAlone_IsLoadedWithoutAsking() => signedIn(() =>
+    public void CloudSaveAlone_IsLoadedWithoutAsking() => GameRun.SignedIn(() =>
     {
         new GameRun().Run("wait 2", "click Orb", "key Return");
         PlayerPrefs.DeleteKey(SaveManager.Key);
@@ -85,7 +69,7 @@ public class CloudTests
     });
 
     [Fact]
-    public void Job41_PlatformStats() => signedIn(() =>
+    public void Job41_PlatformStats() => GameRun.SignedIn(() =>
     {
         new GameRun().Run("wait 2");
         var level = new KeyValuePair<string, int>("level", GameManager.Instance.CurrentHero.Level.ValueInt);

@@ -53,6 +53,23 @@ public sealed class GameRun
         gm.Paragon.CheckLevel();
     }
 
+    /// <summary>
+    /// Runs the starts with the user 42 signed in to the store; a start of its own needs fresh
+    /// static state, so each start runs in its own Fresh.Run.
+    /// </summary>
+    public static void SignedIn(params Action[] starts)
+    {
+        Environment.SetEnvironmentVariable("KARTRIDGE_USER_ID", "42");
+        try
+        {
+            foreach (Action start in starts) Fresh.Run(start);
+        }
+        finally
+        {
+            Environment.SetEnvironmentVariable("KARTRIDGE_USER_ID", null);
+        }
+    }
+
     /// <summary>Starts a new game, saves it (Enter) and edits the save in the game's own format; the next start loads it.</summary>
     public static void Save(Action<SaveData> edit)
     {

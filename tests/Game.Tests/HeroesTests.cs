@@ -114,23 +114,29 @@ public class HeroesTests
     });
 
     [Fact]
-    public void Job16_ChronomancerMeter() => Fresh.Run(() =>
+    public void Job16_ChronomancerMeter()
     {
-        var game = new GameRun();
-        game.Run("wait 1");
-        choose(game, HeroesNames.Chronomancer);
+        Fresh.Run(() =>
+        {
+            var game = new GameRun();
+            game.Run("wait 1");
+            choose(game, HeroesNames.Chronomancer);
 
-        string shown = game.Run("wait 5", "show Hero");
-        Assert.InRange(GameManager.Instance.CurrentHero.ClassBonusStacks.Value.ToDouble(), 0.9, 1.1);
-        Assert.Contains("chrono(Clone)/labelPanel/label: 1/5", shown);
-        Assert.Contains("Hero/TipPanel/Tip: Compressed time: | 1 / 5", game.Run("hover Hero", "hover Hero/chrono(Clone)", "show Hero"));
+            string shown = game.Run("wait 5", "show Hero");
+            Assert.InRange(GameManager.Instance.CurrentHero.ClassBonusStacks.Value.ToDouble(), 0.9, 1.1);
+            Assert.Contains("chrono(Clone)/labelPanel/label: 1/5", shown);
+            Assert.Contains("Hero/TipPanel/Tip: Compressed time: | 1 / 5", game.Run("hover Hero", "hover Hero/chrono(Clone)", "show Hero"));
 
-        Time.timeScale = 30;
-        game.Run("wait 0.1");
-        Assert.Equal(10, Time.timeScale);
-        game.Run("wait 20");
-        Assert.Equal(5, GameManager.Instance.CurrentHero.ClassBonusStacks.Value.ToDouble());
-    });
+            Time.timeScale = 30;
+            game.Run("wait 0.1");
+            Assert.Equal(10, Time.timeScale);
+            game.Run("wait 20");
+            Assert.Equal(5, GameManager.Instance.CurrentHero.ClassBonusStacks.Value.ToDouble());
+            game.Run("key Return", "quit");
+        });
+        // A full meter saved shows full on the label after a restart, as its tip does.
+        Fresh.Run(() => Assert.Contains("chrono(Clone)/labelPanel/label: 5/5", new GameRun(true).Run("wait 1", "show Hero")));
+    }
 
     [Fact]
     public void Job16_ExorcistHallowedClicks() => Fresh.Run(() =>
