@@ -33,6 +33,7 @@ public class Confirmation : MonoBehaviour
         message.text = text;
         OnAccept = action;
         OnOption = optionAction;
+        OnDecline = null;
         option.isOn = false;
         option_label.text = option_text;
         option.gameObject.SetActive(true);
@@ -40,13 +41,12 @@ public class Confirmation : MonoBehaviour
     }
 
     /// <summary>
-    /// OnDecline is set before calling the shared overload, which does not touch it, so it
-    /// survives.
+    /// OnDecline is set after calling the shared overload, which clears it.
     /// </summary>
     public void Open(string text, System.Action action, string option_text, System.Action optionAction, System.Action decline)
     {
-        OnDecline = decline;
         Open(text, action, option_text, optionAction);
+        OnDecline = decline;
     }
 
     public void Close()

@@ -193,6 +193,12 @@ public class MenuTests
         confirm.Open("Sure?", () => done += "accept", "And this", () => done += "option ", () => done += "decline");
         game.Run("click ConfirmWindow/Decline");
         Assert.Equal("decline", done);
+        // A decline handler is not kept past an accept into the next dialog's decline.
+        confirm.Open("Sure?", () => done = "", "And this", () => { }, () => done += "decline");
+        game.Run("click ConfirmWindow/Accept");
+        confirm.Open("Sure?", () => { }, "And this", () => { });
+        game.Run("click ConfirmWindow/Decline");
+        Assert.Equal("", done);
 
         var tip = GameManager.Instance.Tip;
         var target = new GameObject("Target").transform;
