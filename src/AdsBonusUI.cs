@@ -71,7 +71,7 @@ public class AdsBonusUI : MonoBehaviour
             time = time / 60;
             if (time > 0)
             {
-                h = time % 60;
+                h = time;
             }
         }
         if (h > 0)
