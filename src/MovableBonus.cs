@@ -60,7 +60,7 @@ public class MovableBonus : MonoBehaviour {
             return;
 
         float dt = Time.deltaTime / Time.timeScale;
-        if ((target -  transform.position).sqrMagnitude > speed * speed * dt) {
+        if ((target -  transform.position).sqrMagnitude > speed * speed * dt * dt) {
             var dir = (Vector2)(target - transform.position);
             dir = dir.normalized * speed * dt;
             transform.position += new Vector3(dir.x, dir.y, 0);
