@@ -172,21 +172,21 @@ public class TradeFrame : MonoBehaviour
         {
             // A step that would go below 1 lands on 1 instead, e.g. 150 gives 50 but 80 gives 1;
             // Ctrl and Alt below do the same with 10 and 1000.
-            if (window.amount < 100)
+            if (window.amount <= 100)
                 window.amount = 1;
             else
                 window.amount -= 100;
         }
         else if (Input.GetKey(KeyCode.LeftControl) || Input.GetKey(KeyCode.RightControl))
         {
-            if (window.amount < 10)
+            if (window.amount <= 10)
                 window.amount = 1;
             else
                 window.amount -= 10;
         }
         else if (Input.GetKey(KeyCode.LeftAlt) || Input.GetKey(KeyCode.RightAlt))
         {
-            if (window.amount < 1000)
+            if (window.amount <= 1000)
                 window.amount = 1;
             else
                 window.amount -= 1000;
