@@ -12,7 +12,7 @@ public class BuildingCounter : MonoBehaviour {
     private Building b;
 
     public void CalculateCost() {
-        var lvl = int.Parse(input.text);
+        if (!int.TryParse(input.text, out int lvl)) return;
         b = GameManager.Instance.Buildings.Find(x => x.Tier == tier).building;
         var cost = b.CostBase * b.cost_growth.Value.Pow(lvl) * 10;
         level.text = cost.ToReadableString("F2");
