@@ -188,6 +188,10 @@ public class Idle : MonoBehaviour
 
     public void ShowTip()
     {
+        if (tip_timer != null)
+        {
+            tip_timer.Stop();
+        }
         tip_timer = GameManager.Instance.Timers.GetPeriodical(10f, .25f, update_tip, HideTip, true);
         Tip.transform.parent.gameObject.SetActive(true);
     }
