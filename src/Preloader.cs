@@ -43,7 +43,7 @@ public class Preloader : MonoBehaviour
         {
             ProgressFiller.fillAmount = 1;
             LabelPercent.text = "complete";
-            Play();
+            if (!playenabled) Play();
         }
         else
         {
@@ -63,6 +63,7 @@ public class Preloader : MonoBehaviour
 
     public void Play()
     {
+        playenabled = true;
         ProgressFiller.transform.parent.gameObject.SetActive(false);
         LabelPercent.gameObject.SetActive(false);
         PlayButton.SetActive(false);
