@@ -297,6 +297,8 @@ public class MarketVisual : MonoBehaviour
     IEnumerator changeFiller()
     {
         float dt = 0f;
+        // Climbs from the tier before to the new one.
+        VipProgressFiller.fillAmount -= 0.2f;
         while(dt < 0.75f)
         {
             VipProgressFiller.fillAmount += Time.deltaTime / 4f;
