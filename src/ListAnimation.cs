@@ -36,9 +36,8 @@ public class ListAnimation : MonoBehaviour {
 
     public void AutomaticClose()
     {
-        // Calls Close after five seconds of scaled game time; open_state is not changed on this
-        // path.
-        StartCoroutine(wait(5f, Close));
+        // Closes after five seconds of scaled game time, so the next Change opens again.
+        StartCoroutine(wait(5f, () => { open_state = false; Close(); }));
     }
 
     private IEnumerator wait(float time, System.Action action)
