@@ -34,11 +34,11 @@ public class RecentlyAchievedVisual : MonoBehaviour
         if (list.Length > 1)
         {
             int n = int.Parse(list[1]);
-            // With three tier images, "x/4" gives tn 1 and level 4/4 = 1, so one Gems[1] image
+            // With three tier images, "x/4" gives tn 1 and level 3/3 = 1, so one Gems[1] image
             // shows; a multiple of three shows all three.
             int tn = n % tier.Length;
             if (tn == 0) tn = tier.Length;
-            int level = n / (tier.Length + 1);
+            int level = (n - 1) / tier.Length;
             for (int i = 0; i < tier.Length; i++)
             {
                 if (i < tn) tier[i].sprite = manager.Gems[level];
