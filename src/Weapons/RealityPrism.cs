@@ -30,7 +30,7 @@ namespace Weapons
             if (spell.Type != SpellTypeGroup.Evocation) return;
             if (spell.NameKey == Spells.KelphiorsBlackBeam)
             {
-                if (Progress != effect.k)
+                if (Progress >= 1 && Progress != effect.k)
                     effect.k = Progress;
             }
             if (!target.active) return;

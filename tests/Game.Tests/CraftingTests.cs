@@ -168,6 +168,22 @@ public class CraftingTests
         Assert.Equal(0f, staff.Progress);
         game.Run("wait 1");
         Assert.False(staff.isActive);
+
+        // The prism with no charges leaves Kelphior's Black Beam as it is.
+        hero(Spells.KelphiorsBlackBeam);
+        game.Run("rclick Scrolls/Scroll1", "click ChoosePanel/KelphiorsBlackBeam");
+        System.Func<double> beam = () =>
+        {
+            slot.spell.AddProgressBuild(20);
+            double mana = gm.Mana.Value.ToDouble();
+            game.Run("click Scrolls/Scroll1");
+            return gm.Mana.Value.ToDouble() - mana;
+        };
+        double gain = beam();
+        Weapon prism = (Weapon)own(1005);
+        game.Run("click Equipment/Items/Cell0/views/Item");
+        Assert.Same(prism, craft.window.doll.Slots.Find(x => x.Key == SlotKey.Weapon).Item);
+        Assert.InRange(beam() / gain, 0.9, 1.1);
         Assert.Equal(0, EngineLoop.ErrorCount);
     });
 
