@@ -54,6 +54,8 @@ public class ScreenshotCamera : MonoBehaviour
         grayscale.SetFloat("_Intensity", 1);
 
         yield return null;
+        Destroy(screen.sprite.texture);
+        Destroy(screen.sprite);
         screen.sprite = TakeScreen();
         burning.SetFloat("_DissolveValue", 0.5f);
         screen.material = burning;
@@ -71,6 +73,8 @@ public class ScreenshotCamera : MonoBehaviour
             if (dt < 0) dt = 0;
             screen.material.SetFloat("_DissolveValue", 0.5f * dt / dtMax);
         }
+        Destroy(screen.sprite.texture);
+        Destroy(screen.sprite);
         gameObject.SetActive(false);
 
     }
