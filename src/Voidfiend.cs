@@ -130,9 +130,9 @@ public class Voidfiend : Pet
     void update_effect_vp()
     {
         // Example: level 16, no session void mana and ability power 1 give 1 + 16 × 1 × 1 / 160 =
-        // 1.1. The applied multiplier is then 2.1.
+        // 1.1, the applied multiplier (+10%).
         profit_vp = 1d +(Level.ValueInt * (Statistic.VoidManaSession.Value+1d).Pow(0.3f) * (GetAbilityPower().Pow(0.5d)))/160d;
-        effect_vp.mult = 1d + profit_vp;
+        effect_vp.mult = profit_vp;
         effect_vp.Update();
     }
 

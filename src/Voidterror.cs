@@ -117,10 +117,10 @@ public class Voidterror : Pet
 
     void update_effect_vp()
     {
-        // Example: level 15, no session void mana and ability power 1 give 1 + 15 / 150 = 1.1, for
-        // an applied multiplier of 2.1.
+        // Example: level 15, no session void mana and ability power 1 give 1 + 15 / 150 = 1.1, the
+        // applied multiplier (+10%).
         profit_vp = 1d+(Level.ValueInt * (Statistic.VoidManaSession.Value+1d).Pow(0.31f) * (GetAbilityPower().Pow(0.75d))) / 150d;
-        effect_vp.mult = 1d +profit_vp;
+        effect_vp.mult = profit_vp;
         effect_vp.Update();
     }
 
