@@ -123,9 +123,9 @@ public class ZombieWarrior : Pet
         Statistic.AutoClicks.Change(sec);
         Statistic.Change(Statistic.AutoClicksTotal, sec);
 
-        // Each offline second yields 2.8 × click profit. Example: 3600 seconds yield 10080 × click
-        // profit.
-        var click_profit = GameManager.Instance.Orb.click_profit.Value *2.8f;
+        // Each offline second yields an autoclick's 50% of click profit, × 2.8 for its crits (80% × 1
+        // + 20% × 10). Example: 3600 seconds yield 5040 × click profit.
+        var click_profit = GameManager.Instance.Orb.click_profit.Value * 0.5f * 2.8f;
         GameManager.Instance.ManaChange(click_profit * sec);
     }
 
