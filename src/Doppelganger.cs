@@ -75,6 +75,7 @@ public class Doppelganger : Pet
         Statistic.EnchantingDustExile.OnChange += effects[Abilities.Myst].Update;
         Level.OnChange += RecheckAbilities;
         this.time_up_building = 0f;
+        max_building_cost = Statistic.ManaAllTime.Value * total_mana_mult;
 
         SubscribeAP();
         RecheckAbilities();
@@ -102,6 +103,7 @@ public class Doppelganger : Pet
             if (this.exp_pool <= 10)
             {
                 exp = (BigNumber) (5 * Time.deltaTime);
+                if (exp > this.exp_pool) exp = this.exp_pool;
                 this.exp_pool -= exp;
             }
             else if (this.exp_pool <= exp)
@@ -416,7 +418,7 @@ public class Doppelganger : Pet
     {
         StringBuilder builder = new StringBuilder();
         builder.Append("Time left ");
-        builder.Append((int) (1 - time_up_building));
+        builder.Append(((1 - time_up_building) / GameManager.Instance.CurrentPet.ChargeAbilityBoost.ValueFloat).ToString("F2"));
         builder.AppendLine(" sec");
         builder.Append("Yield 1 mana source");
         return builder.ToString();

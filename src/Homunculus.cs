@@ -61,6 +61,7 @@ public class Homunculus : Pet
 
         UpdateEffect();
         time_update = time_up_building = 0;
+        max_building_cost = Statistic.ManaAllTime.Value * total_mana_mult;
         effect.Apply();
         applied = true;
         SubscribeAP();
@@ -103,7 +104,7 @@ public class Homunculus : Pet
         if (time_up_building >= period)
         {
             up_building(time_up_building);
-            time_up_building -= period * (int)time_up_building / period;
+            time_up_building -= period * ((int)time_up_building / period);
         }
     }
 

@@ -115,6 +115,7 @@ public class Simulacrum : Pet
 
         time_update = 0f;
         time_up_building = 0f;
+        max_building_cost = Statistic.ManaAllTime.Value * total_mana_mult;
 
         // The bonus is computed before effect.Apply so the first applied multiplier is already
         // correct.
@@ -174,7 +175,7 @@ public class Simulacrum : Pet
         {
             up_building(time_up_building);
 
-            time_up_building -= period * (int)time_up_building / period;
+            time_up_building -= period * ((int)time_up_building / period);
         }
     }
 
