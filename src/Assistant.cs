@@ -75,6 +75,7 @@ public class Assistant : Doppelganger {
             BigNumber bigNumber = Exp2LevelUp * (BigNumber)((double)Time.deltaTime) * (BigNumber)2.0;
             if (exp_pool <= (BigNumber)10.0) {
                 bigNumber = (BigNumber)(double)(5f * Time.deltaTime);
+                if (bigNumber > exp_pool) bigNumber = exp_pool;
                 exp_pool -= bigNumber;
             } else {
                 if (exp_pool <= bigNumber) {

@@ -96,6 +96,7 @@ public class Devourer : Pet {
     }
 
     public override void DisableAll() {
+        TotalExp.OnChange -= this.UpdateEffect;
         UnsubscribeAP();
         if (GameManager.Instance.Reborn.power_mult != 0f) {
             effect.Delete();

@@ -117,7 +117,10 @@ public class Hungerer : Pet
                 }
             }
             if (taken != 0)
+            {
                 exp_pool += ExpBonus.ApplyModOnVar(taken);
+                taken = 0;
+            }
         }
 
         //Каждые 40 уровней +1 пожирает мана источник
