@@ -45,9 +45,18 @@ public class CompanionsTests
         game.Run("wait 3");
         Assert.InRange(Statistic.AutoClicks.ValueInt - auto, 2UL, 3UL);
 
+        // The Voidfiend at level 0 leaves void mana's power as it was.
+        var power = g.VoidManaManager.Power.Value;
+        Statistic.VoidManaSession.SetValue(100000);
+        g.LevelReduction.SetValue(30);
+        game.Run("click Hero/Portrait", "click CharacterPanel/PetButton", "click PetPanel/Voidfiend");
+        Assert.IsType<Voidfiend>(slot.Pet);
+        Assert.Equal(power, g.VoidManaManager.Power.Value);
+
         // The Abolisher forces its Doppelganger and blocks the slot.
         g.CurrentHero.SetHero(HeroesNames.Abolisher);
         Assert.IsType<Doppelganger>(slot.Pet);
+        Assert.Contains("Buying cost mustn't exceed", game.Run("hover Pet", "show Pet", "hover"));
         game.Run("click Hero/Portrait", "click CharacterPanel/PetButton");
         Assert.False(slot.PetPanel.gameObject.activeSelf);
         slot.PetPanel.Open();
@@ -121,7 +130,7 @@ public class CompanionsTests
             var g = GameManager.Instance;
             Assert.InRange(g.CurrentPet.Pet.TotalExp.Value.ToDouble(), 3600, 3610);
             Assert.InRange(Statistic.AutoClicks.ValueInt, 3600UL, 3610UL);
-            var mana = g.Orb.click_profit.Value * 2.8f * 3600;
+            var mana = g.Orb.click_profit.Value * 1.4f * 3600; // an autoclick's 50%, x 2.8 for its crits
             Assert.InRange(g.Mana.Value.ToDouble(), mana.ToDouble(), mana.ToDouble() * 1.01);
             Assert.Equal(0, EngineLoop.ErrorCount);
         });
