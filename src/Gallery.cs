@@ -145,7 +145,7 @@ public class Gallery : MonoBehaviour
             var tmp = save.GetUnlocked(it.Key);
             for (var i = 0; i < list.Count; i++)
             {
-                if (tmp.Contains(list[i].ID)) list[i].Unlock();
+                if (list[i].Key == it.Key && tmp.Contains(list[i].ID)) list[i].Unlock();
                 else if (list[i].Key == it.Key) list[i].Lock();
             }
             Activate(it.Key, save.GetActive(it.Key));

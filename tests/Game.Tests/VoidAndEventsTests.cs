@@ -8,40 +8,46 @@ using Xunit;
 public class VoidAndEventsTests
 {
     [Fact]
-    public void Job42_Gallery() => Fresh.Run(() =>
+    public void Job42_Gallery()
     {
-        var game = new GameRun();
-        game.Run("wait 2");
-        var gm = GameManager.Instance;
-        var druid = gm.Gallery.Classes[HeroesNames.Druid];
-        var free = druid.List.Find(x => x.ID == 0);
-        var grove = druid.List.Find(x => x.ID == 3);
+        Fresh.Run(() =>
+        {
+            var game = new GameRun();
+            game.Run("wait 2");
+            var gm = GameManager.Instance;
+            var druid = gm.Gallery.Classes[HeroesNames.Druid];
+            var free = druid.List.Find(x => x.ID == 0);
+            var grove = druid.List.Find(x => x.ID == 3);
 
-        string shown = game.Run("click Gallery/Tabs/Druid", "show Gallery");
-        Assert.Contains("Gallery/LabelPanel/Label: Druid", shown);
-        Assert.Contains("Gallery/Druid/Content/GalleryFrame(Clone)/Lock/CostPanel/Cost: 50", shown);
-        Assert.False(EngineLoop.Find("Gallery/Apprentice").activeSelf);
+            string shown = game.Run("click Gallery/Tabs/Druid", "show Gallery");
+            Assert.Contains("Gallery/LabelPanel/Label: Druid", shown);
+            Assert.Contains("Gallery/Druid/Content/GalleryFrame(Clone)/Lock/CostPanel/Cost: 50", shown);
+            Assert.False(EngineLoop.Find("Gallery/Apprentice").activeSelf);
 
-        gm.Coins.SetValue(49);
-        game.Run("click " + EngineLoop.PathOf(grove.Frame), "click Gallery/Preview/UnlockObj");
-        Assert.False(grove.Unlocked);
-        Assert.Equal(49, gm.Coins.ValueInt);
-        Assert.Equal(0, druid.Active);
+            gm.Coins.SetValue(49);
+            game.Run("click " + EngineLoop.PathOf(grove.Frame), "click Gallery/Preview/UnlockObj");
+            Assert.False(grove.Unlocked);
+            Assert.Equal(49, gm.Coins.ValueInt);
+            Assert.Equal(0, druid.Active);
 
-        gm.CurrentHero.SetHero(HeroesNames.Druid);
-        Assert.Equal(free.Frame.name + "(Clone)", gm.CurrentHero.Portrait.Portrait.name);
-        gm.Coins.SetValue(60);
-        game.Run("click Gallery/Preview/UnlockObj");
-        Assert.True(grove.Unlocked);
-        Assert.Equal(10, gm.Coins.ValueInt);
-        Assert.Equal(3, druid.Active);
-        Assert.Equal(grove.Frame.name + "(Clone)", gm.CurrentHero.Portrait.Portrait.name);
-        Assert.False(gm.Gallery.Preview.gameObject.activeSelf);
+            gm.CurrentHero.SetHero(HeroesNames.Druid);
+            Assert.Equal(free.Frame.name + "(Clone)", gm.CurrentHero.Portrait.Portrait.name);
+            gm.Coins.SetValue(60);
+            game.Run("click Gallery/Preview/UnlockObj");
+            Assert.True(grove.Unlocked);
+            Assert.Equal(10, gm.Coins.ValueInt);
+            Assert.Equal(3, druid.Active);
+            Assert.Equal(grove.Frame.name + "(Clone)", gm.CurrentHero.Portrait.Portrait.name);
+            Assert.False(gm.Gallery.Preview.gameObject.activeSelf);
 
-        game.Run("rclick " + EngineLoop.PathOf(free.Frame));
-        Assert.Equal(0, druid.Active);
-        Assert.Equal(free.Frame.name + "(Clone)", gm.CurrentHero.Portrait.Portrait.name);
-    });
+            game.Run("rclick " + EngineLoop.PathOf(free.Frame));
+            Assert.Equal(0, druid.Active);
+            Assert.Equal(free.Frame.name + "(Clone)", gm.CurrentHero.Portrait.Portrait.name);
+        });
+        // A save's unlocked IDs count for the class's own portraits alone: the Shaman's 3 leaves the Druid's Grove Keeper locked.
+        Fresh.Run(() => GameRun.Save(save => save.Gallery.AddUnlocked(HeroesNames.Shaman, 3)));
+        Fresh.Run(() => Assert.Contains("Gallery/Druid/Content/GalleryFrame(Clone)/Lock/CostPanel/Cost: 50", new GameRun(true).Run("wait 2", "click Gallery/Tabs/Druid", "show Gallery")));
+    }
 
     // Profit also follows the class bonus, which grows a little each second: compare within 2%.
     private static void near(double expected, BigNumber actual) => Assert.InRange(actual.ToDouble() / expected, 0.98, 1.02);
