@@ -115,6 +115,7 @@ public class ArcT2 : Hero
         GameManager.Instance.BuildCreator.SetBuilding(6, "Circle Of Power");
         GameManager.Instance.BuildCreator.SetBuilding(3, "Spell Fountain");
         GameManager.Instance.BuildCreator.SetBuilding(7, "Dimensional Rift");
+        GameManager.Instance.UpgradeManager.on_buy_upgrade -= CheckAI;
     }
     public override void update()
     {

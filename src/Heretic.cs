@@ -207,6 +207,7 @@ public class Heretic : Hero
 		GameManager.Instance.BuildCreator.SetBuilding(1, "Mana Gem");
 		GameManager.Instance.BuildCreator.SetBuilding(2, "Grimoire");
 		GameManager.Instance.BuildCreator.SetBuilding(7, "Dimensional Rift");
+		GameManager.Instance.UpgradeManager.on_buy_upgrade -= CheckVP;
 	}
 
 	public override void update()

@@ -53,6 +53,17 @@ public class HeroesTests
         Assert.True(GameManager.Instance.Scrolls.SummoningEfficiency.Value > summoning);
         Assert.Equal("Tree Of Life", GameManager.Instance.Buildings.Find(x => x.Tier == 4).building.Name);
         Assert.Matches("Quote: (I follow the Nature's course.|The Wild calls.)", shown);
+
+        // A class left takes its upgrade's watch with it: chosen twice, each learns its upgrade's spell once.
+        foreach (var key in new[] { HeroesNames.Heretic, HeroesNames.Archon })
+        {
+            choose(game, key);
+            choose(game, HeroesNames.Druid);
+            choose(game, key);
+            GameManager.Instance.Mana.SetValue(new BigNumber("1e9"));
+            game.Run("wait 0.1", "click Upgrades/BuyAll/button");
+            Assert.Single(hero.Hero.SpellList.FindAll(x => x == Spells.VoidPrison || x == Spells.NotAI));
+        }
     });
 
     [Fact]
