@@ -82,9 +82,9 @@ public class AbolisherAnimation : MonoBehaviour
         if (target == current)
             return;
 
-        // The level snaps to the target when within 0.001; otherwise it moves one step of
-        // deltaTime times speed toward it.
-        if (Mathf.Abs(target - current) < 0.001f)
+        // The level snaps to the target when within one step of deltaTime times speed; otherwise
+        // it moves one such step toward it.
+        if (Mathf.Abs(target - current) <= Time.deltaTime * speed)
             current = target;
         else
             current += Mathf.Sign(target - current) * Time.deltaTime * speed;

@@ -59,7 +59,7 @@ public class DemonAnimation : MonoBehaviour
         if (target == current)
             return;
 
-        if (Mathf.Abs(target - current) < 0.001f)
+        if (Mathf.Abs(target - current) <= Time.deltaTime * speed)
             current = target;
         else
             current += Mathf.Sign(target - current) * Time.deltaTime * speed;

@@ -34,7 +34,7 @@ public class DruidAnimation : MonoBehaviour
         if (target == current)
             return;
 
-        if (Mathf.Abs(target - current) < 0.001f)
+        if (Mathf.Abs(target - current) <= Time.deltaTime * animationSpeed)
             current = target;
         else
             current += Mathf.Sign(target - current) * Time.deltaTime * animationSpeed;
