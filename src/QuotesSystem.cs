@@ -62,6 +62,9 @@ public class QuotesSystem
         cd_active = true;
         label.text = s;
         p_text.SetActive(true);
+        if (t != null) {
+            t.Stop();
+        }
         t = GameManager.Instance.Timers.GetOneShot(5f, Off, true);
     }
 
@@ -73,6 +76,9 @@ public class QuotesSystem
         string s = dict[trigger].GetRandom(1f);
         label.text = s;
         p_text.SetActive(true);
+        if (t != null) {
+            t.Stop();
+        }
         t = GameManager.Instance.Timers.GetOneShot(5f, Off, true);        
     }
 
