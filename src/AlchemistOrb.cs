@@ -88,7 +88,8 @@ public class AlchemistOrb : MonoBehaviour
 
         if (orb.color != target)
         {
-            if((target - orb.color).maxColorComponent < 0.02f)
+            if(Mathf.Abs(target.r - orb.color.r) < 0.02f && Mathf.Abs(target.g - orb.color.g) < 0.02f
+                && Mathf.Abs(target.b - orb.color.b) < 0.02f && Mathf.Abs(target.a - orb.color.a) < 0.02f)
             {
                 orb.color = target;
             }
