@@ -61,8 +61,6 @@ namespace UnityEngine
         public static Color cyan => new Color(0, 1, 1, 1);
         public static Color grey => new Color(0.5f, 0.5f, 0.5f, 1);
 
-        public float maxColorComponent => Math.Max(Math.Max(r, g), b);
-
         public static Color operator +(Color x, Color y) => new Color(x.r + y.r, x.g + y.g, x.b + y.b, x.a + y.a);
         public static Color operator -(Color x, Color y) => new Color(x.r - y.r, x.g - y.g, x.b - y.b, x.a - y.a);
         public static Color operator *(Color x, float d) => new Color(x.r * d, x.g * d, x.b * d, x.a * d);
