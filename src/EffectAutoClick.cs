@@ -69,9 +69,9 @@ public class EffectAutoClick : EffectDiminishing
         BigNumber profit = orb.autoclick_profit.Value * profit_mod * bonusProfit;
         if (w != null) profit *= w.Value;
         profit = ApplyEfficiency(profit);
-        BigNumber chance = ownCrit ? (BigNumber)critChance : critChance * orb.crit_chance.Value;
+        BigNumber chance = ownCrit ? critChance : critChance * orb.crit_chance.Value;
         if (UnityEngine.Random.Range(0f, 100f) < chance)
-            profit *= 1 + (ownCrit ? (BigNumber)critProfit : critProfit * orb.crit_profit.Value);
+            profit *= 1 + (ownCrit ? critProfit : critProfit * orb.crit_profit.Value);
         gm.ManaChange(profit);
         Statistic.AutoClicks.Change(1);
         Statistic.Change(Statistic.AutoClicksTotal, 1);

@@ -59,13 +59,13 @@ public class EffectAddProduction : EffectInstant
     {
         // Seconds of production; with the default k of 1 the factor (1 + k) doubles the scaled
         // time.
-        BigNumber t = ApplyW(time) * (1 + k); ;
+        BigNumber t = ApplyW(time) * (1 + k);
 
         // Rolls only when the effect has its own crit chance; that chance is multiplied by the
         // orb's crit chance and compared with a roll between 0 and 1.
         if (critChance != 0 && Random.Range(0f, 1f) < critChance * GameManager.Instance.Orb.crit_chance.Value)
         {
-            t *= (1 + (BigNumber)critProfit * GameManager.Instance.Orb.crit_profit.Value);
+            t *= (1 + critProfit * GameManager.Instance.Orb.crit_profit.Value);
             if (GameManager.Instance.CurrentPet.Pet != null)
                 t *= GameManager.Instance.CurrentPet.Pet.Level.Value.Pow(1.2); //crit boost from pet
         }
@@ -81,7 +81,7 @@ public class EffectAddProduction : EffectInstant
         {
             // Amounts above ulong.MaxValue are printed as raw seconds instead of going through
             // time_to_string.
-            if (t > (double)ulong.MaxValue) return t.ToReadableString("F0") + " sec";
+            if (t > ulong.MaxValue) return t.ToReadableString("F0") + " sec";
             return Statistic.time_to_string(t);
         }
 
@@ -167,7 +167,7 @@ public class EffectAddOfflineProduction : EffectInstant
         // The time text returns before the offline multiplier is applied.
         if (key == "t")
         {
-            if (t > (double)ulong.MaxValue) return t.ToReadableString("F0");
+            if (t > ulong.MaxValue) return t.ToReadableString("F0");
             return Statistic.time_to_string(t);
         }
         BigNumber k = GameManager.Instance.OfflineProduction.Value;
@@ -362,8 +362,8 @@ public class EffectAddCollectItem : EffectInstant
         {
             // Spawns one batch per whole period elapsed, e.g. Frequency 0.5 and 5 seconds gives 2
             // batches; the timer then moves to now, so the remaining fraction is dropped.
-            int g = (int)(t * Frequency);
-            add_collect(g);
+            int periods = (int)(t * Frequency);
+            add_collect(periods);
             timer += t;
         }
     }

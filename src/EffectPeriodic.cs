@@ -16,7 +16,7 @@ public class EffectTemperTheSteelPeriodic : EffectInstant // + 1% of efficiency 
 {
     public float Frequency;
     public float timer;
-    private Spell sp;
+    private Spell furiousStrike;
 
     public EffectTemperTheSteelPeriodic(float frequency, float t, float A, float M, Variable W, float diminish)
     {
@@ -31,9 +31,9 @@ public class EffectTemperTheSteelPeriodic : EffectInstant // + 1% of efficiency 
     {
         // Resetting here keeps time left over from an earlier run from producing a burst of ticks.
         timer = 0f;
-        // Update dereferences sp, so Apply must run before the first Update.
-        if (sp == null)
-            sp = GameManager.Instance.SpellBook.SpellList.Find((Spell x) => x.NameKey == Spells.FuriousStrike);
+        // Update dereferences furiousStrike, so Apply must run before the first Update.
+        if (furiousStrike == null)
+            furiousStrike = GameManager.Instance.SpellBook.SpellList.Find((Spell x) => x.NameKey == Spells.FuriousStrike);
     }
 
     public override void Update()
@@ -48,11 +48,11 @@ public class EffectTemperTheSteelPeriodic : EffectInstant // + 1% of efficiency 
             // Example: with Frequency 2 and timer 1.3, times is 2 and timer later drops to 0.3;
             // the increment is computed once, so every tick in one frame adds the same amount.
             int times = (int)(timer * Frequency);
-            float increment = sp.FullBuild * getProgress();
+            float increment = furiousStrike.FullBuild * getProgress();
 
             for (int i = 0; i < times; i++)
             {
-                sp.AddProgressBuild(increment);
+                furiousStrike.AddProgressBuild(increment);
             }
             // Only the consumed whole periods are removed, so the fractional remainder carries
             // into the next frame.
@@ -115,8 +115,8 @@ public class EffectTemperTheSteelPersistent : IEffect //Same efficiency on all e
     {
         if (s.Type == SpellTypeGroup.Evocation)
         {
-            List<Scroll> sc = GameManager.Instance.Scrolls.Scrolls.FindAll(x => x.spell != null && x.spell.Type == SpellTypeGroup.Evocation);
-            int count = sc.Count;
+            List<Scroll> scrolls = GameManager.Instance.Scrolls.Scrolls.FindAll(x => x.spell != null && x.spell.Type == SpellTypeGroup.Evocation);
+            int count = scrolls.Count;
             if (count > 0)
             {
                 // The total share is split evenly: 2% with four evocation scrolls gives each 0.5%
@@ -125,7 +125,7 @@ public class EffectTemperTheSteelPersistent : IEffect //Same efficiency on all e
                 increment /= count;
                 for (int i = 0; i < count; i++)
                 {
-                    sc[i].AddProgressBuild(increment * sc[i].spell.FullBuild, false, false);
+                    scrolls[i].AddProgressBuild(increment * scrolls[i].spell.FullBuild, false, false);
                 }
             }
         }
@@ -134,8 +134,7 @@ public class EffectTemperTheSteelPersistent : IEffect //Same efficiency on all e
     private float getProgress()
     {
         // With w at 1 this gives 0.5 * (0.01 + 0.01) = 1%; with w at 0 it gives 0.5%.
-        float temp = 0.5f* (w.Value.Pow(0.338f).ToFloat() * 0.01f + 0.01f);
-        return temp;
+        return 0.5f* (w.Value.Pow(0.338f).ToFloat() * 0.01f + 0.01f);
     }
 
     public string Preview(string key = "")
@@ -148,7 +147,7 @@ public class EffectOrnaments : EffectDiminishing
 {
     private int bonus;
     private bool applyed = false;
-    private Variable hc;
+    private Variable maxCharges;
 
     public EffectOrnaments() {
     }
@@ -158,11 +157,11 @@ public class EffectOrnaments : EffectDiminishing
         if (applyed)
             return;
         // Looked up here: the spell book builds its effects before the Exorcist registers it.
-        hc = GameContext.GetResource("Exorcist.MaxCharges");
+        maxCharges = GameContext.GetResource("Exorcist.MaxCharges");
         // The bonus is stored so Delete subtracts the same amount even if the exponents change
         // while the effect is applied.
         bonus = getBonus();
-        hc.Change(bonus, 1);
+        maxCharges.Change(bonus, 1);
         applyed = true;
     }
 
@@ -170,7 +169,7 @@ public class EffectOrnaments : EffectDiminishing
     {
         if (!applyed)
             return;
-        hc.Change(-bonus, 1);
+        maxCharges.Change(-bonus, 1);
         applyed = false;
     }
 
@@ -212,10 +211,10 @@ public class EffectRadianceQuality : IEffect
 
     public void Update() //Gain at max void mana from radiance level
     {
-        BigNumber temp = getValue();
+        BigNumber ceiling = getValue();
         // Only lowers void mana to the ceiling and never raises it.
-        if (voidMana.Value.Value > temp)
-            voidMana.Value.SetValue(temp);
+        if (voidMana.Value.Value > ceiling)
+            voidMana.Value.SetValue(ceiling);
     }
 
     private BigNumber getValue()
@@ -252,8 +251,7 @@ public class SEEffect : EffectInstant //Cast one time per second with 2 ids
         // Example: 120 charges gives additional 2; with 3 collected, 9 items are added and charges
         // drop to 118.
         int additional = (int)(spell.chargeCount / 50);
-        int temp = GetCollected() * (1 + additional);
-        GameManager.Instance.BonusSpawner.AddItems(temp);
+        GameManager.Instance.BonusSpawner.AddItems(GetCollected() * (1 + additional));
         if (additional > 0)
         {
             if (spell.chargeCount > (ulong)(additional + 1))
