@@ -46,9 +46,9 @@ public class AnimatedShards : MonoBehaviour {
     }
 
     public void ClearAll() {
-        List<ShardObject> tmp = new List<ShardObject>();
-        tmp.AddRange(active_shards);
-        foreach(ShardObject o in tmp) {
+        List<ShardObject> active = new List<ShardObject>();
+        active.AddRange(active_shards);
+        foreach(ShardObject o in active) {
             o.Gather();
         }
     }

@@ -28,16 +28,16 @@ public class BuildingListAnimation : ListAnimation
 
     IEnumerator<YieldInstruction> anim(float toSpacing, float toSize)
     {
-        var time = 0.1f;
+        var duration = 0.1f;
         // Speed comes from the starting distance, so any gap takes about 0.1 s: going from 0 to
         // -52 at 60 fps moves about -8.7 each frame.
         var dist = toSpacing - Grid.spacing.y;
         
         while(Grid.spacing.y != toSpacing)
         {
-            var dx = dist * Time.deltaTime / time;
-            var anchor = Grid.spacing;
-            var target = anchor.y + dx;
+            var dx = dist * Time.deltaTime / duration;
+            var spacing = Grid.spacing;
+            var target = spacing.y + dx;
             // Clamping to the target is what ends the loop, which compares for exact equality.
             if (Mathf.Sign(dist) == 1)
             {
@@ -49,7 +49,7 @@ public class BuildingListAnimation : ListAnimation
                 if (target < toSpacing)
                     target = toSpacing;
             }
-            Grid.spacing = new Vector2(anchor.x, target);
+            Grid.spacing = new Vector2(spacing.x, target);
             yield return null;
         }
         _transform.anchorMin = new Vector2(_transform.anchorMin.x, toSize);
