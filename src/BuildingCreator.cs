@@ -35,8 +35,7 @@ public class BuildingCreator : MonoBehaviour {
             Buildings[i].building.base_cost_growth = float.Parse(b.Percentage);
             Buildings[i].building.BasePps = b.BaseProfit;
             Buildings[i].building.Description = b.Description;
-            var atlas = Atlas.Get(b.Sprite);
-            Buildings[i].Icon.sprite = atlas;
+            Buildings[i].Icon.sprite = Atlas.Get(b.Sprite);
             Buildings[i].building.Init();
         }
     }
