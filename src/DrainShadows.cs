@@ -65,7 +65,7 @@ public class DrainShadows : IEffect
         {
             timer--;
             BigNumber valueToSpend = Cost();
-            HeroSlot h = GameManager.Instance.CurrentHero;
+            HeroSlot hero = GameManager.Instance.CurrentHero;
             // When there is too little energy, the remainder is drained and the spell stops, so
             // with a cost of 11 and 7 energy, 7 is drained. Only Umbramancer and Desolator heroes
             // turn drained energy into class bonus stacks.
@@ -73,9 +73,9 @@ public class DrainShadows : IEffect
             {
                 BigNumber remaining = shadows.Value;
                 shadows.Change(-remaining);
-                if (h.Hero.NameKey == HeroesNames.Umbramancer || h.Hero.NameKey == HeroesNames.Desolator)
+                if (hero.Hero.NameKey == HeroesNames.Umbramancer || hero.Hero.NameKey == HeroesNames.Desolator)
                 {
-                    h.ClassBonusStacks.Change(remaining);
+                    hero.ClassBonusStacks.Change(remaining);
                 }
                
                 StopSpell();
@@ -83,9 +83,9 @@ public class DrainShadows : IEffect
             else
             {
                 shadows.Change(-valueToSpend);
-                if (h.Hero.NameKey == HeroesNames.Umbramancer || h.Hero.NameKey == HeroesNames.Desolator)
+                if (hero.Hero.NameKey == HeroesNames.Umbramancer || hero.Hero.NameKey == HeroesNames.Desolator)
                 {
-                    h.ClassBonusStacks.Change(valueToSpend);
+                    hero.ClassBonusStacks.Change(valueToSpend);
                 }
             }
         }
@@ -109,8 +109,8 @@ public class DrainShadows : IEffect
 
     private void StopSpell()
     {
-        var f = GameManager.Instance.Scrolls.Scrolls.Find(x => x.spell != null && x.spell.NameKey == key);
-        if (f != null)
-            f.StopAction();
+        var scroll = GameManager.Instance.Scrolls.Scrolls.Find(x => x.spell != null && x.spell.NameKey == key);
+        if (scroll != null)
+            scroll.StopAction();
     }
 }
