@@ -32,11 +32,11 @@ public class EffectJMS : EffectDiminishing
         var possable_scrolls = GameManager.Instance.Scrolls.Scrolls.FindAll(x=> x.spell != null && x.spell.ResetUses);
         if (possable_scrolls.Count > 0)
         {
-            int time = (int)GetChargeProgress();
-            Statistic.Change(Statistic.CastSpellTotal, time);
-            Statistic.CastSpell.Change(time);
+            int uses = (int)GetChargeProgress();
+            Statistic.Change(Statistic.CastSpellTotal, uses);
+            Statistic.CastSpell.Change(uses);
             var scroll = possable_scrolls[Random.Range(0, possable_scrolls.Count)];
-            scroll.spell.Use.ChangeValue(time, 1);
+            scroll.spell.Use.ChangeValue(uses, 1);
         }
     }
 
@@ -51,9 +51,7 @@ public class EffectJMS : EffectDiminishing
     /// </summary>
     float GetChargeProgress()
     {
-        float time = 0;
         var param_value = ApplyEfficiency(param.Value);
-        time = c + k * (a * param_value).Pow(m).ToFloat();
-        return time;
+        return c + k * (a * param_value).Pow(m).ToFloat();
     }
 }
