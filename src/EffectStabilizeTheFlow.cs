@@ -47,8 +47,7 @@ public class EffectStabilizeTheFlow: IEffect
         // A zero v means there is no active cast, so the preview uses the current speed.
         if (v.Value == 0)
         {
-            var vb = new VariableBignumber(Time.timeScale * Time.timeScale);
-            e.parameter = vb;
+            e.parameter = new VariableBignumber(Time.timeScale * Time.timeScale);
         }
         return e.Preview(key);
     }
