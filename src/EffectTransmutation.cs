@@ -13,14 +13,14 @@ public class EffectTransmutation : EffectDiminishing
     public EffectTransmutation(int _base, List<int> except, float diminish)
     {
         baseAmount = _base;
-        var L = GameManager.Instance.Buildings;
+        var visuals = GameManager.Instance.Buildings;
         buildings = new List<Building>();
-        for (int i = 0; i < L.Count; i++)
+        for (int i = 0; i < visuals.Count; i++)
         {
-            if (except != null && except.Contains(L[i].building.Tier))
+            if (except != null && except.Contains(visuals[i].building.Tier))
                 continue;
 
-            buildings.Add(L[i].building);
+            buildings.Add(visuals[i].building);
         }
 
         diminishing = diminish;
