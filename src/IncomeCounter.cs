@@ -20,21 +20,21 @@ public class IncomeCounter
         get
         {
             // Returns 0 when nothing has been added.
-            BigNumber get = 0;
+            BigNumber average = 0;
 
             if (queue.Count == 0)
             {
-                return get;
+                return average;
             }
 
             for (int i = 0; i < queue.Count; i++)
             {
-                get += queue[i];
+                average += queue[i];
             }
 
-            get /= queue.Count;
+            average /= queue.Count;
 
-            return get;
+            return average;
         }
     }
 
