@@ -52,7 +52,7 @@ public class MegaClicksCounter : MonoBehaviour {
         str.Append("Yield ");
         // Shown as the extra share over 1; a multiplier of 1.35 gives (1.35 - 1) × 100 = 35.00
         // percent.
-        str.Append(((hero.megaProfit.Value - (BigNumber)1d) * (BigNumber)100d).ToReadableString("F2"));
+        str.Append(((hero.megaProfit.Value - 1d) * 100d).ToReadableString("F2"));
         str.AppendLine("% more than common clicks.");
 
         str.Append("Hallowed Clicks dont reset Idle mode. Profit bonus depends on amount of Void Mana gained per Entity, Void Power and autoclicks profit. Excess Hallowed Clicks yield experience the same way it's yielded by Void Entities for other Classes.");

@@ -69,7 +69,7 @@ public class Orb : MonoBehaviour
         }
         if (hallowed)
         {
-            profit *= mega.megaProfit.Value * (mega.Super ? mega.megaCharges.Value.Pow(mega.superPower) : (BigNumber)mega.GetHC());
+            profit *= mega.megaProfit.Value * (mega.Super ? mega.megaCharges.Value.Pow(mega.superPower) : mega.GetHC());
             mega.onMega(mega.Super);
             if (OnMega != null) OnMega();
         }
