@@ -8,7 +8,7 @@ public class MultiChargesEffect : EffectDiminishing
     private float part;
     public float time = 20;
     public float k = 1;
-    Spell s;
+    Spell spell;
     public MultiChargesEffect(float t, Spells key, float percent)
     {
         time = t;
@@ -17,16 +17,16 @@ public class MultiChargesEffect : EffectDiminishing
     }
     public override void Apply()
     {
-        if (s == null)
-            s = GameManager.Instance.SpellBook.SpellList.Find(x => x.NameKey == spellkey);
+        if (spell == null)
+            spell = GameManager.Instance.SpellBook.SpellList.Find(x => x.NameKey == spellkey);
 
         // k is 1 plus the truncated chargeCount*part, and the loop spends k-1 charges. With 5
         // charges and part 0.5, k is 3, two charges go, and 60 seconds of PPS is granted before
         // efficiency.
-        k = 1+(int)(s.chargeCount * part);
+        k = 1+(int)(spell.chargeCount * part);
         for (int i = 1; i < k; i++)
         {
-            s.Spend();
+            spell.Spend();
         }
         var t = ApplyEfficiency(time*k);
         GameManager.Instance.ManaChange(GameManager.Instance.PPS.Value*t);
@@ -34,10 +34,10 @@ public class MultiChargesEffect : EffectDiminishing
 
     public override string Preview(string key = "")
     {
-        if (s == null)
-            s = GameManager.Instance.SpellBook.SpellList.Find(x => x.NameKey == spellkey);
+        if (spell == null)
+            spell = GameManager.Instance.SpellBook.SpellList.Find(x => x.NameKey == spellkey);
 
-        k = 1+(int)(s.chargeCount * part);
+        k = 1+(int)(spell.chargeCount * part);
 
         var t = ApplyEfficiency(time*k);
         if (key == "t")
