@@ -12,13 +12,13 @@ public class ShardObject : MonoBehaviour
     public SpriteRenderer Sprite;
     public Rigidbody2D Rigid;
     public Collider2D Collider;
-    private Color color;
+    private Color text_color;
 
     private float collaider_enable_time = 0.4f;
 
     private void Awake()
     {
-        color = new Color(0f, 0.7058824f, 1f, 0.6f);
+        text_color = new Color(0f, 0.7058824f, 1f, 0.6f);
     }
 
     public void Throw(float shards_value)
@@ -74,7 +74,7 @@ public class ShardObject : MonoBehaviour
     private void text_up(BigNumber profit)
     {
         Vector3 position = new Vector3(transform.position.x, transform.position.y, 0);
-        GameManager.Instance.AnimatedText.TextUp(profit.ToReadableString("F1"), position, color, 0f, 0.8f);
+        GameManager.Instance.AnimatedText.TextUp(profit.ToReadableString("F1"), position, text_color, 0f, 0.8f);
     }
 
 }
