@@ -29,9 +29,9 @@ public class SpellSet : MonoBehaviour {
         // Replaces any earlier list for this id, so entry i matches scroll i; an empty scroll is
         // stored as Spells.None.
         result=GameManager.Instance.SpellBook.SetsPanel.sets[id]=new List<Spells>();
-        var spellSet = GameManager.Instance.Scrolls.Scrolls;
-        for (int i=0; i<spellSet.Count; i++)
-            result.Add(spellSet[i].spell==null ? Spells.None : spellSet[i].spell.NameKey);
+        var scrolls = GameManager.Instance.Scrolls.Scrolls;
+        for (int i=0; i<scrolls.Count; i++)
+            result.Add(scrolls[i].spell==null ? Spells.None : scrolls[i].spell.NameKey);
         GameManager.Instance.SpellBook.SetsPanel.LoadVisualSet(id);
     }
     public void Set() {
@@ -43,15 +43,15 @@ public class SpellSet : MonoBehaviour {
             // and are skipped by the next loop.
             if (scrolls[i].spell!=null&&scrolls[i].spell.NameKey!=set[i]) scrolls[i].Clear(true);
         }
-        var choose = GameManager.Instance.Scrolls.ChoosePanel;
+        var panel = GameManager.Instance.Scrolls.ChoosePanel;
         for (int i=0; i<scrolls.Count; i++) {
             if (scrolls[i].spell!=null||!scrolls[i].gameObject.activeInHierarchy) continue;
             if (GameManager.Instance.SpellBook.AvailableSpells.Any(x => x.NameKey==set[i])) {
                 // Points the choose panel at this scroll before Choose is called on the matching
                 // entry.
-                choose.scroll=scrolls[i];
-                var spell = GameManager.Instance.SpellBook.SpellChooses.Find(x => x.Spell.NameKey==set[i]);
-                if (spell.Spell.AvailableToUse) spell.Choose();
+                panel.scroll=scrolls[i];
+                var entry = GameManager.Instance.SpellBook.SpellChooses.Find(x => x.Spell.NameKey==set[i]);
+                if (entry.Spell.AvailableToUse) entry.Choose();
             }
         }
     }
