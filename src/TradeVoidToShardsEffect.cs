@@ -56,10 +56,10 @@ public class TradeVoidToShardsEffect : IEffect
 
     public string Preview(string key = "")
     {
-        var mtm = GameManager.Instance.VoidMana.Value.Pow(mod);
+        var kept = GameManager.Instance.VoidMana.Value.Pow(mod);
         if(key == "t")
         {
-            return mtm.ToReadableString("F2");
+            return kept.ToReadableString("F2");
         }
         // After a cast the preview shows the value fixed at cast time. Before that it recomputes
         // the value from current void mana without spending anything.
@@ -67,7 +67,7 @@ public class TradeVoidToShardsEffect : IEffect
         {
             return v.Value.ToReadableString("F2");
         }
-        var reap = GameManager.Instance.VoidMana.Value - mtm;
+        var reap = GameManager.Instance.VoidMana.Value - kept;
         v.SetValue(reap.Pow(k) * (1 + efficiency.Value.Pow(rate)));
         return v.Value.ToReadableString("F2");
     }

@@ -105,9 +105,9 @@ public class VoidMana : MonoBehaviour
         if (current_time > time_update)
         {
             // Catches up on long frames: 2.3 s accumulated runs two ticks and keeps 0.3 s.
-            var num = (int)(current_time / time_update);
+            var ticks = (int)(current_time / time_update);
             current_time = current_time % time_update;
-            for (int i = 0; i < num; i++)
+            for (int i = 0; i < ticks; i++)
             {
                 if (BigNumber.Sign(Value.Value) == 1)
                 {
