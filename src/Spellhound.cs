@@ -1,7 +1,7 @@
 /*
- * The Spellhound, the tier-1 companion Arcanaworg grows from, which has its name (PetNames) but no
- * class file in the first commit. It has no ability of its own: it gains experience from each cast
- * of a shard-building spell, the way its tier-2 form does, until it is strong enough to change.
+ * The Spellhound, the tier-1 companion Arcanaworg grows from. It has no ability of its own: it
+ * gains experience from each cast of a shard-building spell, the way its tier-2 form does, until
+ * it is strong enough to change.
  */
 using System.Text;
 
