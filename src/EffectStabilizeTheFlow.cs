@@ -7,12 +7,12 @@ using UnityEngine;
 public class EffectStabilizeTheFlow: IEffect
 {
     private SimpleEffect e;
-    private VariableBignumber v;
+    private VariableBignumber squaredSpeed;
     private Variable efficiency;
     public EffectStabilizeTheFlow(SimpleEffect effect)
     {
         e = effect;
-        v = new VariableBignumber();
+        squaredSpeed = new VariableBignumber();
     }
 
     public void Apply()
@@ -20,9 +20,9 @@ public class EffectStabilizeTheFlow: IEffect
         e.SetEfficiency(efficiency);
         // The square is taken before timeScale is reset, because reversing the order would always
         // give 1. A timeScale of 3 gives 9.
-        v.SetValue((Time.timeScale * Time.timeScale));
+        squaredSpeed.SetValue(Time.timeScale * Time.timeScale);
         Time.timeScale = 1;
-        e.parameter = v;
+        e.parameter = squaredSpeed;
         e.Apply();
     }
 
@@ -34,7 +34,7 @@ public class EffectStabilizeTheFlow: IEffect
     public void Delete()
     {
         e.Delete();
-        v.SetValue(0);
+        squaredSpeed.SetValue(0);
     }
 
     public void Update()
@@ -44,8 +44,8 @@ public class EffectStabilizeTheFlow: IEffect
     public string Preview(string key = "")
     {
         e.SetEfficiency(efficiency);
-        // A zero v means there is no active cast, so the preview uses the current speed.
-        if (v.Value == 0)
+        // A zero squaredSpeed means there is no active cast, so the preview uses the current speed.
+        if (squaredSpeed.Value == 0)
         {
             e.parameter = new VariableBignumber(Time.timeScale * Time.timeScale);
         }
