@@ -19,8 +19,8 @@ public class QuotesSystem
     private bool cd_active;
 
     private TextMeshProUGUI label;
-    private GameObject p_text;
-    private Timer t;   
+    private GameObject bubble;
+    private Timer hideTimer;   
 
     public QuotesSystem() {
         dict = new Dictionary<QuoteTrigger, HeroQuotes>();
@@ -28,7 +28,7 @@ public class QuotesSystem
         // Needs GameManager.Instance.CurrentHero set before construction; the bubble shown and
         // hidden is the label's parent object.
         label = GameManager.Instance.CurrentHero.Quote;
-        p_text = label.transform.parent.gameObject;
+        bubble = label.transform.parent.gameObject;
     }
 
     //Это у потомков свои специальные методы
@@ -51,21 +51,21 @@ public class QuotesSystem
         }
     }  
 
-    public void Add(QuoteTrigger t, HeroQuotes q) {
+    public void Add(QuoteTrigger trigger, HeroQuotes quotes) {
         // Dictionary.Add throws on a duplicate trigger, and showing a trigger with no pool throws
         // KeyNotFoundException.
-        dict.Add(t, q);
+        dict.Add(trigger, quotes);
     }
 
     public void Open(string s) {
         timer = GameManager.Instance.Timers.GetOneShot(cd, () => cd_active = false, true);
         cd_active = true;
         label.text = s;
-        p_text.SetActive(true);
-        if (t != null) {
-            t.Stop();
+        bubble.SetActive(true);
+        if (hideTimer != null) {
+            hideTimer.Stop();
         }
-        t = GameManager.Instance.Timers.GetOneShot(5f, Off, true);
+        hideTimer = GameManager.Instance.Timers.GetOneShot(5f, Off, true);
     }
 
     public void ShowRandom(QuoteTrigger trigger) {
@@ -75,11 +75,11 @@ public class QuotesSystem
         // Ignores the cooldown and forces a line with chance 1.
         string s = dict[trigger].GetRandom(1f);
         label.text = s;
-        p_text.SetActive(true);
-        if (t != null) {
-            t.Stop();
+        bubble.SetActive(true);
+        if (hideTimer != null) {
+            hideTimer.Stop();
         }
-        t = GameManager.Instance.Timers.GetOneShot(5f, Off, true);        
+        hideTimer = GameManager.Instance.Timers.GetOneShot(5f, Off, true);        
     }
 
     public void GetRandom(QuoteTrigger trigger, float chance = 1f) {
@@ -90,21 +90,21 @@ public class QuotesSystem
                 timer = GameManager.Instance.Timers.GetOneShot(cd, () => cd_active = false, true);
                 cd_active = true;
                 label.text = s;
-                p_text.SetActive(true);
+                bubble.SetActive(true);
                 // Stops the previous hide timer so it can't hide the new line early.
-                if (t != null) {
-                    t.Stop();
+                if (hideTimer != null) {
+                    hideTimer.Stop();
                 }
-                t = GameManager.Instance.Timers.GetOneShot(5f, Off, true);
+                hideTimer = GameManager.Instance.Timers.GetOneShot(5f, Off, true);
             }           
         }
     }
 
     void Off() {
-        if (t != null) {
-            t.Stop();
+        if (hideTimer != null) {
+            hideTimer.Stop();
         }
-        p_text.SetActive(false);
+        bubble.SetActive(false);
         cd_active = false;
     }
 
