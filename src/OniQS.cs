@@ -16,22 +16,22 @@ public class OniQS : QuotesSystem
         levelUp.Add("POWER!");
         Add(QuoteTrigger.LevelUp, levelUp);
 
+        HeroQuotes evocation = new HeroQuotes();
+
+        evocation.Add("DIE!");
+        evocation.Add("OUT OF THE WAY, MEAT!");
+        evocation.Add("SUFFER!");
+        evocation.Add("YOUR CRIES ARE MUSIC TO MY EARS!");
+        evocation.Add("DIE, FOOL!");
+        evocation.Add("BLOOD!");
+        Add(QuoteTrigger.CastEvo, evocation);
+
         HeroQuotes incantation = new HeroQuotes();
 
-        incantation.Add("DIE!");
-        incantation.Add("OUT OF THE WAY, MEAT!");
-        incantation.Add("SUFFER!");
-        incantation.Add("YOUR CRIES ARE MUSIC TO MY EARS!");
-        incantation.Add("DIE, FOOL!");
-        incantation.Add("BLOOD!");
-        Add(QuoteTrigger.CastEvo, incantation);
-
-        HeroQuotes special = new HeroQuotes();
-
-        special.Add("Time to remember my skills.");
-        special.Add("You'll be surprised how quick can I be.");
-        special.Add("You stand no chance.");
-        Add(QuoteTrigger.CastInca, special);
+        incantation.Add("Time to remember my skills.");
+        incantation.Add("You'll be surprised how quick can I be.");
+        incantation.Add("You stand no chance.");
+        Add(QuoteTrigger.CastInca, incantation);
 
         HeroQuotes summon = new HeroQuotes();
 

@@ -15,11 +15,11 @@ public class ProdigyQS : QuotesSystem
         levelUp.Add("My consciousness expands.");
         Add(QuoteTrigger.LevelUp, levelUp);
 
-        HeroQuotes special = new HeroQuotes();
+        HeroQuotes incantation = new HeroQuotes();
 
-        special.Add("Witness the might of a true Master!");
-        special.Add("More... MORE POWER!");
-        Add(QuoteTrigger.CastInca, special);
+        incantation.Add("Witness the might of a true Master!");
+        incantation.Add("More... MORE POWER!");
+        Add(QuoteTrigger.CastInca, incantation);
 
         HeroQuotes summon = new HeroQuotes();
 
