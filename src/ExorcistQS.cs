@@ -60,17 +60,17 @@ public class ExorcistQS : QuotesSystem {
                   GetRandom(QuoteTrigger.CastSumm, 0.25f);
                 } 
       } else if ( sp.Type == SpellTypeGroup.Incantation ){
-              int incantation_spells = 0;
+              int count = 0;
 
               foreach( Scroll item in GameManager.Instance.Scrolls.Scrolls){
                     if (item.spell != null) {
                       if (item.active) {
-                        incantation_spells += 1;
+                        count += 1;
                       }
                     }
               }
 
-              if (incantation_spells > 2) GetRandom(QuoteTrigger.CastInca, 0.35f);
+              if (count > 2) GetRandom(QuoteTrigger.CastInca, 0.35f);
       }
 
   }

@@ -67,9 +67,9 @@ public class NecromancerQS : QuotesSystem
         else if (sp.Type == SpellTypeGroup.Incantation)
         {
             int count = 0;
-            foreach(Scroll sc in GameManager.Instance.Scrolls.Scrolls)
+            foreach(Scroll scroll in GameManager.Instance.Scrolls.Scrolls)
             {
-                if (sc.spell != null && sc.active)
+                if (scroll.spell != null && scroll.active)
                     count++;
             }
             if (count > 2)

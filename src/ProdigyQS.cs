@@ -55,9 +55,9 @@ public class ProdigyQS : QuotesSystem
         if (sp.Type == SpellTypeGroup.Incantation)
         {
             int count = 0;
-            foreach (Scroll sc in GameManager.Instance.Scrolls.Scrolls)
+            foreach (Scroll scroll in GameManager.Instance.Scrolls.Scrolls)
             {
-                if (sc.spell != null && sc.active)
+                if (scroll.spell != null && scroll.active)
                     count++;
             }
             if (count > 3)

@@ -55,17 +55,17 @@ public class TemporalistQS : QuotesSystem
         else if (sp.Type == SpellTypeGroup.Incantation)
         {
             // Counts the scrolls that hold a spell and are active. Four or more such scrolls, for
-            // example c = 4, lead to a CastInca attempt, and three or fewer say nothing.
-            int c = 0;
-            foreach (Scroll s in GameManager.Instance.Scrolls.Scrolls)
+            // example count = 4, lead to a CastInca attempt, and three or fewer say nothing.
+            int count = 0;
+            foreach (Scroll scroll in GameManager.Instance.Scrolls.Scrolls)
             {
-                if (s.spell != null && s.active)
+                if (scroll.spell != null && scroll.active)
                 {
-                    c++;
+                    count++;
                 }
             }
 
-            if (c > 3)
+            if (count > 3)
             {
                 GetRandom(QuoteTrigger.CastInca, 0.40f);
             }

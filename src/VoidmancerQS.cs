@@ -49,13 +49,13 @@ public class VoidmancerQS : QuotesSystem {
 
     public override void onCast(Spell sp) {
         if (sp.Type == SpellTypeGroup.Incantation) {
-            int c = 0;
+            int count = 0;
             foreach (var scroll in GameManager.Instance.Scrolls.Scrolls) {
                 if (scroll.spell != null && scroll.active) {
-                    c++;
+                    count++;
                 }
             }
-            if (c > 2) {
+            if (count > 2) {
                 GetRandom(QuoteTrigger.CastInca, 0.25f);
             }
         }
