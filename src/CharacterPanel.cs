@@ -88,15 +88,15 @@ public class CharacterPanel : MonoBehaviour
         foreach (var pair in avaliables)
         {
             //Визуал присваивается только доступным слотам
-            var tmp = Slots.Find(x => x.Key == pair.Key);
-            if (!doll.SlotIsAvailable(tmp.Key))
+            var slot = Slots.Find(x => x.Key == pair.Key);
+            if (!doll.SlotIsAvailable(slot.Key))
             {
-                tmp.gameObject.SetActive(false);
+                slot.gameObject.SetActive(false);
                 continue;
             }
             else
             {
-                tmp.ShowItem(pair.Item);
+                slot.ShowItem(pair.Item);
             }
         }
 

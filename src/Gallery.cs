@@ -32,10 +32,10 @@ public class Gallery : MonoBehaviour
             Classes[res.Key].List.Add(res);
         }
 
-        var _map = GameManager.Instance.CurrentHero.HeroPanel.HeroMap;
+        var heroMap = GameManager.Instance.CurrentHero.HeroPanel.HeroMap;
         for (var i = 0; i < Classes.Count; i++)
         {
-            var h = _map[(HeroesNames)i];
+            var h = heroMap[(HeroesNames)i];
             if (h.Tier != 1)
                 for (var j = 0; j < h.RequedClasses.Count; j++)
                 {
@@ -100,9 +100,9 @@ public class Gallery : MonoBehaviour
 
     public void Set(HeroesNames key, int id)
     {
-        var _id = GetActiveID(key);
+        var previousId = GetActiveID(key);
         Activate(key, id);
-        SetActiveID(key, _id);
+        SetActiveID(key, previousId);
     }
 
     public void RefreshFrame()
@@ -122,15 +122,15 @@ public class Gallery : MonoBehaviour
         var save=new GalleryToSave();
         foreach(var it in Classes){
             var list = it.Value.List;
-            var tmp = new List<int>();
+            var unlocked = new List<int>();
             for (var i = 0; i < list.Count; i++)
             {
-                if (!list[i].IsFree() && list[i].Unlocked && list[i].Key == it.Key) tmp.Add(list[i].ID);
+                if (!list[i].IsFree() && list[i].Unlocked && list[i].Key == it.Key) unlocked.Add(list[i].ID);
             }
-            if (it.Value.Active != 0 || tmp.Count != 0)
+            if (it.Value.Active != 0 || unlocked.Count != 0)
             {
                 save.AddActive(it.Key, it.Value.Active);
-                save.AddUnlocked(it.Key, tmp);
+                save.AddUnlocked(it.Key, unlocked);
             }
         }
         return save;
@@ -142,10 +142,10 @@ public class Gallery : MonoBehaviour
         foreach(var it in Classes)
         {
             var list = it.Value.List;
-            var tmp = save.GetUnlocked(it.Key);
+            var unlocked = save.GetUnlocked(it.Key);
             for (var i = 0; i < list.Count; i++)
             {
-                if (list[i].Key == it.Key && tmp.Contains(list[i].ID)) list[i].Unlock();
+                if (list[i].Key == it.Key && unlocked.Contains(list[i].ID)) list[i].Unlock();
                 else if (list[i].Key == it.Key) list[i].Lock();
             }
             Activate(it.Key, save.GetActive(it.Key));

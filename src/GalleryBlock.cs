@@ -7,9 +7,9 @@ public class GalleryBlock : MonoBehaviour
     public Transform Content;
     public List<GalleryFrame> Frames;
 
-    public void Add(HeroPortrait portrait, GalleryFrame _frame)
+    public void Add(HeroPortrait portrait, GalleryFrame prefab)
     {
-        var f = Instantiate(_frame, Content);
+        var f = Instantiate(prefab, Content);
         f.transform.localScale = Vector3.one;
         f.UpdateData(portrait);
         if (Frames == null) Frames = new List<GalleryFrame>();

@@ -28,9 +28,9 @@ public class PortraitCreator
         GameObject obj=null;
         if (data.cost == string.Empty) data.cost = "0";
         if (data.sprite != string.Empty){
-            var tmp = UnityEngine.Object.Instantiate(frame);
-            tmp.icon.sprite = GameManager.Instance.Gallery.Atlas.Get(data.sprite);
-            obj = tmp.gameObject;
+            var simpleFrame = UnityEngine.Object.Instantiate(frame);
+            simpleFrame.icon.sprite = GameManager.Instance.Gallery.Atlas.Get(data.sprite);
+            obj = simpleFrame.gameObject;
         }
         else if (data.prefab != string.Empty)
         {

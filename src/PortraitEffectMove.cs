@@ -12,9 +12,9 @@ public class PortraitEffectMove : MonoBehaviour {
 	}
 	
 	void Update () {
-        var tempRect = Back.uvRect;
-        tempRect.x += Direction.x * Time.deltaTime;
-        tempRect.y += Direction.y * Time.deltaTime;
-        Back.uvRect = tempRect;
+        var uvRect = Back.uvRect;
+        uvRect.x += Direction.x * Time.deltaTime;
+        uvRect.y += Direction.y * Time.deltaTime;
+        Back.uvRect = uvRect;
     }
 }
