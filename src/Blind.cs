@@ -13,7 +13,7 @@ public class Blind : MonoBehaviour {
     public Text label;
 
     private IEnumerator blind_eff;
-    private IEnumerator text;
+    private IEnumerator show_text;
 
     public void StartBlind(float full_time) {
         this.blind_eff = blind_effect(full_time);
@@ -22,13 +22,13 @@ public class Blind : MonoBehaviour {
 
     public void StartShowText(bool limit) {
         this.label.gameObject.SetActive(true);
-        text = show_time(limit);
-        base.StartCoroutine(text);
+        show_text = show_time(limit);
+        base.StartCoroutine(show_text);
     }
 
     public void StopBlind() {
         base.StopCoroutine(this.blind_eff);
-        base.StopCoroutine(this.text);
+        base.StopCoroutine(this.show_text);
         base.StartCoroutine(blind_effect_remove(3f));
         this.label.gameObject.SetActive(false);
     }
@@ -39,15 +39,15 @@ public class Blind : MonoBehaviour {
     }
 
     private IEnumerator blind_effect_remove(float full_time) {
-        float start = 0;
+        float elapsed = 0;
         Color c = blind.color;
         c.a = 1f;
         blind.color = c;
-        while (start < full_time) {
+        while (elapsed < full_time) {
             yield return null;
-            start += Time.deltaTime;
+            elapsed += Time.deltaTime;
             // Alpha falls linearly from 1 to 0; at 1.5 of 3 seconds it is 0.5.
-            c.a = 1f - start / full_time;
+            c.a = 1f - elapsed / full_time;
             blind.color = c;
         }
         c.a = 0f;
@@ -57,17 +57,17 @@ public class Blind : MonoBehaviour {
         Color c = blind.color;
         // Alpha starts at the share of full_time already elapsed; for example, 30 of 120 seconds
         // gives 0.25.
-        c.a = Mathf.Clamp((float)Statistic.TimeSession.ValueInt, 0f, full_time) / full_time;
+        c.a = Mathf.Clamp(Statistic.TimeSession.ValueInt, 0f, full_time) / full_time;
         blind.color = c;
-        float start = Statistic.TimeSession.ValueInt;
-        while ((float)Statistic.TimeSession.ValueInt < full_time) {
+        float elapsed = Statistic.TimeSession.ValueInt;
+        while (Statistic.TimeSession.ValueInt < full_time) {
             yield return null;
             // Frame time advances alpha smoothly between whole-second timer ticks; if the timer
-            // gets ahead, start catches up to it.
-            start += Time.deltaTime;
-            if (start < (float)Statistic.TimeSession.ValueInt)
-                start = Statistic.TimeSession.ValueInt;
-            c.a = start / full_time;
+            // gets ahead, elapsed catches up to it.
+            elapsed += Time.deltaTime;
+            if (elapsed < Statistic.TimeSession.ValueInt)
+                elapsed = Statistic.TimeSession.ValueInt;
+            c.a = elapsed / full_time;
             blind.color = c;
         }
         c.a = 1f;
