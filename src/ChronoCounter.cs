@@ -15,7 +15,7 @@ public class ChronoCounter : MonoBehaviour
     public VariableFloat maxDistortion;
 
     private float timer;
-    private float dts;
+    private float step;
     private VariableBignumber chronoCurrent;
     private VariableFloat chronoMax;
     private VariableFloat chronoTick;
@@ -44,13 +44,13 @@ public class ChronoCounter : MonoBehaviour
             {
                 // Steps down by a tenth of the speed, at most 0.1: at x3 the step is 0.1, giving
                 // x2.9.
-                dts = Time.timeScale / 10;
-                if(dts > 0.1)
+                step = Time.timeScale / 10;
+                if(step > 0.1)
                 {
-                    dts = 0.1f;
+                    step = 0.1f;
                 }
 
-                Time.timeScale -= dts;
+                Time.timeScale -= step;
                 timer = 0;
             }
 
