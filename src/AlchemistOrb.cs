@@ -289,12 +289,12 @@ public class AlchemistOrb : MonoBehaviour
 
         StringBuilder sb = new StringBuilder();
 
-        var prew = alchemist.active;
+        var activeEffect = alchemist.active;
 
-        if (prew != Alchemist.Effect.None)
+        if (activeEffect != Alchemist.Effect.None)
         {
             sb.Append("<b>");
-            sb.Append(prew.ToString());
+            sb.Append(activeEffect.ToString());
             sb.Append(" Elixir</b>");
             sb.AppendLine(" is active");
             sb.AppendLine();

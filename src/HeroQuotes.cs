@@ -23,8 +23,8 @@ public class HeroQuotes
         string result = null;
         // A chance of exactly 1 skips the roll; otherwise, with chance 0.25, a roll of 0.2 passes
         // and 0.3 returns null.
-        var v = (chance == 1) ? 1f : Random.Range(0f, 1f);
-        if (v <= chance) {
+        var roll = (chance == 1) ? 1f : Random.Range(0f, 1f);
+        if (roll <= chance) {
             // Integer Random.Range excludes its upper bound, so indexes 0 to Count-1 are all
             // possible; the pool must not be empty.
             result = quotes[Random.Range(0, quotes.Count)];

@@ -63,17 +63,17 @@ public class Spec
     /// </summary>
     public virtual bool CheckConditions()
     {
-        bool skillsOk = true;
+        bool conditionsMet = true;
         foreach (ConditionUnlock cu in Conditions2Unlock)
         {
             if (!cu.Check())
             {
-                skillsOk = false;
+                conditionsMet = false;
                 break;
             }
         }
 
-        return skillsOk;
+        return conditionsMet;
     }
 
     public string GetBonusAdditive(BigNumber bonus)
