@@ -2,35 +2,35 @@ public class ArconQS : QuotesSystem
 {
     public ArconQS()
     {
-        HeroQuotes temp;
-        temp = new HeroQuotes();
-        temp.Add("The merging is complete.");
-        temp.Add("We are ready.");
-        Add(QuoteTrigger.Choose, temp);
+        HeroQuotes quotes;
+        quotes = new HeroQuotes();
+        quotes.Add("The merging is complete.");
+        quotes.Add("We are ready.");
+        Add(QuoteTrigger.Choose, quotes);
 
-        temp = new HeroQuotes();
-        temp.Add("Nothing shall stop us.");
-        temp.Add("All magic bows to me.");
-        temp.Add("Resistance is futile.");
-        Add(QuoteTrigger.LevelUp, temp);
+        quotes = new HeroQuotes();
+        quotes.Add("Nothing shall stop us.");
+        quotes.Add("All magic bows to me.");
+        quotes.Add("Resistance is futile.");
+        Add(QuoteTrigger.LevelUp, quotes);
 
-        temp = new HeroQuotes();
-        temp.Add("Silence.");
-        temp.Add("Enough.");
-        temp.Add("Disperse.");
-        Add(QuoteTrigger.CastEvo, temp);
+        quotes = new HeroQuotes();
+        quotes.Add("Silence.");
+        quotes.Add("Enough.");
+        quotes.Add("Disperse.");
+        Add(QuoteTrigger.CastEvo, quotes);
 
-        temp = new HeroQuotes();
-        temp.Add("Your designs mean nothing to me.");
-        temp.Add("Your power shall not be enough.");
-        temp.Add("Distort the reality.");
-        Add(QuoteTrigger.CastInca, temp);
+        quotes = new HeroQuotes();
+        quotes.Add("Your designs mean nothing to me.");
+        quotes.Add("Your power shall not be enough.");
+        quotes.Add("Distort the reality.");
+        Add(QuoteTrigger.CastInca, quotes);
 
-        temp = new HeroQuotes();
-        temp.Add("You know your purpose, fiend.");
-        temp.Add("This vile bond shall serve a greater good.");
-        temp.Add("Deceive them. Destroy them.");
-        Add(QuoteTrigger.CastSumm, temp);
+        quotes = new HeroQuotes();
+        quotes.Add("You know your purpose, fiend.");
+        quotes.Add("This vile bond shall serve a greater good.");
+        quotes.Add("Deceive them. Destroy them.");
+        Add(QuoteTrigger.CastSumm, quotes);
     }
 
     public override void Apply()

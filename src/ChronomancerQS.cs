@@ -2,26 +2,26 @@ public class ChronomancerQS : QuotesSystem
 {
     public ChronomancerQS()
     {
-        HeroQuotes temp;
-        temp = new HeroQuotes();
-        temp.Add("Knowledge is power... I've kept my watch.");
-        temp.Add("Time holds the keys to Creation.");
-        Add(QuoteTrigger.Choose, temp);
-        temp = new HeroQuotes();
-        temp.Add("One cannot know everything... But I have the means to try.");
-        temp.Add("I've seen this revelation.");
-        temp.Add("My consciousness catches up to my plans.");
-        Add(QuoteTrigger.LevelUp, temp);
+        HeroQuotes quotes;
+        quotes = new HeroQuotes();
+        quotes.Add("Knowledge is power... I've kept my watch.");
+        quotes.Add("Time holds the keys to Creation.");
+        Add(QuoteTrigger.Choose, quotes);
+        quotes = new HeroQuotes();
+        quotes.Add("One cannot know everything... But I have the means to try.");
+        quotes.Add("I've seen this revelation.");
+        quotes.Add("My consciousness catches up to my plans.");
+        Add(QuoteTrigger.LevelUp, quotes);
 
-        temp = new HeroQuotes();
-        temp.Add("The potence of countless possibilities aligned.");
-        temp.Add("Time, grant me POWER!");
-        Add(QuoteTrigger.CastInca, temp);
+        quotes = new HeroQuotes();
+        quotes.Add("The potence of countless possibilities aligned.");
+        quotes.Add("Time, grant me POWER!");
+        Add(QuoteTrigger.CastInca, quotes);
 
-        temp = new HeroQuotes();
-        temp.Add("This is your moment!");
-        temp.Add("You shall prevail.");
-        Add(QuoteTrigger.CastSumm, temp);
+        quotes = new HeroQuotes();
+        quotes.Add("This is your moment!");
+        quotes.Add("You shall prevail.");
+        Add(QuoteTrigger.CastSumm, quotes);
 
     }
 

@@ -2,36 +2,36 @@ public class DemonologistQS : QuotesSystem
 {
     public DemonologistQS()
     {
-        HeroQuotes temp;
-        temp = new HeroQuotes();
-        temp.Add("This world shall burn!");
-        temp.Add("I pledge my soul to the lords of Hell!");
-        Add(QuoteTrigger.Choose, temp);
-        temp = new HeroQuotes();
-        temp.Add("I feel the fires of Hell burn stronger!");
-        temp.Add("Yes... YES!");
-        temp.Add("Tremble, mortal wretches!");
-        Add(QuoteTrigger.LevelUp, temp);
+        HeroQuotes quotes;
+        quotes = new HeroQuotes();
+        quotes.Add("This world shall burn!");
+        quotes.Add("I pledge my soul to the lords of Hell!");
+        Add(QuoteTrigger.Choose, quotes);
+        quotes = new HeroQuotes();
+        quotes.Add("I feel the fires of Hell burn stronger!");
+        quotes.Add("Yes... YES!");
+        quotes.Add("Tremble, mortal wretches!");
+        Add(QuoteTrigger.LevelUp, quotes);
 
-        temp = new HeroQuotes();
-        temp.Add("BURN!");
-        temp.Add("BURN TO ASHES!");
-        temp.Add("SUFFER!");
-        temp.Add("DIE, FOOL!");
-        Add(QuoteTrigger.CastEvo, temp);
+        quotes = new HeroQuotes();
+        quotes.Add("BURN!");
+        quotes.Add("BURN TO ASHES!");
+        quotes.Add("SUFFER!");
+        quotes.Add("DIE, FOOL!");
+        Add(QuoteTrigger.CastEvo, quotes);
 
-        temp = new HeroQuotes();
-        temp.Add("Fire! MORE. FIRE!");
-        temp.Add("FUEL FOR THE FLAME!");
-        temp.Add("YES! POWER!");
-        temp.Add("RRHAAAAGHAHAHAH!");
-        Add(QuoteTrigger.CastInca, temp);
+        quotes = new HeroQuotes();
+        quotes.Add("Fire! MORE. FIRE!");
+        quotes.Add("FUEL FOR THE FLAME!");
+        quotes.Add("YES! POWER!");
+        quotes.Add("RRHAAAAGHAHAHAH!");
+        Add(QuoteTrigger.CastInca, quotes);
 
-        temp = new HeroQuotes();
-        temp.Add("COME FORTH, DAEMON! SLAUGHTER THEM ALL!");
-        temp.Add("Maim kill burn! MAIM KILL BURN!");
-        temp.Add("KILL! KIIILLL!!");
-        Add(QuoteTrigger.CastSumm, temp);
+        quotes = new HeroQuotes();
+        quotes.Add("COME FORTH, DAEMON! SLAUGHTER THEM ALL!");
+        quotes.Add("Maim kill burn! MAIM KILL BURN!");
+        quotes.Add("KILL! KIIILLL!!");
+        Add(QuoteTrigger.CastSumm, quotes);
     }
 
     public override void Apply()

@@ -12,30 +12,30 @@ public class ShamanQS : QuotesSystem
 {
     public ShamanQS() : base()
     {
-        HeroQuotes x = new HeroQuotes();
-        x.Add("Woe to those who enter my realm.");
-        x.Add("I shall maintain the Cycle.");
-        Add(QuoteTrigger.Choose, x);
+        HeroQuotes quotes = new HeroQuotes();
+        quotes.Add("Woe to those who enter my realm.");
+        quotes.Add("I shall maintain the Cycle.");
+        Add(QuoteTrigger.Choose, quotes);
 
-        x = new HeroQuotes();
-        x.Add("I hunt ever more efficiently.");
-        x.Add("My fangs grow sharper.");
-        x.Add("My venom grows stronger.");
-        Add(QuoteTrigger.LevelUp, x);
+        quotes = new HeroQuotes();
+        quotes.Add("I hunt ever more efficiently.");
+        quotes.Add("My fangs grow sharper.");
+        quotes.Add("My venom grows stronger.");
+        Add(QuoteTrigger.LevelUp, quotes);
 
-        x = new HeroQuotes();
-        x.Add("I am the hunter now.");
-        x.Add("Beware, prey.");
-        x.Add("I shall consume you.");
-        x.Add("The worms shall feast upon your corpse.");
-        Add(QuoteTrigger.CastInca, x);
+        quotes = new HeroQuotes();
+        quotes.Add("I am the hunter now.");
+        quotes.Add("Beware, prey.");
+        quotes.Add("I shall consume you.");
+        quotes.Add("The worms shall feast upon your corpse.");
+        Add(QuoteTrigger.CastInca, quotes);
 
-        x = new HeroQuotes();
-        x.Add("Feast, my minions!");
-        x.Add("Come, hunt them for me!");
-        x.Add("Show them their fears!");
-        x.Add("Feed the soil with their remains!");
-        Add(QuoteTrigger.CastSumm, x);
+        quotes = new HeroQuotes();
+        quotes.Add("Feast, my minions!");
+        quotes.Add("Come, hunt them for me!");
+        quotes.Add("Show them their fears!");
+        quotes.Add("Feed the soil with their remains!");
+        Add(QuoteTrigger.CastSumm, quotes);
     }
 
     public override void Apply()

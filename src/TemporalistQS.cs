@@ -14,26 +14,26 @@ public class TemporalistQS : QuotesSystem
 {
     public TemporalistQS() : base()
     {
-        HeroQuotes x = new HeroQuotes();
-        x.Add("Knowledge is power... Our watch never ends.");
-        x.Add("Time works against us.");
-        Add(QuoteTrigger.Choose, x);
+        HeroQuotes quotes = new HeroQuotes();
+        quotes.Add("Knowledge is power... Our watch never ends.");
+        quotes.Add("Time works against us.");
+        Add(QuoteTrigger.Choose, quotes);
 
-        x = new HeroQuotes();
-        x.Add("One cannot know everything... But none see more than us.");
-        x.Add("I've seen this revelation a myriad times.");
-        x.Add("My consciousness is one step closer to perfection.");
-        Add(QuoteTrigger.LevelUp, x);
+        quotes = new HeroQuotes();
+        quotes.Add("One cannot know everything... But none see more than us.");
+        quotes.Add("I've seen this revelation a myriad times.");
+        quotes.Add("My consciousness is one step closer to perfection.");
+        Add(QuoteTrigger.LevelUp, quotes);
 
-        x = new HeroQuotes();
-        x.Add("The potence of countless possibilities aligned.");
-        x.Add("Flows of time shall be bent to our will.");
-        Add(QuoteTrigger.CastInca, x);
+        quotes = new HeroQuotes();
+        quotes.Add("The potence of countless possibilities aligned.");
+        quotes.Add("Flows of time shall be bent to our will.");
+        Add(QuoteTrigger.CastInca, quotes);
 
-        x = new HeroQuotes();
-        x.Add("This is your moment!");
-        x.Add("You shall prevail.");
-        Add(QuoteTrigger.CastSumm, x);
+        quotes = new HeroQuotes();
+        quotes.Add("This is your moment!");
+        quotes.Add("You shall prevail.");
+        Add(QuoteTrigger.CastSumm, quotes);
     }
 
     public override void Apply()
