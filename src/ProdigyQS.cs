@@ -15,11 +15,11 @@ public class ProdigyQS : QuotesSystem
         levelUp.Add("My consciousness expands.");
         Add(QuoteTrigger.LevelUp, levelUp);
 
-        HeroQuotes special = new HeroQuotes();
+        HeroQuotes incantation = new HeroQuotes();
 
-        special.Add("Witness the might of a true Master!");
-        special.Add("More... MORE POWER!");
-        Add(QuoteTrigger.CastInca, special);
+        incantation.Add("Witness the might of a true Master!");
+        incantation.Add("More... MORE POWER!");
+        Add(QuoteTrigger.CastInca, incantation);
 
         HeroQuotes summon = new HeroQuotes();
 
@@ -55,9 +55,9 @@ public class ProdigyQS : QuotesSystem
         if (sp.Type == SpellTypeGroup.Incantation)
         {
             int count = 0;
-            foreach (Scroll sc in GameManager.Instance.Scrolls.Scrolls)
+            foreach (Scroll scroll in GameManager.Instance.Scrolls.Scrolls)
             {
-                if (sc.spell != null && sc.active)
+                if (scroll.spell != null && scroll.active)
                     count++;
             }
             if (count > 3)

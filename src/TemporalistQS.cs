@@ -14,26 +14,26 @@ public class TemporalistQS : QuotesSystem
 {
     public TemporalistQS() : base()
     {
-        HeroQuotes x = new HeroQuotes();
-        x.Add("Knowledge is power... Our watch never ends.");
-        x.Add("Time works against us.");
-        Add(QuoteTrigger.Choose, x);
+        HeroQuotes quotes = new HeroQuotes();
+        quotes.Add("Knowledge is power... Our watch never ends.");
+        quotes.Add("Time works against us.");
+        Add(QuoteTrigger.Choose, quotes);
 
-        x = new HeroQuotes();
-        x.Add("One cannot know everything... But none see more than us.");
-        x.Add("I've seen this revelation a myriad times.");
-        x.Add("My consciousness is one step closer to perfection.");
-        Add(QuoteTrigger.LevelUp, x);
+        quotes = new HeroQuotes();
+        quotes.Add("One cannot know everything... But none see more than us.");
+        quotes.Add("I've seen this revelation a myriad times.");
+        quotes.Add("My consciousness is one step closer to perfection.");
+        Add(QuoteTrigger.LevelUp, quotes);
 
-        x = new HeroQuotes();
-        x.Add("The potence of countless possibilities aligned.");
-        x.Add("Flows of time shall be bent to our will.");
-        Add(QuoteTrigger.CastInca, x);
+        quotes = new HeroQuotes();
+        quotes.Add("The potence of countless possibilities aligned.");
+        quotes.Add("Flows of time shall be bent to our will.");
+        Add(QuoteTrigger.CastInca, quotes);
 
-        x = new HeroQuotes();
-        x.Add("This is your moment!");
-        x.Add("You shall prevail.");
-        Add(QuoteTrigger.CastSumm, x);
+        quotes = new HeroQuotes();
+        quotes.Add("This is your moment!");
+        quotes.Add("You shall prevail.");
+        Add(QuoteTrigger.CastSumm, quotes);
     }
 
     public override void Apply()
@@ -55,17 +55,17 @@ public class TemporalistQS : QuotesSystem
         else if (sp.Type == SpellTypeGroup.Incantation)
         {
             // Counts the scrolls that hold a spell and are active. Four or more such scrolls, for
-            // example c = 4, lead to a CastInca attempt, and three or fewer say nothing.
-            int c = 0;
-            foreach (Scroll s in GameManager.Instance.Scrolls.Scrolls)
+            // example count = 4, lead to a CastInca attempt, and three or fewer say nothing.
+            int count = 0;
+            foreach (Scroll scroll in GameManager.Instance.Scrolls.Scrolls)
             {
-                if (s.spell != null && s.active)
+                if (scroll.spell != null && scroll.active)
                 {
-                    c++;
+                    count++;
                 }
             }
 
-            if (c > 3)
+            if (count > 3)
             {
                 GetRandom(QuoteTrigger.CastInca, 0.40f);
             }
