@@ -155,14 +155,14 @@ public class DustGambling : MonoBehaviour
 		private int minLength = 20;
 		private int maxLength = 100;
 		/// <summary>
-		/// Hits allowed per cycle; the constructor's max parameter sets maxLength, so this field
+		/// Hits allowed per cycle; the constructor sets only minLength and maxLength, so this field
 		/// stays 1.
 		/// </summary>
 		private int max = 1;
-		public SpecialDrop(int min, int max)
+		public SpecialDrop(int minLength, int maxLength)
 		{
-			this.minLength = min;
-			this.maxLength = max;
+			this.minLength = minLength;
+			this.maxLength = maxLength;
 		}
 		/// <summary>
 		/// Expects at least two entries, tries then good, in the order GamblingToSave.Add writes
@@ -190,13 +190,13 @@ public class DustGambling : MonoBehaviour
 				}
 				return false;
 			}
-			float num = (float)(this.max - this.good) / (float)(this.maxLength - this.tries);
-			bool flag = RandomSeed.Get(seed, 0f, 1f) < num;
-			if (flag)
+			float chance = (float)(this.max - this.good) / (this.maxLength - this.tries);
+			bool hit = RandomSeed.Get(seed, 0f, 1f) < chance;
+			if (hit)
 			{
 				this.good++;
 			}
-			return flag;
+			return hit;
 		}
 	}
 	public Button button;
@@ -309,9 +309,9 @@ public class DustGambling : MonoBehaviour
 		{
 			// Fallback when no pacer fires: about 27.1% of these tries give a trial key and the
 			// rest give enchanting dust.
-			float t = 0.271f;
-			bool flag = RandomSeed.Get(this.totalTries, 0f, 1f) < t;
-			if (flag)
+			float keyChance = 0.271f;
+			bool givesKey = RandomSeed.Get(this.totalTries, 0f, 1f) < keyChance;
+			if (givesKey)
 			{
 				result = this.drops[DropType.TrialKey].GetDrop();
 			}
@@ -382,15 +382,15 @@ public class GamblingToSave
 	/// Each key may be added only once; a repeat is logged, and then Dictionary.Add throws
 	/// ArgumentException.
 	/// </summary>
-	public void Add(DustGambling.DropType key, int a, int b)
+	public void Add(DustGambling.DropType key, int tries, int good)
 	{
 		if (this.data.ContainsKey((int)key))
 		{
 			UnityEngine.Debug.Log("save already contains key " + key);
 		}
 		List<int> list = new List<int>();
-		list.Add(a);
-		list.Add(b);
+		list.Add(tries);
+		list.Add(good);
 		this.data.Add((int)key, list);
 	}
 	/// <summary>
