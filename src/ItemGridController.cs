@@ -25,13 +25,13 @@ public class ItemPreset : MonoBehaviour
 		}
 	}
 	/// <summary>
-	/// Several ring slots share one key, so num picks the first, second and later ring slots in the
+	/// Several ring slots share one key, so ringIndex picks the first, second and later ring slots in the
 	/// doll's order. Every other key must appear in Slots, or Find returns null.
 	/// </summary>
 	public void Save()
 	{
 		List<ItemSlot> slots = GameManager.Instance.Craft.window.doll.Slots;
-		int num = 0;
+		int ringIndex = 0;
 		for (int i = 0; i < this.frames.Count; i++)
 		{
 			if (this.frames[i].slot != SlotKey.Ring)
@@ -40,8 +40,8 @@ public class ItemPreset : MonoBehaviour
 			}
 			else
 			{
-                this.frames[i].SetItem(slots.FindAll((ItemSlot x) => x.Key == this.frames[i].slot)[num].Item);
-				num++;
+                this.frames[i].SetItem(slots.FindAll((ItemSlot x) => x.Key == this.frames[i].slot)[ringIndex].Item);
+				ringIndex++;
 			}
 		}
 	}
@@ -130,9 +130,9 @@ public class ItemGridController : GridAdapter<MyGridParams, ItemIconCellViewsHol
 
 		if (!inited)
 			this.Initialize();
-		bool flag = this.Data != null;
+		bool hadData = this.Data != null;
 		this.Data = data;
-		this.Refresh(flag, false);
+		this.Refresh(hadData, false);
 		this.ScrollTo(0, 0f, 0f);
 	}
 
@@ -140,10 +140,10 @@ public class ItemGridController : GridAdapter<MyGridParams, ItemIconCellViewsHol
 	{
 		if (!inited)
 			this.Initialize();
-		bool flag = this.Data != null;
+		bool hadData = this.Data != null;
 		// New items go to the front, and the scroll to index 0 keeps the newest one in view.
 		this.Data.Insert(0, data);
-		this.Refresh(flag, false);
+		this.Refresh(hadData, false);
 		ScrollTo(0, 0f, 0f);
 	}
 
