@@ -42,11 +42,11 @@ public class SecretRecipe : MonoBehaviour
     {
         GameManager.Instance.Scrolls.OnCast -= onCast;
     }
-    void onCast(Spell s)
+    void onCast(Spell spell)
     {
         if (orb.alchemist.active != Alchemist.Effect.None) return;
         if (length >= recipe.Count) return;
-        int type = (int)s.Type;
+        int type = (int)spell.Type;
         if (type == recipe[length])
         {
             length += 1;
@@ -57,7 +57,7 @@ public class SecretRecipe : MonoBehaviour
             StartCoroutine(wait(1f, offEffect));
             if (length == 5)
             {
-                GameManager.Instance.ChallengeManager.Target.SetValue((BigNumber)1d);
+                GameManager.Instance.ChallengeManager.Target.SetValue(1d);
             }
         }
         else
@@ -75,9 +75,9 @@ public class SecretRecipe : MonoBehaviour
         ve.gameObject.SetActive(false);
     }
 
-    IEnumerator wait(float t, System.Action action)
+    IEnumerator wait(float seconds, System.Action action)
     {
-        yield return new WaitForSeconds(t);
+        yield return new WaitForSeconds(seconds);
         action.Invoke();
 
     }
