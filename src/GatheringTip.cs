@@ -34,7 +34,7 @@ public class GatheringTip : MonoBehaviour
 		sb.Append("Increased by ");
 		// The paragon multiplier includes the base 1, so 1 is subtracted before scaling: a
 		// multiplier of 1.12 prints 12.00.
-		sb.Append(((GameManager.Instance.Resources.getBonusFromParagons() - (BigNumber)1d) * (BigNumber)100d).ToReadableString("F2"));
+		sb.Append(((GameManager.Instance.Resources.getBonusFromParagons() - 1d) * 100d).ToReadableString("F2"));
 		sb.AppendLine("% from Paragon levels (1% per Paragon level).");
 		craft.window.OpenTip(sb.ToString(), this.transform, offset, 400);
 	}
