@@ -69,7 +69,7 @@ public class CraftManager
             });
         }
         foreach (ItemFormat f in GlobalData.Items)
-            DropList.Add(item(f));
+            DropList.Add(createItem(f));
         Weapon[] weapons =
         {
             new Weapons.BranchGreatCycle(), new Weapons.Cataclysm(), new Weapons.HeartOfTheGrave(), new Weapons.Thunderbird(),
@@ -94,7 +94,7 @@ public class CraftManager
         GameManager.Instance.GameTick += tick;
     }
 
-    private Item item(ItemFormat f)
+    private Item createItem(ItemFormat f)
     {
         Item item = new Item();
         item.ID = int.Parse(f.ID);
