@@ -108,7 +108,7 @@ public class Weapon : Item
         Slot = SlotKey.Weapon;
         ProgressInvested = 0;
 
-        Icon = GameManager.Instance.Craft.weaponIcons.Get(info.Sprite); ;
+        Icon = GameManager.Instance.Craft.weaponIcons.Get(info.Sprite);
         WeaponDescription = info.WD;
         AbilityDescription = info.AD;
         LoreDescription = "";
