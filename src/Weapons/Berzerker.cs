@@ -40,24 +40,24 @@ namespace Weapons
             return 1 + target.building.Level.Value.Pow(GetEfficiency() * 0.4F);
         }
 
-        public void OnCast(Spell sp)
+        public void OnCast(Spell spell)
         {
-            if (sp.NameKey == Spells.FuriousStrike || sp.NameKey == Spells.AbyssalStrike)
+            if (spell.NameKey == Spells.FuriousStrike || spell.NameKey == Spells.AbyssalStrike)
             {
                 var scrolls = GameManager.Instance.Scrolls.Scrolls;
-                int count = 0, b = getBonus().ToInt();
+                int count = 0, extraUses = getBonus().ToInt();
                 for (int i = 0; i < scrolls.Count; i++)
                 {
                     var scroll = scrolls[i];
                     if (scroll.spell != null && scroll.spell.Type == SpellTypeGroup.Incantation && scroll.spell.ResetUses)
                     {
-                        scrolls[i].spell.UseThisRun.Change(b);
+                        scrolls[i].spell.UseThisRun.Change(extraUses);
                         count++;
                     }
                 }
-                int count2 = count * b;
-                GameManager.Instance.CurrentHero.ClassBonusStacks.Change(count2);
-                Statistic.CastSpell.Change(count2);
+                int totalExtraUses = count * extraUses;
+                GameManager.Instance.CurrentHero.ClassBonusStacks.Change(totalExtraUses);
+                Statistic.CastSpell.Change(totalExtraUses);
             }
         }
 
