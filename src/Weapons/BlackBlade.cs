@@ -70,11 +70,11 @@ namespace Weapons
             base.Remove();
         }
 
-        void OnChange(BigNumber ad)
+        void OnChange(BigNumber delta)
         {
-            if (BigNumber.Sign(ad) == -1)
+            if (BigNumber.Sign(delta) == -1)
             {
-                Progress -= Mathf.Sqrt(GetEfficiency()) * ad.ToFloat() * 5e-4F;
+                Progress -= Mathf.Sqrt(GetEfficiency()) * delta.ToFloat() * 5e-4F;
                 if (Progress > 1) Progress = 1;
             }
         }
