@@ -24,7 +24,7 @@ namespace Weapons
             RoP = GameManager.Instance.SpellBook.GetSpell(Spells.RitualOfPotency);
         }
 
-        void OnCast(Spell sp)
+        void OnCast(Spell spell)
         {
             Progress += ((Mathf.Pow(GetEfficiency() * 4, 2) - 0.09F) / 10);
         }
@@ -59,7 +59,7 @@ namespace Weapons
 
         public override void Apply()
         {
-            RoP.UseThisRun.Change((BigNumber)(int)Progress);
+            RoP.UseThisRun.Change((int)Progress);
             Progress = 0;
             base.Apply();
         }
