@@ -37,7 +37,7 @@ namespace Weapons
         private BigNumber getBonus()
         {
             float E = GetEfficiency();
-            return 1 + (BigNumber)Progress * GameManager.Instance.Scrolls.SummoningEfficiency.Value.Pow(E) * 100 * E;
+            return 1 + Progress * GameManager.Instance.Scrolls.SummoningEfficiency.Value.Pow(E) * 100 * E;
         }
 
         public override void Remove()
@@ -166,8 +166,8 @@ namespace Weapons
         public override void Update()
         {
             base.Update();
-            int temp = (int)(bonus * GetEfficiency());
-            target.building.TemporalyLevel.SetValue(temp);
+            int levels = (int)(bonus * GetEfficiency());
+            target.building.TemporalyLevel.SetValue(levels);
         }
 
         public override string GetDescription()
@@ -244,7 +244,7 @@ namespace Weapons
             if (!GameManager.Instance.Idle.IdleActive)
                 return;
 
-            int charge = (int)((float)target.Spell.chargeCount * getPart());
+            int charge = (int)(target.Spell.chargeCount * getPart());
             target.Spell.chargeCount -= (ulong)charge;
             Progress += Mathf.Sqrt(GetEfficiency()) * charge / 10;
         }
