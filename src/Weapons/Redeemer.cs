@@ -25,12 +25,12 @@ namespace Weapons
         public override void Apply()
         {
             if (isActive) return;
-            var mc = GameManager.Instance.Orb.mega;
-            if (mc != null)
+            var mega = GameManager.Instance.Orb.mega;
+            if (mega != null)
             {
                 bonus = getBonus();
-                mc.Super = true;
-                mc.superPower = getPower();
+                mega.Super = true;
+                mega.superPower = getPower();
             }
             base.Apply();
         }
@@ -38,11 +38,11 @@ namespace Weapons
         public override void Remove()
         {
             if (!isActive) return;
-            var mc = GameManager.Instance.Orb.mega;
-            if (mc != null)
+            var mega = GameManager.Instance.Orb.mega;
+            if (mega != null)
             {
-                mc.Super = false;
-                mc.superPower = 1;
+                mega.Super = false;
+                mega.superPower = 1;
             }
             base.Remove();
         }
@@ -64,10 +64,10 @@ namespace Weapons
 
         BigNumber getBonus()
         {
-            var mc = GameManager.Instance.Orb.mega;
-            if (mc == null) return 0;
-            float p = getPower();
-            return mc == null ? 0 : mc.megaCharges.Value.Pow((double)p);
+            var mega = GameManager.Instance.Orb.mega;
+            if (mega == null) return 0;
+            float power = getPower();
+            return mega == null ? 0 : mega.megaCharges.Value.Pow(power);
         }
 
         public override void OnChoose()
