@@ -7,8 +7,8 @@ namespace Weapons
     public class TemporalStabilizer : Weapon
     {
         BigNumber bonus;
-        WarpEffect effect, effect2;
-        Spell sb;
+        WarpEffect effect, craftedEffect;
+        Spell beam;
         BuildingVisual target;
 
         public TemporalStabilizer() : base() { }
@@ -23,8 +23,8 @@ namespace Weapons
             AddTier(4, 0, 0, 0, 0);
             AddEnchanting("Inca", 0.05F);
             effect = GameManager.Instance.SpellBook.GetSpell(Spells.Wormhole).effects[0] as WarpEffect;
-            effect2 = GameManager.Instance.SpellBook.GetSpell(Spells.CraftedWormhole).effects[0] as WarpEffect;
-            sb = GameManager.Instance.SpellBook.GetSpell(Spells.SingularityBeam);
+            craftedEffect = GameManager.Instance.SpellBook.GetSpell(Spells.CraftedWormhole).effects[0] as WarpEffect;
+            beam = GameManager.Instance.SpellBook.GetSpell(Spells.SingularityBeam);
             target = GameManager.Instance.Buildings.Find(x => x.Tier == 8);
         }
 
@@ -37,26 +37,26 @@ namespace Weapons
         public override void OnChoose()
         {
             Apply();
-            sb.Duration.SetValue(1);
+            beam.Duration.SetValue(1);
             effect.bonus = 1 + getBonus();
             effect.StopSpells = false;
-            effect2.bonus = 1 + getBonus();
+            craftedEffect.bonus = 1 + getBonus();
             Progress = 1;
         }
 
         public override void OnClear()
         {
             Remove();
-            sb.Duration.SetValue(0);
+            beam.Duration.SetValue(0);
             effect.bonus = 1;
             effect.StopSpells = true;
-            effect2.bonus = 1;
+            craftedEffect.bonus = 1;
         }
 
         public override void Charge()
         {
             effect.bonus = 1 + getBonus();
-            effect2.bonus = 1 + getBonus();
+            craftedEffect.bonus = 1 + getBonus();
             base.Update();
         }
 
