@@ -53,7 +53,7 @@ namespace Weapons
 
         BigNumber getBonus()
         {
-            return (BigNumber)(GameManager.Instance.VoidManaManager.Value.Value.Exponent * GetEfficiency() + 1) * 
+            return (GameManager.Instance.VoidManaManager.Value.Value.Exponent * GetEfficiency() + 1) * 
                 target.building.Level.Value.Pow(GetEfficiency()) * 
                 0.0025F;
         }

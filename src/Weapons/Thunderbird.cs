@@ -42,7 +42,7 @@ namespace Weapons
 
         BigNumber getBonus()
         {
-            return (BigNumber)(int)Progress * target.building.Level.Value.Pow(GetEfficiency());
+            return (int)Progress * target.building.Level.Value.Pow(GetEfficiency());
         }
 
         void OnPostCast(Spell spell)
