@@ -74,36 +74,36 @@ public class AttributeBar : MonoBehaviour
     {
         // A plain click buys one point; Ctrl+Shift asks for MaxValue, Shift for 25 and Ctrl for 5,
         // each trimmed by check_available2buy.
-        int t = 1;
+        int points = 1;
         if (Input.GetKey(KeyCode.LeftShift) || Input.GetKey(KeyCode.RightShift))
         {
             if (Input.GetKey(KeyCode.LeftControl) || Input.GetKey(KeyCode.RightControl))
             {
-                t = check_available2buy(GameManager.Instance.AttributeManager.MaxValue);
+                points = check_available2buy(GameManager.Instance.AttributeManager.MaxValue);
             }
             else
             {
-                t = check_available2buy(25);
+                points = check_available2buy(25);
             }
         }
         else if (Input.GetKey(KeyCode.LeftControl) || Input.GetKey(KeyCode.RightControl))
         {
-            t = check_available2buy(5);
+            points = check_available2buy(5);
         }
-        Invest(t);
+        Invest(points);
         UpdateReqs();
         update_tip();
     }
 
     /// <summary>
-    /// Moves k points from the shared Free pool into both Level and TrueLevel, then refreshes every
+    /// Moves the points from the shared Free pool into both Level and TrueLevel, then refreshes every
     /// bar's button, since the pool changed for all of them.
     /// </summary>
-    private void Invest(int k)
+    private void Invest(int points)
     {
-        parameter.Level.Change(k);
-        parameter.TrueLevel.Change(k);
-        GameManager.Instance.AttributeManager.Free.Change(-k);
+        parameter.Level.Change(points);
+        parameter.TrueLevel.Change(points);
+        GameManager.Instance.AttributeManager.Free.Change(-points);
         UpdateButton();
     }
 
@@ -117,7 +117,7 @@ public class AttributeBar : MonoBehaviour
     /// <summary>
     /// Returns how many points a click may invest: perClick when the pool holds that many and
     /// the attribute has room, otherwise the smaller of the free points and MaxValue minus
-    /// TrueLevel. Example: with MaxValue 100, Free 30, TrueLevel 90 and perClick 25, t becomes 25
+    /// TrueLevel. Example: with MaxValue 100, Free 30, TrueLevel 90 and perClick 25, points becomes 25
     /// first and then min(30, 10) = 10.
     /// </summary>
     private int check_available2buy(int perClick= -1)
@@ -126,18 +126,18 @@ public class AttributeBar : MonoBehaviour
         {
             perClick = GameManager.Instance.AttributeManager.MaxValue;
         }
-        int t = 1;
+        int points = 1;
         if (GameManager.Instance.AttributeManager.Free.ValueInt >= perClick)
         {
-            t = perClick;
+            points = perClick;
         }
         if (GameManager.Instance.AttributeManager.Free.ValueInt < perClick
            || parameter.TrueLevel.ValueInt > (GameManager.Instance.AttributeManager.MaxValue - perClick))
         {
-            t = Mathf.Min(GameManager.Instance.AttributeManager.Free.ValueInt, 
+            points = Mathf.Min(GameManager.Instance.AttributeManager.Free.ValueInt, 
                 GameManager.Instance.AttributeManager.MaxValue - parameter.TrueLevel.ValueInt);
         }
-        return t;
+        return points;
     }
 
     private void update_tip()
@@ -260,7 +260,7 @@ public class AttributeBar : MonoBehaviour
         // Shows the requirement as a fraction of MaxValue; e.g. cap 30 of 100 fills 0.3. This
         // method only switches the panel's Fill button on, and the panel's Fill is what hides it
         // again.
-        reqBar.fillAmount = (float)cap / (float)GameManager.Instance.AttributeManager.MaxValue;
+        reqBar.fillAmount = (float)cap / GameManager.Instance.AttributeManager.MaxValue;
         if (cap > parameter.Level.ValueInt)
             GameManager.Instance.AttributeManager.Panel.FillButton.gameObject.SetActive(true);
     }
