@@ -51,16 +51,16 @@ public class AchievementVisual : MonoBehaviour, IPointerEnterHandler, IPointerEx
         if (list.Length > 1)
         {
             // The part after the slash must be an integer, or int.Parse throws. With three tier
-            // images, "x/5" gives tn 2 and level 4/3 = 1, so two Gems[1] images show; "x/3" gives
+            // images, "x/5" gives gemCount 2 and level 4/3 = 1, so two Gems[1] images show; "x/3" gives
             // 0, which becomes 3, at level 0.
             int n = int.Parse(list[1]);
-            int tn = n % Tiers.Length;
-            if (tn == 0) tn = Tiers.Length;
+            int gemCount = n % Tiers.Length;
+            if (gemCount == 0) gemCount = Tiers.Length;
             int level = (n - 1) / Tiers.Length;
             for (int i = 0; i < Tiers.Length; i++)
             {
-                if (i < tn) Tiers[i].sprite = manager.Gems[level];
-                Tiers[i].gameObject.SetActive(i < tn);
+                if (i < gemCount) Tiers[i].sprite = manager.Gems[level];
+                Tiers[i].gameObject.SetActive(i < gemCount);
             }
         }
         else

@@ -34,15 +34,15 @@ public class RecentlyAchievedVisual : MonoBehaviour
         if (list.Length > 1)
         {
             int n = int.Parse(list[1]);
-            // With three tier images, "x/4" gives tn 1 and level 3/3 = 1, so one Gems[1] image
+            // With three tier images, "x/4" gives gemCount 1 and level 3/3 = 1, so one Gems[1] image
             // shows; a multiple of three shows all three.
-            int tn = n % tier.Length;
-            if (tn == 0) tn = tier.Length;
+            int gemCount = n % tier.Length;
+            if (gemCount == 0) gemCount = tier.Length;
             int level = (n - 1) / tier.Length;
             for (int i = 0; i < tier.Length; i++)
             {
-                if (i < tn) tier[i].sprite = manager.Gems[level];
-                tier[i].gameObject.SetActive(i < tn);
+                if (i < gemCount) tier[i].sprite = manager.Gems[level];
+                tier[i].gameObject.SetActive(i < gemCount);
             }
         }
         else
