@@ -168,14 +168,14 @@ public class AchievsWindow : MonoBehaviour
     {
         // Flattens every category in the group into one list, in category order and then row
         // order. A group with no categories gives an empty list and the label "Unlocked 0 / 0".
-        var root = manager.AchievList.FindAll(x => x.Group == group);
+        var categories = manager.AchievList.FindAll(x => x.Group == group);
         var res = new List<Achievement>();
 
-        for(int i=0; i<root.Count; i++)
+        for(int i=0; i<categories.Count; i++)
         {
-            for (int n = 0; n < root[i].Row.Count; n++)
+            for (int n = 0; n < categories[i].Row.Count; n++)
             {
-                res.Add(root[i].Row[n]);
+                res.Add(categories[i].Row[n]);
             }
         }
 
