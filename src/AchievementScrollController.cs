@@ -32,8 +32,7 @@ public class AchievementScrollController : GridAdapter<MyGridParams, AchieveCell
 
     protected override void UpdateCellViewsHolder(AchieveCellViewsHolder viewsHolder)
     {
-        Achievement a = Data[viewsHolder.ItemIndex];
-        viewsHolder.UpdateViews(a);
+        viewsHolder.UpdateViews(Data[viewsHolder.ItemIndex]);
     }
 
     public override void Refresh(bool contentPanelEndEdgeStationary, bool keepVelocity = false)

@@ -34,8 +34,7 @@ public class RecentlyAchievedScrollControll : GridAdapter<MyGridParams, Recently
 
     protected override void UpdateCellViewsHolder(RecentlyAchieveCellViewsHolder viewsHolder)
     {
-        Achievement a = Data[viewsHolder.ItemIndex];
-        viewsHolder.UpdateViews(a);
+        viewsHolder.UpdateViews(Data[viewsHolder.ItemIndex]);
     }
 
     public override void Refresh(bool contentPanelEndEdgeStationary, bool keepVelocity = false)
