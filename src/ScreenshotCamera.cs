@@ -35,8 +35,7 @@ public class ScreenshotCamera : MonoBehaviour
         cam.targetTexture = null;
         RenderTexture.active = null;
         Destroy(render);
-        Sprite sprite = Sprite.Create(screenShot, new Rect(0, 0, resWidth, resHeight), new Vector2(0.5f, 0.5f));
-        return sprite; 
+        return Sprite.Create(screenShot, new Rect(0, 0, resWidth, resHeight), new Vector2(0.5f, 0.5f));
     }
 
     IEnumerator paper_anim()
