@@ -15,7 +15,7 @@ public class HiddenWord : MonoBehaviour {
         // sum.
         int hash = 0;
         for (int i = 0; i < word.Length; i++)
-            hash += (int)word[i];
+            hash += word[i];
 
         int shift = 0;
         HiddenLetter letter;
