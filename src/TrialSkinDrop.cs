@@ -65,8 +65,6 @@ public class TrialSkinDrop {
     public void BuildAvailable() {
         availablePool = new List<Skin>();
 
-        Dictionary<HeroesNames, Gallery.PortraitList> k = GameManager.Instance.Gallery.Classes;
-
         foreach(Skin skin in allPool) {
             if (!skin.portrait.Unlocked) {
                 availablePool.Add(skin);
@@ -75,8 +73,6 @@ public class TrialSkinDrop {
     }
 
     public string GetAvailableList() {
-        Dictionary<HeroesNames, Gallery.PortraitList> k = GameManager.Instance.Gallery.Classes;
-
         StringBuilder sb = new StringBuilder();
         foreach(Skin skin in availablePool) {
             sb.Append("- ");
@@ -112,19 +108,19 @@ public class TrialSkinDrop {
     /// first skin and -1 after the second, which picks index 1; a roll of 0 picks index 0.
     /// </summary>
     public Skin getRandomSkin(int seed) {
-        int id = 0;
+        int index = 0;
         int summ = 0;
         for(int i = 0; i < availablePool.Count; i++) {
             summ += 100 / availablePool[i].portrait.Cost;
         }
-        int chance = (int)RandomSeed.Get(seed * seed, 0f, (float)summ);
+        int roll = (int)RandomSeed.Get(seed * seed, 0f, summ);
         for(int i = 0; i < availablePool.Count; i++) {
-            chance -= 100 / availablePool[i].portrait.Cost;
-            if (chance <= 0) {
-                id = i;
+            roll -= 100 / availablePool[i].portrait.Cost;
+            if (roll <= 0) {
+                index = i;
                 break;
             }
         }
-        return availablePool[id];
+        return availablePool[index];
     }
 }
