@@ -21,11 +21,11 @@ public class TrialSave {
 	/// <summary>
 	/// Logs a duplicate key, but Dictionary.Add still throws for it.
 	/// </summary>
-	public void Add(DustGambling.DropType key, int a, int b) {
+	public void Add(DustGambling.DropType key, int dropTries, int dropGood) {
         if (data.ContainsKey((int)key)) { Debug.Log("save already contains key " + key); }
         List<int> list = new List<int>();
-        list.Add(a);
-        list.Add(b);
+        list.Add(dropTries);
+        list.Add(dropGood);
 		data.Add((int)key, list);
 	}
 
