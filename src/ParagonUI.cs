@@ -17,11 +17,11 @@ public class ParagonUI : MonoBehaviour
     public IEffect effect;
     bool activated = false;
 
-    public void Init(string _name, List<ConditionUnlock> unlock, string d, IEffect e = null)
+    public void Init(string _name, List<ConditionUnlock> unlock, string description, IEffect e = null)
     {
         name_label.text = _name;
         reqs2unlock = unlock;
-        des_label.text = d;
+        des_label.text = description;
         effect = e;
         ribbon.enabled = false;
     }
