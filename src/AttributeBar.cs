@@ -154,11 +154,11 @@ public class AttributeBar : MonoBehaviour
         sb.AppendLine(parameter.Preview());
         sb.AppendLine();
         // The default argument means MaxValue, so this is the Ctrl+Shift amount.
-        int c = check_available2buy();
-        if (c > 0)
+        int maxPoints = check_available2buy();
+        if (maxPoints > 0)
             sb.AppendLine("Click '+' to invest 1 point.");
         sb.Append("Ctrl+Shift-click to invest ");
-        sb.Append(c);
+        sb.Append(maxPoints);
         sb.AppendLine(" point.");
         sb.Append("Shift-click to invest ");
         sb.Append(check_available2buy(25)); 
