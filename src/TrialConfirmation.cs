@@ -12,21 +12,21 @@ public class TrialConfirmation : MonoBehaviour {
 
     Challenge firstChallenge;
     Challenge secondChallenge;
-    Action<Challenge> Action;
+    Action<Challenge> callback;
     public void Open(Challenge f, Challenge s, Action<Challenge> action) {
         first.text=f.Name;
         second.text=s.Name;
         firstChallenge=f;
         secondChallenge=s;
-        Action=action;
+        callback=action;
         gameObject.SetActive(true);
     }
     public void ActivateFirst() {
-        Action.Invoke(firstChallenge);
+        callback.Invoke(firstChallenge);
         Close();
     }
     public void ActivateSecond() {
-        Action.Invoke(secondChallenge);
+        callback.Invoke(secondChallenge);
         Close();
     }
     /// <summary>
@@ -36,7 +36,7 @@ public class TrialConfirmation : MonoBehaviour {
     public void Close() {
         firstChallenge=null;
         secondChallenge=null;
-        Action=null;
+        callback=null;
         GameManager.Instance.Trials.active=-1;
         gameObject.SetActive(false);
     }
