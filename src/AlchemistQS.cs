@@ -6,31 +6,31 @@ public class AlchemistQS : QuotesSystem
 	
 	public AlchemistQS()
 	{
-		HeroQuotes qrs = new HeroQuotes();
-		qrs.Add("Experiments await!");
-		qrs.Add("It's time to start mixing.");
-		Add(QuoteTrigger.Choose, qrs);
+		HeroQuotes quotes = new HeroQuotes();
+		quotes.Add("Experiments await!");
+		quotes.Add("It's time to start mixing.");
+		Add(QuoteTrigger.Choose, quotes);
 
-		qrs = new HeroQuotes();
-		qrs.Add("New, better formulas!");
-		qrs.Add("Eureka!");
-		qrs.Add("Splendid!");
-		Add(QuoteTrigger.LevelUp, qrs);
+		quotes = new HeroQuotes();
+		quotes.Add("New, better formulas!");
+		quotes.Add("Eureka!");
+		quotes.Add("Splendid!");
+		Add(QuoteTrigger.LevelUp, quotes);
 		
-		qrs = new HeroQuotes();
-		qrs.Add("A bit of this...");
-		qrs.Add("A piece of that one...");
-		qrs.Add("Oh, this will be perfect.");
-		qrs.Add("This should do quite well.");
-		qrs.Add("A few drops won't hurt...");
-		Add(QuoteTrigger.Cast, qrs);
+		quotes = new HeroQuotes();
+		quotes.Add("A bit of this...");
+		quotes.Add("A piece of that one...");
+		quotes.Add("Oh, this will be perfect.");
+		quotes.Add("This should do quite well.");
+		quotes.Add("A few drops won't hurt...");
+		Add(QuoteTrigger.Cast, quotes);
 		
-		qrs = new HeroQuotes();
-        qrs.Add("Time to degustate!");
-        qrs.Add("What a strange flavour!");
-        qrs.Add("Perfect!");
-        qrs.Add("Ooh, still hot!");
-        Add(QuoteTrigger.Special, qrs);
+		quotes = new HeroQuotes();
+        quotes.Add("Time to degustate!");
+        quotes.Add("What a strange flavour!");
+        quotes.Add("Perfect!");
+        quotes.Add("Ooh, still hot!");
+        Add(QuoteTrigger.Special, quotes);
 	}
 
 	public override void Apply()

@@ -4,32 +4,32 @@ public class ApprenticeQS : QuotesSystem
 {
 	public ApprenticeQS()
 	{
-		HeroQuotes qrs = new HeroQuotes();
-		qrs.Add("Let the journey begin.");
-		qrs.Add("The Path starts today.");
-		Add(QuoteTrigger.Choose, qrs);
+		HeroQuotes quotes = new HeroQuotes();
+		quotes.Add("Let the journey begin.");
+		quotes.Add("The Path starts today.");
+		Add(QuoteTrigger.Choose, quotes);
 
-		qrs = new HeroQuotes();
-		qrs.Add("Following the Path.");
-		qrs.Add("I grow in power.");
-		qrs.Add("My knowledge expands.");
-		Add(QuoteTrigger.LevelUp, qrs);
+		quotes = new HeroQuotes();
+		quotes.Add("Following the Path.");
+		quotes.Add("I grow in power.");
+		quotes.Add("My knowledge expands.");
+		Add(QuoteTrigger.LevelUp, quotes);
 		
-		qrs = new HeroQuotes();
-		qrs.Add("This shall aid me.");
-		qrs.Add("Magical augmentation.");
-		Add(QuoteTrigger.CastInca, qrs);
+		quotes = new HeroQuotes();
+		quotes.Add("This shall aid me.");
+		quotes.Add("Magical augmentation.");
+		Add(QuoteTrigger.CastInca, quotes);
 		
-		qrs = new HeroQuotes();
-		qrs.Add("Aid me, mighty being.");
-		qrs.Add("I summon thee!");
-		Add(QuoteTrigger.CastSumm, qrs);
+		quotes = new HeroQuotes();
+		quotes.Add("Aid me, mighty being.");
+		quotes.Add("I summon thee!");
+		Add(QuoteTrigger.CastSumm, quotes);
 		
-		qrs = new HeroQuotes();
-        qrs.Add("A mysterious entity...");
-		qrs.Add("I should use this wisely.");
-		qrs.Add("A void being. Interesting...");
-		Add(QuoteTrigger.Void, qrs);
+		quotes = new HeroQuotes();
+        quotes.Add("A mysterious entity...");
+		quotes.Add("I should use this wisely.");
+		quotes.Add("A void being. Interesting...");
+		Add(QuoteTrigger.Void, quotes);
 	}
 
 	public override void Apply()

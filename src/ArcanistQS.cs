@@ -4,34 +4,34 @@ public class ArcanistQS : QuotesSystem
 {
 	public ArcanistQS()
 	{
-		HeroQuotes qrs = new HeroQuotes();
-		qrs.Add("I serve Mankind.");
-		qrs.Add("Humanity stands.");
-		Add(QuoteTrigger.Choose, qrs);
+		HeroQuotes quotes = new HeroQuotes();
+		quotes.Add("I serve Mankind.");
+		quotes.Add("Humanity stands.");
+		Add(QuoteTrigger.Choose, quotes);
 		
-		qrs = new HeroQuotes();
-		qrs.Add("Mana flows through me.");
-		qrs.Add("My Arcana grows powerful.");
-		qrs.Add("Beware, abominations.");
-		Add(QuoteTrigger.LevelUp, qrs);
+		quotes = new HeroQuotes();
+		quotes.Add("Mana flows through me.");
+		quotes.Add("My Arcana grows powerful.");
+		quotes.Add("Beware, abominations.");
+		Add(QuoteTrigger.LevelUp, quotes);
 		
-		qrs = new HeroQuotes();
-		qrs.Add("Back, fiend!");
-		qrs.Add("Take that!");
-		qrs.Add("You shall fall!");
-		Add(QuoteTrigger.CastEvo, qrs);
+		quotes = new HeroQuotes();
+		quotes.Add("Back, fiend!");
+		quotes.Add("Take that!");
+		quotes.Add("You shall fall!");
+		Add(QuoteTrigger.CastEvo, quotes);
 		
-		qrs = new HeroQuotes();
-		qrs.Add("I wield Arcana beyond your imagination, beasts!");
-        qrs.Add("No monster shall break my resolve!");
-        qrs.Add("I shall incinerate you into ashes!");
-        qrs.Add("Humanity. Stands. TALL!");
-		Add(QuoteTrigger.CastInca, qrs);
+		quotes = new HeroQuotes();
+		quotes.Add("I wield Arcana beyond your imagination, beasts!");
+        quotes.Add("No monster shall break my resolve!");
+        quotes.Add("I shall incinerate you into ashes!");
+        quotes.Add("Humanity. Stands. TALL!");
+		Add(QuoteTrigger.CastInca, quotes);
 		
-		qrs = new HeroQuotes();
-        qrs.Add("Come forth!");
-        qrs.Add("Strike them down!");
-		Add(QuoteTrigger.CastSumm, qrs);
+		quotes = new HeroQuotes();
+        quotes.Add("Come forth!");
+        quotes.Add("Strike them down!");
+		Add(QuoteTrigger.CastSumm, quotes);
 	}
 
 	public override void Apply()

@@ -5,45 +5,45 @@ public class DesolatorQS : QuotesSystem
 {
     public DesolatorQS() : base()
     {
-        HeroQuotes add = new HeroQuotes();
+        HeroQuotes quotes = new HeroQuotes();
 
-        add.Add("Shadows burn brighter.");
-        add.Add("Must.. Obliterate!");
+        quotes.Add("Shadows burn brighter.");
+        quotes.Add("Must.. Obliterate!");
 
-        Add(QuoteTrigger.Choose, add);
+        Add(QuoteTrigger.Choose, quotes);
 
-        add = new HeroQuotes();
-        add.Add("This world is doomed.");
-        add.Add("Shadows pump stronger through my veins.");
+        quotes = new HeroQuotes();
+        quotes.Add("This world is doomed.");
+        quotes.Add("Shadows pump stronger through my veins.");
 
-        Add(QuoteTrigger.LevelUp, add);
+        Add(QuoteTrigger.LevelUp, quotes);
 
-        add = new HeroQuotes();
-        add.Add("A storm of eldritch fires.");
-        add.Add("Burn and vanish into nothing!");
-        add.Add("Destroy! Destroy!");
+        quotes = new HeroQuotes();
+        quotes.Add("A storm of eldritch fires.");
+        quotes.Add("Burn and vanish into nothing!");
+        quotes.Add("Destroy! Destroy!");
 
-        Add(QuoteTrigger.CastEvo, add);
+        Add(QuoteTrigger.CastEvo, quotes);
 
-        add = new HeroQuotes();
-        add.Add("Come forth, creature of the dark.");
-        add.Add("Go now, and spread desolation across the realm.");
+        quotes = new HeroQuotes();
+        quotes.Add("Come forth, creature of the dark.");
+        quotes.Add("Go now, and spread desolation across the realm.");
 
-        Add(QuoteTrigger.CastSumm, add);
+        Add(QuoteTrigger.CastSumm, quotes);
 
-        add = new HeroQuotes();
-        add.Add("TENDRILS OF BLACK SHALL ENGULF THE WORLD!");
-        add.Add("ALL SHALL BURN AND CEASE INTO NEVERENDING DARK!");
-        add.Add("A TIDE OF FLAME SHALL WASH OVER THE UNIVERSE!");
+        quotes = new HeroQuotes();
+        quotes.Add("TENDRILS OF BLACK SHALL ENGULF THE WORLD!");
+        quotes.Add("ALL SHALL BURN AND CEASE INTO NEVERENDING DARK!");
+        quotes.Add("A TIDE OF FLAME SHALL WASH OVER THE UNIVERSE!");
 
-        Add(QuoteTrigger.Special, add);
+        Add(QuoteTrigger.Special, quotes);
 
-        add = new HeroQuotes();
-        add.Add("Where's your light now!?");
-        add.Add("Nowhere to hide from the shadow.");
-        add.Add("Your hope shall dwindle.");
+        quotes = new HeroQuotes();
+        quotes.Add("Where's your light now!?");
+        quotes.Add("Nowhere to hide from the shadow.");
+        quotes.Add("Your hope shall dwindle.");
 
-        Add(QuoteTrigger.CastInca, add);
+        Add(QuoteTrigger.CastInca, quotes);
     }
 
     public override void Apply()

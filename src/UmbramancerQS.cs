@@ -5,45 +5,45 @@ public class UmbramancerQS : QuotesSystem
 {
     public UmbramancerQS() : base()
     {
-        HeroQuotes add = new HeroQuotes();
+        HeroQuotes quotes = new HeroQuotes();
 
-        add.Add("Shadows gather...");
-        add.Add("Night falls upon the world.");
+        quotes.Add("Shadows gather...");
+        quotes.Add("Night falls upon the world.");
 
-        Add(QuoteTrigger.Choose, add);
+        Add(QuoteTrigger.Choose, quotes);
 
-        add = new HeroQuotes();
-        add.Add("Shadows grow longer.");
-        add.Add("Darkness thickens.");
-        add.Add("Overshadowing.");
+        quotes = new HeroQuotes();
+        quotes.Add("Shadows grow longer.");
+        quotes.Add("Darkness thickens.");
+        quotes.Add("Overshadowing.");
 
-        Add(QuoteTrigger.LevelUp, add);
+        Add(QuoteTrigger.LevelUp, quotes);
 
-        add = new HeroQuotes();
-        add.Add("A flash of eldritch fires.");
-        add.Add("Burn and vanish into darkness.");
+        quotes = new HeroQuotes();
+        quotes.Add("A flash of eldritch fires.");
+        quotes.Add("Burn and vanish into darkness.");
 
-        Add(QuoteTrigger.CastEvo, add);
+        Add(QuoteTrigger.CastEvo, quotes);
 
-        add = new HeroQuotes();
-        add.Add("Come forth, creature of the dark.");
-        add.Add("Go now, and spread the darkness across the realm.");
+        quotes = new HeroQuotes();
+        quotes.Add("Come forth, creature of the dark.");
+        quotes.Add("Go now, and spread the darkness across the realm.");
 
-        Add(QuoteTrigger.CastSumm, add);
+        Add(QuoteTrigger.CastSumm, quotes);
 
-        add = new HeroQuotes();
-        add.Add("TENDRILS OF BLACK SHALL ENGULF THE WORLD!");
-        add.Add("ALL SHALL BURN AND CEASE INTO NEVERENDING DARK!");
-        add.Add("A TIDE OF SHADOW SHALL WASH OVER THE UNIVERSE!");
+        quotes = new HeroQuotes();
+        quotes.Add("TENDRILS OF BLACK SHALL ENGULF THE WORLD!");
+        quotes.Add("ALL SHALL BURN AND CEASE INTO NEVERENDING DARK!");
+        quotes.Add("A TIDE OF SHADOW SHALL WASH OVER THE UNIVERSE!");
 
-        Add(QuoteTrigger.Special, add);
+        Add(QuoteTrigger.Special, quotes);
 
-        add = new HeroQuotes();
-        add.Add("Where's your light now?");
-        add.Add("Nowhere to hide from the shadow.");
-        add.Add("Your hope shall dwindle.");
+        quotes = new HeroQuotes();
+        quotes.Add("Where's your light now?");
+        quotes.Add("Nowhere to hide from the shadow.");
+        quotes.Add("Your hope shall dwindle.");
 
-        Add(QuoteTrigger.CastInca, add);
+        Add(QuoteTrigger.CastInca, quotes);
     }
 
     public override void Apply()
