@@ -1,8 +1,7 @@
 /*
- * The Temporalist, a tier-2 class that has its name (HeroesNames) and its quotes (TemporalistQS)
- * but no class file in the first commit: written in the plainest form, the heir of the
- * Chronomancer and the Prodigy (whose lines its quotes echo), with both their spells and no
- * bonus of its own.
+ * The Temporalist, a tier-2 class with its name (HeroesNames) and its quotes (TemporalistQS): the
+ * heir of the Chronomancer and the Prodigy (whose lines its quotes echo), with both their spells
+ * and no bonus of its own.
  */
 using System.Collections.Generic;
 
