@@ -162,8 +162,8 @@ public class Alchemist : Hero
     
     private void update_mana_gems()
     {
-        if ((double)mana_gems.Level.ValueInt > GameManager.Instance.CurrentHero.ClassBonusStacks.Value)
-            GameManager.Instance.CurrentHero.ClassBonusStacks.SetValue((double)mana_gems.Level.ValueInt);
+        if (mana_gems.Level.ValueInt > GameManager.Instance.CurrentHero.ClassBonusStacks.Value)
+            GameManager.Instance.CurrentHero.ClassBonusStacks.SetValue(mana_gems.Level.ValueInt);
     }
 
     public override void DisableAll()

@@ -60,7 +60,7 @@ public class Apprentice : Hero
 
     public void update_effect()
     {
-        bonus_mult = 1d + 0.015f * ((double)(GameManager.Instance.CurrentHero.PlayedTime.ValueInt + GameManager.Instance.CurrentHero.SkipedPlayedTime.ValueInt) * GameManager.Instance.CurrentHero.APSpeed.Value).Pow(0.2f) * GetBonusMult();
+        bonus_mult = 1d + 0.015f * ((GameManager.Instance.CurrentHero.PlayedTime.ValueInt + GameManager.Instance.CurrentHero.SkipedPlayedTime.ValueInt) * GameManager.Instance.CurrentHero.APSpeed.Value).Pow(0.2f) * GetBonusMult();
         effect1.mult = bonus_mult;
         effect1.Update();
     }

@@ -161,8 +161,8 @@ public class ArcT2 : Hero
             item = doll.Slots[i].Item;
             if (item != null && item.active)
             {
-                value += (int)((item.Tier + 1) * 4);
-                value += (int)item.Enchant.Level;
+                value += (item.Tier + 1) * 4;
+                value += item.Enchant.Level;
             }
         }
         GameManager.Instance.CurrentHero.ClassBonusStacks.SetValue(value);

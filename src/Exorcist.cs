@@ -168,7 +168,7 @@ public class Exorcist : Hero {
 
   protected override void RecalculateExp(double starting_exp, double boost){
 
-  	    experience.SetValue((BigNumber)(starting_exp - 101) + ((Statistic.TotalBuildings.ValueInt * GameManager.Instance.CurrentHero.ExpManaSources.Value * GameManager.Instance.CurrentHero.APSpeed.Value + 1).Pow(0.855f) + 100) *
+  	    experience.SetValue((starting_exp - 101) + ((Statistic.TotalBuildings.ValueInt * GameManager.Instance.CurrentHero.ExpManaSources.Value * GameManager.Instance.CurrentHero.APSpeed.Value + 1).Pow(0.855f) + 100) *
 
 		(System.Math.Log((Statistic.Clicks.ValueInt + Statistic.AutoClicks.ValueInt) * boost + 1, 10) + 1) *
 

@@ -159,7 +159,7 @@ public class Ironsoul : Hero
 
     private void update_meditation(float tick)
     {
-        bonus_meditation = 0.001f + 0.01f * (1f + (float)((BigNumber)1 + GameManager.Instance.CurrentHero.ClassBonusStacks.Value * GameManager.Instance.CurrentHero.APSpeed.Value * GetBonusMult()).Log10() / 2f);
+        bonus_meditation = 0.001f + 0.01f * (1f + (float)(1 + GameManager.Instance.CurrentHero.ClassBonusStacks.Value * GameManager.Instance.CurrentHero.APSpeed.Value * GetBonusMult()).Log10() / 2f);
         List<Scroll> scrolls = GameManager.Instance.Scrolls.Scrolls;
         float per_scroll;
         Spell s;
@@ -176,7 +176,7 @@ public class Ironsoul : Hero
                 else
                 if (s.NameKey == Spells.FuriousStrike)
                 {
-                    per_scroll = per_scroll / (1f + (float)s.chargeCount);
+                    per_scroll = per_scroll / (1f + s.chargeCount);
                     fill_scroll(scrolls[i], s, per_scroll, 5f);
                 }
                 else
@@ -189,15 +189,15 @@ public class Ironsoul : Hero
     {
         if (k > 1)
         {
-            float progress = s.FullBuild * (diminish == 0 ? 1 : 1 + (float)s.chargeCount * diminish);
+            float progress = s.FullBuild * (diminish == 0 ? 1 : 1 + s.chargeCount * diminish);
             while (k > progress)
             {
                 sc.AddProgressBuild(s.FullBuild);
                 k -= progress;
-                progress = s.FullBuild * (diminish == 0 ? 1 : 1 + (float)s.chargeCount * diminish);
+                progress = s.FullBuild * (diminish == 0 ? 1 : 1 + s.chargeCount * diminish);
             }
         }
-        k = k / (diminish == 0 ? 1 : 1 + (float)s.chargeCount * diminish);
+        k = k / (diminish == 0 ? 1 : 1 + s.chargeCount * diminish);
         sc.AddProgressBuild(k);
     }
 

@@ -92,7 +92,7 @@ public class Necromancer : Hero
 
     public void update_effect()
     {
-        bonus_mult = 1 + 0.20f * Math.Pow(((BigNumber)(GameManager.Instance.CurrentHero.PlayedTime.ValueInt + GameManager.Instance.CurrentHero.SkipedPlayedTime.ValueInt) * GameManager.Instance.CurrentHero.APSpeed.Value / 3600 + 1).Log10() + 1, 3.7f) //g(x) = 1 + 0.2 * ((ln(1+ (XTI + STI) * APSP / 3 600) / ln10 + 1 ) ^ 3.7
+        bonus_mult = 1 + 0.20f * Math.Pow(((GameManager.Instance.CurrentHero.PlayedTime.ValueInt + GameManager.Instance.CurrentHero.SkipedPlayedTime.ValueInt) * GameManager.Instance.CurrentHero.APSpeed.Value / 3600 + 1).Log10() + 1, 3.7f) //g(x) = 1 + 0.2 * ((ln(1+ (XTI + STI) * APSP / 3 600) / ln10 + 1 ) ^ 3.7
                                                                                                                                  //ln(1+ TI * APSP / 3 600) / ln 10 -> given scale point , increases after that slower and slower (log10 diminishing)
                                                                                                                                  // + 1 - to follow 1+ (bonus) rule
                                                                                                                                  // ^ 3.7 - scale up of bonus

@@ -223,7 +223,7 @@ public class Oni : Hero
 
     private void update_meditation(float tick)
     {
-        bonus_meditation = 0.001f + 0.01f * (1 + (float)(((BigNumber)1 + GameManager.Instance.CurrentHero.ClassBonusStacks.Value * GameManager.Instance.CurrentHero.APSpeed.Value * GetBonusMult()).Log10() / 2));
+        bonus_meditation = 0.001f + 0.01f * (1 + (float)((1 + GameManager.Instance.CurrentHero.ClassBonusStacks.Value * GameManager.Instance.CurrentHero.APSpeed.Value * GetBonusMult()).Log10() / 2));
         foreach (Scroll sc in GameManager.Instance.Scrolls.Scrolls)
         {
             Spell s = sc.spell;
@@ -261,7 +261,7 @@ public class Oni : Hero
 
     private void update_effect_def()
     {
-        bonus_deffence = (1 + 1 * (((BigNumber)1 + GameManager.Instance.CurrentHero.ClassBonusStacks.Value * GameManager.Instance.CurrentHero.APSpeed.Value * GetBonusMult()).Log10()));
+        bonus_deffence = (1 + 1 * ((1 + GameManager.Instance.CurrentHero.ClassBonusStacks.Value * GameManager.Instance.CurrentHero.APSpeed.Value * GetBonusMult()).Log10()));
         if (active == Ironsoul.Effect.Deffence)
         {
             effectDeffence.mult = (1 / bonus_deffence);

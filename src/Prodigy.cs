@@ -102,7 +102,7 @@ public class Prodigy : Hero
         {
             playTime = 15 + Mathf.Log10(playTime - 14);
         }
-        bonus_mult = 1 + 0.35f * ((BigNumber)playTime * GameManager.Instance.CurrentHero.APSpeed.Value).Pow(2.25) * (1 + (experience.Value / 500)) * GetBonusMult();
+        bonus_mult = 1 + 0.35f * (playTime * GameManager.Instance.CurrentHero.APSpeed.Value).Pow(2.25) * (1 + (experience.Value / 500)) * GetBonusMult();
 
         effect1.mult = bonus_mult;
         effect1.Update();

@@ -134,11 +134,11 @@ public class UmbraT2 : Alchemist
         experience.SetValue(
             starting_exp - 101 
             + (
-                ((double)Statistic.TotalBuildings.ValueInt * GameManager.Instance.CurrentHero.ExpManaSources.Value + 1).Pow(0.855f) 
+                (Statistic.TotalBuildings.ValueInt * GameManager.Instance.CurrentHero.ExpManaSources.Value + 1).Pow(0.855f) 
                 + 100)
             
             * (System.Math.Log10(((double)Statistic.Clicks.ValueInt + (double)Statistic.AutoClicks.ValueInt) * boost + 1) + 1)
-            * (System.Math.Log((double)Statistic.CastSpell.ValueInt * boost + 1) / 4 + 1)
+            * (System.Math.Log(Statistic.CastSpell.ValueInt * boost + 1) / 4 + 1)
             * ((Statistic.ManaSession.Value + 1).Log10() + 1)
 
             * (System.Math.Log(((float)Statistic.ClickableCollect.ValueInt + (float)GameManager.Instance.CurrentHero.ClassBonusStacks.Value.ToUlong() / 1000f) * boost + 1) / 2 + 1));
@@ -206,7 +206,7 @@ public class UmbraT2 : Alchemist
 
     void update_effect_evo()
     {
-        bonus_evo = 1 + (BigNumber)0.00025f * (desks.Level.Value * GameManager.Instance.CurrentHero.APSpeed.Value / (BigNumber)500 + 1).Pow(0.85d) * GetBonusMult().Pow(0.75d);
+        bonus_evo = 1 + 0.00025f * (desks.Level.Value * GameManager.Instance.CurrentHero.APSpeed.Value / 500 + 1).Pow(0.85d) * GetBonusMult().Pow(0.75d);
 
         effectEvo.mult = bonus_evo;
         effectEvo.Update();
@@ -214,7 +214,7 @@ public class UmbraT2 : Alchemist
 
     void update_effect_summon()
     {
-        bonus_summon = 1 + (BigNumber)0.35f * (GameManager.Instance.CurrentHero.ClassBonusStacks.Value * GameManager.Instance.CurrentHero.APSpeed.Value / (BigNumber)2000 + 1).Pow(0.26f) * GetBonusMult().Pow(0.25d);
+        bonus_summon = 1 + 0.35f * (GameManager.Instance.CurrentHero.ClassBonusStacks.Value * GameManager.Instance.CurrentHero.APSpeed.Value / 2000 + 1).Pow(0.26f) * GetBonusMult().Pow(0.25d);
 
         
         effectSummon.mult = bonus_summon;
@@ -223,7 +223,7 @@ public class UmbraT2 : Alchemist
 
     void update_effect_pet()
     {
-        bonus_pet = 1 + (BigNumber)0.25d * (Statistic.PetMaxLevel.Value * GameManager.Instance.CurrentHero.APSpeed.Value / (BigNumber)100 + 1) * GetBonusMult().Pow(0.45f);
+        bonus_pet = 1 + 0.25d * (Statistic.PetMaxLevel.Value * GameManager.Instance.CurrentHero.APSpeed.Value / 100 + 1) * GetBonusMult().Pow(0.45f);
 
         effectPet.mult = bonus_pet;
         effectPet.Update();
@@ -232,7 +232,7 @@ public class UmbraT2 : Alchemist
     void update_effect_shadow()
     {
 
-        bonus_shadow = 1 + (BigNumber)0.0025f * (shadowEnergy.ShadowEnergy.Value.Pow(0.25d) + 1) * GetBonusMult().Pow(0.15f);
+        bonus_shadow = 1 + 0.0025f * (shadowEnergy.ShadowEnergy.Value.Pow(0.25d) + 1) * GetBonusMult().Pow(0.15f);
         effectShadow.mult = bonus_shadow;
         effectShadow.Update();
     }
@@ -334,7 +334,7 @@ public class UmbraT2 : Alchemist
         if(BigNumber.Sign(GameManager.Instance.CurrentHero.ClassBonusStacks.Value) == -1)
             GameManager.Instance.CurrentHero.ClassBonusStacks.SetValue(0);
 
-        bonus_mult = 1 + (1 + (BigNumber)0.001f * (GameManager.Instance.CurrentHero.ClassBonusStacks.Value / (BigNumber)10000 * GameManager.Instance.CurrentHero.APSpeed.Value).Pow(0.89f)) * GetBonusMult().Pow(0.85f);
+        bonus_mult = 1 + (1 + 0.001f * (GameManager.Instance.CurrentHero.ClassBonusStacks.Value / 10000 * GameManager.Instance.CurrentHero.APSpeed.Value).Pow(0.89f)) * GetBonusMult().Pow(0.85f);
 
         effect1.mult = bonus_mult;
         effect1.Update();

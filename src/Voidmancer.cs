@@ -108,7 +108,7 @@ public class Voidmancer : Hero
     {
         int void_bonuses = Mathf.Clamp(GameManager.Instance.BonusSpawner.Clickables.FindAll(x => x.isSpawned == true).Count, 0, 4);
 
-        bonus_mult = 1 + (BigNumber)0.75d * (Statistic.ClickableCollect.Value * GameManager.Instance.CurrentHero.APSpeed.Value + 1).Pow(0.73f)
+        bonus_mult = 1 + 0.75d * (Statistic.ClickableCollect.Value * GameManager.Instance.CurrentHero.APSpeed.Value + 1).Pow(0.73f)
             * void_bonuses * void_bonuses
             * GetBonusMult();
     }
