@@ -230,8 +230,7 @@ public class Alchemist : Hero
 		sb.AppendLine("</b>");
 		sb.AppendLine();
 		sb.AppendLine("Requires: ");
-		bool flag = this.RequedClasses.Count > 0;
-		if (flag)
+		if (this.RequedClasses.Count > 0)
 		{
 		    sb.Append("Class ");
 			foreach (HeroesNames item in RequedClasses)
@@ -243,8 +242,7 @@ public class Alchemist : Hero
 		sb.AppendLine();
 		sb.Append("Level ");
 		sb.AppendLine(this.LevelReq.ToString());
-		bool unlocked = this.Unlocked;
-		if (!unlocked)
+		if (!this.Unlocked)
 		{
 			foreach (ConditionUnlock item2 in Conditions2Unlock)
 			{
