@@ -255,12 +255,12 @@ public class Heretic : Hero
 		counter.SetCont(mc.megaCharges.ValueInt.ToString() + "/" + mc.megaMaxCharges.ValueInt.ToString());
 	}
 
-	private static readonly Predicate<BonusClickable> ako = delegate (BonusClickable x) { var T = true; return x.isSpawned == T; };
+	private static readonly Predicate<BonusClickable> isSpawned = delegate (BonusClickable x) { return x.isSpawned; };
 	
 	private void recalculate_bonus()
 	{
 		bonus_mult = 1 + 0.0000001f* (GameManager.Instance.CurrentHero.ClassBonusStacks.Value * GameManager.Instance.CurrentHero.APSpeed.Value / 1500).Pow(0.9f) * GetBonusMult().Pow(0.5f);
-		int vt_spawned = Mathf.Clamp(GameManager.Instance.BonusSpawner.Clickables.FindAll(ako).Count, 0, 4);
+		int vt_spawned = Mathf.Clamp(GameManager.Instance.BonusSpawner.Clickables.FindAll(isSpawned).Count, 0, 4);
 		bonus_mult2 = 1 + 0.0000001f* (Statistic.ClickableCollect.Value * GameManager.Instance.CurrentHero.APSpeed.Value / 100f + 1).Pow(0.75f) * vt_spawned * vt_spawned * GetBonusMult().Pow(0.5f);
 	}
 
