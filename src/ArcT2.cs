@@ -66,9 +66,9 @@ public class ArcT2 : Hero
 
     public override void ApplyEffects()
     {
-        Spell ap = GameManager.Instance.SpellBook.GetSpell(Spells.ArcaneInfusion);
-        ap.Delete();
-        ap.ResetUsesAll(true);
+        Spell infusion = GameManager.Instance.SpellBook.GetSpell(Spells.ArcaneInfusion);
+        infusion.Delete();
+        infusion.ResetUsesAll(true);
         
         update_effect();
         effect1.Apply();
@@ -92,12 +92,12 @@ public class ArcT2 : Hero
 
     public override void PostLoad()
     {
-        List<Upgrade> arr = GameManager.Instance.UpgradeManager.ActiveUpgradeList;
-        for (int i = 0; i < arr.Count; i++)
+        List<Upgrade> upgrades = GameManager.Instance.UpgradeManager.ActiveUpgradeList;
+        for (int i = 0; i < upgrades.Count; i++)
         {
-            if (arr[i].ID == "396")
+            if (upgrades[i].ID == "396")
             {
-                CheckAI(arr[i]);
+                CheckAI(upgrades[i]);
                 break;
             }
         }
