@@ -185,20 +185,20 @@ public class Ironsoul : Hero
         }
     }
     // replaces AddProgressBuild in the same way as if diminished AddProgressBuild function is called repeatedly as many times as possible
-    private void fill_scroll(Scroll sc, Spell s, float k, float diminish = 0)
+    private void fill_scroll(Scroll scroll, Spell s, float amount, float diminish = 0)
     {
-        if (k > 1)
+        if (amount > 1)
         {
             float progress = s.FullBuild * (diminish == 0 ? 1 : 1 + s.chargeCount * diminish);
-            while (k > progress)
+            while (amount > progress)
             {
-                sc.AddProgressBuild(s.FullBuild);
-                k -= progress;
+                scroll.AddProgressBuild(s.FullBuild);
+                amount -= progress;
                 progress = s.FullBuild * (diminish == 0 ? 1 : 1 + s.chargeCount * diminish);
             }
         }
-        k = k / (diminish == 0 ? 1 : 1 + s.chargeCount * diminish);
-        sc.AddProgressBuild(k);
+        amount = amount / (diminish == 0 ? 1 : 1 + s.chargeCount * diminish);
+        scroll.AddProgressBuild(amount);
     }
 
     private void update_effect_def()

@@ -224,39 +224,39 @@ public class Oni : Hero
     private void update_meditation(float tick)
     {
         bonus_meditation = 0.001f + 0.01f * (1 + (float)((1 + GameManager.Instance.CurrentHero.ClassBonusStacks.Value * GameManager.Instance.CurrentHero.APSpeed.Value * GetBonusMult()).Log10() / 2));
-        foreach (Scroll sc in GameManager.Instance.Scrolls.Scrolls)
+        foreach (Scroll scroll in GameManager.Instance.Scrolls.Scrolls)
         {
-            Spell s = sc.spell;
+            Spell s = scroll.spell;
             if (s == null) continue;
             if (s.ShardsBuilding) continue;
 
-            float k = bonus_meditation * sc.spell.FullBuild * tick;
+            float per_scroll = bonus_meditation * scroll.spell.FullBuild * tick;
 
             if (s.NameKey == Spells.SyntheticEntity || s.NameKey == Spells.TemperTheSteel || s.NameKey == Spells.ForceOfWill || s.NameKey == Spells.AbyssalStrike)
             {
-                fill_scroll(sc, s, k, 1);
+                fill_scroll(scroll, s, per_scroll, 1);
             }
             else
-                sc.AddProgressBuild(k);
+                scroll.AddProgressBuild(per_scroll);
 
         }
     }
 
-    private void fill_scroll(Scroll sc, Spell s, float k, float diminish = 0)
+    private void fill_scroll(Scroll scroll, Spell s, float amount, float diminish = 0)
     {
-        if (k > 1)
+        if (amount > 1)
         {
             float value = s.FullBuild * (diminish == 0 ? 1 : 1 + s.chargeCount * diminish);
 
-            while (k > value)
+            while (amount > value)
             {
-                sc.AddProgressBuild(s.FullBuild);
-                k -= value;
+                scroll.AddProgressBuild(s.FullBuild);
+                amount -= value;
                 value = s.FullBuild * (diminish == 0 ? 1 : 1 + s.chargeCount * diminish);
             }
         }
-        k /= (diminish == 0 ? 1 : 1 + s.chargeCount * diminish);
-        sc.AddProgressBuild(k);
+        amount /= (diminish == 0 ? 1 : 1 + s.chargeCount * diminish);
+        scroll.AddProgressBuild(amount);
     }
 
     private void update_effect_def()
