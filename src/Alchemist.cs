@@ -233,9 +233,9 @@ public class Alchemist : Hero
 		if (this.RequedClasses.Count > 0)
 		{
 		    sb.Append("Class ");
-			foreach (HeroesNames item in RequedClasses)
+			foreach (HeroesNames heroName in RequedClasses)
 			{
-				sb.Append(GameManager.Instance.CurrentHero.HeroPanel.Find(item).Hero.Name);
+				sb.Append(GameManager.Instance.CurrentHero.HeroPanel.Find(heroName).Hero.Name);
 				sb.Append(" ");
 			}
 		}
@@ -244,9 +244,9 @@ public class Alchemist : Hero
 		sb.AppendLine(this.LevelReq.ToString());
 		if (!this.Unlocked)
 		{
-			foreach (ConditionUnlock item2 in Conditions2Unlock)
+			foreach (ConditionUnlock condition in Conditions2Unlock)
 			{
-				sb.AppendLine(item2.Preview(true));
+				sb.AppendLine(condition.Preview(true));
 			}
 		}
 		sb.AppendLine();

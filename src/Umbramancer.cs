@@ -251,9 +251,9 @@ public class Umbramancer : Hero
         if (RequedClasses.Count > 0)
         {
             sb.Append("Class ");
-            foreach (HeroesNames i in RequedClasses)
+            foreach (HeroesNames heroName in RequedClasses)
             {
-                sb.Append(GameManager.Instance.CurrentHero.HeroPanel.Find(i).Hero.Name);
+                sb.Append(GameManager.Instance.CurrentHero.HeroPanel.Find(heroName).Hero.Name);
                 sb.Append(" ");
             }
         }
