@@ -260,7 +260,7 @@ public class Exorcist : Hero {
 
   public override void update(){
 
-		  	if ((BigNumber)(double)timer >= mc.chargeTime.Value){
+		  	if ((double)timer >= mc.chargeTime.Value){
 		  		timer = timer - (float)(mc.chargeTime.Value.ToDouble());
 
 		  		if (mc.megaCharges.ValueInt < mc.megaMaxCharges.ValueInt){
