@@ -162,8 +162,8 @@ public class Alchemist : Hero
     
     private void update_mana_gems()
     {
-        if ((double)mana_gems.Level.ValueInt > GameManager.Instance.CurrentHero.ClassBonusStacks.Value)
-            GameManager.Instance.CurrentHero.ClassBonusStacks.SetValue((double)mana_gems.Level.ValueInt);
+        if (mana_gems.Level.ValueInt > GameManager.Instance.CurrentHero.ClassBonusStacks.Value)
+            GameManager.Instance.CurrentHero.ClassBonusStacks.SetValue(mana_gems.Level.ValueInt);
     }
 
     public override void DisableAll()
@@ -230,25 +230,23 @@ public class Alchemist : Hero
 		sb.AppendLine("</b>");
 		sb.AppendLine();
 		sb.AppendLine("Requires: ");
-		bool flag = this.RequedClasses.Count > 0;
-		if (flag)
+		if (this.RequedClasses.Count > 0)
 		{
 		    sb.Append("Class ");
-			foreach (HeroesNames item in RequedClasses)
+			foreach (HeroesNames heroName in RequedClasses)
 			{
-				sb.Append(GameManager.Instance.CurrentHero.HeroPanel.Find(item).Hero.Name);
+				sb.Append(GameManager.Instance.CurrentHero.HeroPanel.Find(heroName).Hero.Name);
 				sb.Append(" ");
 			}
 		}
 		sb.AppendLine();
 		sb.Append("Level ");
 		sb.AppendLine(this.LevelReq.ToString());
-		bool unlocked = this.Unlocked;
-		if (!unlocked)
+		if (!this.Unlocked)
 		{
-			foreach (ConditionUnlock item2 in Conditions2Unlock)
+			foreach (ConditionUnlock condition in Conditions2Unlock)
 			{
-				sb.AppendLine(item2.Preview(true));
+				sb.AppendLine(condition.Preview(true));
 			}
 		}
 		sb.AppendLine();

@@ -66,9 +66,9 @@ public class ArcT2 : Hero
 
     public override void ApplyEffects()
     {
-        Spell ap = GameManager.Instance.SpellBook.GetSpell(Spells.ArcaneInfusion);
-        ap.Delete();
-        ap.ResetUsesAll(true);
+        Spell infusion = GameManager.Instance.SpellBook.GetSpell(Spells.ArcaneInfusion);
+        infusion.Delete();
+        infusion.ResetUsesAll(true);
         
         update_effect();
         effect1.Apply();
@@ -92,12 +92,12 @@ public class ArcT2 : Hero
 
     public override void PostLoad()
     {
-        List<Upgrade> arr = GameManager.Instance.UpgradeManager.ActiveUpgradeList;
-        for (int i = 0; i < arr.Count; i++)
+        List<Upgrade> upgrades = GameManager.Instance.UpgradeManager.ActiveUpgradeList;
+        for (int i = 0; i < upgrades.Count; i++)
         {
-            if (arr[i].ID == "396")
+            if (upgrades[i].ID == "396")
             {
-                CheckAI(arr[i]);
+                CheckAI(upgrades[i]);
                 break;
             }
         }
@@ -161,8 +161,8 @@ public class ArcT2 : Hero
             item = doll.Slots[i].Item;
             if (item != null && item.active)
             {
-                value += (int)((item.Tier + 1) * 4);
-                value += (int)item.Enchant.Level;
+                value += (item.Tier + 1) * 4;
+                value += item.Enchant.Level;
             }
         }
         GameManager.Instance.CurrentHero.ClassBonusStacks.SetValue(value);

@@ -159,7 +159,7 @@ public class Ironsoul : Hero
 
     private void update_meditation(float tick)
     {
-        bonus_meditation = 0.001f + 0.01f * (1f + (float)((BigNumber)1 + GameManager.Instance.CurrentHero.ClassBonusStacks.Value * GameManager.Instance.CurrentHero.APSpeed.Value * GetBonusMult()).Log10() / 2f);
+        bonus_meditation = 0.001f + 0.01f * (1f + (float)(1 + GameManager.Instance.CurrentHero.ClassBonusStacks.Value * GameManager.Instance.CurrentHero.APSpeed.Value * GetBonusMult()).Log10() / 2f);
         List<Scroll> scrolls = GameManager.Instance.Scrolls.Scrolls;
         float per_scroll;
         Spell s;
@@ -176,7 +176,7 @@ public class Ironsoul : Hero
                 else
                 if (s.NameKey == Spells.FuriousStrike)
                 {
-                    per_scroll = per_scroll / (1f + (float)s.chargeCount);
+                    per_scroll = per_scroll / (1f + s.chargeCount);
                     fill_scroll(scrolls[i], s, per_scroll, 5f);
                 }
                 else
@@ -185,20 +185,20 @@ public class Ironsoul : Hero
         }
     }
     // replaces AddProgressBuild in the same way as if diminished AddProgressBuild function is called repeatedly as many times as possible
-    private void fill_scroll(Scroll sc, Spell s, float k, float diminish = 0)
+    private void fill_scroll(Scroll scroll, Spell s, float amount, float diminish = 0)
     {
-        if (k > 1)
+        if (amount > 1)
         {
-            float progress = s.FullBuild * (diminish == 0 ? 1 : 1 + (float)s.chargeCount * diminish);
-            while (k > progress)
+            float progress = s.FullBuild * (diminish == 0 ? 1 : 1 + s.chargeCount * diminish);
+            while (amount > progress)
             {
-                sc.AddProgressBuild(s.FullBuild);
-                k -= progress;
-                progress = s.FullBuild * (diminish == 0 ? 1 : 1 + (float)s.chargeCount * diminish);
+                scroll.AddProgressBuild(s.FullBuild);
+                amount -= progress;
+                progress = s.FullBuild * (diminish == 0 ? 1 : 1 + s.chargeCount * diminish);
             }
         }
-        k = k / (diminish == 0 ? 1 : 1 + (float)s.chargeCount * diminish);
-        sc.AddProgressBuild(k);
+        amount = amount / (diminish == 0 ? 1 : 1 + s.chargeCount * diminish);
+        scroll.AddProgressBuild(amount);
     }
 
     private void update_effect_def()
