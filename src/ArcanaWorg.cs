@@ -212,18 +212,18 @@ public class Arcanaworg : Pet
     {
         // Shards per second grow as 3.8 × level^1.25 × ability power; level 100 at power 1 gives
         // 3.8 × 3162 ≈ 12,017.
-        BigNumber bbb = 3.80f * Mathf.Pow(Level.ValueInt, 1.25f);
-        bbb *= AbilityPower.Value;
+        BigNumber shards = 3.80f * Mathf.Pow(Level.ValueInt, 1.25f);
+        shards *= AbilityPower.Value;
         // Above 1e6 the excess is damped to its fourth root, so a raw value of 1e6 + 1e8 becomes
         // 1e6 + 100.
-        if (bbb > 1e6)
+        if (shards > 1e6)
         {
             profit = 1e6f;
-            bbb -= 1e6;
-            profit += bbb.Pow(0.25).ToFloat();
+            shards -= 1e6;
+            profit += shards.Pow(0.25).ToFloat();
         } 
         else {
-            profit = bbb.ToFloat();
+            profit = shards.ToFloat();
         }
 
         effectShards.time = profit;
