@@ -16,7 +16,7 @@ public class Archivist : Pet
     /// <summary>
     /// Targets EvocationEfficiency, as set in Init.
     /// </summary>
-    SimpleEffect inca_eff;
+    SimpleEffect evo_eff;
     SimpleEffect inca_dur;
     SimpleEffect achieves;
 
@@ -52,8 +52,8 @@ public class Archivist : Pet
         Conditions2Unlock.Add(new ConditionUnlockMore(ResourceType.Spell.ToString() + "." + ResourceSpell.SpellCast, "1e5", "Use spells ", true, default(BigNumber)));
         Conditions2Unlock.Add(new ConditionUnlockMore("Achiev.Count", "425", "Unlocked achievements ", true, default(BigNumber)));
 
-        inca_eff = new SimpleEffect();
-        inca_eff.target = GameManager.Instance.Scrolls.EvocationEfficiency;
+        evo_eff = new SimpleEffect();
+        evo_eff.target = GameManager.Instance.Scrolls.EvocationEfficiency;
 
         inca_dur = new SimpleEffect();
         inca_dur.target = GameManager.Instance.Scrolls.IncantationDuration;
@@ -73,17 +73,17 @@ public class Archivist : Pet
             int k = (int)(timer / time_update);
             timer -= k;
 
-            ulong times = 0;
+            ulong active = 0;
             foreach (var item in GameManager.Instance.Scrolls.Scrolls)
             {
-                if (item.active) times++;
+                if (item.active) active++;
             }
 
             // Experience is cubic in the number of active scrolls: 3 active give 3³ × 10 = 270 per
             // second before ExpBonus, and none gives nothing.
-            if (times > 0)
+            if (active > 0)
             {
-                AddExpConst(ExpBonus.ApplyModOnVar(times * times * times * 10) * k);
+                AddExpConst(ExpBonus.ApplyModOnVar(active * active * active * 10) * k);
             }
         }
         timer += Time.deltaTime;
@@ -93,7 +93,7 @@ public class Archivist : Pet
         // The multipliers are set before Apply, so the effects attach with current values.
         UpdateEffect();
         inca_dur.Apply();
-        inca_eff.Apply();
+        evo_eff.Apply();
         achieves.Apply();
         // Only achievement changes are subscribed here; efficiency and duration change only when
         // UpdateEffect or ApplyEffects runs.
@@ -101,24 +101,24 @@ public class Archivist : Pet
 
          SubscribeAP();
         applied = true;
-        update_inca_eff();
+        update_evo_eff();
         update_inca_dur();
         timer = 0;
     }
 
     public override void UpdateEffect()
     {
-        update_inca_eff();
+        update_evo_eff();
         update_inca_dur();
         update_achiev();
     }
 
-    private void update_inca_eff()
+    private void update_evo_eff()
     {
         // Example: level 10 at power 1 gives 1 + 25 × 10^1.125 ≈ 1 + 25 × 13.3 ≈ 334.
         bonus_eff = 1 + 25 * Level.Value.Pow(1.125) * GetAbilityPower();
-        inca_eff.mult = bonus_eff;
-        inca_eff.Update();
+        evo_eff.mult = bonus_eff;
+        evo_eff.Update();
     }
 
     private void update_inca_dur()
@@ -145,7 +145,7 @@ public class Archivist : Pet
         GameManager.Instance.AchievManager.AchievUnlocked.OnChange -= update_achiev;
 
         UnsubscribeAP();
-        inca_eff.Delete();
+        evo_eff.Delete();
         inca_dur.Delete();
         achieves.Delete();
 

@@ -64,18 +64,18 @@ public class HolySpirit : Pet
         SubscribeAP();
         applied = true;
 
-        update_inca_eff();
+        update_evo_eff();
         update_inca_dur();
         timer = 0;
     }
 
     public override void UpdateEffect()
     {
-        update_inca_eff();
+        update_evo_eff();
         update_inca_dur();
     }
 
-    void update_inca_eff()
+    void update_evo_eff()
     {
         bonus_eff = 1 + 0.73f * Level.Value.Pow(1.06f) * GetAbilityPower();
         evo_eff.mult = bonus_eff;
