@@ -72,23 +72,23 @@ public class Assistant : Doppelganger {
         }
         exp_timer += Time.deltaTime;
         if (BigNumber.Sign(exp_pool) == 1) {
-            BigNumber bigNumber = Exp2LevelUp * (BigNumber)((double)Time.deltaTime) * (BigNumber)2.0;
-            if (exp_pool <= (BigNumber)10.0) {
-                bigNumber = (BigNumber)(double)(5f * Time.deltaTime);
-                if (bigNumber > exp_pool) bigNumber = exp_pool;
-                exp_pool -= bigNumber;
+            BigNumber exp = Exp2LevelUp * (double)Time.deltaTime * 2.0;
+            if (exp_pool <= 10.0) {
+                exp = (double)(5f * Time.deltaTime);
+                if (exp > exp_pool) exp = exp_pool;
+                exp_pool -= exp;
             } else {
-                if (exp_pool <= bigNumber) {
-                    bigNumber = exp_pool - (BigNumber)10.0;
-                    exp_pool = (BigNumber)10.0;
+                if (exp_pool <= exp) {
+                    exp = exp_pool - 10.0;
+                    exp_pool = 10.0;
                 } else {
-                    exp_pool -= bigNumber;
+                    exp_pool -= exp;
                 }
             }
-            AddExpConst(bigNumber);
+            AddExpConst(exp);
         }
         if (time_up_building >= 1f) {
-            max_building_cost = Statistic.ManaAllTime.Value * (BigNumber)((double)total_mana_mult);
+            max_building_cost = Statistic.ManaAllTime.Value * total_mana_mult;
             up_building(time_up_building);
             time_up_building -= (int)time_up_building;
         }
@@ -119,49 +119,49 @@ public class Assistant : Doppelganger {
     }
 
     protected override BigNumber getShardsPerSec() {
-        return (BigNumber)1.0 + (BigNumber)0.5 * GetAbilityPower().Pow(0.20000000298023224) * Level.Value;
+        return 1.0 + 0.5 * GetAbilityPower().Pow(0.20000000298023224) * Level.Value;
     }
 
     protected virtual BigNumber getPool() {
-        return (BigNumber)1.0 + (BigNumber)0.0049999998882412910 * GetAbilityPower().Pow(0.10000000149011612) * Level.Value;
+        return 1.0 + 0.0049999998882412910 * GetAbilityPower().Pow(0.10000000149011612) * Level.Value;
     }
 
     protected override BigNumber getShardsPerClick() {
-        return (BigNumber)1.0 + (BigNumber)0.25 * GetAbilityPower().Pow(0.20000000298023224) * Level.Value;
+        return 1.0 + 0.25 * GetAbilityPower().Pow(0.20000000298023224) * Level.Value;
     }
 
     protected override BigNumber getProfit() {
-        return (BigNumber)1.0 + (BigNumber)0.0099999997764825820 * GetAbilityPower().Pow(0.20000000298023224) * Level.Value.Pow((double)0.5) * GameManager.Instance.CurrentHero.Level.Value;
+        return 1.0 + 0.0099999997764825820 * GetAbilityPower().Pow(0.20000000298023224) * Level.Value.Pow(0.5) * GameManager.Instance.CurrentHero.Level.Value;
     }
 
     protected override BigNumber getEvo() {
-        return (BigNumber)1.0 + (BigNumber)0.10000000149011612 * GetAbilityPower().Pow(0.15000000596046448) * Level.Value.Pow((double)0.5) * Statistic.CastSpell.Value.Pow(0.15000000596046448);
+        return 1.0 + 0.10000000149011612 * GetAbilityPower().Pow(0.15000000596046448) * Level.Value.Pow(0.5) * Statistic.CastSpell.Value.Pow(0.15000000596046448);
     }
 
     protected override BigNumber getInca() {
-        return (BigNumber)1.0 + (BigNumber)0.0099999997764825820 * GetAbilityPower().Pow(0.05000000074505806) * Level.Value;
+        return 1.0 + 0.0099999997764825820 * GetAbilityPower().Pow(0.05000000074505806) * Level.Value;
     }
 
     protected override BigNumber getMyst() {
-        return (BigNumber)1.0 + (BigNumber)1.0 * GetAbilityPower().Pow(0.10000000149011612) * Level.Value * ((BigNumber)1.0 + Statistic.EnchantingDustExile.Value);
+        return 1.0 + 1.0 * GetAbilityPower().Pow(0.10000000149011612) * Level.Value * (1.0 + Statistic.EnchantingDustExile.Value);
     }
 
     protected virtual BigNumber getVoid() {
-        return (BigNumber)1.0 + (BigNumber)0.25 * GetAbilityPower().Pow(0.10000000149011612) * Level.Value;
+        return 1.0 + 0.25 * GetAbilityPower().Pow(0.10000000149011612) * Level.Value;
     }
 
     public virtual BigNumber getAutoClicks() {
-        int money = Level.ValueInt - 75;
-        if (money < 0) {
-            money = 0;
+        int extraLevels = Level.ValueInt - 75;
+        if (extraLevels < 0) {
+            extraLevels = 0;
         }
-        return 1 + (money / 25);
+        return 1 + (extraLevels / 25);
     }
 
     public override void OfflineWork(int sec) {
-        AddExpConst(GameManager.Instance.CurrentPet.ExpBonus.ApplyModOnVar((BigNumber)((double)sec) * getExpPerSec()));
-        max_building_cost = Statistic.ManaAllTime.Value * (BigNumber)((double)total_mana_mult);
-        up_building((float)sec);
+        AddExpConst(GameManager.Instance.CurrentPet.ExpBonus.ApplyModOnVar(sec * getExpPerSec()));
+        max_building_cost = Statistic.ManaAllTime.Value * total_mana_mult;
+        up_building(sec);
     }
 
     public override string Tips_text() {
