@@ -99,10 +99,10 @@ public class Doppelganger : Pet
     {
         if (BigNumber.Sign(this.exp_pool) == 1)
         {
-            BigNumber exp = Exp2LevelUp * (BigNumber)Time.deltaTime * 2;
+            BigNumber exp = Exp2LevelUp * Time.deltaTime * 2;
             if (this.exp_pool <= 10)
             {
-                exp = (BigNumber) (5 * Time.deltaTime);
+                exp = 5 * Time.deltaTime;
                 if (exp > this.exp_pool) exp = this.exp_pool;
                 this.exp_pool -= exp;
             }
@@ -120,7 +120,7 @@ public class Doppelganger : Pet
         } else if (isLoseExp) {
             if (BigNumber.Sign(this.TotalExp.Value) > 0)
             {
-                AddExpConst(-Exp2LevelUp * (BigNumber) Time.deltaTime / 3);
+                AddExpConst(-Exp2LevelUp * Time.deltaTime / 3);
             }
             if (BigNumber.Sign(TotalExp.Value) < 0)
             {
@@ -231,37 +231,37 @@ public class Doppelganger : Pet
 
     protected virtual BigNumber getClicks()
     {
-        return (BigNumber)(0.0);
+        return 0.0;
     }
 
     protected virtual BigNumber getShardsPerSec()
     {
-        return 1 + (BigNumber)0.5 * GetAbilityPower().Pow(0.2f) * this.Level.Value;
+        return 1 + 0.5 * GetAbilityPower().Pow(0.2f) * this.Level.Value;
     }
 
     protected virtual BigNumber getShardsPerClick()
     {
-        return 1 + (BigNumber)0.1f * GetAbilityPower().Pow(0.25f) * this.Level.Value;
+        return 1 + 0.1f * GetAbilityPower().Pow(0.25f) * this.Level.Value;
     }
 
     protected virtual BigNumber getProfit()
     {
-        return 1 + (BigNumber)0.1f * GetAbilityPower().Pow(0.25f) * this.Level.Value * GameManager.Instance.CurrentHero.Level.Value;
+        return 1 + 0.1f * GetAbilityPower().Pow(0.25f) * this.Level.Value * GameManager.Instance.CurrentHero.Level.Value;
     }
 
     protected virtual BigNumber getEvo()
     {
-        return 1 + (BigNumber)0.1f * GetAbilityPower().Pow(0.25f) * this.Level.Value * Statistic.CastSpell.Value.Pow(0.3f);
+        return 1 + 0.1f * GetAbilityPower().Pow(0.25f) * this.Level.Value * Statistic.CastSpell.Value.Pow(0.3f);
     }
 
     protected virtual BigNumber getInca()
     {
-        return 1 + (BigNumber)0.1f * GetAbilityPower().Pow(0.1f) * this.Level.Value + 0;
+        return 1 + 0.1f * GetAbilityPower().Pow(0.1f) * this.Level.Value + 0;
     }
 
     protected virtual BigNumber getMyst()
     {
-        return (1 + (BigNumber)(1f)*GetAbilityPower().Pow(0.2f) * Level.Value * (1 + Statistic.EnchantingDustExile.Value));
+        return (1 + 1f*GetAbilityPower().Pow(0.2f) * Level.Value * (1 + Statistic.EnchantingDustExile.Value));
     }
 
     public override string Tips_text()
