@@ -68,11 +68,11 @@ public class Daemon : Pet {
     }
 
     private BigNumber get_profit() {
-        return (GameManager.Instance.PPS.Value * (BigNumber)3.0).Pow(0.98) * (BigNumber)period * GetAbilityPower();
+        return (GameManager.Instance.PPS.Value * 3.0).Pow(0.98) * period * GetAbilityPower();
     }
 
     private void recalculate_bonus() {
-        bonus = (BigNumber)1.0 + 0.25 * Math.Pow(((BigNumber)1.0 + TotalExp.Value).Log10(), 1.149999976158142) * Level.Value * GetAbilityPower();
+        bonus = 1.0 + 0.25 * Math.Pow((1.0 + TotalExp.Value).Log10(), 1.149999976158142) * Level.Value * GetAbilityPower();
         effect.mult = bonus;
     }
 
@@ -89,8 +89,8 @@ public class Daemon : Pet {
     }
 
     public override void OfflineWork(int sec) {
-        int num = (int)((float)sec / period);
-        profit = (BigNumber)((get_profit() * (BigNumber)((double)num)));
+        int payouts = (int)(sec / period);
+        profit = get_profit() * payouts;
         GameManager.Instance.ManaChange(profit);
     }
 

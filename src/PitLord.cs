@@ -126,8 +126,8 @@ public class PitLord : Pet
 
     public override void OfflineWork(int sec)
     {
-        int p = (int)(sec / period);
-        profit = get_profit() * p;
+        int payouts = (int)(sec / period);
+        profit = get_profit() * payouts;
         GameManager.Instance.ManaChange(profit);
     }
 
