@@ -9,7 +9,7 @@ public class Devourer : Pet {
     private float time_update;
     private bool applied;
     private BigNumber exp_pool;
-    private BigNumber bonus = (BigNumber)1.0;
+    private BigNumber bonus = 1.0;
 
     public Devourer() {
     }
@@ -63,7 +63,7 @@ public class Devourer : Pet {
         }
 
         if (BigNumber.Sign(exp_pool) == 1) {
-            BigNumber portion = (exp_pool * 0.1 + 1.0) * (BigNumber)Time.deltaTime;
+            BigNumber portion = (exp_pool * 0.1 + 1.0) * Time.deltaTime;
             AddExpConst(portion);
             exp_pool -= portion;
         }
@@ -80,7 +80,7 @@ public class Devourer : Pet {
                 }
             }
             if(shards_consumed != 0f) {
-                exp_pool += ExpBonus.ApplyModOnVar((BigNumber)shards_consumed);
+                exp_pool += ExpBonus.ApplyModOnVar(shards_consumed);
                 shards_consumed = 0f;
             }            
         }
@@ -89,7 +89,7 @@ public class Devourer : Pet {
     public override void UpdateEffect() {
        
         if (GameManager.Instance.Reborn.power_mult != 0f) {
-            bonus = (BigNumber)1.25 + 0.05f * TotalExp.Value.Pow(0.315) * (BigNumber)Level.ValueInt * GetAbilityPower();
+            bonus = 1.25 + 0.05f * TotalExp.Value.Pow(0.315) * Level.ValueInt * GetAbilityPower();
             effect.mult = bonus;
             effect.Update();
         }

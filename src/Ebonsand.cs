@@ -77,7 +77,7 @@ public class Ebonsand : Pet
 
     private void RecalculateOfflineBonus()
     {
-        offline_bonus = 1 + (BigNumber)Math.Pow((Statistic.TimeIdleSession.Value / 7200 + 1).Log10() + 1, 2.5) * GetAbilityPower().Pow(0.5f);
+        offline_bonus = 1 + Math.Pow((Statistic.TimeIdleSession.Value / 7200 + 1).Log10() + 1, 2.5) * GetAbilityPower().Pow(0.5f);
 
     }
 
@@ -125,7 +125,7 @@ public class Ebonsand : Pet
 
     public override void UpdateEffect()
     {
-        this.bonus = 1 + (BigNumber)1.5 * Level.Value.Pow(1.35f) * GetAbilityPower();
+        this.bonus = 1 + 1.5 * Level.Value.Pow(1.35f) * GetAbilityPower();
         this.effect.mult = this.bonus;
         this.effect.Update();
     }

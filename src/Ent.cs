@@ -97,14 +97,14 @@ public class Ent : Pet
 
     private void update_click_effect()
     {
-        this.bonus = 1 + (BigNumber)(12.5f * Level.ValueInt) * GetAbilityPower().Pow(0.85f) * new BigNumber(2).Pow(Level.ValueInt / 24f);
+        this.bonus = 1 + (12.5f * Level.ValueInt) * GetAbilityPower().Pow(0.85f) * new BigNumber(2).Pow(Level.ValueInt / 24f);
         this.click_effect.mult = this.bonus;
         this.click_effect.Update();
     }
 
     private void update_sum_dur_effect()
     {
-        this.bonus_sec = 1 + ((BigNumber)1 + (BigNumber)0.046f * Level.Value * GetAbilityPower().Pow(0.35f)).Pow(0.35f);
+        this.bonus_sec = 1 + (1 + 0.046f * Level.Value * GetAbilityPower().Pow(0.35f)).Pow(0.35f);
         this.auto_sum_effect.mult = this.bonus_sec;
         this.auto_sum_effect.Update();
     }
