@@ -60,16 +60,16 @@ public class Pixie : Pet
     public override void OfflineWork(int ticks)
     {
         update();
-        BigNumber sec = ticks * count_of_clicks;
-        if (sec < int.MaxValue)
+        BigNumber clicks = ticks * count_of_clicks;
+        if (clicks < int.MaxValue)
         {
-            ticks = sec.ToInt();
+            ticks = clicks.ToInt();
         }
-        AddExpConst(ExpBonus.ApplyModOnVar(1) * sec);
+        AddExpConst(ExpBonus.ApplyModOnVar(1) * clicks);
         Statistic.AutoClicks.Change(ticks);
         Statistic.Change(Statistic.AutoClicksTotal, ticks);
-        BigNumber bn = GameManager.Instance.Orb.click_profit.Value * 0.5f * (1 + 0.25f * GameManager.Instance.Orb.crit_chance.Value / 100f * 0.5f * GameManager.Instance.Orb.crit_profit.Value);
-        GameManager.Instance.ManaChange(bn * sec);
+        BigNumber clickProfit = GameManager.Instance.Orb.click_profit.Value * 0.5f * (1 + 0.25f * GameManager.Instance.Orb.crit_chance.Value / 100f * 0.5f * GameManager.Instance.Orb.crit_profit.Value);
+        GameManager.Instance.ManaChange(clickProfit * clicks);
     }
 
     public override void DisableAll()

@@ -118,8 +118,8 @@ public class RisenGiant : Pet
         AddExpConst(ExpBonus.ApplyModOnVar(0.5) * 2 * sec);
         Statistic.AutoClicks.Change(sec);
         Statistic.Change(Statistic.AutoClicksTotal, sec);
-        BigNumber bn = GameManager.Instance.Orb.click_profit.Value * 2.8f;
-        GameManager.Instance.ManaChange(bn * sec);
+        BigNumber clickProfit = GameManager.Instance.Orb.click_profit.Value * 2.8f;
+        GameManager.Instance.ManaChange(clickProfit * sec);
     }
 
     public override void DisableAll()
