@@ -111,9 +111,9 @@ public class LeyKeeper : Pet
     {
         if (BigNumber.Sign(exp_pool) == 1)
         {
-            BigNumber bn = (exp_pool * 0.1 + 1) * Time.deltaTime;
-            AddExpConst(bn);
-            exp_pool -= bn;
+            BigNumber exp = (exp_pool * 0.1 + 1) * Time.deltaTime;
+            AddExpConst(exp);
+            exp_pool -= exp;
         }
         if (GameManager.Instance.CurrentPet.Level.ValueInt > maxLevel.ValueInt)
         {
@@ -121,13 +121,13 @@ public class LeyKeeper : Pet
             levelReduction.Update();
         }
         double min = GameManager.Instance.Buildings.Min(x => x.PartOfProfit);
-        int bl = GameManager.Instance.Buildings.Find(x => x.PartOfProfit == min).building.Level.ValueInt;
-        if (prev_building != bl)
+        int sourceLevel = GameManager.Instance.Buildings.Find(x => x.PartOfProfit == min).building.Level.ValueInt;
+        if (prev_building != sourceLevel)
         {
-            profit_bonus = 1 + 1 * new BigNumber((double)bl).Pow(0.5) * GetAbilityPower().Pow(0.25);
+            profit_bonus = 1 + 1 * new BigNumber(sourceLevel).Pow(0.5) * GetAbilityPower().Pow(0.25);
             profit.mult = profit_bonus;
             profit.Update();
-            prev_building = bl;
+            prev_building = sourceLevel;
         }
 
         if (abilityActive)
