@@ -75,10 +75,10 @@ public class Ent : Pet
             this.auto_click.Frequency = this.count_of_clicks;
         }
         bonus_profit = 1f;
-        int summ = GameManager.Instance.Scrolls.Scrolls.FindAll(x => x.spell != null && x.spell.active && x.spell.Type == SpellTypeGroup.Summoning).Count;
-        if (summ != 0)
+        int summons = GameManager.Instance.Scrolls.Scrolls.FindAll(x => x.spell != null && x.spell.active && x.spell.Type == SpellTypeGroup.Summoning).Count;
+        if (summons != 0)
         {
-            bonus_profit *= Mathf.Pow(2, summ);
+            bonus_profit *= Mathf.Pow(2, summons);
         }
 
         if (this.auto_click.profit_mod != this.bonus_profit)

@@ -43,9 +43,9 @@ public class ShadowStalker : Pet
 
         if (timer_exp >= time_update_exp)
         {
-            int i = (int)(timer_exp / time_update_exp);
-            timer_exp -= i;
-            AddExpConst(ExpBonus.ApplyModOnVar(2 * i) * (GameManager.Instance.Idle.IdleActive ? 1 : 5));
+            int count = (int)(timer_exp / time_update_exp);
+            timer_exp -= count;
+            AddExpConst(ExpBonus.ApplyModOnVar(2 * count) * (GameManager.Instance.Idle.IdleActive ? 1 : 5));
         }
 
         if (timer_charge >= time_update_charge)
@@ -101,12 +101,12 @@ public class ShadowStalker : Pet
 
     private void ChargeSpells()
     {
-        List<Scroll> scr = GameManager.Instance.Scrolls.Scrolls.FindAll(x => x.spell != null && !x.spell.ShardsBuilding);
-        if (scr.Count > 0)
+        List<Scroll> scrolls = GameManager.Instance.Scrolls.Scrolls.FindAll(x => x.spell != null && !x.spell.ShardsBuilding);
+        if (scrolls.Count > 0)
         {
-            for (int i = 0; i < scr.Count; i++)
+            for (int i = 0; i < scrolls.Count; i++)
             {
-                scr[i].spell.AddProgressBuild(scr[i].spell.FullBuild / 50, false);
+                scrolls[i].spell.AddProgressBuild(scrolls[i].spell.FullBuild / 50, false);
             }
         }
     }
