@@ -139,18 +139,18 @@ public class Homunculus : Pet
 
     bool up_building()
     {
-        List<BuildingVisual> temp = new List<BuildingVisual>();
+        List<BuildingVisual> visuals = new List<BuildingVisual>();
 
         if (targets == null)
-            temp.AddRange(GameManager.Instance.Buildings);
+            visuals.AddRange(GameManager.Instance.Buildings);
         else
-            temp = targets;
+            visuals = targets;
 
-        temp = temp.FindAll(x => x.building.Level.ValueInt > 0 && (x.building.cost_current <= max_building_cost || total_mana_mult == 0));
+        visuals = visuals.FindAll(x => x.building.Level.ValueInt > 0 && (x.building.cost_current <= max_building_cost || total_mana_mult == 0));
 
-        if (temp != null && temp.Count > 0)
+        if (visuals != null && visuals.Count > 0)
         {
-            Building building = temp[UnityEngine.Random.Range(0, temp.Count)].building;
+            Building building = visuals[UnityEngine.Random.Range(0, visuals.Count)].building;
             building.Level.Change(1);
             Statistic.TotalBuildings.Change(1);
             return true;

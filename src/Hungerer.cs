@@ -130,8 +130,8 @@ public class Hungerer : Pet
             //Поиск построек с уровнем бьольше 0
             if (Statistic.TotalBuildings.ValueInt > 0)
             {
-                List<BuildingVisual> temp = GameManager.Instance.Buildings.FindAll(x => x.building.Level.ValueInt > 0);
-                temp[UnityEngine.Random.Range(0, temp.Count)].building.Level.Change(-1, 1);
+                List<BuildingVisual> owned = GameManager.Instance.Buildings.FindAll(x => x.building.Level.ValueInt > 0);
+                owned[UnityEngine.Random.Range(0, owned.Count)].building.Level.Change(-1, 1);
                 Statistic.TotalBuildings.Change(-1);
 
                 exp_pool += ExpBonus.ApplyModOnVar(1000);
