@@ -186,7 +186,7 @@ public class Voidfiend : Pet
         stringBuilder.Append("Yields ");
         stringBuilder.Append(GetBonusAdditive(profit));
         stringBuilder.Append(" Void Mana every ");
-        stringBuilder.Append(GetBonusAdditive((BigNumber)period));
+        stringBuilder.Append(GetBonusAdditive(period));
         stringBuilder.AppendLine(" seconds. Amount depends on pet's level and Void Mana earned per Void Entity.");
 
         stringBuilder.Append("Increase Void Mana profit by ");
