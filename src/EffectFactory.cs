@@ -24,7 +24,7 @@ public class EffectFactory
     /// <summary>
     /// Addend and multiplier of one formula for the parameter value p.
     /// </summary>
-    delegate void formula(BigNumber add, BigNumber mult, BigNumber p, out BigNumber a, out BigNumber m);
+    delegate void Formula(BigNumber add, BigNumber mult, BigNumber p, out BigNumber a, out BigNumber m);
 
     public static Dictionary<string, Effect> CreateAll()
     {
@@ -69,7 +69,7 @@ public class EffectFactory
         m = 1;
     }
 
-    static Effect Create(formula f)
+    static Effect Create(Formula f)
     {
         Effect effect = new Effect();
         effect.apply = (target, add, mult, parameter, eff) =>
@@ -99,7 +99,7 @@ public class EffectFactory
         return effect;
     }
 
-    static void amounts(formula f, BigNumber add, BigNumber mult, Variable parameter, BigNumber eff, out BigNumber a, out BigNumber m)
+    static void amounts(Formula f, BigNumber add, BigNumber mult, Variable parameter, BigNumber eff, out BigNumber a, out BigNumber m)
     {
         if (parameter == null)
         {
