@@ -22,9 +22,9 @@ public class AdsRewardManager : MonoBehaviour
         RewardedAds.Show(on_ad);
     }
 
-    void on_ad(string name)
+    void on_ad(string adEvent)
     {
-        switch (name)
+        switch (adEvent)
         {
             case RewardedAds.Opened:
                 State = AdsState.Open;

@@ -17,11 +17,11 @@ public class BonusClickable : MonoBehaviour
         changeActive();
     }
 
-    /// <summary>Takes the entity away; quiet when flag is set, else with the collect sound.</summary>
-    public void Disable(bool flag)
+    /// <summary>Takes the entity away, quietly or else with the collect sound.</summary>
+    public void Disable(bool quiet)
     {
         isSpawned = false;
-        if (!flag && Settings.SoundOn) GameManager.Instance.BonusSpawner.CollectSound.Play();
+        if (!quiet && Settings.SoundOn) GameManager.Instance.BonusSpawner.CollectSound.Play();
         changeActive();
     }
 
