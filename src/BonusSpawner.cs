@@ -73,9 +73,7 @@ public class BonusSpawner : MonoBehaviour
         float minimumDelay = bonus.GetInterval();
         float scatter = bonus.GetScatter();
 
-        var current_interval = minimumDelay - scatter + UnityEngine.Random.Range(0f, 1f) * 2f * scatter;
-
-        current_time_to_spawn = current_interval;
+        current_time_to_spawn = minimumDelay - scatter + UnityEngine.Random.Range(0f, 1f) * 2f * scatter;
     }
 
     public void SpawnBonus()
