@@ -114,9 +114,9 @@ public class MovableBonusSpawner : MonoBehaviour {
         int minLength = 60;
         int maxLength = 120;
         int max = 1;
-        public SpecialDrop(int min, int max) {
-            minLength = min;
-            maxLength = max;
+        public SpecialDrop(int minLength, int maxLength) {
+            this.minLength = minLength;
+            this.maxLength = maxLength;
         }
         public bool GetTry() {
             tries++;
