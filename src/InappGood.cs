@@ -140,11 +140,11 @@ public class VipGoodTier1 : InappGood
     /// Resets the name, tier, event key and price, and creates new effects bound to the game's
     /// stats. Effects from an earlier call are replaced, not reused.
     /// </summary>
-    protected virtual void Init(int i, int cost)
+    protected virtual void Init(int tier, int cost)
     {
-        Name = "VIP " + i;
-        Tier = i;
-        EventKey = "vip_" + i;
+        Name = "VIP " + tier;
+        Tier = tier;
+        EventKey = "vip_" + tier;
         this.cost = cost;
         profit = new SimpleEffect(GameManager.Instance.Profit);
         starting_mana = new SimpleEffect(GameManager.Instance.StartingMana);
@@ -235,9 +235,9 @@ public class VipGoodTier2 : VipGoodTier1
         starting_level.add = 4;
     }
 
-    protected override void Init(int i, int cost)
+    protected override void Init(int tier, int cost)
     {
-        base.Init(i, cost);
+        base.Init(tier, cost);
         level_reduction = new SimpleEffect(GameManager.Instance.LevelReduction);
         starting_level = new SimpleEffect(GameManager.Instance.CurrentHero.StartingLevel);
     }
@@ -295,9 +295,9 @@ public class VipGoodTier3 : VipGoodTier2
         bats.mult = 1.05f;
     }
 
-    protected override void Init(int i, int cost)
+    protected override void Init(int tier, int cost)
     {
-        base.Init(i, cost);
+        base.Init(tier, cost);
         // Its Apply and Update run only while Settings.VIP3Autoclick is on.
         auto_click = new EffectAutoClick(1,1,1,1,false,false,1, null);
         bats = new SimpleEffect(GameManager.Instance.MBSpawner.SpawnRate);
@@ -363,9 +363,9 @@ public class VipGoodTier4 : VipGoodTier3
         dustGeneration.mult = 1.1f;
     }
 
-    protected override void Init(int i, int cost)
+    protected override void Init(int tier, int cost)
     {
-        base.Init(i, cost);
+        base.Init(tier, cost);
         dustGeneration = new SimpleEffect(GameManager.Instance.Resources.JarsEff);
     }
 
@@ -410,9 +410,9 @@ public class VipGoodTier5 : VipGoodTier4
         eDustGeneration.mult = 1.1f;
     }
 
-    protected override void Init(int i, int cost)
+    protected override void Init(int tier, int cost)
     {
-        base.Init(i, cost);
+        base.Init(tier, cost);
         eDustGeneration = new SimpleEffect(GameManager.Instance.Resources.EnchantingBonus);
     }
 
