@@ -397,16 +397,16 @@ public class MovableBonusSpawner : MonoBehaviour {
         {
             int v = quality == 1 ? 1 : 3;
             List<BuildingVisual> list = GameManager.Instance.Buildings.FindAll(x => x.IsAvailable() && x.building.Level.ValueInt > 0);
-            BuildingVisual v1;
+            BuildingVisual source;
             if (list.Count == 0) {
-                v1 = GameManager.Instance.Buildings.Find(x => x.Tier == 1);
+                source = GameManager.Instance.Buildings.Find(x => x.Tier == 1);
             }
             else {
-                v1 = list[UnityEngine.Random.Range(0, list.Count)];
+                source = list[UnityEngine.Random.Range(0, list.Count)];
             }
-            v1.building.Level.Change(v);
+            source.building.Level.Change(v);
             Statistic.TotalBuildings.Change(v);
-            return v1.building.Name + " \n+ " + v;
+            return source.building.Name + " \n+ " + v;
         }
     }
     public class ResourceDrop : IDrop
