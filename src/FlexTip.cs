@@ -78,14 +78,14 @@ public class FlexTip : MonoBehaviour {
         var partSize = rect.sizeDelta * worldScale;
 
         // When the bottom edge would drop below the lower bound, the tip is pulled back by the
-        // offset and raised by the overshoot t. If it then sticks out on the right, it moves left
+        // offset and raised by the overshoot. If it then sticks out on the right, it moves left
         // by its width less twice the vertical offset.
         if (transform.position.y - partSize.y < -size.y)
         {
             var oldPos = transform.position;
-            float t = -(size.y + transform.position.y - partSize.y);
+            float overshoot = -(size.y + transform.position.y - partSize.y);
             oldPos.x -= (offset.x + offset.y);
-            oldPos.y -= (offset.y + offset.x - t);
+            oldPos.y -= (offset.y + offset.x - overshoot);
             transform.position = oldPos;
             if (partSize.x + transform.position.x > size.x)
                 transform.position += new Vector3(-partSize.x + 2 * offset.y, 0, 0);
