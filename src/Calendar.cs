@@ -21,7 +21,7 @@ public class Calendar
     public string Word = "MYSTERY";
 
     /// <summary>The letters of the word found so far.</summary>
-    public int character;
+    public int lettersFound;
 
     public void Init()
     {
@@ -33,17 +33,17 @@ public class Calendar
 
     public string GetCharacterS()
     {
-        if (character >= Word.Length) return null;
-        return Word[character].ToString();
+        if (lettersFound >= Word.Length) return null;
+        return Word[lettersFound].ToString();
     }
 
     public string GetCharacterSHint()
     {
-        return (character + 1) + "/" + Word.Length;
+        return (lettersFound + 1) + "/" + Word.Length;
     }
 
     public void LoadCharacter()
     {
-        character++;
+        lettersFound++;
     }
 }

@@ -148,7 +148,7 @@ public class SaveManager
         save.Links = game.Social.Save();
         save.ChristmasTaken = !game.Calendar.Christmas.transform.Find("Gift").gameObject.activeSelf;
         save.HalloweenTaken = !game.Calendar.Halloween.transform.Find("Gift").gameObject.activeSelf;
-        save.WordLetters = game.Calendar.character;
+        save.WordLetters = game.Calendar.lettersFound;
         save.Gallery = game.Gallery.Save();
         save.Bats = game.MBSpawner.Save();
         return save;
@@ -281,7 +281,7 @@ public class SaveManager
         game.Social.Load(save.Links);
         game.Calendar.Christmas.transform.Find("Gift").gameObject.SetActive(!save.ChristmasTaken);
         game.Calendar.Halloween.transform.Find("Gift").gameObject.SetActive(!save.HalloweenTaken);
-        game.Calendar.character = save.WordLetters;
+        game.Calendar.lettersFound = save.WordLetters;
         game.Gallery.Load(save.Gallery);
         game.MBSpawner.Load(save.Bats);
         game.VoidMana.SetValue(save.VoidMana);
