@@ -52,9 +52,9 @@ public class NYTree : MonoBehaviour
                 t += Time.deltaTime / Time.timeScale;
                 if (!stoped && !launched && t>1f)
                 {
-                    int x = i + 1;
-                    if (x > lights.Length - 1) x = 0;
-                    currentAnim = lightAnimation(x);
+                    int next = i + 1;
+                    if (next > lights.Length - 1) next = 0;
+                    currentAnim = lightAnimation(next);
                     StartCoroutine(currentAnim);
                     launched = true;
                 }
