@@ -433,15 +433,15 @@ public class MovableBonusSpawner : MonoBehaviour {
     }
     public class BuffDrop : IDrop
     {
-        public string GetDrop(ref int resource)
+        public string GetDrop(ref int quality)
         {
-            resource = GameManager.Instance.BuffManager.GainRandom(300f, true);
+            quality = GameManager.Instance.BuffManager.GainRandom(300f, true);
             return " + 5 min";
         }
     }
     public class EnchantingDustDrop : IDrop
     {
-        public string GetDrop(ref int resource)
+        public string GetDrop(ref int quality)
         {
             int dustAmount = UnityEngine.Random.Range(1, 4) * 10;
             GameManager.Instance.Craft.GiveEnchantingDust(dustAmount);
@@ -450,7 +450,7 @@ public class MovableBonusSpawner : MonoBehaviour {
     }
     public class CoinsDrop : IDrop
     {
-        public string GetDrop(ref int resource)
+        public string GetDrop(ref int quality)
         {
             GameManager.Instance.Coins.Change(1);
             return " + " + 1;
@@ -458,7 +458,7 @@ public class MovableBonusSpawner : MonoBehaviour {
     }
     public class KeyDrop : IDrop
     {
-        public string GetDrop(ref int resource)
+        public string GetDrop(ref int quality)
         {
             GameManager.Instance.Trials.Keys.Change(1);
             return " + " + 1;
@@ -466,7 +466,7 @@ public class MovableBonusSpawner : MonoBehaviour {
     }
     public class RelicDrop : IDrop
     {
-        public string GetDrop(ref int resource)
+        public string GetDrop(ref int quality)
         {
             GameManager.Instance.Rubies.Change(1);
             return " + " + 1;
