@@ -60,16 +60,16 @@ public class MarketVipProgress : MonoBehaviour {
     System.Collections.IEnumerator change(float time) {
         current.enabled = true;
         next.enabled = true;
-        float dt = 0;
+        float elapsed = 0;
         next.fillAmount = 0;
         next.enabled = true;
-        while(dt < time)
+        while(elapsed < time)
         {
-            current.fillAmount = 1 - dt / time;
-            next.fillAmount = dt / time;
+            current.fillAmount = 1 - elapsed / time;
+            next.fillAmount = elapsed / time;
             yield return null;
             // Time is added after the yield, so the first frame still shows the starting fills.
-            dt += Time.deltaTime;
+            elapsed += Time.deltaTime;
         }
         current.sprite = next.sprite;
         next.enabled = false;
@@ -80,12 +80,12 @@ public class MarketVipProgress : MonoBehaviour {
     System.Collections.IEnumerator changeLast(float time) {
 
         next.enabled = false;
-        float dt = 0;
-        while(dt < time)
+        float elapsed = 0;
+        while(elapsed < time)
         {
-            current.fillAmount = 1 - dt / time;
+            current.fillAmount = 1 - elapsed / time;
             yield return null;
-            dt += Time.deltaTime;
+            elapsed += Time.deltaTime;
         }
         current.enabled = false;
         gameObject.SetActive(false);

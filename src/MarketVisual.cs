@@ -296,14 +296,14 @@ public class MarketVisual : MonoBehaviour
 
     IEnumerator changeFiller()
     {
-        float dt = 0f;
+        float elapsed = 0f;
         // Climbs from the tier before to the new one.
         VipProgressFiller.fillAmount -= 0.2f;
-        while(dt < 0.75f)
+        while(elapsed < 0.75f)
         {
             VipProgressFiller.fillAmount += Time.deltaTime / 4f;
             yield return null;
-            dt += Time.deltaTime;
+            elapsed += Time.deltaTime;
         }
         ChangeOrbStates(false);
     }

@@ -83,10 +83,10 @@ public class MovableBonus : MonoBehaviour {
     }
 
     IEnumerator deactivate() {
-        float dt = 2;
-        while (dt > 0) {
+        float remaining = 2;
+        while (remaining > 0) {
             if (Time.timeScale != 0) {
-                dt -= Time.deltaTime / Time.timeScale;
+                remaining -= Time.deltaTime / Time.timeScale;
             }
             yield return null;
         }
