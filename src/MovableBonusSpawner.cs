@@ -114,9 +114,9 @@ public class MovableBonusSpawner : MonoBehaviour {
         int minLength = 60;
         int maxLength = 120;
         int max = 1;
-        public SpecialDrop(int min, int max) {
-            minLength = min;
-            maxLength = max;
+        public SpecialDrop(int minLength, int maxLength) {
+            this.minLength = minLength;
+            this.maxLength = maxLength;
         }
         public bool GetTry() {
             tries++;
@@ -397,16 +397,16 @@ public class MovableBonusSpawner : MonoBehaviour {
         {
             int v = quality == 1 ? 1 : 3;
             List<BuildingVisual> list = GameManager.Instance.Buildings.FindAll(x => x.IsAvailable() && x.building.Level.ValueInt > 0);
-            BuildingVisual v1;
+            BuildingVisual source;
             if (list.Count == 0) {
-                v1 = GameManager.Instance.Buildings.Find(x => x.Tier == 1);
+                source = GameManager.Instance.Buildings.Find(x => x.Tier == 1);
             }
             else {
-                v1 = list[UnityEngine.Random.Range(0, list.Count)];
+                source = list[UnityEngine.Random.Range(0, list.Count)];
             }
-            v1.building.Level.Change(v);
+            source.building.Level.Change(v);
             Statistic.TotalBuildings.Change(v);
-            return v1.building.Name + " \n+ " + v;
+            return source.building.Name + " \n+ " + v;
         }
     }
     public class ResourceDrop : IDrop
@@ -433,15 +433,15 @@ public class MovableBonusSpawner : MonoBehaviour {
     }
     public class BuffDrop : IDrop
     {
-        public string GetDrop(ref int resource)
+        public string GetDrop(ref int quality)
         {
-            resource = GameManager.Instance.BuffManager.GainRandom(300f, true);
+            quality = GameManager.Instance.BuffManager.GainRandom(300f, true);
             return " + 5 min";
         }
     }
     public class EnchantingDustDrop : IDrop
     {
-        public string GetDrop(ref int resource)
+        public string GetDrop(ref int quality)
         {
             int dustAmount = UnityEngine.Random.Range(1, 4) * 10;
             GameManager.Instance.Craft.GiveEnchantingDust(dustAmount);
@@ -450,7 +450,7 @@ public class MovableBonusSpawner : MonoBehaviour {
     }
     public class CoinsDrop : IDrop
     {
-        public string GetDrop(ref int resource)
+        public string GetDrop(ref int quality)
         {
             GameManager.Instance.Coins.Change(1);
             return " + " + 1;
@@ -458,7 +458,7 @@ public class MovableBonusSpawner : MonoBehaviour {
     }
     public class KeyDrop : IDrop
     {
-        public string GetDrop(ref int resource)
+        public string GetDrop(ref int quality)
         {
             GameManager.Instance.Trials.Keys.Change(1);
             return " + " + 1;
@@ -466,7 +466,7 @@ public class MovableBonusSpawner : MonoBehaviour {
     }
     public class RelicDrop : IDrop
     {
-        public string GetDrop(ref int resource)
+        public string GetDrop(ref int quality)
         {
             GameManager.Instance.Rubies.Change(1);
             return " + " + 1;
